@@ -1,0 +1,19 @@
+using UnityTest;
+
+/// <summary>
+/// Result of one test run, read-only.
+/// </summary>
+public interface ITestResult
+{
+    TestResultState ResultState { get; }
+    string Message { get; }
+    string Logs { get; }
+    bool Executed { get; }
+    string Name { get; }
+    string FullName { get; }
+    string Id { get; }
+    bool IsSuccess { get; }
+    double Duration { get; }
+    string StackTrace { get; }
+    bool IsIgnored { get; }
+}

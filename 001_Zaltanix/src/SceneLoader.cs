@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Zaltanix.Rings.Helpers;
+
+public class SceneLoader : MonoBehaviour {
+
+	public string SceneName;
+
+	public void LoadScene()
+	{
+		// Additive mode keeps the scenes already loaded open.
+		SceneManager.LoadScene(SceneName, LoadSceneMode.Additive);
+	}
+}

@@ -1,0 +1,42 @@
+using System;
+using System.ComponentModel.Design;
+using zaltanix.corebase;
+using zaltanix.corebase.user;
+using zaltanix.coreserver;
+using zaltanix.coreserver.calls;
+using zaltanix.coreserver.calls.gachas;
+using Zaltanix.ExtSigall;
+using Zaltanix.Kernel;
+using Zaltanix.Rings.Base;
+using Zenject;
+
+namespace Zaltanix.Rings.Calls.Merchant
+{
+    /// <summary>
+    /// Sends the session as its only parameter.
+    /// </summary>
+    public class CallRingsMerchantUpdate : CallBase
+    {
+        [Inject(Id = "localplayer")] public IGameDynamicModel dynamicData;
+        [Inject] CoreServerSettings settings;
+        [Inject] IMessageBusGlobalSubscriber _messageBus;
+
+        private CallRingsMerchantUpdate() 
+        {
+            command = "Merchant/Update";
+        }
+
+        /// <summary>
+        /// settings is field-injected and is still null in the constructor, so the session is added
+        /// at send time.
+        /// </summary>
+        public override void Call(Action<CallBase> actionOnOk = null, Action<CallBase> actionOnFail = null)
+        {
+            AddParameter("session",settings.session);
+            base.Call(actionOnOk, actionOnFail);
+        }
+        public class Factory : CallCreator<CallRingsMerchantUpdate>
+        {
+        }
+    }
+}

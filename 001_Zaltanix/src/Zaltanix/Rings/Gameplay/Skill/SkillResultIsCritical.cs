@@ -1,0 +1,11 @@
+namespace Zaltanix.Rings.Gameplay.Skill
+{
+	/// <summary>
+	/// Marks a skill result as regular or critical.
+	/// </summary>
+	public enum SkillResultIsCritical
+	{
+		REGULAR,
+		CRITICAL
+	}
+}

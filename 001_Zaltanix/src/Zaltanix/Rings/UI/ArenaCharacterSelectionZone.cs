@@ -1,0 +1,44 @@
+using zaltanix.corebase;
+using zaltanix.corebase.generaltools.general;
+using zaltanix.corebase.generaltools.math;
+using Zaltanix.Messaging;
+using Zaltanix.Rings.Background;
+using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Battle;
+using Zaltanix.Rings.Gameplay;
+using Zaltanix.Rings.Gameplay.JSON;
+using Zaltanix.Rings.Interaction;
+using Zaltanix.Rings.RingsCharacter;
+using zaltanix.coreserver.calls.battle.dtos;
+using zaltanix.coreserver.calls.character.dtos;
+using zaltanix.coreserver.calls.formation.dtos;
+using Zaltanix.UI.Widgets;
+using Doozy.Engine;
+using Newtonsoft.Json;
+using Sirenix.OdinInspector;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Zaltanix.Rings.UI
+{
+    /// <summary>
+    /// Holds the slots where arena team members are placed.
+    /// </summary>
+    public class ArenaCharacterSelectionZone : MonoBehaviour
+    {
+        [SerializeField]
+        private List<GameObject> teamPlaceholders = new List<GameObject>();
+
+        /// <summary>
+        /// Returns the list itself, so callers that change it change this component's slots.
+        /// </summary>
+        public List<GameObject> GetPlaceHolders()
+        {
+            return teamPlaceholders;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using Zenject;
+using zaltanix.ui;
+
+public class DIUIInstaller : MonoInstaller
+{
+    public UISettings settings;
+    public MenuProvider menuProvider;
+    public override void InstallBindings()
+    {
+        // Both bindings reuse the inspector-assigned instances, so every injection gets the same
+        // object.
+        Container.Bind<UISettings>().FromInstance(settings).AsSingle();        
+        Container.Bind<MenuProvider>().FromInstance(menuProvider).AsSingle();
+    }    
+}

@@ -1,0 +1,27 @@
+using zaltanix.game;
+using zaltanix.corebase;
+using zaltanix.rest;
+using zaltanix.kernel;
+using zaltanix.uiflow;
+using Zenject;
+using UnityEngine;
+
+public class KernelHack : MonoBehaviour
+{
+    public KernelSettings settings;
+
+    [Inject(Id = "localplayer")]
+    IGameDynamicModel _gameDynamicModel;
+
+    [Inject]
+   DiContainer container;
+
+    /// <summary>
+    /// Zenject calls inject methods after filling fields, so both fields are set here.
+    /// </summary>
+    [Inject]
+    void OnInject()
+    {
+        container.Inject(_gameDynamicModel);
+    }
+}

@@ -1,0 +1,42 @@
+namespace zaltanix.coreserver.calls.buildingservice
+{
+    using Zaltanix.Messaging;
+    using Zenject;
+    using Zaltanix.Core.Game.Enums;
+    using zaltanix.util;
+    using Newtonsoft.Json;
+    using zaltanix.serialization;
+    using Zaltanix.Core.Game.AssetsProviders;
+    using Event = Zaltanix.Messaging.MessageBus.MessageBusEvent;
+
+    /// <summary>
+    /// Sends a request to finish a building level-up; only the session is added as a parameter
+    /// here.
+    /// </summary>
+    public class CallFinishLevelUp : CallBuildingsBase
+    {
+        public string message = string.Empty;
+
+        [Inject]
+        public void OnInject()
+        {
+            // The session is read at injection, so it must be valid before this call is resolved.
+            this.AddParameter("session", this.serverSettings.session);
+            this.command = "/BuildingService/FinishLevelUp";
+        }
+
+        protected override void OnTerminatedOk()
+        {
+            base.OnTerminatedOk();
+        }
+
+        protected override void OnTerminatedFail()
+        {
+            base.OnTerminatedFail();
+        }
+
+        public class Factory : CallCreator<CallFinishLevelUp>
+        {
+        }
+    }
+}

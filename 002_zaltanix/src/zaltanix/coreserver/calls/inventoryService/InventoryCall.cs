@@ -1,0 +1,31 @@
+namespace zaltanix.coreserver.calls.inventoryService
+{
+    using Zaltanix.Messaging;
+    using Zenject;
+    using Zaltanix.Core.Game.Enums;
+    using zaltanix.util;
+    using Newtonsoft.Json;
+    using zaltanix.serialization;
+    using Zaltanix.Core.Game.AssetsProviders;
+    using Event = Zaltanix.Messaging.MessageBus.MessageBusEvent;
+    using zaltanix.corebase;
+
+    /// <summary>
+    /// Shared base for inventory calls: it injects the server settings the subclasses read the
+    /// session from.
+    /// </summary>
+    public class InventoryCall : CallBase
+    {
+        [Inject] public CoreServerSettings serverSettings;
+
+        [Inject(Id = "localplayer")]
+        public IGameDynamicModel dynamicData;
+
+        public string inventoryId;
+        public string message = string.Empty;
+        public string SourceInventoryId { set => this.AddParameter("dynamicInventoryId", value); }
+
+        [JsonIgnore]
+        public int Time { set => this.AddParameter("time", value.ToString()); }
+    }
+};
