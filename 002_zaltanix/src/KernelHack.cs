@@ -1,8 +1,6 @@
 using zaltanix.game;
 using zaltanix.corebase;
-using zaltanix.rest;
 using zaltanix.kernel;
-using zaltanix.uiflow;
 using Zenject;
 using UnityEngine;
 

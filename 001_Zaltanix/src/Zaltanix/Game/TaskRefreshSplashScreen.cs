@@ -5,7 +5,7 @@ using zaltanix.taskmanager;
 using Prime31;
 using UnityEngine;
 using Zenject;
-using static ErrorCodes;
+using static zaltanix.ErrorCodes;
 using Zaltanix.Kernel;
 
 namespace zaltanix.game {

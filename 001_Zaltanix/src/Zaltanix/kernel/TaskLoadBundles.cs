@@ -7,7 +7,7 @@ using Prime31;
 using UnityEngine;
 using UnityEngine.Networking;
 using Zenject;
-using static ErrorCodes;
+using static zaltanix.ErrorCodes;
 
 namespace zaltanix.kernel {
     /// <summary>

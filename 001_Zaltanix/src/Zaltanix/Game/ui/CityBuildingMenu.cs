@@ -5,7 +5,7 @@ using EnhancedUI.EnhancedScroller;
 using TMPro;
 using UnityEngine;
 using Zenject;
-using static ErrorCodes;
+using static zaltanix.ErrorCodes;
 
 namespace zaltanix.game.ui
 {

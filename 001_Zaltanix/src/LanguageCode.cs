@@ -1,0 +1,12 @@
+public enum LanguageCode
+{
+    EN,
+    ES,
+    DE,
+    FR,
+    PT,
+    IT,
+    JA,
+    ZH,
+    KO
+}

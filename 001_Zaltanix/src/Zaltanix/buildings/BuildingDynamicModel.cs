@@ -1,0 +1,8 @@
+namespace zaltanix.buildings
+{
+    public class BuildingDynamicModel
+    {
+        public string id;
+        public string templateId;
+    }
+}

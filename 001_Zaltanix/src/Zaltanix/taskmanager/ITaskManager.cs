@@ -1,0 +1,8 @@
+namespace zaltanix.taskmanager
+{
+    public interface ITaskManager
+    {
+        void StartTasks();
+        bool bootCompleted { get; }
+    }
+}

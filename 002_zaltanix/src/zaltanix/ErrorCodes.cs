@@ -1,0 +1,24 @@
+namespace zaltanix
+{
+    /// <summary>
+    /// The error codes that the server's replies and the game's systems share, by domain.
+    /// </summary>
+    public static class ErrorCodes
+    {
+        public const int None = 0;
+        public const int ResultCallError = 1;
+        public const int ClientVersionRequireUpdate = 2;
+
+        public const int CharacterNone = 300;
+        public const int CharacterInvalidInstanceId = 301;
+
+        public const int SkillsNotUpgradable = 400;
+        public const int SkillResourceNoQuantity = 401;
+        public const int SkillsSourceItemNotFound = 402;
+
+        public const int SpinNotFound = 500;
+        public const int SpinNotActive = 501;
+        public const int SpinInvalidDate = 502;
+        public const int SpinNotEnoughResources = 503;
+    }
+}

@@ -1,0 +1,9 @@
+namespace zaltanix.core.model.character
+{
+    public class CharacterDynamicModel
+    {
+        public string id;
+        public string templateId;
+        public int level;
+    }
+}

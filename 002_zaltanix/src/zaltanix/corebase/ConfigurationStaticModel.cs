@@ -1,0 +1,7 @@
+namespace zaltanix.corebase
+{
+    public class ConfigurationStaticModel
+    {
+        public string id;
+    }
+}

@@ -1,0 +1,8 @@
+namespace zaltanix.corebase
+{
+    public class ItemDynamicModel
+    {
+        public string id;
+        public string templateId;
+    }
+}

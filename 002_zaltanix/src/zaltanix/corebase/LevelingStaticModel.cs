@@ -1,0 +1,7 @@
+namespace zaltanix.corebase
+{
+    public class LevelingStaticModel
+    {
+        public string id;
+    }
+}

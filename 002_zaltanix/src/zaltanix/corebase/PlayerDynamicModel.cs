@@ -1,0 +1,7 @@
+namespace zaltanix.corebase
+{
+    public class PlayerDynamicModel
+    {
+        public string id;
+    }
+}

@@ -1,0 +1,80 @@
+// The host's part of the Unity player for this game: the project context, the scenes and the start.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using zaltanix.coreserver;
+using zaltanix.game;
+using zaltanix.kernel;
+using Zaltanix.Game;
+using Zenject;
+
+namespace Host
+{
+	public static class Game
+	{
+		public const int SplashSceneId = 0;
+		public const int GameSceneId = 1;
+
+		/// <summary>The scenes by id, as the kernel settings asset names them.</summary>
+		public static readonly SceneModel[] Scenes =
+		{
+			new SceneModel { id = SplashSceneId, sceneName = "Splash" },
+			new SceneModel { id = GameSceneId, sceneName = "Game" },
+		};
+
+		/// <summary>Starts afresh: the project context, the scenes' builders, and the initial scene, loaded on the next frame.</summary>
+		public static void Start(string serverUrl = null)
+		{
+			Engine.Reset();
+			CreateProjectContext(serverUrl);
+			SceneBuilders.Register();
+			SceneManager.LoadScene(Scenes.First(s => s.id == SplashSceneId).sceneName);
+		}
+
+		/// <summary>The project-wide context: the kernel with its settings, and the project installers.</summary>
+		public static ProjectContext CreateProjectContext(string serverUrl)
+		{
+			var go = new GameObject("ProjectContext");
+			go.SetActive(false);
+			var context = go.AddComponent<ProjectContext>();
+			var kernel = go.AddComponent<Kernel>();
+			kernel.settings = ScriptableObject.CreateInstance<KernelSettings>();
+			kernel.settings.scenes = Scenes.Select(s => new SceneModel { id = s.id, sceneName = s.sceneName }).ToArray();
+			kernel.settings.initialSceneId = SplashSceneId;
+			var kernelInstaller = go.AddComponent<DIKernelInstaller>();
+			kernelInstaller.kernel = kernel;
+			kernelInstaller.gameSettings = ScriptableObject.CreateInstance<GameSettings>();
+			kernelInstaller.coreServerSettings = ScriptableObject.CreateInstance<CoreServerSettings>();
+			kernelInstaller.coreServerSettings.serverURL = serverUrl;
+			context.Installers.Add(kernelInstaller);
+			context.Installers.Add(go.AddComponent<DIGameDataInstaller>());
+			go.SetActive(true);
+			return context;
+		}
+
+		/// <summary>A scene object with its scene context and installers, as a scene file would hold them.</summary>
+		public static SceneContext CreateSceneContext(params Type[] installers)
+		{
+			var go = new GameObject("SceneContext");
+			var context = go.AddComponent<SceneContext>();
+			foreach (Type installer in installers)
+				context.Installers.Add((MonoInstaller)go.AddComponent(installer));
+			return context;
+		}
+
+		/// <summary>A root object holding one component.</summary>
+		public static T Create<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+
+		/// <summary>A child object holding one component.</summary>
+		public static T CreateChild<T>(Component parent, string name) where T : Component
+		{
+			T c = Create<T>(name);
+			c.transform.SetParent(parent.transform, false);
+			return c;
+		}
+
+		public static Scene ActiveScene { get { return SceneManager.GetActiveScene(); } }
+	}
+}

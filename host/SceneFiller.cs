@@ -1,0 +1,67 @@
+// The host's part of what the Unity editor does: fills a scene's unset serialized references.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// Fills each unset serialized reference of the scene's game components with a fresh child object of
+	/// the field's type, or with the scene object of that type that the builder made.
+	/// </summary>
+	public static class SceneFiller
+	{
+		private static readonly Assembly Game = typeof(zaltanix.kernel.Kernel).Assembly;
+
+		public static void Fill(IEnumerable<GameObject> roots)
+		{
+			List<Component> made = roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).ToList();
+			var queue = new Queue<Component>(made.Where(c => c.GetType().Assembly == Game));
+			while (queue.Count > 0)
+			{
+				Component owner = queue.Dequeue();
+				foreach (FieldInfo field in SerializedFields(owner.GetType()))
+				{
+					if (!typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType) || (UnityEngine.Object)field.GetValue(owner) != null)
+						continue;
+					UnityEngine.Object value = Make(field, owner, made);
+					field.SetValue(owner, value);
+					if (value is Component c && c.GetType().Assembly == Game && !made.Contains(c))
+						queue.Enqueue(c);
+				}
+			}
+		}
+
+		private static IEnumerable<FieldInfo> SerializedFields(Type type)
+		{
+			for (Type t = type; t != null && t.Assembly == Game; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)
+						yield return f;
+		}
+
+		private static UnityEngine.Object Make(FieldInfo field, Component owner, List<Component> made)
+		{
+			Type type = field.FieldType;
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				Component existing = made.FirstOrDefault(c => type.IsInstanceOfType(c) && c != owner);
+				if (existing != null)
+					return existing;
+			}
+			if (type.IsAbstract)
+				return null;
+			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			{
+				var child = new GameObject(field.Name);
+				child.transform.SetParent(owner.transform, false);
+				return type == typeof(GameObject) ? (UnityEngine.Object)child : child.AddComponent(type);
+			}
+			if (typeof(ScriptableObject).IsAssignableFrom(type))
+				return ScriptableObject.CreateInstance(type);
+			return (UnityEngine.Object)Activator.CreateInstance(type, true);
+		}
+	}
+}
