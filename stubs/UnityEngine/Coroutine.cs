@@ -10,6 +10,7 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+		private readonly List<Coroutine> _waiters = new List<Coroutine>();
 		private object _waitingOn;
 		private float _resumeAt;
 		private int _yieldFrame;
@@ -77,6 +78,8 @@ namespace UnityEngine
 				}
 				_waitingOn = current;
 				_yieldFrame = Time.frameCount;
+				if (current is Coroutine child && !child.Done)
+					child._waiters.Add(this);
 				if (current is WaitForSeconds w)
 					_resumeAt = Time.time + w.seconds;
 				else if (current is WaitForSecondsRealtime r)
@@ -86,6 +89,10 @@ namespace UnityEngine
 				return;
 			}
 			Done = true;
+			foreach (Coroutine waiter in _waiters)
+				if (waiter.Ready())
+					waiter.Step();
+			_waiters.Clear();
 		}
 	}
 
