@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using zaltanix.corebase.user;
-using zaltanix.corepayment;
 using zaltanix.ui;
 using Zenject;
 

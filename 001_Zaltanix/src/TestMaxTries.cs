@@ -4,7 +4,6 @@ using zaltanix.coreserver.calls;
 using zaltanix.coreserver.calls.inapp;
 using zaltanix.coreserver.calls.user;
 using zaltanix.coreserver.engine;
-using zaltanix.utils;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,10 +4,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine;
 using Zaltanix.Core.Game.AssetsProviders;
-using Zaltanix.Core.Game.Editor;
-using Zaltanix.Core.Game.AssetsProviders.Providers;
-using Zaltanix.Core.Game.AssetsProviders.ResourcesHolder;
-using Zaltanix.Core.Game.AssetsProviders.ResourcesHolder.ScriptableObjectResourcesHolder;
 
 public class TestUtil
 {

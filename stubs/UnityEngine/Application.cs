@@ -36,3 +36,11 @@ namespace UnityEngine
 		public static void Quit() { Console.WriteLine("Application quit"); }
 	}
 }
+
+namespace UnityEngine
+{
+	public static class SystemInfo
+	{
+		public static string deviceUniqueIdentifier { get { return "device-" + System.Environment.MachineName; } }
+	}
+}

@@ -75,6 +75,8 @@ namespace Zenject
 
 		public T ResolveId<T>(object id) { return (T)ResolveId(typeof(T), id); }
 
+		public T Resolve<T>(object id) { return ResolveId<T>(id); }
+
 		public object Resolve(Type contract) { return ResolveId(contract, null); }
 
 		public object ResolveId(Type contract, object id)

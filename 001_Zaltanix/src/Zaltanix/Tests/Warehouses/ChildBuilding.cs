@@ -3,7 +3,6 @@ using UnityEngine;
 using zaltanix.taskmanager;
 using zaltanix.corebase;
 using zaltanix.buildings;
-using zaltanix.utils;
 using Zaltanix.Core.Game.Base.Warehouses;
 using System.Collections.Generic;
 using Zenject;

@@ -2,10 +2,7 @@ namespace zaltanix.coreserver.calls.inventoryService
 {
     using Zaltanix.Messaging;
     using Zenject;
-    using Zaltanix.Core.Game.Enums;
-    using zaltanix.util;
     using Newtonsoft.Json;
-    using zaltanix.serialization;
     using Zaltanix.Core.Game.AssetsProviders;
     using Event = Zaltanix.Messaging.MessageBus.MessageBusEvent;
 

@@ -1,0 +1,7 @@
+namespace Zaltanix.Core.Analytics
+{
+    public interface IAnalyticsProvider
+    {
+        void SendEvent(ErrorEvent errorEvent);
+    }
+}
