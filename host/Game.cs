@@ -8,7 +8,7 @@ using zaltanix.coreserver;
 using zaltanix.coreserver.engine;
 using zaltanix.game;
 using zaltanix.kernel;
-using Zaltanix.Game;
+using Zaltanix.Rings.Base;
 using Zenject;
 
 namespace Host
@@ -25,17 +25,22 @@ namespace Host
 			new SceneModel { id = GameSceneId, sceneName = "Game" },
 		};
 
+		private static GameServer.Server _server;
+
+		/// <summary>The game server stand-in on this machine, started the first time it is asked for.</summary>
+		public static GameServer.Server Server { get { return _server ?? (_server = GameServer.Server.Start()); } }
+
 		/// <summary>Starts afresh: the project context, the scenes' builders, and the initial scene, loaded on the next frame.</summary>
-		public static void Start(string serverUrl = null)
+		public static void Start()
 		{
 			Engine.Reset();
-			CreateProjectContext(serverUrl);
+			CreateProjectContext();
 			SceneBuilders.Register();
 			SceneManager.LoadScene(Scenes.First(s => s.id == SplashSceneId).sceneName);
 		}
 
-		/// <summary>The project-wide context: the kernel with its settings, and the project installers.</summary>
-		public static ProjectContext CreateProjectContext(string serverUrl)
+		/// <summary>The project-wide context: the kernel with its settings, and the project installers, pointed at the server stand-in.</summary>
+		public static ProjectContext CreateProjectContext()
 		{
 			var go = new GameObject("ProjectContext");
 			go.SetActive(false);
@@ -50,10 +55,12 @@ namespace Host
 			var serverInstaller = go.AddComponent<DICoreServerInstaller>();
 			serverInstaller.engine = go.AddComponent<WebCallJsonEngine>();
 			serverInstaller.settings = ScriptableObject.CreateInstance<CoreServerSettings>();
-			serverInstaller.settings.serverURL = serverUrl;
+			serverInstaller.settings.serverURL = Server.Url;
+			serverInstaller.settings.geoIpURL = Server.GeoIpUrl;
+			serverInstaller.settings.signKey = GameServer.Server.SignKey;
 			context.Installers.Add(kernelInstaller);
 			context.Installers.Add(serverInstaller);
-			context.Installers.Add(go.AddComponent<DIGameDataInstaller>());
+			context.Installers.Add(go.AddComponent<DIRingsGameDataInstaller>());
 			go.SetActive(true);
 			return context;
 		}

@@ -11,10 +11,10 @@ namespace Host
 		private static Type _running;
 
 		/// <summary>Loads the test's scene with the test in it and runs frames until it passes, fails or times out.</summary>
-		public static UnityTest.TestResultState Run(Type test, string serverUrl = null)
+		public static UnityTest.TestResultState Run(Type test)
 		{
 			Engine.Reset();
-			Game.CreateProjectContext(serverUrl);
+			Game.CreateProjectContext();
 			SceneBuilders.Register();
 			_running = test;
 			IntegrationTest.Begin();

@@ -16,9 +16,11 @@ namespace Host
 			SceneManager.RegisterScene("Splash", Splash);
 			SceneManager.RegisterScene("Game", GameScene);
 			SceneManager.RegisterScene("TestTasks", TestTasks);
+			SceneManager.RegisterScene("TestWebEngine", TestScene);
+			SceneManager.RegisterScene("TestJson", TestScene);
 		}
 
-		/// <summary>The splash: its screen, and the task manager that boots the game and enters scene 1.</summary>
+		/// <summary>The splash: its screen, and the task manager that logs in and then enters scene 1.</summary>
 		public static void Splash()
 		{
 			Game.CreateSceneContext();
@@ -27,8 +29,10 @@ namespace Host
 			manager.startOnStart = true;
 			var loadBundles = Game.CreateChild<TaskLoadBundles>(manager, "TaskLoadBundles");
 			var refresh = Game.CreateChild<TaskRefreshSplashScreen>(manager, "TaskRefreshSplashScreen");
+			var login = Game.CreateChild<TaskLogin>(manager, "TaskLogin");
+			login.dependencies = new Task[] { loadBundles, refresh };
 			var enter = Game.CreateChild<TaskEnterGame>(manager, "TaskEnterGame");
-			enter.dependencies = new Task[] { loadBundles, refresh };
+			enter.dependencies = new Task[] { login };
 			SceneFiller.Fill(SceneManager.GetActiveScene().GetRootGameObjects());
 			splash.enterButton.onClick.AddListener(splash.OnEnterButtonClick);
 			splash.popupErrorText.transform.SetParent(splash.popupError.transform, false);
@@ -38,6 +42,13 @@ namespace Host
 		public static void GameScene()
 		{
 			Game.CreateSceneContext();
+		}
+
+		/// <summary>A scene context and the running test, which finds all else in the project context.</summary>
+		public static void TestScene()
+		{
+			Game.CreateSceneContext();
+			IntegrationTests.AddRunningTest();
 		}
 
 		/// <summary>Two task managers whose tasks' dependencies make an order, for the task-manager tests.</summary>

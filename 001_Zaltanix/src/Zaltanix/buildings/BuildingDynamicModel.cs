@@ -4,5 +4,10 @@ namespace zaltanix.buildings
     {
         public string id;
         public string templateId;
+        public int level;
+        /// <summary>
+        /// When production was last collected, in seconds since 1970.
+        /// </summary>
+        public int lastProductionTime;
     }
 }

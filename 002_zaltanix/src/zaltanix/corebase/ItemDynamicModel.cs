@@ -4,5 +4,6 @@ namespace zaltanix.corebase
     {
         public string id;
         public string templateId;
+        public int quantity;
     }
 }

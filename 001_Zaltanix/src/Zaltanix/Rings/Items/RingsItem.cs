@@ -62,9 +62,4 @@ namespace Zaltanix.Rings.Items
 		public static readonly ItemCategory SLOT = new ItemCategory("SLOT");
 		public static readonly ItemCategory MEMORIES = new ItemCategory("MEMORIES");
 	}
-
-	public class RingsItemDynamicModel : ItemDynamicModel
-	{
-		public RingsItemDynamicModel() { }
-	}
 }

@@ -5,5 +5,6 @@ namespace zaltanix.core.model.character
         public string id;
         public string templateId;
         public int level;
+        public int xp;
     }
 }

@@ -1,0 +1,31 @@
+using zaltanix.corebase;
+using zaltanix.corebase.user;
+using Zenject;
+
+namespace Zaltanix.Rings.Base
+{
+	/// <summary>
+	/// Binds the Rings game models and the local user, so that both the plain interfaces and the
+	/// Rings types reach the same shared objects.
+	/// </summary>
+	public class DIRingsGameDataInstaller : MonoInstaller
+	{
+		public override void InstallBindings()
+		{
+			Container.Bind<IGameStaticModel>().To<RingsGameStaticModel>().FromResolve();
+			Container.Bind<RingsGameStaticModel>().AsSingle().NonLazy();
+
+			// The local player's model is one object under the Rings type and the interface; an
+			// unnamed request gets a new, empty model.
+			Container.Bind<RingsGameDynamicModel>().WithId("localplayer").AsCached().NonLazy();
+			Container.Bind<RingsGameDynamicModel>();
+			Container.Bind<IGameDynamicModel>().WithId("localplayer").To<RingsGameDynamicModel>().FromResolve("localplayer");
+			Container.Bind<IGameDynamicModel>().To<RingsGameDynamicModel>().FromResolve();
+
+			Container.Bind<RingsUserModel>().WithId("localplayer").AsSingle();
+			Container.Bind<RingsUserModel>().AsSingle();
+			Container.Bind<UserModel>().WithId("localplayer").To<RingsUserModel>().FromResolve();
+			Container.Bind<UserModel>().To<RingsUserModel>().FromResolve();
+		}
+	}
+}

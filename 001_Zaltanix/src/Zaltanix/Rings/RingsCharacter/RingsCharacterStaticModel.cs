@@ -1,0 +1,23 @@
+using zaltanix.core.model.character;
+
+namespace Zaltanix.Rings.RingsCharacter
+{
+	/// <summary>
+	/// A character's template: looks, class, element, skills, and what evolving it costs.
+	/// </summary>
+	public class RingsCharacterStaticModel : CharacterStaticModel
+	{
+		public string name;
+		public string view;
+		public int max_level;
+		public ELEMENT_TYPE Element;
+		public ROL_TYPE ROL;
+		public CLASS_TYPE CLASS;
+		public string[] Skills = new string[0];
+		public string[] EvolutionResources = new string[0];
+		public int[] EvolutionAmount = new int[0];
+		public string[] EvolutionItems = new string[0];
+		public int[] EvolutionQuantity = new int[0];
+		public int FragmentsToInvoke;
+	}
+}

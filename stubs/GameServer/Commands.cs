@@ -1,0 +1,424 @@
+// Stand-in for the game's server: the calls it answers, worked out on the players it keeps in memory.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	/// <summary>Runs one command against the static data and the in-memory players, and computes its reply.</summary>
+	public class Commands
+	{
+		private readonly GameData _data;
+		private readonly Dictionary<string, Player> _sessions = new Dictionary<string, Player>();
+		private readonly Dictionary<string, Player> _players = new Dictionary<string, Player>();
+		private readonly Random _random = new Random();
+		private readonly object _lock = new object();
+		private int _userCount;
+
+		public Commands(GameData data)
+		{
+			_data = data;
+		}
+
+		/// <summary>A failed reply: {"result":0,"errorCode":code}.</summary>
+		public static JObject Error(int code)
+		{
+			return new JObject { ["result"] = 0, ["errorCode"] = code };
+		}
+
+		/// <summary>Runs a command (e.g. "User/Login") with its "data" parameters; the reply always has result and errorCode.</summary>
+		public JObject Run(string command, JObject parameters)
+		{
+			lock (_lock)
+			{
+				try
+				{
+					var reply = new JObject { ["result"] = 1, ["errorCode"] = 0 };
+					reply.Merge(Dispatch(command, parameters));
+					return reply;
+				}
+				catch (CommandException e)
+				{
+					return Error(e.Code);
+				}
+				catch (Exception e)
+				{
+					Console.Error.WriteLine("GameServer: " + command + " failed: " + e.Message);
+					return Error(1);
+				}
+			}
+		}
+
+		private JObject Dispatch(string command, JObject p)
+		{
+			switch (command)
+			{
+				case "Test/Echo":
+					return new JObject { ["voice"] = Param(p, "voice") };
+				case "User/Register":
+					return Register(p);
+				case "User/Login":
+					return Login(p);
+			}
+			Func<Player, JObject, JObject> call = command switch
+			{
+				"User/UpdateNick" => UpdateNick,
+				"User/UpdateToken" => UpdateToken,
+				"InApp/Buy" => InAppBuy,
+				"InApp/TestTid" => TestTid,
+				"InGame/Buy" => InGameBuy,
+				"User/FillWarehouse" => FillWarehouse,
+				"User/ConvertResource" => ConvertResource,
+				"Progress/Set" => ProgressSet,
+				"User/AllCharacters" => AllCharacters,
+				"Spin/Launch" => SpinLaunch,
+				_ => null
+			};
+			if (call == null)
+			{
+				throw new CommandException(4);
+			}
+			if (!_sessions.TryGetValue(Param(p, "session") ?? string.Empty, out var player))
+			{
+				throw new CommandException(5);
+			}
+			return call(player, p);
+		}
+
+		private JObject Register(JObject p)
+		{
+			var data = new JObject { ["id_user"] = "u" + ++_userCount, ["nick"] = NewNick() };
+			data.Merge(_data.NewPlayerData());
+			var player = new Player(data, _data.NewDynamicData());
+			_players[player.IdUser] = player;
+			return Sync(player, p);
+		}
+
+		private JObject Login(JObject p)
+		{
+			if (!_players.TryGetValue(Param(p, "id_user") ?? string.Empty, out var player))
+			{
+				throw new CommandException(10);
+			}
+			return Sync(player, p);
+		}
+
+		/// <summary>The reply of Register and Login: a new session, the player, and the sections whose crc the client lacks.</summary>
+		private JObject Sync(Player player, JObject p)
+		{
+			var session = Guid.NewGuid().ToString();
+			_sessions[session] = player;
+			var clientCrcs = ClientCrcs(p["crcs"]);
+			var gameData = new JObject { ["crcList"] = JObject.FromObject(_data.Crcs) };
+			foreach (var crc in _data.Crcs)
+			{
+				if ((string)clientCrcs[crc.Key] != crc.Value)
+				{
+					gameData[crc.Key] = _data.Static[crc.Key].DeepClone();
+				}
+			}
+			return new JObject
+			{
+				["session"] = session,
+				["server_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+				["player"] = player.Data.DeepClone(),
+				["dynamicData"] = player.DynamicData.DeepClone(),
+				["gameData"] = gameData
+			};
+		}
+
+		private JObject UpdateNick(Player player, JObject p)
+		{
+			var nick = Required(p, "nick");
+			if (nick == player.Nick)
+			{
+				throw new CommandException(901);
+			}
+			if (_players.Values.Any(other => other.Nick == nick))
+			{
+				throw new CommandException(900);
+			}
+			player.Nick = nick;
+			return new JObject { ["player"] = new JObject { ["nick"] = nick } };
+		}
+
+		private JObject UpdateToken(Player player, JObject p)
+		{
+			player.Language = Param(p, "language");
+			player.Token = Param(p, "token");
+			return new JObject();
+		}
+
+		private JObject InAppBuy(Player player, JObject p)
+		{
+			if (Param(p, "test") != "1")
+			{
+				throw new CommandException(20);
+			}
+			var inApp = _data.FindByCode("inApps", Param(p, "inApp")) ?? throw new CommandException(21);
+			for (var i = 1; i <= 3; i++)
+			{
+				var resource = (string)inApp["resource" + i];
+				if (!string.IsNullOrEmpty(resource) && resource != "-")
+				{
+					player.AddResource(resource, (int?)inApp["amount" + i] ?? 0);
+				}
+			}
+			var tid = Guid.NewGuid().ToString();
+			player.Tids.Add(tid);
+			return new JObject { ["tid"] = tid, ["player"] = ResourcesOf(player) };
+		}
+
+		private JObject TestTid(Player player, JObject p)
+		{
+			return new JObject { ["v"] = player.Tids.Contains(Param(p, "tid") ?? string.Empty) };
+		}
+
+		private JObject InGameBuy(Player player, JObject p)
+		{
+			var inGame = _data.FindByCode("inGames", Param(p, "inGame")) ?? throw new CommandException(30);
+			Pay(player, (string)inGame["resource"], (int?)inGame["amount"] ?? 0, 31);
+			player.AddResource((string)inGame["result_resource"], (int?)inGame["amount_result"] ?? 0);
+			return new JObject { ["player"] = ResourcesOf(player) };
+		}
+
+		private JObject FillWarehouse(Player player, JObject p)
+		{
+			var resource = Required(p, "resource");
+			var info = _data.Section("resources")[resource] as JObject ?? throw new CommandException(42);
+			if (!double.TryParse(Param(p, "percentage"), NumberStyles.Float, CultureInfo.InvariantCulture, out var percentage))
+			{
+				throw new CommandException(2);
+			}
+			var missing = (int)Math.Floor(Capacity(player, resource, info) * percentage) - player.GetResource(resource);
+			if (missing <= 0)
+			{
+				throw new CommandException(40);
+			}
+			PayPremium(player, info, missing);
+			player.AddResource(resource, missing);
+			return new JObject { ["player"] = ResourcesOf(player) };
+		}
+
+		private JObject ConvertResource(Player player, JObject p)
+		{
+			var resource = Required(p, "resource");
+			var info = _data.Section("resources")[resource] as JObject ?? throw new CommandException(42);
+			var amount = IntParam(p, "amount");
+			if (amount <= 0)
+			{
+				throw new CommandException(2);
+			}
+			PayPremium(player, info, amount);
+			player.AddResource(resource, amount);
+			return new JObject { ["player"] = ResourcesOf(player) };
+		}
+
+		private JObject ProgressSet(Player player, JObject p)
+		{
+			var chapter = Required(p, "chapter");
+			var progress = player.Dynamic("progress");
+			var entry = progress[chapter] as JObject ?? new JObject();
+			entry["id"] = chapter;
+			entry["templateId"] = chapter;
+			entry["currentLevel"] = IntParam(p, "currentLevel");
+			progress[chapter] = entry;
+			var changed = new JObject { [chapter] = entry.DeepClone() };
+			return new JObject { ["dynamicData"] = new JObject { ["progress"] = changed } };
+		}
+
+		private JObject AllCharacters(Player player, JObject p)
+		{
+			var characters = player.Dynamic("characters");
+			var owned = characters.Properties().Select(c => (string)c.Value["templateId"]).ToHashSet();
+			foreach (var template in _data.Section("characters").Properties())
+			{
+				if (!owned.Contains(template.Name))
+				{
+					AddCharacter(player, template.Name);
+				}
+			}
+			return new JObject { ["dynamicData"] = new JObject { ["characters"] = characters.DeepClone() } };
+		}
+
+		private JObject SpinLaunch(Player player, JObject p)
+		{
+			var spin = _data.Section("spins")[Param(p, "spin") ?? string.Empty] as JObject ?? throw new CommandException(500);
+			if ((bool?)spin["active"] != true)
+			{
+				throw new CommandException(501);
+			}
+			var now = DateTime.UtcNow;
+			if (now < Date(spin["start_date"], DateTime.MinValue) || now >= Date(spin["end_date"], DateTime.MaxValue))
+			{
+				throw new CommandException(502);
+			}
+			Pay(player, (string)spin["resource"], (int?)spin["amount"] ?? 0, 503);
+			var prizes = new JArray();
+			var changed = new SortedSet<string>();
+			foreach (var prize in (spin["prizes"] as JArray ?? new JArray()).OfType<JObject>())
+			{
+				var type = (string)prize["type"];
+				var id = (string)prize["json"];
+				var value = (int?)prize["value"] ?? 0;
+				var items = new JArray();
+				var characters = new JArray();
+				switch (type)
+				{
+					case "RESOURCES":
+						player.AddResource(id, value);
+						break;
+					case "ITEMS":
+						items.Add(AddItem(player, id, value));
+						changed.Add("items");
+						break;
+					case "CHARACTERS":
+						characters.Add(AddCharacter(player, id));
+						changed.Add("characters");
+						break;
+				}
+				prizes.Add(new JObject
+				{
+					["type"] = type,
+					["json"] = id,
+					["value"] = value,
+					["highlight"] = (bool?)prize["highlight"] ?? false,
+					["items_created"] = items,
+					["characters_created"] = characters
+				});
+			}
+			var dynamicData = new JObject();
+			foreach (var name in changed)
+			{
+				dynamicData[name] = player.Dynamic(name).DeepClone();
+			}
+			return new JObject { ["prizes"] = prizes, ["player"] = ResourcesOf(player), ["dynamicData"] = dynamicData };
+		}
+
+		/// <summary>The storage of a resource: the resource_storage, at their level, of the buildings that produce it there, or else the resource's capacity.</summary>
+		private int Capacity(Player player, string resource, JObject info)
+		{
+			var found = false;
+			var capacity = 0;
+			foreach (var property in player.Dynamic("buildings").Properties())
+			{
+				var building = property.Value as JObject;
+				var template = _data.Section("buildings")[(string)building?["templateId"] ?? string.Empty] as JObject;
+				var level = (int?)building?["level"] ?? 0;
+				if (template == null || (string)AtLevel(template["resource_produced"], level) != resource)
+				{
+					continue;
+				}
+				found = true;
+				capacity += (int?)AtLevel(template["resource_storage"], level) ?? 0;
+			}
+			return found ? capacity : (int?)info["capacity"] ?? 0;
+		}
+
+		/// <summary>The entry of a by-level array for that level, the last one past its end.</summary>
+		private static JToken AtLevel(JToken byLevel, int level)
+		{
+			return byLevel is JArray array && array.Count > 0 ? array[Math.Clamp(level, 0, array.Count - 1)] : null;
+		}
+
+		/// <summary>Takes the premium price of some units of a resource (rounded up, at least 1), or fails with 41.</summary>
+		private void PayPremium(Player player, JObject resourceInfo, int amount)
+		{
+			var price = (decimal?)resourceInfo["premium_price"] ?? 0m;
+			var cost = (int)Math.Max(1m, Math.Ceiling(amount * price));
+			Pay(player, _data.PremiumResource(), cost, 41);
+		}
+
+		/// <summary>Takes an amount of a resource from the player, or fails with the given code when short.</summary>
+		private static void Pay(Player player, string resource, int amount, int errorCode)
+		{
+			if (amount <= 0)
+			{
+				return;
+			}
+			if (string.IsNullOrEmpty(resource) || player.GetResource(resource) < amount)
+			{
+				throw new CommandException(errorCode);
+			}
+			player.AddResource(resource, -amount);
+		}
+
+		private static string AddCharacter(Player player, string templateId)
+		{
+			var id = Guid.NewGuid().ToString("N");
+			player.Dynamic("characters")[id] = new JObject { ["id"] = id, ["templateId"] = templateId, ["level"] = 0 };
+			return id;
+		}
+
+		private static string AddItem(Player player, string templateId, int quantity)
+		{
+			var id = Guid.NewGuid().ToString("N");
+			player.Dynamic("items")[id] = new JObject { ["id"] = id, ["templateId"] = templateId, ["quantity"] = quantity };
+			return id;
+		}
+
+		private static JObject ResourcesOf(Player player)
+		{
+			return new JObject { ["resources"] = player.Resources.DeepClone() };
+		}
+
+		private string NewNick()
+		{
+			string nick;
+			do
+			{
+				nick = _data.NickPrefix + _random.Next(1000, 1000000);
+			}
+			while (_players.Values.Any(other => other.Nick == nick));
+			return nick;
+		}
+
+		/// <summary>The client's section crcs: a JSON object, or a string holding one; anything else counts as none.</summary>
+		private static JObject ClientCrcs(JToken token)
+		{
+			if (token is JObject crcs)
+			{
+				return crcs;
+			}
+			try
+			{
+				return JObject.Parse((string)token ?? "{}");
+			}
+			catch (JsonException)
+			{
+				return new JObject();
+			}
+		}
+
+		private static DateTime Date(JToken token, DateTime missing)
+		{
+			var text = (string)token;
+			if (string.IsNullOrEmpty(text))
+			{
+				return missing;
+			}
+			var styles = DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal;
+			return DateTime.TryParse(text, CultureInfo.InvariantCulture, styles, out var date) ? date : throw new CommandException(502);
+		}
+
+		private static string Param(JObject p, string name)
+		{
+			var token = p[name];
+			return token is JValue ? (string)token : token?.ToString(Formatting.None);
+		}
+
+		private static string Required(JObject p, string name)
+		{
+			var value = Param(p, name);
+			return string.IsNullOrEmpty(value) ? throw new CommandException(2) : value;
+		}
+
+		private static int IntParam(JObject p, string name)
+		{
+			return int.TryParse(Param(p, name), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : throw new CommandException(2);
+		}
+	}
+}
