@@ -256,8 +256,8 @@ namespace UnityEngine
 			return condition();
 		}
 
-		/// <summary>Destroys every object and clears time, prefs and scenes, for a fresh run in the same process.</summary>
-		public static void Reset()
+		/// <summary>Destroys every object and clears time, scenes and, unless kept as a device keeps them, prefs, for a fresh run in the same process.</summary>
+		public static void Reset(bool keepPrefs = false)
 		{
 			foreach (GameObject go in _objects.ToList())
 				if (go.transform.parent == null)
@@ -271,7 +271,8 @@ namespace UnityEngine
 			_io.Clear();
 			Deferred = false;
 			Time.Reset();
-			PlayerPrefs.DeleteAll();
+			if (!keepPrefs)
+				PlayerPrefs.DeleteAll();
 			SceneManager.Reset();
 			Random.InitState(0);
 		}
