@@ -5,5 +5,6 @@ namespace zaltanix.corebase
         public string id;
         public string templateId;
         public int quantity;
+        public int level;
     }
 }

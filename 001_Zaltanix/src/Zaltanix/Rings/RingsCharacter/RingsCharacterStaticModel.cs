@@ -19,5 +19,10 @@ namespace Zaltanix.Rings.RingsCharacter
 		public string[] EvolutionItems = new string[0];
 		public int[] EvolutionQuantity = new int[0];
 		public int FragmentsToInvoke;
+		/// <summary>
+		/// The items the character's equipment slots take, and the level each slot allows.
+		/// </summary>
+		public string[] SlotItems = new string[0];
+		public int[] SlotLevels = new int[0];
 	}
 }

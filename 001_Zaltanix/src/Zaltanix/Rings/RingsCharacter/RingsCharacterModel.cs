@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using zaltanix.core.model.character;
+using zaltanix.corebase;
+
+namespace Zaltanix.Rings.RingsCharacter
+{
+	/// <summary>
+	/// A character of the player as the menus and the battle see it: its template and data, with
+	/// the leveling table and the inventories it carries.
+	/// </summary>
+	public class RingsCharacterModel : Character
+	{
+		private Dictionary<string, LevelingStaticModel> _leveling;
+		private Dictionary<string, Inventory> _inventories;
+
+		public RingsCharacterModel(RingsCharacterStaticModel template, RingsCharacterDynamicModel data, Dictionary<string, LevelingStaticModel> leveling, Dictionary<string, Inventory> inventories)
+		{
+			Init(template, data);
+			_leveling = leveling;
+			_inventories = inventories;
+		}
+
+		public RingsCharacterStaticModel staticModel { get { return (RingsCharacterStaticModel)Template; } }
+		public RingsCharacterDynamicModel dynamicModel { get { return (RingsCharacterDynamicModel)Data; } }
+
+		public string staticId { get { return TemplateId; } }
+		public string name { get { return staticModel.name; } }
+		public int rarity { get { return staticModel.rarity; } }
+		public string View { get { return staticModel.view; } }
+		public ELEMENT_TYPE ElementType { get { return staticModel.Element; } }
+		public ROL_TYPE ROL { get { return staticModel.ROL; } }
+		public int MaxLevel { get { return staticModel.max_level; } }
+		public float percent_xp { get { return dynamicModel.percent_xp; } }
+		public string[] InventoriesIDs { get { return dynamicModel.inventories; } }
+		public IEnumerable<string> SkillsList { get { return staticModel.Skills; } }
+
+		public int GetLevel()
+		{
+			return Level;
+		}
+	}
+}

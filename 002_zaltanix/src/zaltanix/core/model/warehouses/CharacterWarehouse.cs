@@ -1,0 +1,9 @@
+using zaltanix.core.model.character;
+using Zaltanix.Core.Game.Base.Warehouses;
+
+namespace zaltanix.core.model.warehouses
+{
+    public class CharacterWarehouse : DataWarehouse<Character>
+    {
+    }
+}

@@ -1,0 +1,38 @@
+using Zaltanix.Lang;
+
+namespace zaltanix.corebase
+{
+    /// <summary>
+    /// An item the player has: its template, and its own count and level.
+    /// </summary>
+    public class Item
+    {
+        public ItemStaticModel Template { get; protected set; }
+        public ItemDynamicModel Data { get; protected set; }
+        public ItemType Type { get; protected set; }
+        public ItemCategory[] Categories { get; protected set; }
+
+        public string Id { get { return Data.id; } set { Data.id = value; } }
+        public string TemplateId { get { return Template.id; } }
+        public int Quantity { get { return Data.quantity; } set { Data.quantity = value; } }
+        public int Level { get { return Data.level; } set { Data.level = value; } }
+        public string[] CraftingMaterials { get { return Template.CraftingMaterials; } }
+        public int[] CraftingAmount { get { return Template.CraftingAmount; } }
+
+        public virtual void Init(ItemStaticModel template, ItemDynamicModel data)
+        {
+            Template = template;
+            Data = data;
+            Type = EnumBaseType.Parse<ItemType>(template.type);
+            Categories = EnumBaseType.Parse<ItemCategory, ItemCategory>(template.Categories);
+            CreateAndSetModifiers();
+        }
+
+        /// <summary>
+        /// Makes the stat modifiers the item gives; a plain item gives none.
+        /// </summary>
+        protected virtual void CreateAndSetModifiers()
+        {
+        }
+    }
+}

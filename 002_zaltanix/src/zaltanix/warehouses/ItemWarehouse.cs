@@ -1,0 +1,9 @@
+using zaltanix.corebase;
+using Zaltanix.Core.Game.Base.Warehouses;
+
+namespace zaltanix.warehouses
+{
+    public class ItemWarehouse : DataWarehouse<Item>
+    {
+    }
+}
