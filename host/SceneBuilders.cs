@@ -1,11 +1,14 @@
 // The host's part: what each scene would hold, built when the scene loads.
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Zaltanix.Frameworks.MVC;
 using zaltanix.game;
 using zaltanix.game.ui;
 using zaltanix.kernel;
 using zaltanix.taskmanager;
 using Zaltanix.Rings.Gameplay;
+using Zaltanix.Test.MVC;
 
 namespace Host
 {
@@ -18,6 +21,7 @@ namespace Host
 			SceneManager.RegisterScene("TestTasks", TestTasks);
 			SceneManager.RegisterScene("TestWebEngine", TestScene);
 			SceneManager.RegisterScene("TestJson", TestScene);
+			SceneManager.RegisterScene("TestMVC", TestMVC);
 		}
 
 		/// <summary>The splash: its screen, and the task manager that logs in and then enters scene 1.</summary>
@@ -69,6 +73,38 @@ namespace Host
 			Game.CreateChild<TestTaskCacheable>(cacheable, "TestTaskCacheable");
 			Game.CreateChild<TestTaskCacheableDefault>(cacheable, "TestTaskCacheableDefault");
 			IntegrationTests.AddRunningTest();
+		}
+
+		/// <summary>
+		/// The MVC sample: its installer, the animal and laser pools, pools by key for cats, dogs and monkeys, and
+		/// buttons that run the sample and free its views. The prefabs are hidden, as a prefab is no live object.
+		/// </summary>
+		public static void TestMVC()
+		{
+			Game.CreateSceneContext(typeof(DIAnimalsInstaller));
+			var test = Game.Create<TestPooledController>("TestPooledController");
+			var animals = Game.Create<AnimalsController>("AnimalsController");
+			var lasers = Game.Create<LaserController>("LaserController");
+			test.Controller = Game.Create<PooledByTypeController>("PooledByTypeController");
+			var cats = Game.CreateChild<GenericPooledController>(test.Controller, "Cat");
+			var dogs = Game.CreateChild<GenericPooledController>(test.Controller, "Dog");
+			var monkeys = Game.CreateChild<GenericPooledController>(test.Controller, "Monkey");
+			animals.prefab = Game.CreateChild<AnimalView>(animals, "AnimalView");
+			lasers.prefab = Game.CreateChild<LaserView>(lasers, "LaserView");
+			cats.prefab = Game.CreateChild<CatView>(cats, "CatView").gameObject;
+			dogs.prefab = Game.CreateChild<AnimalView>(dogs, "AnimalView").gameObject;
+			monkeys.prefab = Game.CreateChild<AnimalView>(monkeys, "AnimalView").gameObject;
+			test.GenericControllers = new[] { cats, dogs, monkeys };
+			test.ByTypeControllers = new[] { test.Controller };
+			test.AnimalAmount = 3;
+			test.CatAmount = 2;
+			test.DogAmount = 2;
+			test.MonkeyAmount = 1;
+			Game.Create<Button>("DoTest").onClick.AddListener(test.DoTest);
+			Game.Create<Button>("FreeAllViews").onClick.AddListener(test.FreeAllViews);
+			SceneFiller.Fill(SceneManager.GetActiveScene().GetRootGameObjects());
+			foreach (GameObject prefab in new[] { animals.prefab.gameObject, lasers.prefab.gameObject, cats.prefab, dogs.prefab, monkeys.prefab })
+				prefab.SetActive(false);
 		}
 	}
 }
