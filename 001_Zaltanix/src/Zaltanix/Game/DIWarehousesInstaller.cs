@@ -1,0 +1,24 @@
+using zaltanix.corebase;
+using zaltanix.warehouses;
+using Zaltanix.Core.Game.Base.Warehouses;
+using Zenject;
+
+namespace zaltanix.game
+{
+    /// <summary>
+    /// The warehouses of the player's items, inventories and other players, one of each for the
+    /// scene.
+    /// </summary>
+    public class DIWarehousesInstaller : MonoInstaller<DIWarehousesInstaller>
+    {
+        public override void InstallBindings()
+        {
+            Container.Bind<IWarehouse<Item>>().To<ItemWarehouse>().FromResolve();
+            Container.Bind<ItemWarehouse>().AsSingle().NonLazy();
+            Container.Bind<IWarehouse<Inventory>>().To<InventoryWarehouse>().FromResolve();
+            Container.Bind<InventoryWarehouse>().AsSingle().NonLazy();
+            Container.Bind<IWarehouse<Player>>().To<PlayerWarehouse>().FromResolve();
+            Container.Bind<PlayerWarehouse>().AsSingle().NonLazy();
+        }
+    }
+}
