@@ -6,9 +6,13 @@ using Zaltanix.Frameworks.MVC;
 using zaltanix.game;
 using zaltanix.game.ui;
 using zaltanix.kernel;
-using zaltanix.taskmanager;
 using Zaltanix.Rings.Gameplay;
+using Zaltanix.Rings.RingsCharacter;
+using Zaltanix.Rings.UI;
+using zaltanix.taskmanager;
 using Zaltanix.Test.MVC;
+using zaltanix.ui;
+using Zenject;
 
 namespace Host
 {
@@ -42,10 +46,25 @@ namespace Host
 			splash.popupErrorText.transform.SetParent(splash.popupError.transform, false);
 		}
 
-		/// <summary>Scene 1, the game scene.</summary>
+		/// <summary>Scene 1, the game scene: its installers, and the loading tasks that build the player's world.</summary>
 		public static void GameScene()
 		{
-			Game.CreateSceneContext();
+			Game.CreateSceneContext(typeof(DIWarehousesInstaller), typeof(DIItemInstaller), typeof(DIPlayerInstaller), typeof(DIRingsCharacterInstaller),
+				typeof(DIControllerInstaller), typeof(DIGachaInstaller), typeof(DIItemServiceInstaller), typeof(DIInventoryServiceInstaller), typeof(DICharacterServiceInstaller));
+			Game.Create<PooledByTypeController>("PooledByTypeController");
+			Bind(Game.Create<BuildingConstructorManager>("BuildingConstructorManager"));
+			Bind(Game.Create<BuildingsButtonsWarehouse>("BuildingsButtonsWarehouse"));
+			var manager = Game.Create<TaskManager>("TaskManager");
+			manager.startOnStart = true;
+			Game.CreateChild<TaskInitControllers>(manager, "TaskInitControllers");
+			Game.CreateChild<TaskCreateBuildings>(manager, "TaskCreateBuildings");
+			SceneFiller.Fill(SceneManager.GetActiveScene().GetRootGameObjects());
+		}
+
+		/// <summary>Binds a scene object in the scene's container, as its ZenjectBinding component does.</summary>
+		private static void Bind(Component component)
+		{
+			component.gameObject.AddComponent<ZenjectBinding>().Components = new[] { component };
 		}
 
 		/// <summary>A scene context and the running test, which finds all else in the project context.</summary>

@@ -2,8 +2,6 @@ using zaltanix.coreserver;
 using zaltanix.coreserver.calls;
 using Zenject;
 using zaltanix.corebase;
-using zaltanix.unitygameservices;
-using zaltanix.coregame;
 using Newtonsoft.Json;
 
 public class CallCharacterEvolve:CallBase

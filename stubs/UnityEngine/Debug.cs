@@ -35,3 +35,8 @@ namespace UnityEngine
 		public static void Break() { }
 	}
 }
+
+namespace UnityEngine
+{
+	public enum LogType { Error, Assert, Warning, Log, Exception }
+}
