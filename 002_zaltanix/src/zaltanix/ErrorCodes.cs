@@ -9,6 +9,20 @@ namespace zaltanix
         public const int ResultCallError = 1;
         public const int ClientVersionRequireUpdate = 2;
 
+        public const int BuildingsNone = 200;
+        public const int BuildingsNotFound = 201;
+        public const int BuildingsTemplateNotFound = 202;
+        public const int BuildingsAlreadyExists = 203;
+        public const int BuildingsInvalidLevel = 204;
+        public const int BuildingsMaxLevel = 205;
+        public const int BuildingsAlreadyBuilding = 206;
+        public const int BuildingsNotBuilding = 207;
+        public const int BuildingsBuildNotFinished = 208;
+        public const int BuildingsNotEnoughResources = 209;
+        public const int BuildingsNotEnoughPremium = 210;
+        public const int BuildingsNotProducing = 211;
+        public const int BuildingsAlreadyBoosted = 212;
+
         public const int CharacterNone = 300;
         public const int CharacterInvalidInstanceId = 301;
 
