@@ -75,6 +75,15 @@ namespace GameServer
 				"Progress/Set" => ProgressSet,
 				"User/AllCharacters" => AllCharacters,
 				"Spin/Launch" => SpinLaunch,
+				"BuildingService/Create" => (player, p) => BuildingCreate(player, p, false),
+				"BuildingService/CreateInstantly" => (player, p) => BuildingCreate(player, p, true),
+				"BuildingService/LevelUp" => (player, p) => BuildingLevelUp(player, p, false),
+				"BuildingService/LevelUpInstantly" => (player, p) => BuildingLevelUp(player, p, true),
+				"BuildingService/CancelLevelUp" => BuildingCancelLevelUp,
+				"BuildingService/FinishLevelUp" => (player, p) => BuildingFinishLevelUp(player, p, false),
+				"BuildingService/FinishLevelUpInstantly" => (player, p) => BuildingFinishLevelUp(player, p, true),
+				"BuildingService/Collect" => BuildingCollect,
+				"BuildingService/Boost" => BuildingBoost,
 				_ => null
 			};
 			if (call == null)
@@ -298,7 +307,234 @@ namespace GameServer
 			return new JObject { ["prizes"] = prizes, ["player"] = ResourcesOf(player), ["dynamicData"] = dynamicData };
 		}
 
-		/// <summary>The storage of a resource: the resource_storage, at their level, of the buildings that produce it there, or else the resource's capacity.</summary>
+		/// <summary>Makes a building of a template under the client's id: at level -1 while its level 0 is built, or at level 0 at once for the premium price of that build time too.</summary>
+		private JObject BuildingCreate(Player player, JObject p, bool instantly)
+		{
+			var id = Required(p, "id");
+			var templateId = Required(p, "templateId");
+			var template = _data.Section("buildings")[templateId] as JObject ?? throw new CommandException(202);
+			if (player.Dynamic("buildings")[id] != null)
+			{
+				throw new CommandException(203);
+			}
+			PayBuild(player, template, 0, instantly);
+			var now = Now();
+			var building = new JObject
+			{
+				["id"] = id,
+				["templateId"] = templateId,
+				["level"] = instantly ? 0 : -1,
+				["lastProductionTime"] = instantly ? now : 0,
+				["buildStartTime"] = instantly ? 0 : now,
+				["boostStartTime"] = 0
+			};
+			player.Dynamic("buildings")[id] = building;
+			return BuildingReply(player, building);
+		}
+
+		/// <summary>Pays the next level and starts building it, or, instantly, also pays the premium price of its build time and reaches it.</summary>
+		private JObject BuildingLevelUp(Player player, JObject p, bool instantly)
+		{
+			var building = FindBuilding(player, p);
+			var template = TemplateOf(building);
+			if (Field(building, "buildStartTime") > 0)
+			{
+				throw new CommandException(206);
+			}
+			var level = Field(building, "level") + 1;
+			if (level >= ((template["build_cost_1"] as JArray)?.Count ?? 0))
+			{
+				throw new CommandException(205);
+			}
+			PayBuild(player, template, level, instantly);
+			if (instantly)
+			{
+				building["level"] = level;
+			}
+			else
+			{
+				building["buildStartTime"] = Now();
+			}
+			return BuildingReply(player, building);
+		}
+
+		/// <summary>Stops the running build and gives its cost back; a building still being created is removed.</summary>
+		private JObject BuildingCancelLevelUp(Player player, JObject p)
+		{
+			var building = FindBuilding(player, p);
+			var template = TemplateOf(building);
+			if (Field(building, "buildStartTime") <= 0)
+			{
+				throw new CommandException(207);
+			}
+			var level = Field(building, "level") + 1;
+			player.AddResource((string)template["build_resource_1"][level], (int)template["build_cost_1"][level]);
+			building["buildStartTime"] = 0;
+			if (level == 0)
+			{
+				player.Dynamic("buildings").Remove((string)building["id"]);
+				return new JObject { ["player"] = ResourcesOf(player) };
+			}
+			return BuildingReply(player, building);
+		}
+
+		/// <summary>Ends a running build whose time is up, or, instantly, any running build for the premium price of the time it has left.</summary>
+		private JObject BuildingFinishLevelUp(Player player, JObject p, bool instantly)
+		{
+			var building = FindBuilding(player, p);
+			var template = TemplateOf(building);
+			var start = Field(building, "buildStartTime");
+			if (start <= 0)
+			{
+				throw new CommandException(207);
+			}
+			var now = Now();
+			var level = Field(building, "level") + 1;
+			var remaining = Math.Max(0, start + ByLevel(template["build_time"], level) - now);
+			if (!instantly && remaining > 0)
+			{
+				throw new CommandException(208);
+			}
+			if (instantly)
+			{
+				Pay(player, _data.PremiumResource(), BuildTimePrice(template, level, remaining), 210);
+			}
+			building["buildStartTime"] = 0;
+			building["level"] = level;
+			if (level == 0)
+			{
+				building["lastProductionTime"] = now;
+			}
+			return BuildingReply(player, building);
+		}
+
+		/// <summary>Adds what the building produced since the last collect: resource_production an hour at its level, twice that during its boost, up to the resource's storage; a boost that has run out ends.</summary>
+		private JObject BuildingCollect(Player player, JObject p)
+		{
+			var building = FindBuilding(player, p);
+			var template = TemplateOf(building);
+			var level = Field(building, "level");
+			var rate = level >= 0 ? ByLevel(template["resource_production"], level) : 0;
+			var resource = (string)(template["resource_produced"] as JArray)?.ElementAtOrDefault(level);
+			var amount = 0;
+			if (rate > 0 && resource != null)
+			{
+				var now = Now();
+				var last = Field(building, "lastProductionTime");
+				var boostStart = Field(building, "boostStartTime");
+				var seconds = Math.Max(0, now - last);
+				var boostEnded = false;
+				if (boostStart > 0)
+				{
+					var boostEnd = boostStart + ((int?)template["boost_time"] ?? 0);
+					seconds += Math.Max(0, Math.Min(now, boostEnd) - Math.Max(last, boostStart));
+					boostEnded = boostEnd <= now;
+				}
+				var produced = (long)rate * seconds / 3600;
+				var info = _data.Section("resources")[resource] as JObject ?? new JObject();
+				amount = (int)Math.Max(0, Math.Min(produced, Capacity(player, resource, info) - player.GetResource(resource)));
+				if (produced > 0)
+				{
+					building["lastProductionTime"] = now;
+				}
+				if (boostEnded)
+				{
+					building["boostStartTime"] = 0;
+				}
+				player.AddResource(resource, amount);
+			}
+			var reply = BuildingReply(player, building);
+			reply["productionValue"] = amount;
+			return reply;
+		}
+
+		/// <summary>Doubles the building's production for its boost_time, for the premium price of the production that adds.</summary>
+		private JObject BuildingBoost(Player player, JObject p)
+		{
+			var building = FindBuilding(player, p);
+			var template = TemplateOf(building);
+			var level = Field(building, "level");
+			var rate = level >= 0 ? ByLevel(template["resource_production"], level) : 0;
+			var resource = (string)(template["resource_produced"] as JArray)?.ElementAtOrDefault(level);
+			var boostTime = (int?)template["boost_time"] ?? 0;
+			if (rate <= 0 || resource == null || boostTime <= 0)
+			{
+				throw new CommandException(211);
+			}
+			if (Field(building, "boostStartTime") > 0)
+			{
+				throw new CommandException(212);
+			}
+			Pay(player, _data.PremiumResource(), PremiumPrice(_data.Section("resources")[resource] as JObject, (int)((long)rate * boostTime / 3600)), 210);
+			building["boostStartTime"] = Now();
+			return BuildingReply(player, building);
+		}
+
+		private static JObject FindBuilding(Player player, JObject p)
+		{
+			return player.Dynamic("buildings")[Required(p, "id")] as JObject ?? throw new CommandException(201);
+		}
+
+		private JObject TemplateOf(JObject building)
+		{
+			return _data.Section("buildings")[(string)building["templateId"] ?? string.Empty] as JObject ?? throw new CommandException(202);
+		}
+
+		/// <summary>Takes the cost of building that level and, instantly, the premium price of its whole build time, or fails with 209 or 210 and takes nothing.</summary>
+		private void PayBuild(Player player, JObject template, int level, bool instantly)
+		{
+			var resource = (string)template["build_resource_1"][level];
+			var cost = (int)template["build_cost_1"][level];
+			var premium = _data.PremiumResource();
+			var price = instantly ? BuildTimePrice(template, level, ByLevel(template["build_time"], level)) : 0;
+			if (player.GetResource(resource) < cost)
+			{
+				throw new CommandException(209);
+			}
+			if (price > 0 && player.GetResource(premium) < price + (resource == premium ? cost : 0))
+			{
+				throw new CommandException(210);
+			}
+			Pay(player, resource, cost, 209);
+			Pay(player, premium, price, 210);
+		}
+
+		/// <summary>The premium price of some seconds of building a level: that share (rounded up) of its cost, priced as ConvertResource prices it.</summary>
+		private int BuildTimePrice(JObject template, int level, int seconds)
+		{
+			var buildTime = ByLevel(template["build_time"], level);
+			if (buildTime <= 0 || seconds <= 0)
+			{
+				return 0;
+			}
+			var amount = ((long)(int)template["build_cost_1"][level] * Math.Min(seconds, buildTime) + buildTime - 1) / buildTime;
+			return PremiumPrice(_data.Section("resources")[(string)template["build_resource_1"][level]] as JObject, (int)amount);
+		}
+
+		private static JObject BuildingReply(Player player, JObject building)
+		{
+			var buildings = new JObject { [(string)building["id"]] = building.DeepClone() };
+			return new JObject { ["player"] = ResourcesOf(player), ["dynamicData"] = new JObject { ["buildings"] = buildings } };
+		}
+
+		/// <summary>A number of a building, 0 when it has none.</summary>
+		private static int Field(JObject building, string name)
+		{
+			return (int?)building[name] ?? 0;
+		}
+
+		/// <summary>The entry of a by-level array for that level, 0 past its end.</summary>
+		private static int ByLevel(JToken byLevel, int level)
+		{
+			return byLevel is JArray array && level >= 0 && level < array.Count ? (int)array[level] : 0;
+		}
+
+		private static int Now()
+		{
+			return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		}
+
+		/// <summary>The storage of a resource: the resource_storage, at their level, of the built buildings that produce it there, or else the resource's capacity.</summary>
 		private int Capacity(Player player, string resource, JObject info)
 		{
 			var found = false;
@@ -308,7 +544,7 @@ namespace GameServer
 				var building = property.Value as JObject;
 				var template = _data.Section("buildings")[(string)building?["templateId"] ?? string.Empty] as JObject;
 				var level = (int?)building?["level"] ?? 0;
-				if (template == null || (string)AtLevel(template["resource_produced"], level) != resource)
+				if (template == null || level < 0 || (string)AtLevel(template["resource_produced"], level) != resource)
 				{
 					continue;
 				}
@@ -327,9 +563,18 @@ namespace GameServer
 		/// <summary>Takes the premium price of some units of a resource (rounded up, at least 1), or fails with 41.</summary>
 		private void PayPremium(Player player, JObject resourceInfo, int amount)
 		{
+			Pay(player, _data.PremiumResource(), PremiumPrice(resourceInfo, amount), 41);
+		}
+
+		/// <summary>The premium price of some units of a resource: amount times its premium_price, rounded up, at least 1; 0 for no amount.</summary>
+		private static int PremiumPrice(JObject resourceInfo, int amount)
+		{
+			if (amount <= 0 || resourceInfo == null)
+			{
+				return 0;
+			}
 			var price = (decimal?)resourceInfo["premium_price"] ?? 0m;
-			var cost = (int)Math.Max(1m, Math.Ceiling(amount * price));
-			Pay(player, _data.PremiumResource(), cost, 41);
+			return (int)Math.Max(1m, Math.Ceiling(amount * price));
 		}
 
 		/// <summary>Takes an amount of a resource from the player, or fails with the given code when short.</summary>
