@@ -1,6 +1,7 @@
 // The host's part: what each scene would hold, built when the scene loads.
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using zaltanix.buildings;
 using zaltanix.game;
 using zaltanix.game.ui;
 using zaltanix.kernel;
@@ -44,10 +45,10 @@ namespace Host
 			Game.CreateSceneContext();
 		}
 
-		/// <summary>A scene context and the running test, which finds all else in the project context.</summary>
+		/// <summary>A scene context with the buildings, and the running test, which finds all else in the project context.</summary>
 		public static void TestScene()
 		{
-			Game.CreateSceneContext();
+			Game.CreateSceneContext(typeof(DIRingsBuildingInstaller), typeof(TestWarehousesInstaller));
 			IntegrationTests.AddRunningTest();
 		}
 

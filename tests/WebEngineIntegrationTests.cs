@@ -24,6 +24,7 @@ public class WebEngineIntegrationTests
 	[InlineData(typeof(TestSerializeJson))]
 	[InlineData(typeof(TestDeserializeJson))]
 	[InlineData(typeof(TestPopulateJson))]
+	[InlineData(typeof(TestBuyResourceWithPremium))]
 	public void PassesInItsScene(Type test)
 	{
 		Assert.Equal(TestResultState.Success, IntegrationTests.Run(test));
