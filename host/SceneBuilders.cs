@@ -2,6 +2,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using zaltanix.buildings;
 using Zaltanix.Frameworks.MVC;
 using zaltanix.game;
 using zaltanix.game.ui;
@@ -50,14 +51,16 @@ namespace Host
 		public static void GameScene()
 		{
 			Game.CreateSceneContext(typeof(DIWarehousesInstaller), typeof(DIItemInstaller), typeof(DIPlayerInstaller), typeof(DIRingsCharacterInstaller),
-				typeof(DIControllerInstaller), typeof(DIGachaInstaller), typeof(DIItemServiceInstaller), typeof(DIInventoryServiceInstaller), typeof(DICharacterServiceInstaller));
+				typeof(DIControllerInstaller), typeof(DIRingsBuildingInstaller), typeof(DIGachaInstaller), typeof(DIItemServiceInstaller), typeof(DIInventoryServiceInstaller),
+				typeof(DICharacterServiceInstaller), typeof(DIBuildingServiceInstaller));
 			Game.Create<PooledByTypeController>("PooledByTypeController");
 			Bind(Game.Create<BuildingConstructorManager>("BuildingConstructorManager"));
 			Bind(Game.Create<BuildingsButtonsWarehouse>("BuildingsButtonsWarehouse"));
 			var manager = Game.Create<TaskManager>("TaskManager");
 			manager.startOnStart = true;
 			Game.CreateChild<TaskInitControllers>(manager, "TaskInitControllers");
-			Game.CreateChild<TaskCreateBuildings>(manager, "TaskCreateBuildings");
+			var warehouses = Game.CreateChild<TaskInitWarehouses>(manager, "TaskInitWarehouses");
+			Game.CreateChild<TaskCreateBuildings>(manager, "TaskCreateBuildings").dependencies = new Task[] { warehouses };
 			SceneFiller.Fill(SceneManager.GetActiveScene().GetRootGameObjects());
 		}
 
@@ -67,10 +70,10 @@ namespace Host
 			component.gameObject.AddComponent<ZenjectBinding>().Components = new[] { component };
 		}
 
-		/// <summary>A scene context and the running test, which finds all else in the project context.</summary>
+		/// <summary>A scene context with the buildings, and the running test, which finds all else in the project context.</summary>
 		public static void TestScene()
 		{
-			Game.CreateSceneContext();
+			Game.CreateSceneContext(typeof(DIRingsBuildingInstaller), typeof(DIWarehousesInstaller));
 			IntegrationTests.AddRunningTest();
 		}
 

@@ -1,3 +1,4 @@
+using zaltanix.buildings;
 using zaltanix.corebase;
 using zaltanix.warehouses;
 using Zaltanix.Core.Game.Base.Warehouses;
@@ -6,13 +7,15 @@ using Zenject;
 namespace zaltanix.game
 {
     /// <summary>
-    /// The warehouses of the player's items, inventories and other players, one of each for the
+    /// The warehouses of the player's buildings, items, inventories and other players, one of each for the
     /// scene.
     /// </summary>
     public class DIWarehousesInstaller : MonoInstaller<DIWarehousesInstaller>
     {
         public override void InstallBindings()
         {
+            Container.Bind<IWarehouse<Building>>().To<BuildingWarehouse>().FromResolve();
+            Container.Bind<BuildingWarehouse>().AsSingle().NonLazy();
             Container.Bind<IWarehouse<Item>>().To<ItemWarehouse>().FromResolve();
             Container.Bind<ItemWarehouse>().AsSingle().NonLazy();
             Container.Bind<IWarehouse<Inventory>>().To<InventoryWarehouse>().FromResolve();
