@@ -12,6 +12,7 @@ using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.Rings.UI;
 using zaltanix.taskmanager;
 using Zaltanix.Test.MVC;
+using Zaltanix.Tests.Warehouses;
 using zaltanix.ui;
 using Zenject;
 
@@ -27,6 +28,7 @@ namespace Host
 			SceneManager.RegisterScene("TestWebEngine", TestScene);
 			SceneManager.RegisterScene("TestJson", TestScene);
 			SceneManager.RegisterScene("TestMVC", TestMVC);
+			SceneManager.RegisterScene("TestWarehouses", TestWarehouses);
 		}
 
 		/// <summary>The splash: its screen, and the task manager that logs in and then enters scene 1.</summary>
@@ -75,6 +77,15 @@ namespace Host
 		{
 			Game.CreateSceneContext(typeof(DIRingsBuildingInstaller), typeof(DIWarehousesInstaller));
 			IntegrationTests.AddRunningTest();
+		}
+
+		/// <summary>The warehouse sample: the child-building warehouse, bound as the building warehouse, and the task that looks for it.</summary>
+		public static void TestWarehouses()
+		{
+			Game.CreateSceneContext(typeof(DIChildWarehousesInstaller));
+			var manager = Game.Create<TaskManager>("TaskManager");
+			manager.startOnStart = true;
+			Game.CreateChild<TestChildBuildingWarehouseTask>(manager, "TestChildBuildingWarehouseTask");
 		}
 
 		/// <summary>Two task managers whose tasks' dependencies make an order, for the task-manager tests.</summary>

@@ -84,6 +84,8 @@ namespace GameServer
 				"BuildingService/FinishLevelUpInstantly" => (player, p) => BuildingFinishLevelUp(player, p, true),
 				"BuildingService/Collect" => BuildingCollect,
 				"BuildingService/Boost" => BuildingBoost,
+				"Item/Craft" => ItemCraft,
+				"ItemService/ImproveItem" => ItemImprove,
 				_ => null
 			};
 			if (call == null)
@@ -468,6 +470,57 @@ namespace GameServer
 			Pay(player, _data.PremiumResource(), PremiumPrice(_data.Section("resources")[resource] as JObject, (int)((long)rate * boostTime / 3600)), 210);
 			building["boostStartTime"] = Now();
 			return BuildingReply(player, building);
+		}
+
+		/// <summary>Crafts one item in an inventory from the materials of its recipe there, as a new item of the given id or on the stack of its kind.</summary>
+		private JObject ItemCraft(Player player, JObject p)
+		{
+			var template = _data.Section("items")[Required(p, "item")] as JObject ?? throw new CommandException(60);
+			var inventory = player.Dynamic("inventories")[Required(p, "craft_inventory")] as JObject ?? throw new CommandException(61);
+			var held = ((JArray)inventory["slots"]).Select(slot => player.Dynamic("items")[(string)slot["itemId"]] as JObject).Where(item => item != null).ToList();
+			UseRecipe(template, held);
+			var stack = held.FirstOrDefault(item => (string)item["templateId"] == (string)template["id"]);
+			if (stack != null)
+			{
+				stack["quantity"] = (int)stack["quantity"] + 1;
+			}
+			else
+			{
+				var id = Required(p, "dynamic_id");
+				player.Dynamic("items")[id] = new JObject { ["id"] = id, ["templateId"] = template["id"], ["quantity"] = 1, ["level"] = 0 };
+				var slots = (JArray)inventory["slots"];
+				slots.Add(new JObject { ["position"] = slots.Select(slot => (int)slot["position"]).DefaultIfEmpty(-1).Max() + 1, ["itemId"] = id });
+			}
+			return new JObject { ["dynamicData"] = new JObject { ["items"] = player.Dynamic("items").DeepClone() } };
+		}
+
+		/// <summary>Raises an item one level for the materials of its recipe, taken from any of the player's items.</summary>
+		private JObject ItemImprove(Player player, JObject p)
+		{
+			var item = player.Dynamic("items")[Required(p, "Id")] as JObject ?? throw new CommandException(62);
+			var template = _data.Section("items")[(string)item["templateId"]] as JObject ?? throw new CommandException(60);
+			UseRecipe(template, player.Dynamic("items").Properties().Select(entry => (JObject)entry.Value).ToList());
+			item["level"] = ((int?)item["level"] ?? 0) + 1;
+			return new JObject { ["dynamicData"] = new JObject { ["items"] = player.Dynamic("items").DeepClone() } };
+		}
+
+		/// <summary>Takes a recipe's materials from the items given, or fails with 63 when one is short or the item is a raw material.</summary>
+		private static void UseRecipe(JObject template, List<JObject> items)
+		{
+			var materials = template["CraftingMaterials"]?.ToObject<string[]>() ?? new string[0];
+			var amounts = template["CraftingAmount"]?.ToObject<int[]>() ?? new int[0];
+			var sources = materials.Select(material => items.FirstOrDefault(item => (string)item["templateId"] == material)).ToList();
+			for (int i = 0; i < materials.Length; i++)
+			{
+				if (sources[i] == null || (int)sources[i]["quantity"] < amounts[i])
+				{
+					throw new CommandException(63);
+				}
+			}
+			for (int i = 0; i < materials.Length; i++)
+			{
+				sources[i]["quantity"] = (int)sources[i]["quantity"] - amounts[i];
+			}
 		}
 
 		private static JObject FindBuilding(Player player, JObject p)
