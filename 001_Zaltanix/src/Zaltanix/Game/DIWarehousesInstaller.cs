@@ -2,6 +2,7 @@ using zaltanix.buildings;
 using zaltanix.corebase;
 using zaltanix.warehouses;
 using Zaltanix.Core.Game.Base.Warehouses;
+using Zaltanix.Rings.Inventories;
 using Zenject;
 
 namespace zaltanix.game
@@ -18,8 +19,9 @@ namespace zaltanix.game
             Container.Bind<BuildingWarehouse>().AsSingle().NonLazy();
             Container.Bind<IWarehouse<Item>>().To<ItemWarehouse>().FromResolve();
             Container.Bind<ItemWarehouse>().AsSingle().NonLazy();
-            Container.Bind<IWarehouse<Inventory>>().To<InventoryWarehouse>().FromResolve();
-            Container.Bind<InventoryWarehouse>().AsSingle().NonLazy();
+            Container.Bind<IWarehouse<Inventory>>().To<RingsInventoryWarehouse>().FromResolve();
+            Container.Bind<InventoryWarehouse>().To<RingsInventoryWarehouse>().FromResolve();
+            Container.Bind<RingsInventoryWarehouse>().AsSingle().NonLazy();
             Container.Bind<IWarehouse<Player>>().To<PlayerWarehouse>().FromResolve();
             Container.Bind<PlayerWarehouse>().AsSingle().NonLazy();
         }
