@@ -1,12 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
 
 namespace Zaltanix.Frameworks.MVC
 {
     /// <summary>
-    /// Shows models of one type in views cloned from the prefab. A freed view is cleaned, hidden and
-    /// handed out again by the next Show before another clone is made.
+    /// Shows models of one type in views cloned from the prefab, reusing the freed ones.
     /// </summary>
     public class PooledController<TModel, TView> : MonoBehaviour where TModel : IModel where TView : View<TModel>
     {
@@ -15,18 +13,15 @@ namespace Zaltanix.Frameworks.MVC
         [Inject]
         private DiContainer _container;
 
-        private List<TView> _used;
-        private List<TView> _free;
+        private ViewPool<TView> _pool;
 
         /// <summary>
         /// Makes the pool ready; calling it again keeps the views it already has.
         /// </summary>
         public void Initialize()
         {
-            if (_used != null)
-                return;
-            _used = new List<TView>();
-            _free = new List<TView>();
+            if (_pool == null)
+                _pool = new ViewPool<TView>();
         }
 
         /// <summary>
@@ -34,38 +29,17 @@ namespace Zaltanix.Frameworks.MVC
         /// </summary>
         public TView Show(TModel model)
         {
-            TView view;
-            if (_free.Count > 0)
-            {
-                view = _free[_free.Count - 1];
-                _free.RemoveAt(_free.Count - 1);
-            }
-            else
-            {
-                view = _container.InstantiatePrefabForComponent<TView>(prefab, transform);
-            }
-            _used.Add(view);
-            view.gameObject.SetActive(true);
-            ((IUpdatableView)view).UpdateView(model);
-            return view;
+            return _pool.Show(model, () => _container.InstantiatePrefabForComponent<TView>(prefab, transform));
         }
 
-        /// <summary>
-        /// Takes the view back; a view this pool does not have in use is left alone.
-        /// </summary>
         public void FreeView(TView view)
         {
-            if (!_used.Remove(view))
-                return;
-            view.Clean();
-            view.gameObject.SetActive(false);
-            _free.Add(view);
+            _pool.Free(view);
         }
 
         public void FreeAll()
         {
-            foreach (TView view in _used.ToArray())
-                FreeView(view);
+            _pool.FreeAll();
         }
     }
 }
