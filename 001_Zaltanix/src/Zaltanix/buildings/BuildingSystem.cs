@@ -108,15 +108,11 @@ namespace zaltanix.buildings
         /// </summary>
         public int FinishBuild(string id)
         {
-            UpdateTime();
-            Building building = _warehouse.Find(id);
-            if (building == null)
+            Building building;
+            int error = FindRunningBuild(id, out building);
+            if (error != BuildingsNone)
             {
-                return BuildingsNotFound;
-            }
-            if (!building.IsBuilding)
-            {
-                return BuildingsNotBuilding;
+                return error;
             }
             if (CalculateBuildRemainingTime(id, building.Level) > 0)
             {
@@ -181,15 +177,11 @@ namespace zaltanix.buildings
         /// </summary>
         public int CancelBuild(string id)
         {
-            UpdateTime();
-            Building building = _warehouse.Find(id);
-            if (building == null)
+            Building building;
+            int error = FindRunningBuild(id, out building);
+            if (error != BuildingsNone)
             {
-                return BuildingsNotFound;
-            }
-            if (!building.IsBuilding)
-            {
-                return BuildingsNotBuilding;
+                return error;
             }
             int level = building.Level + 1;
             _userController.AddResourceAmount(building.StaticModel.build_resource_1[level], building.StaticModel.build_cost_1[level]);
@@ -209,15 +201,11 @@ namespace zaltanix.buildings
         /// </summary>
         public int FinishBuildInstantly(string id)
         {
-            UpdateTime();
-            Building building = _warehouse.Find(id);
-            if (building == null)
+            Building building;
+            int error = FindRunningBuild(id, out building);
+            if (error != BuildingsNone)
             {
-                return BuildingsNotFound;
-            }
-            if (!building.IsBuilding)
-            {
-                return BuildingsNotBuilding;
+                return error;
             }
             int price = GetBuildTimePrice(building.StaticModel, building.Level + 1, CalculateBuildRemainingTime(id, building.Level));
             if (price > _userController.GetResourceAmount(_premiumResourceId))
@@ -278,9 +266,8 @@ namespace zaltanix.buildings
         /// </summary>
         public int BoostProduction(string id)
         {
-            UpdateTime();
-            Building building = _warehouse.Find(id);
-            if (building == null)
+            Building building;
+            if (!FindBuilding(id, out building))
             {
                 return BuildingsNotFound;
             }
@@ -396,9 +383,8 @@ namespace zaltanix.buildings
 
         private int Build(string id, int level, bool instantly)
         {
-            UpdateTime();
-            Building building = _warehouse.Find(id);
-            if (building == null)
+            Building building;
+            if (!FindBuilding(id, out building))
             {
                 return BuildingsNotFound;
             }
@@ -436,6 +422,29 @@ namespace zaltanix.buildings
         /// Takes the cost of building that level and, done instantly, the premium price of its
         /// whole build time, if the player has both.
         /// </summary>
+        /// <summary>
+        /// Reads the clock and finds the building; false when there is none of that id.
+        /// </summary>
+        private bool FindBuilding(string id, out Building building)
+        {
+            UpdateTime();
+            building = _warehouse.Find(id);
+            return building != null;
+        }
+
+        /// <summary>
+        /// Finds a building with a build running: BuildingsNotFound or BuildingsNotBuilding when
+        /// there is none, else BuildingsNone.
+        /// </summary>
+        private int FindRunningBuild(string id, out Building building)
+        {
+            if (!FindBuilding(id, out building))
+            {
+                return BuildingsNotFound;
+            }
+            return building.IsBuilding ? BuildingsNone : BuildingsNotBuilding;
+        }
+
         private int PayBuild(BuildingStaticModel template, int level, bool instantly)
         {
             string resource = template.build_resource_1[level];
