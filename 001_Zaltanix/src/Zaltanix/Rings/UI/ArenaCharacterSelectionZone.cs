@@ -13,7 +13,6 @@ using zaltanix.coreserver.calls.battle.dtos;
 using zaltanix.coreserver.calls.character.dtos;
 using zaltanix.coreserver.calls.formation.dtos;
 using Zaltanix.UI.Widgets;
-using Doozy.Engine;
 using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;

@@ -1,0 +1,49 @@
+// Stand-in for DoozyUI's UIElement: shows and hides its object and raises the in/out animation events.
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace DoozyUI
+{
+	/// <summary>
+	/// A named piece of UI. No animation is played: showing activates the object and raises the in
+	/// events at once; hiding raises the out events and, if disableWhenHidden, deactivates it.
+	/// </summary>
+	public class UIElement : MonoBehaviour
+	{
+		public string elementName = "";
+		public bool disableWhenHidden = true;
+
+		public bool useInAnimationsStartEvents;
+		public bool useInAnimationsFinishEvents;
+		public bool useOutAnimationsStartEvents;
+		public bool useOutAnimationsFinishEvents;
+
+		public UnityEvent onInAnimationsStart = new UnityEvent();
+		public UnityEvent onInAnimationsFinish = new UnityEvent();
+		public UnityEvent onOutAnimationsStart = new UnityEvent();
+		public UnityEvent onOutAnimationsFinish = new UnityEvent();
+
+		public void Show() { Show(false); }
+
+		public void Show(bool instantAction)
+		{
+			gameObject.SetActive(true);
+			if (useInAnimationsStartEvents)
+				onInAnimationsStart.Invoke();
+			if (useInAnimationsFinishEvents)
+				onInAnimationsFinish.Invoke();
+		}
+
+		public void Hide() { Hide(false); }
+
+		public void Hide(bool instantAction)
+		{
+			if (useOutAnimationsStartEvents)
+				onOutAnimationsStart.Invoke();
+			if (useOutAnimationsFinishEvents)
+				onOutAnimationsFinish.Invoke();
+			if (disableWhenHidden)
+				gameObject.SetActive(false);
+		}
+	}
+}
