@@ -1,4 +1,4 @@
-// Stand-in for TextMesh Pro's text components: they hold their text.
+// Stand-in for TextMesh Pro's text components: they hold their text and colour gradient.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,6 +9,8 @@ namespace TMPro
 		[SerializeField] private string _text = "";
 
 		public virtual string text { get { return _text; } set { _text = value ?? ""; } }
+
+		[SerializeField] public TMP_ColorGradient colorGradientPreset;
 
 		public void SetText(string value) { text = value; }
 	}

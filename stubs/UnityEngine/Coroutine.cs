@@ -17,6 +17,7 @@ namespace UnityEngine
 
 		internal MonoBehaviour Owner { get; }
 		internal IEnumerator Root { get; }
+		internal string MethodName { get; set; }
 		internal bool Done { get; private set; }
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)

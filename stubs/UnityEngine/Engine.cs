@@ -158,6 +158,11 @@ namespace UnityEngine
 				c.Stop();
 		}
 
+		internal static void StopCoroutine(MonoBehaviour owner, string methodName)
+		{
+			_coroutines.FirstOrDefault(c => c.Owner == owner && c.MethodName == methodName && !c.Done)?.Stop();
+		}
+
 		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in _coroutines.Where(c => c.Owner == owner).ToList())

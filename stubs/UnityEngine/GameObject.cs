@@ -119,6 +119,11 @@ namespace UnityEngine
 			return Subtree().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).ToArray();
 		}
 
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+		{
+			return Subtree().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.Components.Where(c => type.IsInstanceOfType(c) && !c._destroyed)).ToArray();
+		}
+
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = transform; t != null; t = t.parent)

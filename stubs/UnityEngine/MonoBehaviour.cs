@@ -13,12 +13,17 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
-			return StartCoroutine((IEnumerator)CallByName(methodName, value));
+			Coroutine c = StartCoroutine((IEnumerator)CallByName(methodName, value));
+			c.MethodName = methodName;
+			return c;
 		}
 
 		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
 
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
+
+		/// <summary>Stops the first running coroutine started by that method name.</summary>
+		public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, methodName); }
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 

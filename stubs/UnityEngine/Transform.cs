@@ -129,6 +129,8 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
+		public enum Axis { Horizontal }
+
 		public Vector2 anchoredPosition;
 		public Vector2 sizeDelta;
 		public Vector2 anchorMin;
@@ -136,5 +138,8 @@ namespace UnityEngine
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+
+		/// <summary>Sets the width (the one axis there is) to size.</summary>
+		public void SetSizeWithCurrentAnchors(Axis axis, float size) { sizeDelta = new Vector2(size, sizeDelta.y); }
 	}
 }
