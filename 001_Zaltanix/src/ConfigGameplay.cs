@@ -7,8 +7,6 @@ using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.Rings.Config;
 using Zaltanix.RPG.Stats;
 using Zaltanix.Rings.RPG;
-using Core.DomainObject;
-using Zaltanix.RPG.StatusEffect;
 using Zenject;
 
 public static class ConfigGameplay
