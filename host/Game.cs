@@ -9,6 +9,7 @@ using zaltanix.coreserver.engine;
 using zaltanix.game;
 using zaltanix.kernel;
 using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Config;
 using Zenject;
 
 namespace Host
@@ -60,7 +61,9 @@ namespace Host
 			serverInstaller.settings.signKey = GameServer.Server.SignKey;
 			context.Installers.Add(kernelInstaller);
 			context.Installers.Add(serverInstaller);
-			context.Installers.Add(go.AddComponent<DIRingsGameDataInstaller>());
+			var dataInstaller = go.AddComponent<DIRingsGameDataInstaller>();
+			dataInstaller.ringsGameConfig = ScriptableObject.CreateInstance<RingsGameConfig>();
+			context.Installers.Add(dataInstaller);
 			go.SetActive(true);
 			return context;
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zenject;
-using Zaltanix.Rings.RingsCharacter.DataStorage;
 
 /// <summary>
 /// Destroys its own GameObject lifeTime seconds after Start.

@@ -1,17 +1,22 @@
 using zaltanix.corebase;
 using zaltanix.corebase.user;
+using Zaltanix.Rings.Config;
 using Zenject;
 
 namespace Zaltanix.Rings.Base
 {
 	/// <summary>
 	/// Binds the Rings game models and the local user, so that both the plain interfaces and the
-	/// Rings types reach the same shared objects.
+	/// Rings types reach the same shared objects, and the Rings game's settings.
 	/// </summary>
 	public class DIRingsGameDataInstaller : MonoInstaller
 	{
+		public RingsGameConfig ringsGameConfig;
+
 		public override void InstallBindings()
 		{
+			Container.Bind<RingsGameConfig>().FromInstance(ringsGameConfig);
+
 			Container.Bind<IGameStaticModel>().To<RingsGameStaticModel>().FromResolve();
 			Container.Bind<RingsGameStaticModel>().AsSingle().NonLazy();
 
