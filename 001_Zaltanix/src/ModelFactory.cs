@@ -4,7 +4,6 @@ using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.Battle;
 using zaltanix.corebase;
 using Zaltanix.RPG;
-using Zaltanix.RPG.Characters;
 using Zaltanix.Rings.RPG;
 using Zaltanix.RPG.Stats;
 using Zaltanix.Rings.RingsCharacter;
@@ -12,9 +11,7 @@ using UnityEngine;
 using Zenject;
 using static Zaltanix.Rings.Gameplay.Effect.EffectModel;
 using Zaltanix.Kernel;
-using Zaltanix.RPG.Items;
 using Zaltanix.Rings.Items;
-using Zaltanix.Rings.Gameplay.Card;
 
 public class ModelFactory
 {

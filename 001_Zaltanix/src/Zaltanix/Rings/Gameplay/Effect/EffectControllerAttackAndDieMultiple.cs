@@ -171,7 +171,7 @@ namespace Zaltanix.Rings.Gameplay.Effect
                 }
 
                 SkillResultIsCritical critical = (jP.critical == true) ?
-                                                                        SkillResultIsCritical.CRITIAL :
+                                                                        SkillResultIsCritical.CRITICAL :
                                                                         SkillResultIsCritical.REGULAR;
 
                 SkillResultSuccess success = GetRandomResultSuccess(parameters.probability);

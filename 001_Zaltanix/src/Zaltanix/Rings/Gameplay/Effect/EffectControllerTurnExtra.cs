@@ -2,8 +2,6 @@ using Zaltanix.Core.Game.Utils.ExtensionMethods;
 using Zaltanix.Messaging;
 using Zaltanix.RPG.Stats;
 using Zaltanix.Rings.Battle;
-using Zaltanix.Rings.Commands.NetworkCommands;
-using Zaltanix.Rings.Commands.NetworkCommands.Schemas;
 using Zaltanix.Rings.Config;
 using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.RingsCharacter;

@@ -3,7 +3,6 @@ using Zaltanix.Rings.RingsCharacter;
 using System.Collections.Generic;
 using Zenject;
 using Zaltanix.Kernel;
-using Zaltanix.Rings.Helpers;
 using System;
 using Zaltanix.Rings.Gameplay.Effect;
 using UnityEngine;

@@ -38,7 +38,7 @@ namespace Zaltanix.Rings.Gameplay.Skill
 		private SkillTriggerType triggerType;
 		private int cooldown;
 		/// <summary>
-		/// Skills start as passive; only an ATTACK trigger makes them active.
+		/// Skills start as passive; only a SKILL trigger makes them active.
 		/// </summary>
 		private bool isPassiveSkill = true;
 		/// <summary>
@@ -55,7 +55,7 @@ namespace Zaltanix.Rings.Gameplay.Skill
 			triggerType = (SkillTriggerType)Enum.Parse(typeof(SkillTriggerType), template.trigger, true);
 			cooldown = 0;
 			this.effectControllerFactory = effectControllerFactory;
-			if (triggerType == SkillTriggerType.ATTACK)
+			if (triggerType == SkillTriggerType.SKILL)
 				isPassiveSkill = false;
 			try
 			{
