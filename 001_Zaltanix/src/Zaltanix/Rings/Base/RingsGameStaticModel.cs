@@ -1,12 +1,15 @@
+using System.Collections.Generic;
 using zaltanix.buildings;
 using zaltanix.corebase;
 using zaltanix.resources;
+using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.RingsCharacter;
 
 namespace Zaltanix.Rings.Base
 {
 	/// <summary>
-	/// The game's static data, with the Rings character templates.
+	/// The game's static data, with the Rings character templates, the zones' levels and temples,
+	/// and the battle level areas registered for the battle scene.
 	/// </summary>
 	public class RingsGameStaticModel : GameStaticModel<
 		InAppStaticModel,
@@ -21,5 +24,76 @@ namespace Zaltanix.Rings.Base
 		GachaSpinStaticModel,
 		BundleModel>
 	{
+		public enum DIFFICULT_TYPE
+		{
+			EASY,
+			MEDIUM,
+			HARD
+		}
+
+		public Dictionary<string, ZoneLevelModel> zoneLevels = new Dictionary<string, ZoneLevelModel>();
+		public Dictionary<string, TempleStaticModel> temples = new Dictionary<string, TempleStaticModel>();
+		private Dictionary<string, LevelAreaStaticModel> levelAreas = new Dictionary<string, LevelAreaStaticModel>();
+
+		public ZoneLevelModel GetZoneLevelModel(string id)
+		{
+			return zoneLevels[id];
+		}
+
+		/// <summary>
+		/// The ids of the zone's levels at that difficulty, in the data's order.
+		/// </summary>
+		public List<string> GetZoneLevelModelKeysByZoneAndDifficult(string zone, DIFFICULT_TYPE difficult)
+		{
+			var keys = new List<string>();
+			foreach (var level in zoneLevels.Values)
+			{
+				if (level.zone == zone && level.difficult == difficult)
+				{
+					keys.Add(level.id);
+				}
+			}
+			return keys;
+		}
+
+		/// <summary>
+		/// The zones that have levels, chapters and temples alike, in the order of their first
+		/// level.
+		/// </summary>
+		public List<string> GetZoneModelKeys()
+		{
+			var keys = new List<string>();
+			foreach (var level in zoneLevels.Values)
+			{
+				if (!keys.Contains(level.zone))
+				{
+					keys.Add(level.zone);
+				}
+			}
+			return keys;
+		}
+
+		public int GetZoneModelCount()
+		{
+			return GetZoneModelKeys().Count;
+		}
+
+		public TempleStaticModel GetTempleById(string id)
+		{
+			return temples[id];
+		}
+
+		public LevelAreaStaticModel GetLevelAreaStaticModelById(string id)
+		{
+			return levelAreas[id];
+		}
+
+		/// <summary>
+		/// Registers a level area, replacing any with the same id.
+		/// </summary>
+		public void AddLevelAreaStaticModel(string id, LevelAreaStaticModel levelArea)
+		{
+			levelAreas[id] = levelArea;
+		}
 	}
 }

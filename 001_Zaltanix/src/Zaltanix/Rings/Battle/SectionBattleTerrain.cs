@@ -8,8 +8,8 @@ namespace Zaltanix.Rings.Battle
     /// </summary>
     public class SectionBattleTerrain : MonoBehaviour
     {
-        public Camera sectionCamera;
-        public Camera localSkillCamera;
+        public UnityEngine.Camera sectionCamera;
+        public UnityEngine.Camera localSkillCamera;
 
         public Transform localSkillPosition;
         [SerializeField] public List<GameObject> localCharactersPositions = new List<GameObject>();
