@@ -132,7 +132,7 @@ public class VisualSkillProcessor
                 continue;
             }
 
-            if (str.resultType == RESULT_TYPE.HIT)
+            if (str.resultType == SkillResultSuccess.SUCCESS)
             {
                 switch (str.effectType)
                 {
@@ -191,7 +191,7 @@ public class VisualSkillProcessor
     /// </summary>
     public void AttemptToReviveCharacter(string id, SkillResultTarget skillResultTarget)
     {
-        if (skillResultTarget.resultType == RESULT_TYPE.HIT)
+        if (skillResultTarget.resultType == SkillResultSuccess.SUCCESS)
         {
             battleManager.ReviveCharacter(id);
             skillResultTarget.target.CreateBuff(skillResult.fromCharacter, skillResultTarget);

@@ -250,7 +250,7 @@ namespace Zaltanix.Rings.Battle
 			}
 
 			DiContainer diContainer = ProjectContext.Instance.Container;
-			Kernel kernel = diContainer.Resolve<Kernel>();
+			zaltanix.kernel.Kernel kernel = diContainer.Resolve<zaltanix.kernel.Kernel>();
 			SceneModel scene = kernel.settings.GetSceneById(_battleLevelStaticModel.sceneId);
 			kernel.EnterScene(scene);
 		}
@@ -285,7 +285,7 @@ namespace Zaltanix.Rings.Battle
 					c.view.name = c.view.name + "_enemy" + countChar;
 					
 					// In PvE the first enemy of the last wave is drawn 1.5 times larger.
-					if(config.battleType == BattleType.PVE && currentWaveIndex == config.battleWaves.Count - 1 && indexEnemy == 0)
+					if(config.battleType == BattleType.CAMPAING && currentWaveIndex == config.battleWaves.Count - 1 && indexEnemy == 0)
 					{
 						c.view.transform.localScale = c.view.transform.localScale * 1.5f;
 					}
@@ -684,7 +684,7 @@ namespace Zaltanix.Rings.Battle
                 teamById = this.activeCharacters[invoker].Owner.team.teamId;
             }catch(Exception){Debug.Log("A");}
 
-			if (type == EffectTargetType.SELF)
+			if (type == EffectTargetType.OWN)
 			{
 				if (this.activeCharacters.Keys.Contains(invoker))
 				{

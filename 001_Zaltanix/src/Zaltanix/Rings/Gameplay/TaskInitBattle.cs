@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using Zenject;
 using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.Calls.Battle;
-using Zaltanix.Rings.Battle.Wave;
-using Zaltanix.Rings.Menu.Data;
 using Zaltanix.Rings.Calls.Arena;
 
 namespace Zaltanix.Rings.Gameplay

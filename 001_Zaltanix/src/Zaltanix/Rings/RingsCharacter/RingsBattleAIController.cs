@@ -511,7 +511,7 @@ namespace Zaltanix.Rings.RingsCharacter
         {
             if (battleManager != null)
             {
-                if (_typeTarget == EffectTargetType.SELF)
+                if (_typeTarget == EffectTargetType.OWN)
                 {
                     return owner;
                 }

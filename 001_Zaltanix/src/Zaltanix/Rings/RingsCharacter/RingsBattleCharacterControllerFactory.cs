@@ -32,7 +32,7 @@ namespace Zaltanix.Rings.RingsCharacter
             BattlePlayer bPlayer)
         {
             RingsBattleCharacterModel battleCharacter = characterFactory.CreateByCharacterModel(character);
-            RingsBattleCharacterView prefab = RingsCharactersPool._instance.Load(character.Template.view);
+            RingsBattleCharacterView prefab = RingsCharactersPool._instance.Load(character.View);
             prefab.Configure(battleCharacter);
 
             RingsBattleCharacterController controller;
@@ -49,7 +49,7 @@ namespace Zaltanix.Rings.RingsCharacter
         public RingsBattleCharacterController CreateCharacterControllerByID(string ID, BattlePlayer bPlayer, int level) {
             RingsCharacterModel character = characterWarehouse.Find(ID);
             RingsBattleCharacterModel battleCharacter = characterFactory.CreateByID(ID, level);
-            RingsBattleCharacterView prefab = RingsCharactersPool._instance.Load(character.Template.view);
+            RingsBattleCharacterView prefab = RingsCharactersPool._instance.Load(character.View);
             prefab.Configure(battleCharacter);
 
             RingsBattleCharacterController controller;

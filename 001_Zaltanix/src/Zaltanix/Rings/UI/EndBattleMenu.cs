@@ -216,7 +216,7 @@ namespace Zaltanix.Rings.UI
         {
             string title = string.Empty;
             string level = string.Empty;
-            if(battleManager.GetBattleConfig().battleType == BattleType.ADVENTURE)
+            if(battleManager.GetBattleConfig().battleType == BattleType.CAMPAING)
             {
                 // Temple levels get the chapter name only; other levels parse "CHAPTER_..._N" into
                 // chapter and level number.

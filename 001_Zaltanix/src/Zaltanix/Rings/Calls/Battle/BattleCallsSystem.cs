@@ -23,7 +23,7 @@ namespace Zaltanix.Rings.Calls.Battle
             
         }
 
-        public void StartBattle(Rings.Battle.BattleConfig battleConfig, Action SuccessCallback, Action FailureCallback)
+        public void StartBattle(Rings.Battle.BattleConfig battleConfig, Action SuccessCallback = null, Action FailureCallback = null)
         {   
             CallBattleStart battleStart = _callFactory.Create<CallBattleStart>();
             battleStart.level = battleConfig.levelName;
@@ -63,7 +63,7 @@ namespace Zaltanix.Rings.Calls.Battle
         /// Each character's level and xp are read when this method runs, before the server answers.
         /// So the dictionary handed to the success callback holds pre-battle values.
         /// </summary>
-        public void EndBattle(Rings.Battle.BattleConfig battleConfig, Dictionary<string, Rings.Battle.DynamicCharacterPreBattleInfo> enemiesKilled, string level, ConfigGameplay.BATTLE_RESULT result, Action<ConfigGameplay.BATTLE_RESULT,Dictionary<string, Rings.Battle.DynamicCharacterPreBattleInfo>, GachaPrizesModel[]> SuccessCallback, Action FailureCallback)
+        public void EndBattle(Rings.Battle.BattleConfig battleConfig, Dictionary<string, Rings.Battle.DynamicCharacterPreBattleInfo> enemiesKilled, string level, ConfigGameplay.BATTLE_RESULT result, Action<ConfigGameplay.BATTLE_RESULT,Dictionary<string, Rings.Battle.DynamicCharacterPreBattleInfo>, GachaPrizesModel[]> SuccessCallback, Action FailureCallback = null)
         {            
             CallBattleEnd callEnd = _callFactory.Create<CallBattleEnd>();
 
