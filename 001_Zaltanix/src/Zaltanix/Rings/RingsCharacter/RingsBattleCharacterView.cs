@@ -79,8 +79,6 @@ namespace Zaltanix.Rings.RingsCharacter
         public void Disable()
         {
             EasyTouch.On_SimpleTap -= HandleOn_SimpleTap;
-            SetAsFocus(false);
-            StopTurnParticles();
 
             if (_healthBar != null)
             {
