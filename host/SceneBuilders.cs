@@ -27,6 +27,7 @@ namespace Host
 			SceneManager.RegisterScene("TestTasks", TestTasks);
 			SceneManager.RegisterScene("TestWebEngine", TestScene);
 			SceneManager.RegisterScene("TestJson", TestScene);
+			SceneManager.RegisterScene("TestWebEngineRings", TestScene);
 			SceneManager.RegisterScene("TestMVC", TestMVC);
 			SceneManager.RegisterScene("TestWarehouses", TestWarehouses);
 		}

@@ -25,6 +25,7 @@ public class WebEngineIntegrationTests
 	[InlineData(typeof(TestDeserializeJson))]
 	[InlineData(typeof(TestPopulateJson))]
 	[InlineData(typeof(TestBuyResourceWithPremium))]
+	[InlineData(typeof(TestMerchant))]
 	public void PassesInItsScene(Type test)
 	{
 		Assert.Equal(TestResultState.Success, IntegrationTests.Run(test));

@@ -86,6 +86,9 @@ namespace GameServer
 				"BuildingService/Boost" => BuildingBoost,
 				"Item/Craft" => ItemCraft,
 				"ItemService/ImproveItem" => ItemImprove,
+				"Merchant/Buy" => MerchantBuy,
+				"Merchant/Refresh" => MerchantRefresh,
+				"Merchant/Update" => MerchantUpdate,
 				_ => null
 			};
 			if (call == null)
@@ -105,6 +108,10 @@ namespace GameServer
 			data.Merge(_data.NewPlayerData());
 			var player = new Player(data, _data.NewDynamicData());
 			_players[player.IdUser] = player;
+			foreach (var merchant in _data.Section("merchants").Properties())
+			{
+				RefreshShop(player, merchant.Name);
+			}
 			return Sync(player, p);
 		}
 
@@ -277,19 +284,14 @@ namespace GameServer
 				var value = (int?)prize["value"] ?? 0;
 				var items = new JArray();
 				var characters = new JArray();
-				switch (type)
+				var created = Grant(player, type, id, value, changed);
+				if (type == "ITEMS")
 				{
-					case "RESOURCES":
-						player.AddResource(id, value);
-						break;
-					case "ITEMS":
-						items.Add(AddItem(player, id, value));
-						changed.Add("items");
-						break;
-					case "CHARACTERS":
-						characters.Add(AddCharacter(player, id));
-						changed.Add("characters");
-						break;
+					items.Add(created);
+				}
+				else if (type == "CHARACTERS")
+				{
+					characters.Add(created);
 				}
 				prizes.Add(new JObject
 				{
@@ -301,12 +303,92 @@ namespace GameServer
 					["characters_created"] = characters
 				});
 			}
+			return new JObject { ["prizes"] = prizes, ["player"] = ResourcesOf(player), ["dynamicData"] = Changed(player, changed) };
+		}
+
+		/// <summary>Gives the player a prize or a bought item: an amount of a resource, a new stack of items, or a character; returns the id of what it made, if anything; the dynamic sections it changed are added to the set.</summary>
+		private static string Grant(Player player, string type, string id, int value, ISet<string> changed)
+		{
+			switch (type)
+			{
+				case "RESOURCES":
+					player.AddResource(id, value);
+					return null;
+				case "ITEMS":
+					changed.Add("items");
+					return AddItem(player, id, value);
+				case "CHARACTERS":
+					changed.Add("characters");
+					return AddCharacter(player, id);
+			}
+			return null;
+		}
+
+		/// <summary>The named sections of the player's dynamic data, as a reply's "dynamicData".</summary>
+		private static JObject Changed(Player player, IEnumerable<string> names)
+		{
 			var dynamicData = new JObject();
-			foreach (var name in changed)
+			foreach (var name in names)
 			{
 				dynamicData[name] = player.Dynamic(name).DeepClone();
 			}
-			return new JObject { ["prizes"] = prizes, ["player"] = ResourcesOf(player), ["dynamicData"] = dynamicData };
+			return dynamicData;
+		}
+
+		/// <summary>Buys item item_id of a merchant for its price, once between refreshes, and gives it (fails with 600 for no such merchant or item, 601 when bought already, 602 when the price is short).</summary>
+		private JObject MerchantBuy(Player player, JObject p)
+		{
+			var merchantId = Required(p, "merchant_id");
+			var merchant = _data.Section("merchants")[merchantId] as JObject ?? throw new CommandException(600);
+			var index = ((JArray)merchant["item_ids"]).Select(id => (string)id).ToList().IndexOf(Required(p, "item_id"));
+			if (index < 0)
+			{
+				throw new CommandException(600);
+			}
+			var shop = player.Dynamic("merchant_shops")[merchantId] as JObject ?? RefreshShop(player, merchantId);
+			var purchased = (JArray)shop["purchased_items"];
+			var itemId = (string)merchant["item_ids"][index];
+			if (purchased.Any(id => (string)id == itemId))
+			{
+				throw new CommandException(601);
+			}
+			Pay(player, (string)merchant["resource"][index], (int)merchant["price"][index], 602);
+			var changed = new SortedSet<string> { "merchant_shops" };
+			Grant(player, (string)merchant["item_type"][index], (string)merchant["item_data"][index], (int)merchant["amount"][index], changed);
+			purchased.Add(itemId);
+			return new JObject { ["player"] = ResourcesOf(player), ["dynamicData"] = Changed(player, changed) };
+		}
+
+		/// <summary>Clears a merchant's purchases now for its refresh_price of resource_refresh (fails with 600 for no such merchant, 602 when short).</summary>
+		private JObject MerchantRefresh(Player player, JObject p)
+		{
+			var merchantId = Required(p, "merchant_id");
+			var merchant = _data.Section("merchants")[merchantId] as JObject ?? throw new CommandException(600);
+			Pay(player, (string)merchant["resource_refresh"], (int?)merchant["refresh_price"] ?? 0, 602);
+			RefreshShop(player, merchantId);
+			return new JObject { ["player"] = ResourcesOf(player), ["dynamicData"] = Changed(player, new[] { "merchant_shops" }) };
+		}
+
+		/// <summary>Clears the purchases of each merchant whose minutes_to_refresh have passed since its last refresh.</summary>
+		private JObject MerchantUpdate(Player player, JObject p)
+		{
+			foreach (var merchant in _data.Section("merchants").Properties())
+			{
+				var shop = player.Dynamic("merchant_shops")[merchant.Name] as JObject;
+				if (shop == null || (long)shop["last_refresh"] + 60L * ((int?)merchant.Value["minutes_to_refresh"] ?? 0) <= Now())
+				{
+					RefreshShop(player, merchant.Name);
+				}
+			}
+			return new JObject { ["dynamicData"] = Changed(player, new[] { "merchant_shops" }) };
+		}
+
+		/// <summary>Starts a merchant's shop afresh, refreshed now; its purchases are kept as one comma-joined text and sent split at the commas, so none reads as one empty entry.</summary>
+		private static JObject RefreshShop(Player player, string merchantId)
+		{
+			var shop = new JObject { ["purchased_items"] = new JArray(string.Empty.Split(',')), ["last_refresh"] = Now() };
+			player.Dynamic("merchant_shops")[merchantId] = shop;
+			return shop;
 		}
 
 		/// <summary>Makes a building of a template under the client's id: at level -1 while its level 0 is built, or at level 0 at once for the premium price of that build time too.</summary>

@@ -1,13 +1,18 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
 using zaltanix.buildings;
 using zaltanix.corebase;
 using Zaltanix.Core.Game.Base.Model.Progress;
+using Zaltanix.Core.Game.Base.Warehouses;
+using Zaltanix.Rings.Base.Merchant;
 using Zaltanix.Rings.Items;
 using Zaltanix.Rings.RingsCharacter;
+using Zenject;
 
 namespace Zaltanix.Rings.Base
 {
 	/// <summary>
-	/// The player's game data, with the Rings characters and items.
+	/// The player's game data, with the Rings characters and items and the merchants' shops.
 	/// </summary>
 	public class RingsGameDynamicModel : GameDynamicModel<
 		PlayerDynamicModel,
@@ -17,5 +22,36 @@ namespace Zaltanix.Rings.Base
 		InventoryDynamicModel,
 		ProgressDynamicModel>
 	{
+		[JsonProperty(ObjectCreationHandling = ObjectCreationHandling.Replace)]
+		public Dictionary<string, MerchantShopDynamicModel> merchant_shops
+		{
+			get { return _merchantShops; }
+			set { _jsonSystem.PopulateDictionary(_merchantShops, value); }
+		}
+
+		/// <summary>
+		/// The player's shops with their merchants; a shop the server has sent since the last look is
+		/// added here when asked for.
+		/// </summary>
+		[JsonIgnore]
+		public IWarehouse<MerchantShopModel> merchantWarehouse
+		{
+			get
+			{
+				foreach (KeyValuePair<string, MerchantShopDynamicModel> shop in _merchantShops)
+				{
+					if (_merchantWarehouse.Find(shop.Key) == null)
+						_merchantWarehouse.Register(shop.Key, new MerchantShopModel(((RingsGameStaticModel)_gameStaticModel).GetMerchant(shop.Key), shop.Value));
+				}
+				return _merchantWarehouse;
+			}
+		}
+
+		protected Dictionary<string, MerchantShopDynamicModel> _merchantShops = new Dictionary<string, MerchantShopDynamicModel>();
+
+		[Inject]
+		private IGameStaticModel _gameStaticModel;
+
+		private readonly MerchantShopWarehouse _merchantWarehouse = new MerchantShopWarehouse();
 	}
 }

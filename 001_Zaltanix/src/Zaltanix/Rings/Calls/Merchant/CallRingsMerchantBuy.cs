@@ -5,7 +5,6 @@ using zaltanix.corebase.user;
 using zaltanix.coreserver;
 using zaltanix.coreserver.calls;
 using zaltanix.coreserver.calls.gachas;
-using Zaltanix.ExtSigall;
 using Zaltanix.Kernel;
 using Zaltanix.Rings.Base;
 using Zenject;
