@@ -30,18 +30,7 @@ public class BuildingSystemTests
 	/// <summary>Registers a player and loads the test scene; its warehouse gets the player's buildings as TaskInitWarehouses gives them.</summary>
 	private void Start()
 	{
-		Engine.Reset();
-		Game.CreateProjectContext();
-		SceneBuilders.Register();
-		SceneManager.LoadScene("TestWebEngine");
-		Engine.Frame();
-		var register = Project.Resolve<CallUserRegister>();
-		register.device = "BUILDING TEST DEVICE";
-		bool registered = false;
-		register.Call(c => registered = true);
-		Assert.True(Engine.RunUntil(() => registered, 3f));
-
-		DiContainer scene = Object.FindObjectOfType<SceneContext>().Container;
+		DiContainer scene = TestPlayer.Register("TestWebEngine", "BUILDING TEST DEVICE");
 		_dynamic = scene.Resolve<IGameDynamicModel>("localplayer");
 		var staticModel = scene.Resolve<IGameStaticModel>();
 		var warehouse = scene.Resolve<IWarehouse<Building>>();

@@ -5,6 +5,7 @@ using zaltanix.coreserver.calls.inapp;
 using zaltanix.coreserver.calls.user;
 using zaltanix.coreserver.controllers;
 using zaltanix.coreserver.engine;
+using zaltanix.inapp;
 using zaltanix.security;
 using Zaltanix.Core.Analytics;
 using Zenject;
@@ -13,7 +14,7 @@ namespace zaltanix.coreserver
 {
     /// <summary>
     /// Project-wide bindings of the server layer: the engine that sends the calls, the calls the
-    /// game resolves by type, and the local user's controller and view.
+    /// game resolves by type, the local user's controller and view, and the store purchases.
     /// </summary>
     public class DICoreServerInstaller : MonoInstaller
     {
@@ -34,6 +35,9 @@ namespace zaltanix.coreserver
             Container.Bind<CallFactory>().AsSingle();
             Container.Bind<UserController>().AsSingle();
             Container.Bind<UserView>().WithId("localUserView").AsSingle();
+            Container.Bind<INativeInAppSystem>().To<NativeInAppSystem>().AsSingle();
+            Container.Bind<IInAppSystem>().To<InAppSystem>().AsSingle();
+            Container.Bind<IInGameSystem>().To<InGameSystem>().AsSingle();
 
             // Each resolve gives a new call, since a call keeps its parameters and reply.
             Container.Bind<CallEcho>();
