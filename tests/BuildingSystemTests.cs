@@ -2,14 +2,12 @@ using System.Collections.Generic;
 using System.Threading;
 using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Zaltanix.Core.Game.Base.Warehouses;
 using Zaltanix.Messaging;
 using zaltanix.buildings;
 using zaltanix.corebase;
 using zaltanix.corebase.user;
-using zaltanix.coreserver.calls.user;
 using Zenject;
 using static zaltanix.ErrorCodes;
 

@@ -1,10 +1,8 @@
 using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using zaltanix.corebase;
 using zaltanix.corebase.user;
-using zaltanix.coreserver.calls.user;
 using zaltanix.inapp;
 using Zenject;
 
