@@ -23,7 +23,7 @@ public class GameSceneTests
 
 		Assert.True(UnityEngine.Object.FindObjectOfType<TaskManager>().bootCompleted);
 		Assert.Equal("gold_mine", scene.Resolve<IWarehouse<Building>>().Find("GOLD").TemplateId);
-		RingsCharacterModel valkyrie = scene.Resolve<IWarehouse<RingsCharacterModel>>().Find("c1");
+		RingsCharacterModel valkyrie = scene.Resolve<IWarehouse<RingsCharacterModel>>().Find("VALKYRIA_N");
 		Assert.Equal(ELEMENT_TYPE.NATURE, valkyrie.ElementType);
 		Assert.NotNull(scene.Resolve<IWarehouse<RingsCharacterModel>>().Find("MAIN_PLAYER"));
 		Assert.Equal(5, scene.Resolve<IWarehouse<Item>>().Find("i1").Quantity);

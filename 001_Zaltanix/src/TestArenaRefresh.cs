@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.Calls.Arena;
-using Zaltanix.Rings.Classic.Application;
-using Zaltanix.Rings.Classic.Events;
-using ClassicRings.Application.Utils;
 using zaltanix;
 using zaltanix.buildings;
 using zaltanix.corebase;
@@ -20,10 +17,6 @@ using zaltanix.ui;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
-using Zaltanix.Rings.Controllers.Commands.World;
-using Zaltanix.Rings.Controllers.Events;
-using Zaltanix.Rings.Controllers.Events.Rings;
-using Zaltanix.Rings.Controllers.Events.World;
 using Zenject;
 
 [IntegrationTest.DynamicTest("TestWebEngineRings")]

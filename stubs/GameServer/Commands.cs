@@ -89,6 +89,11 @@ namespace GameServer
 				"Merchant/Buy" => MerchantBuy,
 				"Merchant/Refresh" => MerchantRefresh,
 				"Merchant/Update" => MerchantUpdate,
+				"Arena/SetDefense" => ArenaSetDefense,
+				"Arena/RefreshRivals" => ArenaRefreshRivals,
+				"Arena/PrepareBattle" => ArenaPrepareBattle,
+				"Arena/StartBattle" => ArenaStartBattle,
+				"Arena/EndBattle" => ArenaEndBattle,
 				_ => null
 			};
 			if (call == null)
@@ -143,7 +148,7 @@ namespace GameServer
 				["session"] = session,
 				["server_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
 				["player"] = player.Data.DeepClone(),
-				["dynamicData"] = player.DynamicData.DeepClone(),
+				["dynamicData"] = DynamicReply(player, player.DynamicData.Properties().Select(section => section.Name).Append("global_ranking")),
 				["gameData"] = gameData
 			};
 		}
@@ -275,9 +280,16 @@ namespace GameServer
 				throw new CommandException(502);
 			}
 			Pay(player, (string)spin["resource"], (int?)spin["amount"] ?? 0, 503);
-			var prizes = new JArray();
 			var changed = new SortedSet<string>();
-			foreach (var prize in (spin["prizes"] as JArray ?? new JArray()).OfType<JObject>())
+			var prizes = GivePrizes(player, spin["prizes"], changed);
+			return new JObject { ["prizes"] = prizes, ["player"] = ResourcesOf(player), ["dynamicData"] = Changed(player, changed) };
+		}
+
+		/// <summary>Gives the player each prize of a list ({type, json, value, highlight}); returns them as the client reads prizes, with what each made.</summary>
+		private static JArray GivePrizes(Player player, JToken list, ISet<string> changed)
+		{
+			var prizes = new JArray();
+			foreach (var prize in (list as JArray ?? new JArray()).OfType<JObject>())
 			{
 				var type = (string)prize["type"];
 				var id = (string)prize["json"];
@@ -303,7 +315,7 @@ namespace GameServer
 					["characters_created"] = characters
 				});
 			}
-			return new JObject { ["prizes"] = prizes, ["player"] = ResourcesOf(player), ["dynamicData"] = Changed(player, changed) };
+			return prizes;
 		}
 
 		/// <summary>Gives the player a prize or a bought item: an amount of a resource, a new stack of items, or a character; returns the id of what it made, if anything; the dynamic sections it changed are added to the set.</summary>
@@ -381,6 +393,130 @@ namespace GameServer
 				}
 			}
 			return new JObject { ["dynamicData"] = Changed(player, new[] { "merchant_shops" }) };
+		}
+
+		/// <summary>Makes the player's characters of the given ids (comma-joined) the arena defense (fails with 700 for one the player lacks).</summary>
+		private JObject ArenaSetDefense(Player player, JObject p)
+		{
+			var characters = new JArray();
+			foreach (var id in Required(p, "characters").Split(','))
+			{
+				var character = player.Dynamic("characters")[id] as JObject ?? throw new CommandException(700);
+				var template = _data.Section("characters")[(string)character["templateId"] ?? string.Empty] as JObject ?? throw new CommandException(700);
+				characters.Add(new JObject { ["staticId"] = template["id"], ["dynamicId"] = id, ["level"] = (int?)character["level"] ?? 0, ["rarity"] = (int?)template["rarity"] ?? 0 });
+			}
+			player.Data["arena_defense"] = new JObject
+			{
+				["id"] = player.IdUser,
+				["nick"] = player.Nick,
+				["avatar"] = player.Data["avatar_character"],
+				["elo"] = player.Data["elo"],
+				["level"] = (int?)player.DynamicData["main_player"]?["level"] ?? 0,
+				["defeated"] = false,
+				["characters"] = characters
+			};
+			return new JObject { ["player"] = new JObject { ["arena_defense"] = player.Data["arena_defense"].DeepClone() }, ["dynamicData"] = DynamicReply(player, new[] { "global_ranking" }) };
+		}
+
+		/// <summary>Draws new rivals, up to rivals_count, from the built-in ones and the other players' defenses.</summary>
+		private JObject ArenaRefreshRivals(Player player, JObject p)
+		{
+			var rivals = Defenses().Where(rival => (string)rival["id"] != player.IdUser).OrderBy(rival => _random.Next()).Take((int?)_data.Arena["rivals_count"] ?? 0);
+			player.DynamicData["arena"] = new JObject
+			{
+				["rivals"] = new JArray(rivals),
+				["last_refresh_time"] = Now(),
+				["RefreshTime"] = _data.Arena["refresh_minutes"]
+			};
+			return new JObject { ["dynamicData"] = DynamicReply(player, new[] { "arena" }) };
+		}
+
+		/// <summary>A rival's defending characters, as the characters of a game model of its own.</summary>
+		private JObject ArenaPrepareBattle(Player player, JObject p)
+		{
+			var characters = new JObject();
+			foreach (var character in ((JArray)FindRival(player, p)["characters"]).OfType<JObject>())
+			{
+				var id = (string)character["dynamicId"];
+				characters[id] = new JObject { ["id"] = id, ["templateId"] = character["staticId"], ["level"] = character["level"] };
+			}
+			return new JObject { ["rival"] = new JObject { ["characters"] = characters } };
+		}
+
+		/// <summary>Starts the battle against a rival not yet defeated, for ticket_price of ticket_resource (fails with 701 for no such rival, 702 when short).</summary>
+		private JObject ArenaStartBattle(Player player, JObject p)
+		{
+			var rival = FindRival(player, p);
+			if ((bool?)rival["defeated"] == true)
+			{
+				throw new CommandException(701);
+			}
+			Pay(player, (string)_data.Arena["ticket_resource"], (int?)_data.Arena["ticket_price"] ?? 0, 702);
+			player.ArenaBattle = (string)rival["id"];
+			return new JObject { ["player"] = ResourcesOf(player) };
+		}
+
+		/// <summary>Ends the battle started against the rival (fails with 703 for none): the elo changes as the win or lose rules say, a won rival is defeated, and their prizes are given.</summary>
+		private JObject ArenaEndBattle(Player player, JObject p)
+		{
+			var rivalId = Required(p, "rival");
+			if (player.ArenaBattle != rivalId)
+			{
+				throw new CommandException(703);
+			}
+			player.ArenaBattle = null;
+			var won = Param(p, "win") == "1";
+			var rules = (JObject)_data.Arena[won ? "win" : "lose"];
+			var elo = Math.Max(0, ((int?)player.Data["elo"] ?? 0) + ((int?)rules["elo"] ?? 0));
+			player.Data["elo"] = elo;
+			if (player.Data["arena_defense"] is JObject defense)
+			{
+				defense["elo"] = elo;
+			}
+			if (won)
+			{
+				FindRival(player, p)["defeated"] = true;
+			}
+			var changed = new SortedSet<string> { "arena", "global_ranking" };
+			var loot = GivePrizes(player, rules["prizes"], changed);
+			var playerReply = ResourcesOf(player);
+			playerReply["elo"] = elo;
+			playerReply["arena_defense"] = player.Data["arena_defense"]?.DeepClone();
+			return new JObject { ["loot"] = loot, ["player"] = playerReply, ["dynamicData"] = DynamicReply(player, changed) };
+		}
+
+		/// <summary>A rival of the player's arena by the "rival" parameter (fails with 701 for none).</summary>
+		private static JObject FindRival(Player player, JObject p)
+		{
+			var rivalId = Required(p, "rival");
+			return (player.DynamicData["arena"]?["rivals"] as JArray)?.OfType<JObject>().FirstOrDefault(rival => (string)rival["id"] == rivalId) ?? throw new CommandException(701);
+		}
+
+		/// <summary>Every arena defense: the built-in rivals' and the players'.</summary>
+		private IEnumerable<JObject> Defenses()
+		{
+			var builtIn = ((JArray)_data.Arena["rivals"]).OfType<JObject>();
+			var players = _players.Values.Select(other => other.Data["arena_defense"] as JObject).Where(defense => defense != null);
+			return builtIn.Concat(players).Select(defense => (JObject)defense.DeepClone());
+		}
+
+		/// <summary>The ranking of the defenses by elo, best first, with the player's place in it (0 for none).</summary>
+		private JObject Ranking(Player player)
+		{
+			var ranking = Defenses().OrderByDescending(defense => (int?)defense["elo"] ?? 0).ToList();
+			var position = ranking.FindIndex(defense => (string)defense["id"] == player.IdUser) + 1;
+			return new JObject { ["position"] = position, ["ranking"] = new JArray(ranking.Select(defense => new JObject { ["arena_defense"] = defense })) };
+		}
+
+		/// <summary>The named sections of the player's dynamic data as a reply's "dynamicData", with the ranking as of now for "global_ranking".</summary>
+		private JObject DynamicReply(Player player, IEnumerable<string> names)
+		{
+			var reply = Changed(player, names.Where(name => name != "global_ranking"));
+			if (names.Contains("global_ranking"))
+			{
+				reply["global_ranking"] = Ranking(player);
+			}
+			return reply;
 		}
 
 		/// <summary>Starts a merchant's shop afresh, refreshed now; its purchases are kept as one comma-joined text and sent split at the commas, so none reads as one empty entry.</summary>

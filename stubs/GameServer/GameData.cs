@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
-	/// <summary>static.json (one section per client field) and player.json (the seed of a new player).</summary>
+	/// <summary>static.json (one section per client field), player.json (the seed of a new player) and arena.json.</summary>
 	public class GameData
 	{
 		private readonly JObject _seed;
@@ -19,6 +19,7 @@ namespace GameServer
 		{
 			Static = Load(Path.Combine(folder, "static.json"));
 			_seed = Load(Path.Combine(folder, "player.json"));
+			Arena = Load(Path.Combine(folder, "arena.json"));
 			foreach (var section in Static.Properties())
 			{
 				Crcs[section.Name] = Crc(section.Value.ToString(Formatting.None));
@@ -27,6 +28,9 @@ namespace GameServer
 
 		/// <summary>The static data, section name to section object.</summary>
 		public JObject Static { get; }
+
+		/// <summary>The arena's rules and its built-in rivals (arena.json), which the client is not sent.</summary>
+		public JObject Arena { get; }
 
 		/// <summary>Each section's checksum: the first 8 hex digits of the SHA-256 of its JSON text.</summary>
 		public Dictionary<string, string> Crcs { get; } = new Dictionary<string, string>();

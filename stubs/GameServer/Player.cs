@@ -22,6 +22,9 @@ namespace GameServer
 		/// <summary>Transaction ids of the in-app purchases given to this player.</summary>
 		public HashSet<string> Tids { get; } = new HashSet<string>();
 
+		/// <summary>The rival of the arena battle started and not yet ended, if any.</summary>
+		public string ArenaBattle { get; set; }
+
 		public string Language { get; set; }
 
 		public string Token { get; set; }

@@ -5,14 +5,17 @@ using zaltanix.corebase;
 using Zaltanix.Core.Game.Base.Model.Progress;
 using Zaltanix.Core.Game.Base.Warehouses;
 using Zaltanix.Rings.Base.Merchant;
+using Zaltanix.Rings.Calls.Arena;
 using Zaltanix.Rings.Items;
+using Zaltanix.Rings.Ranking;
 using Zaltanix.Rings.RingsCharacter;
 using Zenject;
 
 namespace Zaltanix.Rings.Base
 {
 	/// <summary>
-	/// The player's game data, with the Rings characters and items and the merchants' shops.
+	/// The player's game data, with the Rings characters and items, the merchants' shops, the arena
+	/// and the ranking.
 	/// </summary>
 	public class RingsGameDynamicModel : GameDynamicModel<
 		PlayerDynamicModel,
@@ -22,6 +25,9 @@ namespace Zaltanix.Rings.Base
 		InventoryDynamicModel,
 		ProgressDynamicModel>
 	{
+		public ArenaDynamicModel arena = new ArenaDynamicModel();
+		public RingsRankingModel global_ranking = new RingsRankingModel();
+
 		[JsonProperty(ObjectCreationHandling = ObjectCreationHandling.Replace)]
 		public Dictionary<string, MerchantShopDynamicModel> merchant_shops
 		{
@@ -47,11 +53,30 @@ namespace Zaltanix.Rings.Base
 			}
 		}
 
+		/// <summary>
+		/// The characters of this model as Rings characters (without inventories); one the model has
+		/// got since the last look is added here when asked for.
+		/// </summary>
+		[JsonIgnore]
+		public IWarehouse<RingsCharacterModel> characterWarehouse
+		{
+			get
+			{
+				foreach (KeyValuePair<string, RingsCharacterDynamicModel> character in _characters)
+				{
+					if (_characterWarehouse.Find(character.Key) == null)
+						_characterWarehouse.Register(character.Key, new RingsCharacterModel((RingsCharacterStaticModel)_gameStaticModel.GetCharacter(character.Value.templateId), character.Value, _gameStaticModel.GetLeveling(), new Dictionary<string, Inventory>()));
+				}
+				return _characterWarehouse;
+			}
+		}
+
 		protected Dictionary<string, MerchantShopDynamicModel> _merchantShops = new Dictionary<string, MerchantShopDynamicModel>();
 
 		[Inject]
 		private IGameStaticModel _gameStaticModel;
 
 		private readonly MerchantShopWarehouse _merchantWarehouse = new MerchantShopWarehouse();
+		private readonly RingsCharacterWarehouse _characterWarehouse = new RingsCharacterWarehouse();
 	}
 }

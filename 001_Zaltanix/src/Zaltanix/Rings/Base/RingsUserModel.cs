@@ -1,4 +1,5 @@
 using zaltanix.corebase.user;
+using Zaltanix.Rings.Calls.Arena;
 
 namespace Zaltanix.Rings.Base
 {
@@ -8,5 +9,10 @@ namespace Zaltanix.Rings.Base
 		/// The character whose portrait is the player's avatar.
 		/// </summary>
 		public string avatar_character;
+
+		/// <summary>
+		/// The player's arena defense, as rivals see it; null until one is set.
+		/// </summary>
+		public ArenaRival arena_defense;
 	}
 }

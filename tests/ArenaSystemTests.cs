@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+using zaltanix;
+using zaltanix.corebase.user;
+using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Calls.Arena;
+using Zaltanix.Rings.RingsCharacter;
+using Zenject;
+
+/// <summary>
+/// ArenaSystem for a new player of the server stand-in (characters VALKYRIA_N and GOLEM_W, 5 arena tickets, elo 1000),
+/// against the built-in rivals of its arena data.
+/// </summary>
+public class ArenaSystemTests
+{
+	private readonly ArenaSystem _arena;
+	private readonly RingsGameDynamicModel _dynamic;
+	private readonly UserController _user;
+
+	public ArenaSystemTests()
+	{
+		DiContainer scene = TestPlayer.Register("TestWebEngine", "ARENA TEST DEVICE");
+		_arena = scene.Instantiate<ArenaSystem>();
+		_dynamic = scene.Resolve<RingsGameDynamicModel>("localplayer");
+		_user = scene.Resolve<UserController>();
+	}
+
+	private void SetDefense(params string[] characters)
+	{
+		_arena.SetDefense(new List<string>(characters));
+		Assert.Equal(ArenaSystem.ArenaSystemStatus.CALLING_SET_DEFENSE, _arena.Status);
+		Assert.True(Engine.RunUntil(() => _arena.Status != ArenaSystem.ArenaSystemStatus.CALLING_SET_DEFENSE, 3f));
+	}
+
+	[Fact]
+	public void TheDefenseIsTheCharactersSentAndPlacesThePlayerInTheRanking()
+	{
+		Assert.False(_arena.IsDefenseReady());
+		Assert.Equal(0, _dynamic.global_ranking.position);
+
+		SetDefense("NOT_OWNED");
+		Assert.Equal(ArenaSystem.ArenaSystemStatus.SET_DEFENSE_ERROR, _arena.Status);
+		Assert.False(_arena.IsDefenseReady());
+
+		SetDefense("GOLEM_W", "VALKYRIA_N");
+		Assert.Equal(ArenaSystem.ArenaSystemStatus.SET_DEFENSE_OK, _arena.Status);
+		Assert.True(_arena.IsDefenseReady());
+		Assert.Equal(new[] { "GOLEM_W", "VALKYRIA_N" }, _arena.GetDefense().Select(c => c.staticId));
+		Assert.Equal(3, _arena.GetDefense()[0].rarity);
+		Assert.Equal(2, _arena.GetDefense()[0].level);
+		int position = _dynamic.global_ranking.position;
+		Assert.True(position > 0);
+		Assert.Equal(_user.GetNick(), _dynamic.global_ranking.ranking[position - 1].arena_defense.nick);
+	}
+
+	[Fact]
+	public void ARivalIsRefreshedPreparedAndFoughtForATicket()
+	{
+		int? error = null;
+		_arena.RefreshRivals(e => error = e);
+		Assert.True(Engine.RunUntil(() => error != null, 3f));
+		Assert.Equal(ErrorCodes.None, error);
+		Assert.InRange(_dynamic.arena.rivals.Count, 3, 4);
+		Assert.Equal(60, _dynamic.arena.RefreshTime);
+
+		ArenaRival rival = _dynamic.arena.rivals.First(r => r.id == "BOT_GOLEMS");
+		RingsGameDynamicModel rivalModel = null;
+		_arena.PrepareBattle(rival.id, (id, model) => rivalModel = model);
+		Assert.True(Engine.RunUntil(() => rivalModel != null, 3f));
+		Assert.NotSame(_dynamic, rivalModel);
+		Assert.Equal(new[] { "GOLEM_W", "SLIME_W" }, rivalModel.Characters.OrderBy(id => id));
+		RingsCharacterModel golem = rivalModel.characterWarehouse.Find("GOLEM_W");
+		Assert.Equal("GOLEM_W", golem.TemplateId);
+		Assert.Equal(5, golem.GetLevel());
+		Assert.Equal(3, golem.rarity);
+
+		_arena.StartBattle();
+		Assert.True(Engine.RunUntil(() => _user.GetResourceAmount("arena_tickets") == 4, 3f));
+	}
+}
