@@ -1,7 +1,5 @@
-using CGEvents;
 using Zaltanix.Rings.Config;
 using Core.DomainObject;
-using Core.Web;
 using System;
 using UnityEngine;
 using Zenject;

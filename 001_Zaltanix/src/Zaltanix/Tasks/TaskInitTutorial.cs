@@ -1,0 +1,17 @@
+using zaltanix.taskmanager;
+
+namespace Zaltanix.Tasks
+{
+    /// <summary>
+    /// Loading step of the tutorial; while the tutorial runs, the menus hold back what it guides.
+    /// </summary>
+    public class TaskInitTutorial : Task
+    {
+        public static bool TutorialRunnig;
+
+        protected override void DoStart()
+        {
+            Complete();
+        }
+    }
+}
