@@ -1,6 +1,7 @@
 using UnityEngine;
 using Zenject;
 using zaltanix.ui;
+using Zaltanix.Rings.UI;
 
 public class DIUIInstaller : MonoInstaller
 {

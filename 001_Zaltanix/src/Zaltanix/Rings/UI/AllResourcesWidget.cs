@@ -4,7 +4,6 @@ using Zaltanix.Core.Game.AssetsProviders;
 using Zaltanix.Core.Game.Base.Model.Progress;
 using Zaltanix.Rings.Buildings;
 using Zaltanix.Rings.Config;
-using Zaltanix.Rings.Galaxy.View;
 using Zaltanix.Rings.Items;
 using Zaltanix.Rings.RingsCharacter;
 using zaltanix.corebase;

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Zaltanix.Core.Game.AssetsProviders;
 using Zaltanix.Rings.Config;
-using Zaltanix.Rings.Galaxy.View;
-using Zaltanix.Rings.Gameplay.Character;
 using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.RingsCharacter;
-using Zaltanix.Rings.UI.WidgetHelpers;
+using static Zaltanix.Rings.UI.WidgetHelpers;
 using UnityEngine;
 using UnityEngine.UI;
 

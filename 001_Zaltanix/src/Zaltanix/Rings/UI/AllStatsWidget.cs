@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zaltanix.Core.Game.AssetsProviders;
-using Zaltanix.Rings.Gameplay.Character;
 using Zaltanix.Rings.Gameplay.Skill;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,17 +1,9 @@
 using zaltanix.corebase;
-using zaltanix.corebase.generaltools.general;
-using zaltanix.corebase.generaltools.math;
 using Zaltanix.Messaging;
-using Zaltanix.Rings.Background;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Gameplay;
-using Zaltanix.Rings.Gameplay.JSON;
-using Zaltanix.Rings.Interaction;
 using Zaltanix.Rings.RingsCharacter;
-using zaltanix.coreserver.calls.battle.dtos;
-using zaltanix.coreserver.calls.character.dtos;
-using zaltanix.coreserver.calls.formation.dtos;
 using Zaltanix.UI.Widgets;
 using Doozy.Engine;
 using Newtonsoft.Json;

@@ -7,16 +7,12 @@ using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.RingsCharacter;
 using zaltanix.json;
 using zaltanix.kernel;
-using zaltanix.socketRoom.Schema;
 using Zenject;
 using UnityEngine;
 using UnityEngine.UI;
-using Zaltanix.Rings.Challenge;
 using System.Linq;
 using System;
-using Zaltanix.Rings.Arena;
 using Zaltanix.Rings.Calls.Arena;
-using Zaltanix.Rings.Calls.Player;
 using Zaltanix.Tasks;
 
 namespace Zaltanix.Rings.UI

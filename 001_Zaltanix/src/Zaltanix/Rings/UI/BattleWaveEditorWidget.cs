@@ -2,7 +2,6 @@ using Zaltanix.Rings.Battle;
 using EnhancedUI.EnhancedScroller;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 namespace Zaltanix.Rings.UI

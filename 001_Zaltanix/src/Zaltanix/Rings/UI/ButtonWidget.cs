@@ -1,4 +1,3 @@
-using ZaltanixColors;
 using UnityEngine;
 using UnityEngine.UI;
 

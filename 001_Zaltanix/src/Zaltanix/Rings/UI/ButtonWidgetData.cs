@@ -1,4 +1,3 @@
-using ZaltanixColors;
 using System;
 using UnityEngine;
 namespace Zaltanix.Rings.UI

@@ -36,7 +36,7 @@ namespace Zaltanix.Rings.UI
 		private Button button;
 		private Action<string> callback;
 		private string templateId;
-		private static Camera doozyCamera;
+		private static UnityEngine.Camera doozyCamera;
 		/// <summary>
 		/// Counts EasyTouch subscriptions; kept at 0 or 1 so repeated Init calls never add the
 		/// handlers twice.
@@ -53,7 +53,7 @@ namespace Zaltanix.Rings.UI
 			// must contain an object named "UI Camera" when the first widget initializes.
 			if (doozyCamera == null)
 			{
-				doozyCamera = GameObject.Find("UI Camera").GetComponent<Camera>();
+				doozyCamera = GameObject.Find("UI Camera").GetComponent<UnityEngine.Camera>();
 			}
 
 			RingsCharacterStaticModel characterStaticModel = (RingsCharacterStaticModel)_gameStaticModel.GetCharacter((character.staticId));

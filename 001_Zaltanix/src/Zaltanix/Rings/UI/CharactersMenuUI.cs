@@ -6,8 +6,6 @@ namespace Zaltanix.Rings.UI {
 	using Zaltanix.Core.Game.AssetsProviders;
 	using Zaltanix.Core.Game.Base.Warehouses;
 	using Zaltanix.Core.Game.Base.Model.Progress;
-	using Zaltanix.Core.Game.MonoBehaviours;
-	using Zaltanix.Core.Game.Shared;
 	using Zaltanix.Rings.Base;
 	using Zaltanix.Rings.RingsCharacter;
 	using UnityEngine;

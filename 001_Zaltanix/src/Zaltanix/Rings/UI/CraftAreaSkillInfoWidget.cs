@@ -1,12 +1,9 @@
 using System;
-using Zaltanix.Game.Base.World.SkillsSystem;
 using zaltanix.corebase;
 using Zaltanix.Core.Game.AssetsProviders;
 using Zaltanix.Core.Game.Base;
-using Zaltanix.Rings.LevelUpSystem;
 using Zaltanix.Rings.RingsCharacter;
 using System.Collections.Generic;
-using Zaltanix.Core.Game.Base.Callbacks;
 using Zaltanix.Rings.Base;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,6 @@
-using Zaltanix.Rings.LevelUpSystem;
 using Zaltanix.Core.Game.AssetsProviders;
 using System;
 using System.Collections.Generic;
-using Zaltanix.Core.Game.Base.Callbacks;
 
 namespace Zaltanix.Rings.UI
 {

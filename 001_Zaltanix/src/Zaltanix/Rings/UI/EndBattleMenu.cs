@@ -4,18 +4,13 @@ using System.Collections.Generic;
 using Zaltanix.Core.Game.AssetsProviders;
 using Zaltanix.Core.Game.Utils;
 using Zaltanix.Messaging;
-using Zaltanix.Rings.Audio;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.Battle;
-using Zaltanix.Rings.GameMode;
 using Zaltanix.Rings.RingsCharacter;
 using zaltanix.corebase;
-using zaltanix.coreserver.call;
 using zaltanix.coreserver.calls.gachas;
 using zaltanix.coreserver.gachas;
 using zaltanix.gacha;
-using zaltanix.generaltools.general.maths;
-using zaltanix.generaltools.general.speed;
 using DoozyUI;
 using Sirenix.OdinInspector;
 using UnityEngine;
@@ -23,7 +18,6 @@ using UnityEngine.UI;
 using TMPro;
 using Zenject;
 using System.Linq;
-using Debugger = zaltanix.generaltools.general.debug.Debugger;
 
 namespace Zaltanix.Rings.UI
 {
@@ -216,7 +210,7 @@ namespace Zaltanix.Rings.UI
         {
             string title = string.Empty;
             string level = string.Empty;
-            if(battleManager.GetBattleConfig().battleType == BattleType.ADVENTURE)
+            if(battleManager.GetBattleConfig().battleType == BattleType.CAMPAING)
             {
                 // Temple levels get the chapter name only; other levels parse "CHAPTER_..._N" into
                 // chapter and level number.

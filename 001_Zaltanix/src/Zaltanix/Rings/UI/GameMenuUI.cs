@@ -5,7 +5,6 @@ namespace Zaltanix.Rings.UI {
 	using zaltanix.buildings;
 	using zaltanix.corebase;
 	using zaltanix.corebase.user;
-	using Zaltanix.Core.Extensions;
 	using Zaltanix.Core.Game.AssetsProviders;
 	using Zaltanix.Core.Game.Base.Model.Progress;
 	using Zaltanix.Core.Game.Base.Warehouses;
@@ -17,7 +16,6 @@ namespace Zaltanix.Rings.UI {
 	using Zaltanix.Rings.RingsCharacter;
 	using UnityEngine;
 	using Zenject;
-	using Zaltanix.Core.Game.MonoBehaviours;
 	using System;
 
 	/// <summary>

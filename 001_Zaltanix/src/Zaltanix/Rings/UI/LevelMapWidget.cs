@@ -1,6 +1,5 @@
 namespace Zaltanix.Rings.UI {
 	using System.Collections.Generic;
-	using Zaltanix.Core.Extensions;
 	using UnityEngine;
 
 	public class LevelMapWidget : MonoBehaviour {

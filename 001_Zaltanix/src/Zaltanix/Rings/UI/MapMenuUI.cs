@@ -6,11 +6,9 @@ namespace Zaltanix.Rings.UI {
 	using zaltanix.corebase.user;
 	using zaltanix.coreserver.controllers;
 	using DG.Tweening;
-	using Zaltanix.Core.Extensions;
 	using Zaltanix.Core.Game.AssetsProviders;
 	using Zaltanix.Core.Game.Base.Model.Progress;
 	using Zaltanix.Core.Game.Base.Warehouses;
-	using Zaltanix.Core.Game.MoBehaviours.UnityPlaymaker;
 	using Zaltanix.Rings.Base;
 	using Zaltanix.Rings.Battle;
 	using Zaltanix.Rings.Buildings;

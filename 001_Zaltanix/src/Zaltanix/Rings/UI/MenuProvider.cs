@@ -40,7 +40,7 @@ namespace Zaltanix.Rings.UI {
 			return default(T);
 		}
 
-		public static MultiPopupUI EnablePopup(string _title, string _message, System.Action _callback, BaseMenuUI _fromMenu = null) {
+		public static MultiPopupUI EnablePopup(string _title, string _message, System.Action _callback = null, BaseMenuUI _fromMenu = null) {
 			return EnablePopup(new MultiPopupData(_title, _message, _callback), _fromMenu);
 		}
 		public static MultiPopupUI EnablePopup(string _title, string _message, System.Action _acceptCallback, Action _cancelCallback, BaseMenuUI _fromMenu = null) {

@@ -1,6 +1,3 @@
-using Zaltanix.Core.Base;
-using Zaltanix.Rings.Chest;
-using Zaltanix.Rings.Store.MissionsSystem;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

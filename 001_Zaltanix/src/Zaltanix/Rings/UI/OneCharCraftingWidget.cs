@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using Rings.System.SkillSystem;
 using Zaltanix.Core.Game.AssetsProviders;
 using Zaltanix.Core.Game.Base.Warehouses;
-using Zaltanix.Rings.UI.WidgetHelpers;
+using static Zaltanix.Rings.UI.WidgetHelpers;
 using zaltanix.corebase;
-using Zaltanix.Game.Base.World.SkillsSystem;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.Tasks;
@@ -148,7 +147,7 @@ namespace Zaltanix.Rings.UI
 
             if (data.canFind)
             {
-	                var mapMenuUI = MenuProvider.GetMenu<BaseMenuUI>(global::TYPE_MENU.MapMenuUI);
+	                var mapMenuUI = MenuProvider.GetMenu<BaseMenuUI>(TYPE_MENU.MapMenuUI);
 	                MenuProvider.GoNextMenu(mapMenuUI, false);
             }
         }

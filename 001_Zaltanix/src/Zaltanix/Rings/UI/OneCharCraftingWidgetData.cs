@@ -3,11 +3,8 @@ using Rings.System.SkillSystem;
 using Zaltanix.Core.Game.AssetsProviders;
 using Zaltanix.Core.Game.Base.Warehouses;
 using zaltanix.corebase;
-using Zaltanix.Game.Base.World.SkillsSystem;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.RingsCharacter;
-using Zaltanix.Rings.RingsCharacter.Data;
-using Zaltanix.Rings.World.ObjectsSystem;
 using System;
 
 namespace Zaltanix.Rings.UI

@@ -6,11 +6,9 @@ namespace Zaltanix.Rings.UI {
     using System;
     using zaltanix.chat;
     using zaltanix;
-    using Zaltanix.Core.Utils;
     using Zaltanix.Rings.RingsCharacter;
     using zaltanix.corebase;
     using Zaltanix.Rings.Items;
-    using Zaltanix.Rings.RingsCharacter.Attack;
     using Zenject;
     using Zaltanix.Core.Game.AssetsProviders;
     using Zaltanix.Core.Game.Base.Warehouses;

@@ -1,4 +1,3 @@
-using frp;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -9,7 +9,6 @@ using Zaltanix.Core.Game.AssetsProviders;
 using Zenject;
 using Zaltanix.Rings.RingsCharacter;
 using zaltanix.core.model.character;
-using zaltanix.corebase.skins;
 using Zaltanix.Core.Game.Base.Warehouses;
 using zaltanix.corebase;
 using DG.Tweening;

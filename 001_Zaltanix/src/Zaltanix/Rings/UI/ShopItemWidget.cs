@@ -1,7 +1,5 @@
 using zaltanix.inapp;
 using Zaltanix.Core.Game.AssetsProviders;
-using Zaltanix.Core.Helpers;
-using Zaltanix.Core.Pools;
 using DG.Tweening;
 using System;
 using TMPro;

@@ -7,21 +7,12 @@ using EnhancedUI.EnhancedScroller;
 using Zaltanix.Core.Game.AssetsProviders;
 using zaltanix.coreserver.controllers;
 using Zaltanix.Rings.Items;
-using Zaltanix.Core.Game.FSM;
 using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.Rings;
-using Zaltanix.Core.Game.Base.Ui;
-using Zaltanix.Rings.Base.Screens;
-using Zaltanix.Rings.Base.Screens.Popups;
 using zaltanix.coreserver.calls;
-using Zaltanix.Rings.Calls.API;
 using zaltanix.corebase.user;
-using zaltanix.coreserver.models;
 using Zaltanix.Core.Game.Base.Model.Progress;
-using Zaltanix.Core.Game.Base.Model.Skill;
 using Zenject;
-using Zaltanix.Core.Game.Base.UiMap;
-using zaltanix.audioserver;
 using zaltanix.corebase;
 using Zaltanix.Rings.Base;
 using Zaltanix.ExtensionMethods;
@@ -30,8 +21,6 @@ using zaltanix.inapp;
 using Zaltanix.Rings.Base.Merchant;
 using Zaltanix.Rings.Calls.Merchant;
 using DG.Tweening;
-using Zaltanix.Rings.Calls.Buildings;
-using Zaltanix.Rings.Calls.Inapps;
 
 
 namespace Zaltanix.Rings.UI
@@ -437,16 +426,16 @@ namespace Zaltanix.Rings.UI
 		}
 
 		/// <summary>
-		/// Only ERRORS shows a popup; OK and SKIPPED are left to the purchase system.
+		/// Only ERROR shows a popup; SUCCESS and CANCEL are left to the purchase system.
 		/// </summary>
 		private void OnPurchaseFinished(PURCHASE_RESULT result){
 			switch (result) {
-			case PURCHASE_RESULT.ERRORS:
+			case PURCHASE_RESULT.ERROR:
 				OnPurchaseError ();
 				break;
-			case PURCHASE_RESULT.OK:
+			case PURCHASE_RESULT.SUCCESS:
 				break;
-			case PURCHASE_RESULT.SKIPPED:
+			case PURCHASE_RESULT.CANCEL:
 				break;
 			}
 		}

@@ -2,7 +2,6 @@ using UnityEngine;
 using EnhancedUI.EnhancedScroller;
 using System;
 using Zaltanix.Core.Game.AssetsProviders;
-using Zaltanix.Rings.Base.Screens;
 using zaltanix.corebase;
 using Zaltanix.Rings.Base;
 using DG.Tweening;

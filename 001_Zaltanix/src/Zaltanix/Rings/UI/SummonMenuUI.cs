@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using zaltanix.buildings;
 using zaltanix.corebase;
-using zaltanix.corebase.databasetype;
 using zaltanix.corebase.user;
 using zaltanix.coreserver.calls.gachas;
 using zaltanix.coreserver.gachas;
@@ -10,15 +9,12 @@ using Zaltanix.Core.Game.AssetsProviders;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Zaltanix.Core.Game.Base.GameObjects;
 using Zaltanix.Core.Game.AssetsProviders;
-using Zaltanix.Core.Game.Views;
 using zaltanix.coreserver.calls;
 using Zaltanix.Messaging;
 using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Camera;
 using Zaltanix.Rings.Config;
-using Zaltanix.Rings.Locale;
 using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.Rings.UI;
 using Zaltanix.Rings.Utils;
@@ -304,11 +300,11 @@ namespace Zaltanix.Rings.UI
 			for(int i = 0; i < prizes.Length; i++)
 			{
 				GachaPrizesModel invokePrize = prizes[i];
-				if(invokePrize.Type == GachaType.CHARACTER || invokePrize.Type == GachaType.CHARACTER_FRAGMENT)
+				if(invokePrize.Type == GachaType.CHARACTERS || invokePrize.Type == GachaType.FRAGMENTS)
 				{
 					string invokedTemplateId = invokePrize.json;
 
-					if(invokePrize.Type == GachaType.CHARACTER_FRAGMENT)
+					if(invokePrize.Type == GachaType.FRAGMENTS)
 					{
 						// Fragment ids carry a "fragment_" prefix; stripping it gives the
 						// character template id used for the view and the popup.

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using TMPro;
 
 using zaltanix.corebase;
-using Zaltanix.Rings.Base.Screens;
 using System;
 
 namespace Zaltanix.Rings.UI

@@ -1,11 +1,9 @@
 using UnityEngine;
-using Zaltanix.Core.Advices.Enums;
 using Zaltanix.Core.Game.AssetsProviders;
 using Zenject;
 using zaltanix.core.model.character;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.Base.Tasks;
-using Zaltanix.ui;
 using Zaltanix.Rings.UI;
 
 namespace Zaltanix.Rings.UI

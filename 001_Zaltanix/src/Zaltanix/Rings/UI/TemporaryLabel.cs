@@ -2,7 +2,6 @@ using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using System.Collections;
-using Zaltanix.Core.Game.Base.Pooling;
 using Zaltanix.Rings.Config;
 using Zaltanix.Rings.RingsCharacter;
 using UnityEngine.UI;

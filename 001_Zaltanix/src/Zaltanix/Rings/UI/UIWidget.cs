@@ -39,15 +39,15 @@ namespace Zaltanix.Rings.UI
         protected void SetPosition()
         {
             // Without a main camera the widget keeps its last position.
-            if (Camera.main != null)
+            if (UnityEngine.Camera.main != null)
             {
                 lastGameObjectPosition = targetGo.transform.position;
-                lastCameraPosition = Camera.main.transform.position;
-                lastCameraRotation = Camera.main.transform.rotation;
+                lastCameraPosition = UnityEngine.Camera.main.transform.position;
+                lastCameraRotation = UnityEngine.Camera.main.transform.rotation;
                 RectTransform rt = GetComponent<RectTransform>();
                 RectTransform CanvasRect = canvas.GetComponent<RectTransform>();
 
-                Vector2 WorldObject_ScreenPosition = Camera.main.WorldToViewportPoint(targetGo.transform.position);
+                Vector2 WorldObject_ScreenPosition = UnityEngine.Camera.main.WorldToViewportPoint(targetGo.transform.position);
                 // Maps viewport 0..1 onto canvas coordinates centred at 0. For example, viewport x
                 // 0.75 on an 800-wide canvas gives 600 - 400 = 200.
                 Vector2 WorldObject_ScreenPosition2 = new Vector2(((WorldObject_ScreenPosition.x * CanvasRect.sizeDelta.x) - (CanvasRect.sizeDelta.x * 0.5f)), ((WorldObject_ScreenPosition.y * CanvasRect.sizeDelta.y) - (CanvasRect.sizeDelta.y * 0.5f)));
