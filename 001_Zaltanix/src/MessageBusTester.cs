@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Zaltanix.Frameworks.MVC;
-using Zaltanix.Frameworks.MVC.MessageBus;
 
 /// <summary>
 /// Empty MonoBehaviour; Start and Update do nothing.

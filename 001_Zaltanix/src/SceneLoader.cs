@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Zaltanix.Rings.Helpers;
 
 public class SceneLoader : MonoBehaviour {
 
