@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's keyboard input and immediate-mode GUI: no key is pressed and no GUI button clicked, as on a device with a touch screen only.
+// Stand-in for UnityEngine's keyboard input and immediate-mode GUI: no key is pressed, no GUI button clicked and no text typed, as on a device with a touch screen only.
 namespace UnityEngine
 {
 	public enum KeyCode { A }
@@ -27,5 +27,7 @@ namespace UnityEngine
 		public static void Label(string text) { }
 
 		public static bool Button(string text) { return false; }
+
+		public static string TextField(string text) { return text; }
 	}
 }

@@ -132,7 +132,7 @@ namespace zaltanix.game.ui
 			// Only the four listed results get a label; any other value draws nothing.
 			switch (_nativeInAppSystem.lastPurchaseResult)
 			{
-				case PURCHASE_RESULT.CANCELLED:
+				case PURCHASE_RESULT.CANCEL:
 					GUILayout.Label("Native InApp canceled");
 					break;
 				case PURCHASE_RESULT.ERROR:
@@ -165,7 +165,7 @@ namespace zaltanix.game.ui
 		{
 			switch (_inAppSystem.lastPurchaseResult)
 			{
-				case PURCHASE_RESULT.CANCELLED:
+				case PURCHASE_RESULT.CANCEL:
 					GUILayout.Label("InApp canceled");
 					break;
 				case PURCHASE_RESULT.ERROR:
@@ -201,7 +201,7 @@ namespace zaltanix.game.ui
 		{
 			switch (_inGameSystem.lastPurchaseResult)
 			{
-				case PURCHASE_RESULT.CANCELLED:
+				case PURCHASE_RESULT.CANCEL:
 					GUILayout.Label("InGame canceled");
 					break;
 				case PURCHASE_RESULT.ERROR:
