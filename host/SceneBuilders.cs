@@ -8,6 +8,7 @@ using zaltanix.game;
 using zaltanix.game.ui;
 using zaltanix.kernel;
 using Zaltanix.Rings.Gameplay;
+using Zaltanix.Rings.Items;
 using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.Rings.UI;
 using zaltanix.taskmanager;
@@ -53,7 +54,7 @@ namespace Host
 		/// <summary>Scene 1, the game scene: its installers, and the loading tasks that build the player's world.</summary>
 		public static void GameScene()
 		{
-			Game.CreateSceneContext(typeof(DIWarehousesInstaller), typeof(DIItemInstaller), typeof(DIPlayerInstaller), typeof(DIRingsCharacterInstaller),
+			Game.CreateSceneContext(typeof(DIWarehousesInstaller), typeof(DIRingsItemInstaller), typeof(DIPlayerInstaller), typeof(DIRingsCharacterInstaller),
 				typeof(DIControllerInstaller), typeof(DIRingsBuildingInstaller), typeof(DIGachaInstaller), typeof(DIItemServiceInstaller), typeof(DIInventoryServiceInstaller),
 				typeof(DICharacterServiceInstaller), typeof(DIBuildingServiceInstaller));
 			Game.Create<PooledByTypeController>("PooledByTypeController");

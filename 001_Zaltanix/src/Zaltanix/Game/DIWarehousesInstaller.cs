@@ -3,6 +3,7 @@ using zaltanix.corebase;
 using zaltanix.warehouses;
 using Zaltanix.Core.Game.Base.Warehouses;
 using Zaltanix.Rings.Inventories;
+using Zaltanix.Rings.Items;
 using Zenject;
 
 namespace zaltanix.game
@@ -17,8 +18,10 @@ namespace zaltanix.game
         {
             Container.Bind<IWarehouse<Building>>().To<BuildingWarehouse>().FromResolve();
             Container.Bind<BuildingWarehouse>().AsSingle().NonLazy();
-            Container.Bind<IWarehouse<Item>>().To<ItemWarehouse>().FromResolve();
-            Container.Bind<ItemWarehouse>().AsSingle().NonLazy();
+            Container.Bind<IWarehouse<Item>>().To<RingsItemWarehouse>().FromResolve();
+            Container.Bind<IWarehouse<RingsItem>>().To<RingsItemWarehouse>().FromResolve();
+            Container.Bind<ItemWarehouse>().To<RingsItemWarehouse>().FromResolve();
+            Container.Bind<RingsItemWarehouse>().AsSingle().NonLazy();
             Container.Bind<IWarehouse<Inventory>>().To<RingsInventoryWarehouse>().FromResolve();
             Container.Bind<InventoryWarehouse>().To<RingsInventoryWarehouse>().FromResolve();
             Container.Bind<RingsInventoryWarehouse>().AsSingle().NonLazy();

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Zaltanix.Lang;
+using Zaltanix.RPG.Stats;
 
 namespace zaltanix.corebase
 {
@@ -15,9 +17,18 @@ namespace zaltanix.corebase
         public string Id { get { return Data.id; } set { Data.id = value; } }
         public string TemplateId { get { return Template.id; } }
         public int Quantity { get { return Data.quantity; } set { Data.quantity = value; } }
-        public int Level { get { return Data.level; } set { Data.level = value; } }
+        /// <summary>
+        /// Setting the level makes the item's modifiers again, for the new level.
+        /// </summary>
+        public int Level { get { return Data.level; } set { Data.level = value; CreateAndSetModifiers(); } }
         public string[] CraftingMaterials { get { return Template.CraftingMaterials; } }
         public int[] CraftingAmount { get { return Template.CraftingAmount; } }
+        public string[] StatsModified { get { return Template.StatsModified; } }
+        public string[] StatsModifiedValues { get { return Template.StatsModifiedValues; } }
+        /// <summary>
+        /// The stat modifiers the item gives the character that carries it.
+        /// </summary>
+        public List<StatModifier> modifiers { get; protected set; } = new List<StatModifier>();
 
         public virtual void Init(ItemStaticModel template, ItemDynamicModel data)
         {

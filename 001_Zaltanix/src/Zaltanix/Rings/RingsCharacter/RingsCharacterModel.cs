@@ -1,23 +1,34 @@
 using System.Collections.Generic;
 using zaltanix.core.model.character;
 using zaltanix.corebase;
+using Zaltanix.RPG.Stats;
 
 namespace Zaltanix.Rings.RingsCharacter
 {
 	/// <summary>
 	/// A character of the player as the menus and the battle see it: its template and data, with
-	/// the leveling table and the inventories it carries.
+	/// the leveling table and the inventories it carries. Its stats are the template's at its level,
+	/// changed by the items it has equipped: at first those of its inventories that affect their
+	/// owner.
 	/// </summary>
 	public class RingsCharacterModel : Character
 	{
 		private Dictionary<string, LevelingStaticModel> _leveling;
 		private Dictionary<string, Inventory> _inventories;
+		private List<Item> _equippedItems = new List<Item>();
 
 		public RingsCharacterModel(RingsCharacterStaticModel template, RingsCharacterDynamicModel data, Dictionary<string, LevelingStaticModel> leveling, Dictionary<string, Inventory> inventories)
 		{
 			Init(template, data);
 			_leveling = leveling;
 			_inventories = inventories;
+			foreach (Inventory inventory in inventories.Values)
+			{
+				if (inventory.IsOwnerAffected)
+				{
+					_equippedItems.AddRange(inventory.GetItems());
+				}
+			}
 		}
 
 		public RingsCharacterStaticModel staticModel { get { return (RingsCharacterStaticModel)Template; } }
@@ -37,6 +48,37 @@ namespace Zaltanix.Rings.RingsCharacter
 		public int GetLevel()
 		{
 			return Level;
+		}
+
+		/// <summary>
+		/// The stats the character has at that level, with its equipped items.
+		/// </summary>
+		public StatCollection CreateStats(int level)
+		{
+			StatCollection stats = staticModel.CreateStats(level);
+			foreach (Item item in _equippedItems)
+			{
+				stats.AddModifierList(item.modifiers);
+			}
+			return stats;
+		}
+
+		public List<IStat> GetStats()
+		{
+			return CreateStats(Level).GetStats();
+		}
+
+		public void EquipItem(Item item)
+		{
+			if (!_equippedItems.Contains(item))
+			{
+				_equippedItems.Add(item);
+			}
+		}
+
+		public void UnEquipItem(Item item)
+		{
+			_equippedItems.Remove(item);
 		}
 	}
 }

@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using zaltanix.core.model.character;
+using Zaltanix.Lang;
+using Zaltanix.Rings.RPG;
+using Zaltanix.RPG.Stats;
 
 namespace Zaltanix.Rings.RingsCharacter
 {
@@ -24,5 +28,43 @@ namespace Zaltanix.Rings.RingsCharacter
 		/// </summary>
 		public string[] SlotItems = new string[0];
 		public int[] SlotLevels = new int[0];
+		/// <summary>
+		/// The character's stats, with, by the same index, their values at level 0 and what each
+		/// level adds to them.
+		/// </summary>
+		public string[] Stats = new string[0];
+		public float[] StatsBase = new float[0];
+		public float[] StatsPerLevel = new float[0];
+
+		/// <summary>
+		/// A stat's value shown for a character the player does not have.
+		/// </summary>
+		public class FakeStat
+		{
+			public StatType type;
+			public float baseValue;
+			public float currentValue;
+		}
+
+		/// <summary>
+		/// The character's stats at that level, each type once.
+		/// </summary>
+		public StatCollection CreateStats(int level)
+		{
+			var stats = new StatCollection();
+			for (int i = 0; i < Stats.Length; i++)
+			{
+				stats.AddStat(EnumBaseType.Parse<StatType, RingsStatType>(Stats[i]), StatsBase[i] + StatsPerLevel[i] * level);
+			}
+			return stats;
+		}
+
+		/// <summary>
+		/// The stats at level 0, as the template gives them.
+		/// </summary>
+		public List<FakeStat> GetStaticStats()
+		{
+			return CreateStats(0).GetStats().ConvertAll(stat => new FakeStat { type = stat.Type, baseValue = stat.GetBaseValue(), currentValue = stat.GetCurrentValue() });
+		}
 	}
 }

@@ -171,7 +171,7 @@ namespace Zaltanix.Rings.UI
                 return;
             }
 
-                _char.UnEquipitem(_item);
+                _char.UnEquipItem(_item);
             data.itemSystem.ImproveItem(_item.Id, _resourcesInventory);
             _char.EquipItem(_item);
             // The item list is rebuilt so it shows the improved item.
