@@ -14,7 +14,6 @@ using zaltanix.coreserver.calls.character.dtos;
 using zaltanix.coreserver.calls.formation.dtos;
 using Zaltanix.UI.Widgets;
 using Newtonsoft.Json;
-using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

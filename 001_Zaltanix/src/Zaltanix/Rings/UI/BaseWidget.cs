@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using DoozyUI;
-using LeTai.Asset.TranslucentImage;
 using ZaltanixColors;
 using BaseColors;
 using Zaltanix.Core.Game.AssetsProviders;

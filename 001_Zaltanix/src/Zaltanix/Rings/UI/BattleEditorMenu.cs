@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.BehaviorDesigner.Runtime.Addons.Actions;
 using Assets.Scripts.Core.ConnectionCommandProcessor;
 using Assets.Scripts.Rings.NetworkV2;
 using zaltanix.corebase;
@@ -21,7 +20,6 @@ using Zaltanix.Rings.UI;
 using Zaltanix.Rings.UserProfile;
 using DoozyUI;
 using EnhancedUI.EnhancedScroller;
-using Fab.Runtime;
 using Newtonsoft.Json;
 using Rings.Widgets;
 using TMPro;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Ilumisoft.VisualStateMachine;
 using System;
 using EnhancedUI.EnhancedScroller;
 using Zaltanix.Rings.RingsCharacter;

@@ -17,7 +17,6 @@ using zaltanix.gacha;
 using zaltanix.generaltools.general.maths;
 using zaltanix.generaltools.general.speed;
 using DoozyUI;
-using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
