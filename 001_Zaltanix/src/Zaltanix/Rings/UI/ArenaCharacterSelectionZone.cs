@@ -6,7 +6,6 @@ using Zaltanix.Rings.Gameplay;
 using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.UI.Widgets;
 using Newtonsoft.Json;
-using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
