@@ -141,7 +141,7 @@ namespace Zaltanix.Rings.RingsCharacter
 
         private void HandleOn_SimpleTap(Gesture gesture)
         {
-            if (gesture.pickedObject == gameObject && _onClick != null)
+            if (gesture.touchedObject != null && gesture.touchedObject.transform.IsChildOf(transform) && _onClick != null)
             {
                 _onClick(_model);
             }
