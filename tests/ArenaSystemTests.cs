@@ -11,7 +11,7 @@ using Zaltanix.Rings.RingsCharacter;
 using Zenject;
 
 /// <summary>
-/// ArenaSystem for a new player of the server stand-in (characters VALKYRIA_N and GOLEM_W, 5 arena tickets, elo 1000),
+/// ArenaSystem for a new player of the server stand-in (characters VALKYRIA_N and GOLEM_W at level 40, 5 arena tickets, elo 1000),
 /// against the built-in rivals of its arena data.
 /// </summary>
 public class ArenaSystemTests
@@ -50,7 +50,7 @@ public class ArenaSystemTests
 		Assert.True(_arena.IsDefenseReady());
 		Assert.Equal(new[] { "GOLEM_W", "VALKYRIA_N" }, _arena.GetDefense().Select(c => c.staticId));
 		Assert.Equal(3, _arena.GetDefense()[0].rarity);
-		Assert.Equal(2, _arena.GetDefense()[0].level);
+		Assert.Equal(40, _arena.GetDefense()[0].level);
 		int position = _dynamic.global_ranking.position;
 		Assert.True(position > 0);
 		Assert.Equal(_user.GetNick(), _dynamic.global_ranking.ranking[position - 1].arena_defense.nick);

@@ -89,6 +89,8 @@ namespace GameServer
 				"Merchant/Buy" => MerchantBuy,
 				"Merchant/Refresh" => MerchantRefresh,
 				"Merchant/Update" => MerchantUpdate,
+				"CharacterService/EvolveCharacter" => CharacterEvolve,
+				"CharacterService/InvokeCharacter" => CharacterInvoke,
 				"Arena/SetDefense" => ArenaSetDefense,
 				"Arena/RefreshRivals" => ArenaRefreshRivals,
 				"Arena/PrepareBattle" => ArenaPrepareBattle,
@@ -395,6 +397,72 @@ namespace GameServer
 			return new JObject { ["dynamicData"] = Changed(player, new[] { "merchant_shops" }) };
 		}
 
+		/// <summary>Evolves a character at its max_level with evolutions left, for that evolution's resource and fragments: its rarity rises by one and it starts again at level 0 (fails with 301, 303, 302, 304, 305 or 100 as the client's checks do).</summary>
+		private JObject CharacterEvolve(Player player, JObject p)
+		{
+			var character = player.Dynamic("characters")[Required(p, "id")] as JObject ?? throw new CommandException(301);
+			var template = _data.Section("characters")[(string)character["templateId"] ?? string.Empty] as JObject ?? throw new CommandException(303);
+			var step = (int?)character["evolution"] ?? 0;
+			if (step >= ((template["EvolutionAmount"] as JArray)?.Count ?? 0))
+			{
+				throw new CommandException(302);
+			}
+			if (((int?)character["level"] ?? 0) < ((int?)template["max_level"] ?? 0))
+			{
+				throw new CommandException(304);
+			}
+			var fragments = Fragments(player, template, (int)template["EvolutionQuantity"][step]);
+			Pay(player, (string)template["EvolutionResources"][step], (int)template["EvolutionAmount"][step], 305);
+			fragments["quantity"] = (int)fragments["quantity"] - (int)template["EvolutionQuantity"][step];
+			character["evolution"] = step + 1;
+			character["level"] = 0;
+			character["xp"] = 0;
+			character["percent_xp"] = 0;
+			return CharacterReply(player, character, fragments);
+		}
+
+		/// <summary>Gives the player the character of a template, under the template's id, for its FragmentsToInvoke fragments (fails with 303 for no template, 301 when the player has it, 100 when short).</summary>
+		private JObject CharacterInvoke(Player player, JObject p)
+		{
+			var id = Required(p, "id");
+			var template = _data.Section("characters")[id] as JObject ?? throw new CommandException(303);
+			if (player.Dynamic("characters")[id] != null)
+			{
+				throw new CommandException(301);
+			}
+			var fragments = Fragments(player, template, (int?)template["FragmentsToInvoke"] ?? 0);
+			fragments["quantity"] = (int)fragments["quantity"] - ((int?)template["FragmentsToInvoke"] ?? 0);
+			var character = new JObject { ["id"] = id, ["templateId"] = id, ["level"] = 0, ["xp"] = 0, ["percent_xp"] = 0, ["evolution"] = 0, ["inventories"] = new JArray() };
+			player.Dynamic("characters")[id] = character;
+			return CharacterReply(player, character, fragments);
+		}
+
+		/// <summary>The stack of a character's fragments in the FRAGMENTS inventory (its first EvolutionItems entry, or else "fragment_" and its id), or fails with 100 when it holds fewer than needed.</summary>
+		private static JObject Fragments(Player player, JObject template, int needed)
+		{
+			var fragmentId = (string)(template["EvolutionItems"] as JArray)?.FirstOrDefault() ?? "fragment_" + (string)template["id"];
+			var slots = player.Dynamic("inventories")["FRAGMENTS"]?["slots"] as JArray ?? new JArray();
+			var stack = slots.Select(slot => player.Dynamic("items")[(string)slot["itemId"] ?? string.Empty] as JObject).FirstOrDefault(item => (string)item?["templateId"] == fragmentId);
+			if (stack == null || ((int?)stack["quantity"] ?? 0) < needed)
+			{
+				throw new CommandException(100);
+			}
+			return stack;
+		}
+
+		private static JObject CharacterReply(Player player, JObject character, JObject fragments)
+		{
+			return new JObject
+			{
+				["player"] = ResourcesOf(player),
+				["dynamicData"] = new JObject
+				{
+					["characters"] = new JObject { [(string)character["id"]] = character.DeepClone() },
+					["items"] = new JObject { [(string)fragments["id"]] = fragments.DeepClone() }
+				}
+			};
+		}
+
 		/// <summary>Makes the player's characters of the given ids (comma-joined) the arena defense (fails with 700 for one the player lacks).</summary>
 		private JObject ArenaSetDefense(Player player, JObject p)
 		{
@@ -403,7 +471,8 @@ namespace GameServer
 			{
 				var character = player.Dynamic("characters")[id] as JObject ?? throw new CommandException(700);
 				var template = _data.Section("characters")[(string)character["templateId"] ?? string.Empty] as JObject ?? throw new CommandException(700);
-				characters.Add(new JObject { ["staticId"] = template["id"], ["dynamicId"] = id, ["level"] = (int?)character["level"] ?? 0, ["rarity"] = (int?)template["rarity"] ?? 0 });
+				var rarity = ((int?)template["rarity"] ?? 0) + ((int?)character["evolution"] ?? 0);
+				characters.Add(new JObject { ["staticId"] = template["id"], ["dynamicId"] = id, ["level"] = (int?)character["level"] ?? 0, ["rarity"] = rarity });
 			}
 			player.Data["arena_defense"] = new JObject
 			{

@@ -9,6 +9,8 @@ namespace zaltanix
         public const int ResultCallError = 1;
         public const int ClientVersionRequireUpdate = 2;
 
+        public const int ItemsNoQuantity = 100;
+
         public const int BuildingsNone = 200;
         public const int BuildingsNotFound = 201;
         public const int BuildingsTemplateNotFound = 202;
@@ -25,6 +27,10 @@ namespace zaltanix
 
         public const int CharacterNone = 300;
         public const int CharacterInvalidInstanceId = 301;
+        public const int CharacterMaxRarityReached = 302;
+        public const int CharacterInvalidDefinition = 303;
+        public const int CharacterMaxLevelNeeded = 304;
+        public const int CharacterNoResources = 305;
 
         public const int SkillsNotUpgradable = 400;
         public const int SkillResourceNoQuantity = 401;

@@ -25,7 +25,10 @@ namespace Zaltanix.Rings.RingsCharacter
 
 		public string staticId { get { return TemplateId; } }
 		public string name { get { return staticModel.name; } }
-		public int rarity { get { return staticModel.rarity; } }
+		/// <summary>
+		/// The template's rarity, one more for each evolution.
+		/// </summary>
+		public int rarity { get { return staticModel.rarity + dynamicModel.evolution; } }
 		public string View { get { return staticModel.view; } }
 		public ELEMENT_TYPE ElementType { get { return staticModel.Element; } }
 		public ROL_TYPE ROL { get { return staticModel.ROL; } }
