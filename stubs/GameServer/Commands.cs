@@ -90,6 +90,7 @@ namespace GameServer
 				"Merchant/Refresh" => MerchantRefresh,
 				"Merchant/Update" => MerchantUpdate,
 				"CharacterService/EvolveCharacter" => CharacterEvolve,
+				"SkillService/ImproveSkill" => SkillImprove,
 				"CharacterService/InvokeCharacter" => CharacterInvoke,
 				"Arena/SetDefense" => ArenaSetDefense,
 				"Arena/RefreshRivals" => ArenaRefreshRivals,
@@ -437,12 +438,68 @@ namespace GameServer
 			return CharacterReply(player, character, fragments);
 		}
 
+		/// <summary>Raises a character's skill at level L one level for the cost of its tier level_up_tiers[L], taken from the MEMORIES inventory ("ELEMENT" in an item id is the character's element); the skill's tier becomes level_up_tiers[L + 1] (fails with 400 when the skill cannot rise, 301 for no such character, 402 for an item not held, 401 when short).</summary>
+		private JObject SkillImprove(Player player, JObject p)
+		{
+			var skillId = Required(p, "skill_id");
+			var tiers = _data.Section("skills")[skillId]?["level_up_tiers"] as JArray;
+			if (tiers == null || tiers.Count == 0)
+			{
+				throw new CommandException(400);
+			}
+			var character = player.Dynamic("characters")[Required(p, "character_id")] as JObject ?? throw new CommandException(301);
+			var skill = (character["skills"] as JArray)?.OfType<JObject>().FirstOrDefault(entry => (string)entry["id"] == skillId) ?? throw new CommandException(400);
+			var level = (int?)skill["level"] ?? 0;
+			var cost = level < tiers.Count ? _data.Section("skill_costs")[(string)tiers[level]] as JObject : null;
+			if (cost == null)
+			{
+				throw new CommandException(400);
+			}
+			var element = (string)_data.Section("characters")[(string)character["templateId"] ?? string.Empty]?["Element"];
+			var resources = cost["resources"].Select(resource => ((string)resource).Replace("ELEMENT", element)).ToList();
+			var amounts = cost["amount"].Select(amount => (int)amount).ToList();
+			var items = resources.Select(resource => InventoryStack(player, "MEMORIES", resource)).ToList();
+			for (var i = 0; i < items.Count; i++)
+			{
+				if (items[i] == null)
+				{
+					throw new CommandException(402);
+				}
+				if ((int)items[i]["quantity"] < amounts[i])
+				{
+					throw new CommandException(401);
+				}
+			}
+			var changed = new JObject();
+			for (var i = 0; i < items.Count; i++)
+			{
+				items[i]["quantity"] = (int)items[i]["quantity"] - amounts[i];
+				changed[(string)items[i]["id"]] = items[i].DeepClone();
+			}
+			skill["level"] = level + 1;
+			skill["tier"] = tiers[Math.Min(level + 1, tiers.Count - 1)];
+			return new JObject
+			{
+				["dynamicData"] = new JObject
+				{
+					["characters"] = new JObject { [(string)character["id"]] = character.DeepClone() },
+					["items"] = changed
+				}
+			};
+		}
+
+		/// <summary>The stack of items of a template in one of the player's inventories; null when it holds none.</summary>
+		private static JObject InventoryStack(Player player, string inventoryId, string templateId)
+		{
+			var slots = player.Dynamic("inventories")[inventoryId]?["slots"] as JArray ?? new JArray();
+			return slots.Select(slot => player.Dynamic("items")[(string)slot["itemId"] ?? string.Empty] as JObject).FirstOrDefault(item => (string)item?["templateId"] == templateId);
+		}
+
 		/// <summary>The stack of a character's fragments in the FRAGMENTS inventory (its first EvolutionItems entry, or else "fragment_" and its id), or fails with 100 when it holds fewer than needed.</summary>
 		private static JObject Fragments(Player player, JObject template, int needed)
 		{
 			var fragmentId = (string)(template["EvolutionItems"] as JArray)?.FirstOrDefault() ?? "fragment_" + (string)template["id"];
-			var slots = player.Dynamic("inventories")["FRAGMENTS"]?["slots"] as JArray ?? new JArray();
-			var stack = slots.Select(slot => player.Dynamic("items")[(string)slot["itemId"] ?? string.Empty] as JObject).FirstOrDefault(item => (string)item?["templateId"] == fragmentId);
+			var stack = InventoryStack(player, "FRAGMENTS", fragmentId);
 			if (stack == null || ((int?)stack["quantity"] ?? 0) < needed)
 			{
 				throw new CommandException(100);

@@ -71,6 +71,23 @@ namespace Zaltanix.Rings.Base
 			}
 		}
 
+		/// <summary>
+		/// The stack of items of that template in the inventory; null when it holds none.
+		/// </summary>
+		public ItemDynamicModel GetInventoryItemByTemplate(string inventoryId, string templateId)
+		{
+			InventoryDynamicModel inventory = GetInventory(inventoryId);
+			if (inventory == null)
+				return null;
+			foreach (Slot slot in inventory.slots)
+			{
+				ItemDynamicModel item = GetItem(slot.itemId);
+				if (item != null && item.templateId == templateId)
+					return item;
+			}
+			return null;
+		}
+
 		protected Dictionary<string, MerchantShopDynamicModel> _merchantShops = new Dictionary<string, MerchantShopDynamicModel>();
 
 		[Inject]

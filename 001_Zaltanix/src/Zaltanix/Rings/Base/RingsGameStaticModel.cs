@@ -3,12 +3,14 @@ using zaltanix.buildings;
 using zaltanix.corebase;
 using zaltanix.resources;
 using Zaltanix.Rings.Base.Merchant;
+using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.RingsCharacter;
 
 namespace Zaltanix.Rings.Base
 {
 	/// <summary>
-	/// The game's static data, with the Rings character templates and the merchants.
+	/// The game's static data, with the Rings character templates, the merchants and the skill
+	/// costs.
 	/// </summary>
 	public class RingsGameStaticModel : GameStaticModel<
 		InAppStaticModel,
@@ -25,6 +27,8 @@ namespace Zaltanix.Rings.Base
 	{
 		public Dictionary<string, MerchantShopStaticModel> merchants = new Dictionary<string, MerchantShopStaticModel>();
 
+		public Dictionary<string, SkillLevelUpCost> skill_costs = new Dictionary<string, SkillLevelUpCost>();
+
 		public IEnumerable<string> MerchantsIds { get { return merchants.Keys; } }
 
 		/// <summary>
@@ -35,6 +39,16 @@ namespace Zaltanix.Rings.Base
 			MerchantShopStaticModel merchant;
 			merchants.TryGetValue(id, out merchant);
 			return merchant;
+		}
+
+		/// <summary>
+		/// The cost of raising a skill past that tier; null when there is none.
+		/// </summary>
+		public SkillLevelUpCost GetSkillCostByTier(string tier)
+		{
+			SkillLevelUpCost cost;
+			skill_costs.TryGetValue(tier, out cost);
+			return cost;
 		}
 	}
 }

@@ -4,6 +4,7 @@ using zaltanix.corebase.user;
 using zaltanix.coreserver.calls;
 using zaltanix.coreserver.controllers;
 using Zaltanix.Messaging;
+using Zaltanix.Rings.Base;
 using Zaltanix.Rings.RingsCharacter;
 using Zenject;
 using static zaltanix.ErrorCodes;
@@ -147,16 +148,7 @@ namespace Zaltanix.Rings.Characters
 		private ItemDynamicModel FindFragments(RingsCharacterStaticModel template)
 		{
 			string fragmentId = template.EvolutionItems.Length > 0 ? template.EvolutionItems[0] : "fragment_" + template.id;
-			InventoryDynamicModel inventory = _gameDynamicModel.GetInventory(FRAGMENTS_INVENTORY);
-			if (inventory == null)
-				return null;
-			foreach (Slot slot in inventory.slots)
-			{
-				ItemDynamicModel item = _gameDynamicModel.GetItem(slot.itemId);
-				if (item != null && item.templateId == fragmentId)
-					return item;
-			}
-			return null;
+			return ((RingsGameDynamicModel)_gameDynamicModel).GetInventoryItemByTemplate(FRAGMENTS_INVENTORY, fragmentId);
 		}
 	}
 }
