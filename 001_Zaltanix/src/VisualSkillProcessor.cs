@@ -81,10 +81,10 @@ public class VisualSkillProcessor
 
             if (skillmodel != null && skillmodel.IsPassiveSkill)
             {
-                playerPassive = " (" + LanguageWrapper.Get("BU_PASSIVE", "BUILDER") + ")";
+                playerPassive = " (" + Language.Get("BU_PASSIVE", "BUILDER") + ")";
             }
 
-            string name = LanguageWrapper.Get(skillResult.skillName + "_NAME", "SKILLS");
+            string name = Language.Get(skillResult.skillName + "_NAME", "SKILLS");
             fcTl.Show(battleManager.GetActiveCharactersAmount(), _character.view.gameObject, name + playerPassive, TemporaryLabel.LABEL_TYPES.SKILL, 1.5f, false);
         }
     }
@@ -132,7 +132,7 @@ public class VisualSkillProcessor
                 continue;
             }
 
-            if (str.resultType == RESULT_TYPE.HIT)
+            if (str.resultType == SkillResultSuccess.SUCCESS)
             {
                 switch (str.effectType)
                 {
@@ -191,7 +191,7 @@ public class VisualSkillProcessor
     /// </summary>
     public void AttemptToReviveCharacter(string id, SkillResultTarget skillResultTarget)
     {
-        if (skillResultTarget.resultType == RESULT_TYPE.HIT)
+        if (skillResultTarget.resultType == SkillResultSuccess.SUCCESS)
         {
             battleManager.ReviveCharacter(id);
             skillResultTarget.target.CreateBuff(skillResult.fromCharacter, skillResultTarget);
