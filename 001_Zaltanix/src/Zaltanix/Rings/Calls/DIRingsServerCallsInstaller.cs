@@ -1,22 +1,20 @@
 using zaltanix.corebase;
 using zaltanix.corebase.user;
 using zaltanix.coreserver.calls.user;
-using Zaltanix.ExtSigall.Calls.UserCustom;
 using Zaltanix.Rings.Base;
 using UnityEngine;
 using Zenject;
 
 using zaltanix.coreserver;
-using zaltanix.coreserver.interceptors;
 using zaltanix.coreserver.calls.gachas;
 using Zaltanix.Rings.UI;
 
 using Zaltanix.Rings.Calls.Battle;
 using Zaltanix.Rings.Calls.Arena;
 using Zaltanix.Rings.Calls.Building;
-using Zaltanix.Rings.Calls.Iap;
 using Zaltanix.Rings.Calls.Merchant;
 using Zaltanix.Rings.Characters;
+using Zaltanix.Rings.Gameplay.Skill;
 
 namespace Zaltanix.Rings.Calls{
     /// <summary>
@@ -62,6 +60,8 @@ namespace Zaltanix.Rings.Calls{
             Container.BindFactory<CallRingsMerchantBuy, CallRingsMerchantBuy.Factory>().NonLazy();
             Container.BindFactory<CallRingsMerchantRefresh, CallRingsMerchantRefresh.Factory>().NonLazy();
             Container.BindFactory<CallRingsMerchantUpdate, CallRingsMerchantUpdate.Factory>().NonLazy();
+
+            Container.Bind<SkillImproveCall>();
         }
     }
 }
