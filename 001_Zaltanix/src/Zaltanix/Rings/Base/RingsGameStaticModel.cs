@@ -4,13 +4,14 @@ using zaltanix.corebase;
 using zaltanix.resources;
 using Zaltanix.Rings.Base.Merchant;
 using Zaltanix.Rings.Battle;
+using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.RingsCharacter;
 
 namespace Zaltanix.Rings.Base
 {
 	/// <summary>
-	/// The game's static data, with the Rings character templates, the merchants, the zones' levels and
-	/// temples, and the battle level areas registered for the battle scene.
+	/// The game's static data, with the Rings character templates, the merchants, the skill costs,
+	/// the zones' levels and temples, and the battle level areas registered for the battle scene.
 	/// </summary>
 	public class RingsGameStaticModel : GameStaticModel<
 		InAppStaticModel,
@@ -99,6 +100,8 @@ namespace Zaltanix.Rings.Base
 
 		public Dictionary<string, MerchantShopStaticModel> merchants = new Dictionary<string, MerchantShopStaticModel>();
 
+		public Dictionary<string, SkillLevelUpCost> skill_costs = new Dictionary<string, SkillLevelUpCost>();
+
 		public IEnumerable<string> MerchantsIds { get { return merchants.Keys; } }
 
 		/// <summary>
@@ -109,6 +112,16 @@ namespace Zaltanix.Rings.Base
 			MerchantShopStaticModel merchant;
 			merchants.TryGetValue(id, out merchant);
 			return merchant;
+		}
+
+		/// <summary>
+		/// The cost of raising a skill past that tier; null when there is none.
+		/// </summary>
+		public SkillLevelUpCost GetSkillCostByTier(string tier)
+		{
+			SkillLevelUpCost cost;
+			skill_costs.TryGetValue(tier, out cost);
+			return cost;
 		}
 	}
 }
