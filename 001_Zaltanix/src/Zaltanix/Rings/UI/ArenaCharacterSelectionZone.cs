@@ -7,7 +7,6 @@ using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.UI.Widgets;
 using Doozy.Engine;
 using Newtonsoft.Json;
-using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

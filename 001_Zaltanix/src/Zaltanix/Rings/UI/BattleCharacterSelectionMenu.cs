@@ -42,7 +42,7 @@ namespace Zaltanix.Rings.UI
 
         private IWarehouse<RingsCharacterModel> _characterWarehouse;
         private IJsonSystem _jsonSystem;
-        private Kernel _kernel;
+        private zaltanix.kernel.Kernel _kernel;
 
         private string chapterId;
         private string currentExternalZone;
@@ -235,7 +235,7 @@ namespace Zaltanix.Rings.UI
                 .Resolve<IWarehouse<RingsCharacterModel>>();
 
             _jsonSystem = ProjectContext.Instance.Container.Resolve<IJsonSystem>();
-            _kernel = ProjectContext.Instance.Container.Resolve<Kernel>();
+            _kernel = ProjectContext.Instance.Container.Resolve<zaltanix.kernel.Kernel>();
 
             _battleLevelConfig = ProjectContext.Instance.Container.Resolve<BattleLevelConfig>();
             _battleLevelConfig.chapterId = chapterId;

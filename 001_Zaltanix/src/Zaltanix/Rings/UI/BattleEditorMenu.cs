@@ -59,7 +59,7 @@ namespace Zaltanix.Rings.UI
         private RingsGameStaticModel _gameStaticModel;
         private IWarehouse<RingsCharacterModel> _characterWarehouse;
         private IJsonSystem _jsonSystem;
-        private Kernel _kernel;
+        private zaltanix.kernel.Kernel _kernel;
 
         private List<string> _options;
         private List<string> _zoneOptions;
@@ -149,7 +149,7 @@ namespace Zaltanix.Rings.UI
             _gameStaticModel = (RingsGameStaticModel) ProjectContext.Instance.Container.Resolve<IGameStaticModel>();
             _characterWarehouse = ProjectContext.Instance.Container.Resolve<IWarehouse<RingsCharacterModel>>();
             _jsonSystem = ProjectContext.Instance.Container.Resolve<IJsonSystem>();
-            _kernel = ProjectContext.Instance.Container.Resolve<Kernel>();
+            _kernel = ProjectContext.Instance.Container.Resolve<zaltanix.kernel.Kernel>();
             _battleLevelConfig = ProjectContext.Instance.Container.Resolve<BattleLevelConfig>();
             _battleLevelConfig.levelAreaId = "BATTLE_EDITOR_AREA";
             _battleLevelConfig.levelGroup = 0;
@@ -360,7 +360,7 @@ namespace Zaltanix.Rings.UI
             SetPlayerCharacters();
             
             DiContainer container = ProjectContext.Instance.Container;
-            kernel = container.Resolve<Kernel>();
+            kernel = container.Resolve<zaltanix.kernel.Kernel>();
             SceneModel sceneModel = kernel.settings.GetSceneById(_battleLevelStaticModel.sceneId);
             kernel.EnterScene(sceneModel);
         }
@@ -534,7 +534,7 @@ namespace Zaltanix.Rings.UI
         public void GoGameScene()
         {
             DiContainer container = ProjectContext.Instance.Container;
-            Kernel kernel = container.Resolve<Kernel>();
+            zaltanix.kernel.Kernel kernel = container.Resolve<zaltanix.kernel.Kernel>();
             SceneModel sceneModel = kernel.settings.GetSceneById(SCENE_GAME_ID);
             kernel.EnterScene(sceneModel);
         }

@@ -12,7 +12,6 @@ using zaltanix.coreserver.calls.gachas;
 using zaltanix.coreserver.gachas;
 using zaltanix.gacha;
 using DoozyUI;
-using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
