@@ -5,7 +5,6 @@ using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Gameplay;
 using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.UI.Widgets;
-using Doozy.Engine;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using TMPro;
