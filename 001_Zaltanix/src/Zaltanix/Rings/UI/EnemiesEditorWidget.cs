@@ -1,5 +1,4 @@
 using EnhancedUI.EnhancedScroller;
-using UnityEngine;
 using UnityEngine.UI;
 using Zaltanix.Rings.Battle;
 
