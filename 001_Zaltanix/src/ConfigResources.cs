@@ -53,6 +53,11 @@ public static class ConfigResources
         return "icon_crafting_rarity_" + GetRarity(_itemId);
     }
 
+    public static string GetIconShopBackground(string _itemId, Zaltanix.Rings.UI.ShopSectionWidgetData.SHOP_SECTION _section)
+    {
+        return "shop_background_" + _section.ToString().ToLower() + "_" + _itemId.ToLower();
+    }
+
     public static Color GetRarityColor(string _itemId)
     {
         return rarityColors[GetRarity(_itemId)];
