@@ -13,5 +13,9 @@ namespace zaltanix.corebase
         /// </summary>
         public string resource;
         public int amount;
+        /// <summary>
+        /// The rarities a spin can give, as shown to the player (such as "3-5").
+        /// </summary>
+        public string rarity_range;
     }
 }
