@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using zaltanix.buildings;
 using zaltanix.corebase;
@@ -27,6 +28,22 @@ namespace Zaltanix.Rings.Base
 	{
 		public ArenaDynamicModel arena = new ArenaDynamicModel();
 		public RingsRankingModel global_ranking = new RingsRankingModel();
+
+		/// <summary>
+		/// Whether the player has a building of that template.
+		/// </summary>
+		public bool HasBuilding(string templateId)
+		{
+			return buildings.Values.Any(building => building.templateId == templateId);
+		}
+
+		/// <summary>
+		/// The player's characters, rarest first and, within a rarity, highest level first.
+		/// </summary>
+		public List<RingsCharacterModel> GetSortedCharacters()
+		{
+			return characterWarehouse.OrderByDescending(character => character.rarity).ThenByDescending(character => character.Level).ToList();
+		}
 
 		[JsonProperty(ObjectCreationHandling = ObjectCreationHandling.Replace)]
 		public Dictionary<string, MerchantShopDynamicModel> merchant_shops
