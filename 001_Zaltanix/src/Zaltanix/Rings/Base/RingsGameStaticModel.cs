@@ -2,14 +2,15 @@ using System.Collections.Generic;
 using zaltanix.buildings;
 using zaltanix.corebase;
 using zaltanix.resources;
+using Zaltanix.Rings.Base.Merchant;
 using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.RingsCharacter;
 
 namespace Zaltanix.Rings.Base
 {
 	/// <summary>
-	/// The game's static data, with the Rings character templates, the zones' levels and temples,
-	/// and the battle level areas registered for the battle scene.
+	/// The game's static data, with the Rings character templates, the merchants, the zones' levels and
+	/// temples, and the battle level areas registered for the battle scene.
 	/// </summary>
 	public class RingsGameStaticModel : GameStaticModel<
 		InAppStaticModel,
@@ -94,6 +95,20 @@ namespace Zaltanix.Rings.Base
 		public void AddLevelAreaStaticModel(string id, LevelAreaStaticModel levelArea)
 		{
 			levelAreas[id] = levelArea;
+		}
+
+		public Dictionary<string, MerchantShopStaticModel> merchants = new Dictionary<string, MerchantShopStaticModel>();
+
+		public IEnumerable<string> MerchantsIds { get { return merchants.Keys; } }
+
+		/// <summary>
+		/// The merchant of that id; null when there is none.
+		/// </summary>
+		public MerchantShopStaticModel GetMerchant(string id)
+		{
+			MerchantShopStaticModel merchant;
+			merchants.TryGetValue(id, out merchant);
+			return merchant;
 		}
 	}
 }
