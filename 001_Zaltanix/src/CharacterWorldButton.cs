@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using DanielLochner.Assets.SimpleSideMenu;
 
 
 public class CharacterWorldButton : MonoBehaviour
