@@ -132,7 +132,7 @@ namespace GameServer
 			return Sync(player, p);
 		}
 
-		/// <summary>The reply of Register and Login: a new session, the player, and the sections whose crc the client lacks.</summary>
+		/// <summary>The reply of Register and Login: a new session, the player, its dynamic data with the ranking as of now, and the static sections whose crc the client lacks.</summary>
 		private JObject Sync(Player player, JObject p)
 		{
 			var session = Guid.NewGuid().ToString();
@@ -146,12 +146,14 @@ namespace GameServer
 					gameData[crc.Key] = _data.Static[crc.Key].DeepClone();
 				}
 			}
+			var dynamicData = (JObject)player.DynamicData.DeepClone();
+			dynamicData["global_ranking"] = Ranking(player);
 			return new JObject
 			{
 				["session"] = session,
 				["server_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
 				["player"] = player.Data.DeepClone(),
-				["dynamicData"] = DynamicReply(player, player.DynamicData.Properties().Select(section => section.Name).Append("global_ranking")),
+				["dynamicData"] = dynamicData,
 				["gameData"] = gameData
 			};
 		}
