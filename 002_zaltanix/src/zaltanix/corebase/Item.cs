@@ -26,6 +26,10 @@ namespace zaltanix.corebase
         public string[] StatsModified { get { return Template.StatsModified; } }
         public string[] StatsModifiedValues { get { return Template.StatsModifiedValues; } }
         /// <summary>
+        /// The localisation key of the item's description.
+        /// </summary>
+        public string DescriptionKey { get { return TemplateId + "_DESCRIPTION"; } }
+        /// <summary>
         /// The stat modifiers the item gives the character that carries it.
         /// </summary>
         public List<StatModifier> modifiers { get; protected set; } = new List<StatModifier>();

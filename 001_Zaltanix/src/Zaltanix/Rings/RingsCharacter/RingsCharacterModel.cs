@@ -47,6 +47,7 @@ namespace Zaltanix.Rings.RingsCharacter
 		public float percent_xp { get { return dynamicModel.percent_xp; } }
 		public string[] InventoriesIDs { get { return dynamicModel.inventories; } }
 		public IEnumerable<string> SkillsList { get { return staticModel.Skills; } }
+		public string LocalizedName { get { return staticModel.LocalizedName; } }
 
 		public int GetLevel()
 		{

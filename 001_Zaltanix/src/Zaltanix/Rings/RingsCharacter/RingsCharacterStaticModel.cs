@@ -12,6 +12,8 @@ namespace Zaltanix.Rings.RingsCharacter
 	public class RingsCharacterStaticModel : CharacterStaticModel
 	{
 		public string name;
+		public string LocalizedName { get { return LanguageWrapper.Get(id + "_NAME", LanguageSheetType.CHARACTERS); } }
+		public string LocalizedSubtitle { get { return LanguageWrapper.Get(id + "_SUBTITLE", LanguageSheetType.CHARACTERS); } }
 		public string view;
 		public int max_level;
 		public ELEMENT_TYPE Element;
