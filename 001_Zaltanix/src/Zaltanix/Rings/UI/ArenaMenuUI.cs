@@ -253,7 +253,7 @@ namespace Zaltanix.Rings.UI
         }
         void OnPrepareBattle(string rivalId, RingsGameDynamicModel gameModel)
         {
-            battleMenu.Setup("ARENA", "Arena", rivalId, gameModel);
+            battleMenu.Setup("ARENA", "Arena", rivalId, gameModel, false);
             GoNextMenu(battleMenu);
         }
 
