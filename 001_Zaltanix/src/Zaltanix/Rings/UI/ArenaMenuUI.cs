@@ -84,7 +84,7 @@ namespace Zaltanix.Rings.UI
 
             statsWidget.Init(ringsDynamicModel.global_ranking.position, UserController.GetElo(), UserController.GetResourceAmount(ReflectionHelpers.Description(RESOURCE_TYPE.ARENA_TICKETS)));
             // Subscribe only once per subscription held, so repeated Initialize calls do not stack
-            // ticket listeners. FreeResources unsubscribes it but does not null it.
+            // ticket listeners. FreeResources unsubscribes it and clears it.
             if (ticketsSubscription == null)
             {   
                 ticketsSubscription = userController.SubscribeLocal(ReflectionHelpers.Description(RESOURCE_TYPE.ARENA_TICKETS),
@@ -273,6 +273,7 @@ namespace Zaltanix.Rings.UI
             base.FreeResources();
 
             userController.UnSubscribeLocal(ticketsSubscription);
+            ticketsSubscription = null;
             reloadWidget.Dispose();
             ClearGrid();
         }
