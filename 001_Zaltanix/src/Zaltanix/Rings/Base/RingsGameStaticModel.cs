@@ -4,6 +4,8 @@ using zaltanix.corebase;
 using zaltanix.resources;
 using Zaltanix.Rings.Base.Merchant;
 using Zaltanix.Rings.Battle;
+using Zaltanix.Rings.Gameplay.Effect;
+using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.RingsCharacter;
 
@@ -33,9 +35,21 @@ namespace Zaltanix.Rings.Base
 			HARD
 		}
 
+		public Dictionary<string, SkillStaticModel> skills = new Dictionary<string, SkillStaticModel>();
+		public Dictionary<string, EffectStaticModel> effects = new Dictionary<string, EffectStaticModel>();
 		public Dictionary<string, ZoneLevelModel> zoneLevels = new Dictionary<string, ZoneLevelModel>();
 		public Dictionary<string, TempleStaticModel> temples = new Dictionary<string, TempleStaticModel>();
 		private Dictionary<string, LevelAreaStaticModel> levelAreas = new Dictionary<string, LevelAreaStaticModel>();
+
+		public SkillStaticModel GetSkillStaticModelById(string id)
+		{
+			return skills[id];
+		}
+
+		public EffectStaticModel GetEffectStaticModelById(string id)
+		{
+			return effects[id];
+		}
 
 		public ZoneLevelModel GetZoneLevelModel(string id)
 		{

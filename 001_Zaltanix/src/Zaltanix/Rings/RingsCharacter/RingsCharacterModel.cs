@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using zaltanix.core.model.character;
 using zaltanix.corebase;
 using Zaltanix.RPG.Stats;
+using Zaltanix.Rings.Gameplay.Skill;
 
 namespace Zaltanix.Rings.RingsCharacter
 {
@@ -83,6 +84,11 @@ namespace Zaltanix.Rings.RingsCharacter
 		public void UnEquipItem(Item item)
 		{
 			_equippedItems.Remove(item);
+		}
+
+		public SkillDynamicModel GetDynamicSkillByName(string name)
+		{
+			return dynamicModel.GetSkillByID(name);
 		}
 	}
 }

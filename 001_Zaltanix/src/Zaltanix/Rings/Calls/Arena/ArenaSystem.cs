@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using zaltanix;
 using zaltanix.corebase;
 using zaltanix.coreserver.calls;
+using zaltanix.coreserver.calls.gachas;
 using Zaltanix.Messaging;
 using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Battle;
 using Zenject;
 
 namespace Zaltanix.Rings.Calls.Arena
@@ -34,6 +36,8 @@ namespace Zaltanix.Rings.Calls.Arena
 		private RingsUserModel _user;
 		[Inject]
 		private IMessageBus _messageBus;
+		[Inject(Id = "localplayer")]
+		private IGameDynamicModel _player;
 
 		private string _rivalId;
 
@@ -86,6 +90,23 @@ namespace Zaltanix.Rings.Calls.Arena
 			CallArenaStartBattle call = _callFactory.Create<CallArenaStartBattle>();
 			call.rivalId = _rivalId;
 			call.Call(null, callObject => _messageBus.Notify(new SyncErrorEvent(ErrorOf(callObject))));
+		}
+
+		/// <summary>
+		/// Ends the battle against the rival, won on VICTORY; onFinish gets the result, the level
+		/// and xp the player's characters had before the server's reply, and the loot.
+		/// </summary>
+		public void EndBattle(BattleConfig battleConfig, Dictionary<string, DynamicCharacterPreBattleInfo> enemiesKilled, string rivalId, ConfigGameplay.BATTLE_RESULT result, Action<ConfigGameplay.BATTLE_RESULT, Dictionary<string, DynamicCharacterPreBattleInfo>, GachaPrizesModel[]> onFinish)
+		{
+			var prebattleCharsInfo = new Dictionary<string, DynamicCharacterPreBattleInfo>();
+			foreach (string id in battleConfig.realCharacters)
+			{
+				prebattleCharsInfo[id] = new DynamicCharacterPreBattleInfo(id, _player.GetCharacter(id).level, _player.GetCharacter(id).xp);
+			}
+			CallArenaEndBattle call = _callFactory.Create<CallArenaEndBattle>();
+			call.rivalId = rivalId;
+			call.win = result == ConfigGameplay.BATTLE_RESULT.VICTORY ? "1" : "0";
+			call.Call(callObject => onFinish(result, prebattleCharsInfo, call.loot), callObject => _messageBus.Notify(new SyncErrorEvent(ErrorOf(callObject))));
 		}
 
 		/// <summary>

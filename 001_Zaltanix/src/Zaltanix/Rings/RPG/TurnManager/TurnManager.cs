@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Zaltanix.Rings.Battle;
 
 namespace Zaltanix.Rings.RPG.TurnManager
 {
@@ -12,6 +13,15 @@ namespace Zaltanix.Rings.RPG.TurnManager
 		public const float MAX_PROGRESS = 1000f;
 
 		private readonly List<TurnCharacter> _characters = new List<TurnCharacter>();
+		private BattleManager _battleManager;
+
+		/// <summary>
+		/// The battle whose fighters this orders.
+		/// </summary>
+		public void SetBattleManager(BattleManager battleManager)
+		{
+			_battleManager = battleManager;
+		}
 
 		public void AddCharacter(string id, float agility, float progress)
 		{
