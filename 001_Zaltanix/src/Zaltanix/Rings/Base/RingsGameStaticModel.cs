@@ -6,7 +6,6 @@ using Zaltanix.Rings.Base.Merchant;
 using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Gameplay.Effect;
 using Zaltanix.Rings.Gameplay.Skill;
-using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.RingsCharacter;
 
 namespace Zaltanix.Rings.Base
