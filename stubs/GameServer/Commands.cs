@@ -97,6 +97,8 @@ namespace GameServer
 				"Arena/PrepareBattle" => ArenaPrepareBattle,
 				"Arena/StartBattle" => ArenaStartBattle,
 				"Arena/EndBattle" => ArenaEndBattle,
+				"User/StartLevel" => StartLevel,
+				"User/EndLevel" => EndLevel,
 				_ => null
 			};
 			if (call == null)
@@ -523,6 +525,46 @@ namespace GameServer
 		}
 
 		/// <summary>Makes the player's characters of the given ids (comma-joined) the arena defense (fails with 700 for one the player lacks).</summary>
+		/// <summary>Starts a level: a zone level costs its energy; a level of no zone (the battle editor's) costs nothing.</summary>
+		private JObject StartLevel(Player player, JObject p)
+		{
+			var levelId = Required(p, "level");
+			var level = _data.Section("zoneLevels")[levelId] as JObject;
+			Pay(player, "energy", (int?)level?["cost"] ?? 0, 801);
+			player.Level = levelId;
+			return new JObject { ["player"] = ResourcesOf(player) };
+		}
+
+		/// <summary>Ends the level started: a zone level whose every wave's enemies were all killed ("id,level" pairs) gives its reward characters and items as loot.</summary>
+		private JObject EndLevel(Player player, JObject p)
+		{
+			var levelId = Required(p, "level");
+			if (player.Level != levelId)
+			{
+				throw new CommandException(802);
+			}
+			player.Level = null;
+			var level = _data.Section("zoneLevels")[levelId] as JObject;
+			var killed = (Param(p, "killed") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries).Length / 2;
+			var enemies = Enumerable.Range(1, 5).Sum(wave => (level?["wave" + wave + "_characters"] as JArray)?.Count ?? 0);
+			var changed = new SortedSet<string>();
+			var loot = new JArray();
+			if (level != null && killed >= enemies)
+			{
+				var rewards = new JArray();
+				foreach (var id in level["reward_characters"] as JArray ?? new JArray())
+				{
+					rewards.Add(new JObject { ["type"] = "CHARACTERS", ["json"] = id, ["value"] = 1 });
+				}
+				foreach (var id in level["reward_items"] as JArray ?? new JArray())
+				{
+					rewards.Add(new JObject { ["type"] = "ITEMS", ["json"] = id, ["value"] = 1 });
+				}
+				loot = GivePrizes(player, rewards, changed);
+			}
+			return new JObject { ["loot"] = loot, ["player"] = ResourcesOf(player), ["dynamicData"] = DynamicReply(player, changed) };
+		}
+
 		private JObject ArenaSetDefense(Player player, JObject p)
 		{
 			var characters = new JArray();

@@ -25,6 +25,9 @@ namespace GameServer
 		/// <summary>The rival of the arena battle started and not yet ended, if any.</summary>
 		public string ArenaBattle { get; set; }
 
+		/// <summary>The level started and not yet ended, if any.</summary>
+		public string Level { get; set; }
+
 		public string Language { get; set; }
 
 		public string Token { get; set; }
