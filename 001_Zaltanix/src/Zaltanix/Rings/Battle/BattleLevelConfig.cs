@@ -11,7 +11,7 @@ namespace Zaltanix.Rings.Battle
 		public string levelAreaId;
 		public int levelGroup;
 		public int level;
-		public string chapterId;
+		public string chapterId = string.Empty;
 		public List<string> playerCharacterIds = new List<string>();
 	}
 }
