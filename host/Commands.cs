@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using HedgehogTeam.EasyTouch;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,13 +52,16 @@ namespace Host
 			return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(go => go.name == name).ToArray();
 		}
 
+		/// <summary>Clicks the active button of that name, or else touches the active object of that name, as EasyTouch reports it.</summary>
 		public static bool Tap(string name)
 		{
-			Button button = Active(name).Select(go => go.GetComponent<Button>()).FirstOrDefault(b => b != null && b.IsInteractable());
-			if (button == null)
-				return false;
-			button.onClick.Invoke();
-			return true;
+			GameObject[] named = Active(name);
+			Button button = named.Select(go => go.GetComponent<Button>()).FirstOrDefault(b => b != null && b.IsInteractable());
+			if (button != null)
+				button.onClick.Invoke();
+			else if (named.Length > 0)
+				EasyTouch.RaiseSimpleTap(new Gesture { touchedObject = named[0] });
+			return button != null || named.Length > 0;
 		}
 
 		public static bool Type(string name, string text)

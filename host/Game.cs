@@ -18,12 +18,14 @@ namespace Host
 	{
 		public const int SplashSceneId = 0;
 		public const int GameSceneId = 1;
+		public const int BattleSceneId = 3;
 
 		/// <summary>The scenes by id, as the kernel settings asset names them.</summary>
 		public static readonly SceneModel[] Scenes =
 		{
 			new SceneModel { id = SplashSceneId, sceneName = "Splash" },
 			new SceneModel { id = GameSceneId, sceneName = "Game" },
+			new SceneModel { id = BattleSceneId, sceneName = "Battle" },
 		};
 
 		private static GameServer.Server _server;

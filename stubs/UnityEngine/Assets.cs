@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's asset types and Resources: missing art loads as a blank placeholder.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -44,13 +45,25 @@ namespace UnityEngine
 
 	public static class Resources
 	{
+		private static readonly Dictionary<string, Object> _placed = new Dictionary<string, Object>();
+
+		/// <summary>Places an asset of the project's Resources folder (a prefab the host builds) under that path.</summary>
+		public static void Place(string path, Object asset) { _placed[path] = asset; }
+
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-		/// <summary>A text asset from the Resources folder beside the program; otherwise a blank object of the asked type, or a prefab holding that component.</summary>
+		/// <summary>A placed asset; a text asset from the Resources folder beside the program; otherwise a blank object of the asked type, or a prefab holding that component.</summary>
 		public static Object Load(string path, Type type)
 		{
+			if (_placed.TryGetValue(path, out Object placed) && placed != null)
+			{
+				if (type.IsInstanceOfType(placed))
+					return placed;
+				if (placed is GameObject prefab && typeof(Component).IsAssignableFrom(type) && prefab.GetComponent(type) != null)
+					return prefab.GetComponent(type);
+			}
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			Object asset;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");

@@ -66,6 +66,8 @@ namespace UnityEngine
 					Stop();
 					return;
 				}
+				if (Done)
+					return;
 				if (!more)
 				{
 					_stack.Pop();

@@ -1,5 +1,6 @@
 using zaltanix.corebase;
 using zaltanix.corebase.user;
+using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Config;
 using Zenject;
 
@@ -7,7 +8,7 @@ namespace Zaltanix.Rings.Base
 {
 	/// <summary>
 	/// Binds the Rings game models and the local user, so that both the plain interfaces and the
-	/// Rings types reach the same shared objects, and the Rings game's settings.
+	/// Rings types reach the same shared objects, the Rings game's settings and the battle level chosen.
 	/// </summary>
 	public class DIRingsGameDataInstaller : MonoInstaller
 	{
@@ -16,6 +17,7 @@ namespace Zaltanix.Rings.Base
 		public override void InstallBindings()
 		{
 			Container.Bind<RingsGameConfig>().FromInstance(ringsGameConfig);
+			Container.Bind<BattleLevelConfig>().AsSingle();
 
 			Container.Bind<IGameStaticModel>().To<RingsGameStaticModel>().FromResolve();
 			Container.Bind<RingsGameStaticModel>().AsSingle().NonLazy();

@@ -550,6 +550,7 @@ namespace Zaltanix.Rings.Battle
                     this.tm.AddCharacter(characters[j].ID, characters[j].GetAgility(), characters[j].GetProgress());
                     // Adding the same ID twice throws, so IDs must be unique across all teams.
                     this.activeCharacters.Add(characters[j].ID, characters[j]);
+                    UIBattleController._instance.GetProgressBar().AddCharacter(characters[j].ID);
                     Debug.Log("#InitBattle#  Added character " + characters[j].ID);
                 }                
             }
@@ -648,6 +649,7 @@ namespace Zaltanix.Rings.Battle
 			this.tm.AddCharacter(id, controller.GetAgility(), 0);
 			this.deadCharacters.Remove(id);
 			this.activeCharacters.Add(id, controller);
+			UIBattleController._instance.GetProgressBar().AddCharacter(id);
 			controller.Enable();
 			controller.Revive();
 		}

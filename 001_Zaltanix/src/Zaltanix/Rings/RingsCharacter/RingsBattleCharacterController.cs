@@ -694,6 +694,7 @@ namespace Zaltanix.Rings.RingsCharacter
 
         public void PassTurn() {
             UnityEngine.Debug.Log("PassTurn");
+            ExecuteTurnEnd();
         }
 
         public void SetCharacterAsDead() {

@@ -24,7 +24,7 @@ namespace Zaltanix.Rings.UI
         [SerializeField]
         private TextMeshProUGUI autoManualText;
 
-        private void Initialize()
+        public void Initialize()
         {
             if (battleManager.GetBattleConfig().automaticBattle)
             {

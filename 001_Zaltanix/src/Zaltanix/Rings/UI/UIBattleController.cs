@@ -51,6 +51,8 @@ namespace Zaltanix.Rings.UI
         private TextMeshProUGUI campaingText;
         [SerializeField]
         private TextMeshProUGUI waveText;
+        [SerializeField]
+        private ManualAutoButton manualAutoButton;
         [Inject]
         private IAssetProvider assetManager;
         private RingsBattleCharacterController skillTurnOwner;
@@ -77,6 +79,7 @@ namespace Zaltanix.Rings.UI
             }
             
             skillDescriptionPanel.Initialize();
+            manualAutoButton.Initialize();
 
             SetLevelNameWidget();
         }
@@ -133,10 +136,11 @@ namespace Zaltanix.Rings.UI
         }
 
 		/// <summary>
-		/// Only delays the callback; with no callback it does nothing.
+		/// Moves every icon of the progress bar, then runs the callback after a short delay.
 		/// </summary>
 		public void UpdateProgressbar(Action callback = null)
 		{
+            progressBar.UpdateAllProgress();
             if (callback != null)
             {
                 StartCoroutine("WaitAndExecuteCallback", callback);

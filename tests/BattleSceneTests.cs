@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using zaltanix.corebase.user;
+using zaltanix.kernel;
+using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Battle;
+using Zaltanix.Rings.Gameplay.Buff;
+using Zaltanix.Rings.Gameplay.Skill;
+using Zaltanix.Rings.RingsCharacter;
+using Zaltanix.Rings.UI;
+using Zenject;
+
+/// <summary>
+/// Campaign battles from the start command, entered as team selection enters them, for a new player of the
+/// server stand-in (50 energy; VALKYRIA_N at level 0, GOLEM_W at level 40).
+/// </summary>
+public class BattleSceneTests
+{
+	/// <summary>Starts the game, waits for scene 1, then sets the level and the heroes as team selection does and enters the battle scene.</summary>
+	private static BattleManager EnterLevel(string zoneLevel, string chapter, params string[] heroes)
+	{
+		Game.Start();
+		Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Game", 3f));
+		DiContainer project = ProjectContext.Instance.Container;
+		var data = (RingsGameStaticModel)project.Resolve<zaltanix.corebase.IGameStaticModel>();
+		var level = new BattleLevelStaticModel { sceneId = Game.BattleSceneId };
+		foreach (ZoneLevelModel.WaveData wave in data.GetZoneLevelModel(zoneLevel).GetWavesData())
+		{
+			var enemies = wave.waveCharacters.Select((c, i) => new BattleEnemyStaticModel { id = c, templateId = c, level = int.Parse(wave.waveLevels[i]) });
+			level.battleWaves.Add(new BattleWaveStaticModel { enemies = enemies.ToList() });
+		}
+		var group = new LevelGroupStaticModel { levels = new[] { level } };
+		data.AddLevelAreaStaticModel(zoneLevel, new LevelAreaStaticModel { id = zoneLevel, groups = new[] { group } });
+		var config = project.Resolve<BattleLevelConfig>();
+		config.levelAreaId = zoneLevel;
+		config.chapterId = chapter;
+		config.playerCharacterIds = heroes.ToList();
+		Kernel kernel = project.Resolve<Kernel>();
+		kernel.EnterScene(kernel.settings.GetSceneById(Game.BattleSceneId));
+		Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<BattleManager>()?.GetBattleConfig() != null, 3f));
+		return Object.FindObjectOfType<BattleManager>();
+	}
+
+	private static int Energy() { return ProjectContext.Instance.Container.Resolve<UserController>().GetResourceAmount("energy"); }
+
+	private static GameObject Named(string name) { return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name); }
+
+	/// <summary>Runs the battle until the end screen shows; says whether it was a victory.</summary>
+	private static bool EndScreen(float seconds)
+	{
+		Assert.True(Engine.RunUntil(() => Named("EndBattleMenu") != null, seconds));
+		Transform menu = Named("EndBattleMenu").transform;
+		Assert.NotEqual(menu.Find("victoryText").gameObject.activeSelf, menu.Find("defeatText").gameObject.activeSelf);
+		return menu.Find("victoryText").gameObject.activeSelf;
+	}
+
+	private static RingsBattleCharacterController Fighter(BattleManager battle, string template, bool local)
+	{
+		return battle.GetAllCharactersByTargetType(battle.GetBattleConfig().localPlayer.team.battleCharacters[0].ID, local ? Zaltanix.Rings.Gameplay.Effect.EffectTargetType.TEAM_ALL : Zaltanix.Rings.Gameplay.Effect.EffectTargetType.ENEMY_ALL)
+			.First(c => c.StaticID == template);
+	}
+
+	[Fact]
+	public void ACampaignLevelWonInAutoModeShowsItsEndScreenAndGoesBackToSceneOne()
+	{
+		BattleManager battle = EnterLevel("CHAPTER1_EASY_1", "CHAPTER1", "GOLEM_W");
+		Assert.True(Engine.RunUntil(() => battle.GetCurrentTurnCharacter() != null && battle.GetCurrentTurnCharacter().waitingForSkillFlag, 10f));
+		Assert.True(Commands.Tap("ManualAutoButton"));
+		Assert.True(EndScreen(60f));
+
+		Assert.Equal(45, Energy());
+		Assert.True(Commands.Tap("quitButton"));
+		Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Game", 3f));
+		Assert.Equal("CHAPTER1", GameMenuUI.forceMenu_zoneKey);
+	}
+
+	[Fact]
+	public void ALevelLostShowsTheDefeat()
+	{
+		BattleManager battle = EnterLevel("TEMPLE_FIRE_1", "TEMPLE_FIRE", "VALKYRIA_N");
+		Assert.True(Engine.RunUntil(() => battle.GetCurrentTurnCharacter() != null && battle.GetCurrentTurnCharacter().waitingForSkillFlag, 10f));
+		Assert.True(Commands.Tap("ManualAutoButton"));
+		Assert.False(EndScreen(120f));
+
+		Assert.Equal(40, Energy());
+	}
+}
