@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Host;
+using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -64,11 +65,25 @@ public class BattleSceneTests
 			.First(c => c.StaticID == template);
 	}
 
+	private static bool PlayersTurn(BattleManager battle)
+	{
+		return Engine.RunUntil(() => battle.GetCurrentTurnCharacter() != null && battle.GetCurrentTurnCharacter().waitingForSkillFlag, 10f);
+	}
+
+	private static float Hp(RingsBattleCharacterController fighter) { return fighter.GetStatValue(Zaltanix.RPG.Stats.StatType.HP); }
+
 	[Fact]
-	public void ACampaignLevelWonInAutoModeShowsItsEndScreenAndGoesBackToSceneOne()
+	public void ACampaignLevelPlayedByHandThenInAutoModeIsWonShowsItsEndScreenAndGoesBackToSceneOne()
 	{
 		BattleManager battle = EnterLevel("CHAPTER1_EASY_1", "CHAPTER1", "GOLEM_W");
-		Assert.True(Engine.RunUntil(() => battle.GetCurrentTurnCharacter() != null && battle.GetCurrentTurnCharacter().waitingForSkillFlag, 10f));
+		RingsBattleCharacterController slime = Fighter(battle, "SLIME_W", false);
+		Assert.True(PlayersTurn(battle));
+		Assert.True(Commands.Tap("SkillButton0"));
+		Assert.Equal(CharacterSelectableState.SELECTABLE, slime.CharacterSelectableState);
+		Assert.True(Commands.Tap(slime.view.name));
+		Assert.True(Engine.RunUntil(() => Hp(slime) < 315, 5f));
+
+		Assert.True(PlayersTurn(battle));
 		Assert.True(Commands.Tap("ManualAutoButton"));
 		Assert.True(EndScreen(60f));
 
@@ -82,10 +97,63 @@ public class BattleSceneTests
 	public void ALevelLostShowsTheDefeat()
 	{
 		BattleManager battle = EnterLevel("TEMPLE_FIRE_1", "TEMPLE_FIRE", "VALKYRIA_N");
-		Assert.True(Engine.RunUntil(() => battle.GetCurrentTurnCharacter() != null && battle.GetCurrentTurnCharacter().waitingForSkillFlag, 10f));
+		Assert.True(PlayersTurn(battle));
 		Assert.True(Commands.Tap("ManualAutoButton"));
 		Assert.False(EndScreen(120f));
 
 		Assert.Equal(40, Energy());
+	}
+
+	[Fact]
+	public void AClearedWaveBringsTheNextWithItsBanner()
+	{
+		BattleManager battle = EnterLevel("CHAPTER1_EASY_2", "CHAPTER1", "GOLEM_W");
+		Assert.True(PlayersTurn(battle));
+		Assert.True(Commands.Tap("ManualAutoButton"));
+		Assert.True(Engine.RunUntil(() => battle.GetCurrentWaveIndex() == 1, 60f));
+
+		Assert.NotNull(Named("NewWaveBanner"));
+		Assert.True(Engine.RunUntil(() => Named("NewWaveBanner") == null && battle.GetActiveCharactersAmount() == 2, 10f));
+		Assert.Equal("BA_WAVE_TEXT 2", Named("waveText").GetComponent<TMPro.TMP_Text>().text);
+		Assert.True(EndScreen(60f));
+	}
+
+	[Fact]
+	public void TheAiHitsItsProvokerFirstElseTheWeakestByHp()
+	{
+		BattleManager battle = EnterLevel("CHAPTER1_EASY_2", "CHAPTER1", "GOLEM_W", "VALKYRIA_N");
+		RingsBattleCharacterController golem = Fighter(battle, "GOLEM_W", true), valkyrie = Fighter(battle, "VALKYRIA_N", true);
+		RingsBattleCharacterController[] slimes = battle.GetAllCharactersByTargetType(golem.ID, Zaltanix.Rings.Gameplay.Effect.EffectTargetType.ENEMY_ALL).ToArray();
+		Assert.True(PlayersTurn(battle));
+		float golemHp = Hp(golem), valkyrieHp = Hp(valkyrie);
+		slimes[0].AIController.SelectSkill();
+		Assert.True(Engine.RunUntil(() => Hp(golem) < golemHp || Hp(valkyrie) < valkyrieHp, 5f));
+		Assert.Equal(golemHp, Hp(golem));
+
+		Assert.True(PlayersTurn(battle));
+		golemHp = Hp(golem);
+		valkyrieHp = Hp(valkyrie);
+		slimes[1].CreateBuff(golem, new SkillResultTarget { effectType = EffectType.PROVOKED, target = slimes[1], duration = 2 });
+		slimes[1].AIController.SelectSkill();
+		Assert.True(Engine.RunUntil(() => Hp(golem) < golemHp || Hp(valkyrie) < valkyrieHp, 5f));
+		Assert.Equal(valkyrieHp, Hp(valkyrie));
+	}
+
+	[Fact]
+	public void ABuffLastsItsTurnsThenItsStatComesBack()
+	{
+		BattleManager battle = EnterLevel("CHAPTER1_EASY_2", "CHAPTER1", "GOLEM_W", "VALKYRIA_N");
+		RingsBattleCharacterController valkyrie = Fighter(battle, "VALKYRIA_N", true);
+		Assert.True(PlayersTurn(battle));
+		float defense = valkyrie.GetStatValue(Zaltanix.Rings.RPG.RingsStatType.DEF);
+		valkyrie.CreateBuff(valkyrie, new SkillResultTarget { effectType = EffectType.DEFENSE_BUFF, target = valkyrie, duration = 2 });
+		var durations = new List<int>();
+		valkyrie.Buffs.Single().Duration.Subscribe(durations.Add);
+		Assert.True(valkyrie.GetStatValue(Zaltanix.Rings.RPG.RingsStatType.DEF) > defense);
+
+		Assert.True(Commands.Tap("ManualAutoButton"));
+		Assert.True(Engine.RunUntil(() => !valkyrie.HasBuff(EffectType.DEFENSE_BUFF), 30f));
+		Assert.Equal(new[] { 2, 1, 0 }, durations);
+		Assert.Equal(defense, valkyrie.GetStatValue(Zaltanix.Rings.RPG.RingsStatType.DEF));
 	}
 }
