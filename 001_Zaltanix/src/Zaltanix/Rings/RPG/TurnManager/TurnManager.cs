@@ -6,7 +6,8 @@ namespace Zaltanix.Rings.RPG.TurnManager
 {
 	/// <summary>
 	/// Orders the fighters' turns: each bar fills at the fighter's agility, and whoever fills it
-	/// first (MAX_PROGRESS) acts. Ties go to the fighter added first, or given max priority.
+	/// first (MAX_PROGRESS) acts. Ties go to the fighter added first, or given max priority. With a
+	/// battle manager set, the agility is read from its fighter each time, so agility buffs count.
 	/// </summary>
 	public class TurnManager
 	{
@@ -128,7 +129,7 @@ namespace Zaltanix.Rings.RPG.TurnManager
 
 		private float Agility(TurnCharacter character)
 		{
-			return character.agility;
+			return _battleManager != null ? _battleManager.GetActiveCharacterById(character.id).GetAgility() : character.agility;
 		}
 	}
 }
