@@ -180,7 +180,7 @@ namespace Zaltanix.Rings.RingsCharacter
                     {
                         // Both stat enums are linked by member name, so a stat renamed in one enum
                         // but not the other breaks this parse.
-                        Zaltanix.RPG.Stats.StatType statType = EnumBaseType.Parse<Zaltanix.RPG.Stats.StatType>(_stats[i].stat.ToString());
+                        Zaltanix.RPG.Stats.StatType statType = EnumBaseType.Parse<Zaltanix.RPG.Stats.StatType, Zaltanix.Rings.RPG.RingsStatType>(_stats[i].stat.ToString());
 
                         if (trg.GetStatValue(statType) < miniStat)
                         {
@@ -239,7 +239,7 @@ namespace Zaltanix.Rings.RingsCharacter
                         RingsBattleCharacterController target = null;
                         foreach (RingsBattleCharacterController trg in targets)
                         {
-                            Zaltanix.RPG.Stats.StatType statType = EnumBaseType.Parse<Zaltanix.RPG.Stats.StatType>(_stats[i].stat.ToString());
+                            Zaltanix.RPG.Stats.StatType statType = EnumBaseType.Parse<Zaltanix.RPG.Stats.StatType, Zaltanix.Rings.RPG.RingsStatType>(_stats[i].stat.ToString());
 
                             if (trg.GetStatValue(statType) < miniStat)
                             {
@@ -419,7 +419,7 @@ namespace Zaltanix.Rings.RingsCharacter
             {
                 for (int i = 0; i < _stats.Count; i++)
                 {
-                    Zaltanix.RPG.Stats.StatType statType = EnumBaseType.Parse<Zaltanix.RPG.Stats.StatType>(_stats[i].stat.ToString());
+                    Zaltanix.RPG.Stats.StatType statType = EnumBaseType.Parse<Zaltanix.RPG.Stats.StatType, Zaltanix.Rings.RPG.RingsStatType>(_stats[i].stat.ToString());
                     StatOperatorValue statValue = _stats[i];
                     float statTotal = owner.GetStatValue(statType);
                     float statBase = owner.GetStatBaseValue(statType);

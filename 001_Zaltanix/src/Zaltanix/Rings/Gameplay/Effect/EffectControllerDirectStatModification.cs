@@ -52,7 +52,7 @@ namespace Zaltanix.Rings.Gameplay.Effect
                     valueType = ConfigGameplay.STATVALUETYPE.BASE;
                     statParam = statParam.Split('_')[1];
                 }
-                stat = EnumBaseType.Parse<StatType>(statParam);
+                stat = EnumBaseType.Parse<StatType, Rings.RPG.RingsStatType>(statParam);
                 // A factor that cannot be parsed becomes 0, which gives a zero modifier rather
                 // than an error.
                 float.TryParse(split[1], out amount);
