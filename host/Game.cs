@@ -9,6 +9,7 @@ using zaltanix.coreserver.engine;
 using zaltanix.game;
 using zaltanix.kernel;
 using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Calls;
 using Zaltanix.Rings.Config;
 using Zenject;
 
@@ -64,6 +65,7 @@ namespace Host
 			var dataInstaller = go.AddComponent<DIRingsGameDataInstaller>();
 			dataInstaller.ringsGameConfig = ScriptableObject.CreateInstance<RingsGameConfig>();
 			context.Installers.Add(dataInstaller);
+			context.Installers.Add(go.AddComponent<DIRingsServerCallsInstaller>());
 			go.SetActive(true);
 			return context;
 		}

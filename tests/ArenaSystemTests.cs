@@ -23,7 +23,7 @@ public class ArenaSystemTests
 	public ArenaSystemTests()
 	{
 		DiContainer scene = TestPlayer.Register("TestWebEngine", "ARENA TEST DEVICE");
-		_arena = scene.Instantiate<ArenaSystem>();
+		_arena = scene.Resolve<ArenaSystem>();
 		_dynamic = scene.Resolve<RingsGameDynamicModel>("localplayer");
 		_user = scene.Resolve<UserController>();
 	}

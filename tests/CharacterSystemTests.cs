@@ -24,7 +24,7 @@ public class CharacterSystemTests
 	public CharacterSystemTests()
 	{
 		DiContainer scene = TestPlayer.Register("TestWebEngine", "CHARACTER TEST DEVICE");
-		_characters = scene.Instantiate<CharacterSystem>();
+		_characters = scene.Resolve<CharacterSystem>();
 		_dynamic = scene.Resolve<IGameDynamicModel>("localplayer");
 		_user = scene.Resolve<UserController>();
 		scene.Resolve<IMessageBus>().Subscribe<EventRefreshWarehouses>(e => _refreshes++);

@@ -26,6 +26,8 @@ public class WebEngineIntegrationTests
 	[InlineData(typeof(TestPopulateJson))]
 	[InlineData(typeof(TestBuyResourceWithPremium))]
 	[InlineData(typeof(TestMerchant))]
+	[InlineData(typeof(TestArenaRefresh))]
+	[InlineData(typeof(SkillImproveTest))]
 	public void PassesInItsScene(Type test)
 	{
 		Assert.Equal(TestResultState.Success, IntegrationTests.Run(test));

@@ -1,13 +1,13 @@
 using zaltanix.corebase;
-using zaltanix.corebase.user;
 using Zaltanix.Rings.Config;
 using Zenject;
 
 namespace Zaltanix.Rings.Base
 {
 	/// <summary>
-	/// Binds the Rings game models and the local user, so that both the plain interfaces and the
-	/// Rings types reach the same shared objects, and the Rings game's settings.
+	/// Binds the Rings game models, so that both the plain interfaces and the Rings types reach the
+	/// same shared objects, and the Rings game's settings; DIRingsServerCallsInstaller binds the
+	/// local user.
 	/// </summary>
 	public class DIRingsGameDataInstaller : MonoInstaller
 	{
@@ -26,11 +26,6 @@ namespace Zaltanix.Rings.Base
 			Container.Bind<RingsGameDynamicModel>();
 			Container.Bind<IGameDynamicModel>().WithId("localplayer").To<RingsGameDynamicModel>().FromResolve("localplayer");
 			Container.Bind<IGameDynamicModel>().To<RingsGameDynamicModel>().FromResolve();
-
-			Container.Bind<RingsUserModel>().WithId("localplayer").AsSingle();
-			Container.Bind<RingsUserModel>().AsSingle();
-			Container.Bind<UserModel>().WithId("localplayer").To<RingsUserModel>().FromResolve();
-			Container.Bind<UserModel>().To<RingsUserModel>().FromResolve();
 		}
 	}
 }

@@ -62,6 +62,7 @@ namespace Zaltanix.Rings.Calls{
             Container.BindFactory<CallRingsMerchantUpdate, CallRingsMerchantUpdate.Factory>().NonLazy();
 
             Container.Bind<SkillImproveCall>();
+            Container.Bind<global::Rings.System.SkillSystem.SkillSystem>();
         }
     }
 }
