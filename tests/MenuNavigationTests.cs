@@ -22,13 +22,6 @@ public class MenuNavigationTests
 		return menu;
 	}
 
-	private static T Child<T>(Component parent, string name) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform);
-		return go.AddComponent<T>();
-	}
-
 	[Fact]
 	public void MenusGoForwardAndBackAndAnAlertOpensOverTheCurrentOne()
 	{
@@ -38,11 +31,11 @@ public class MenuNavigationTests
 		QuestMenuUI first = Menu<QuestMenuUI>("First");
 		QuestMenuUI second = Menu<QuestMenuUI>(TYPE_MENU.QuestMenuUI.ToString());
 		second.hideCity = true;
-		second.closeButton = Child<Button>(second, "Close");
+		second.closeButton = UiWidgetTests.Child<Button>(second, "Close");
 		MultiPopupUI popup = Menu<MultiPopupUI>(TYPE_MENU.MultiPopupUI.ToString());
-		popup.titleLabel = Child<TextMeshProUGUI>(popup, "Title");
-		popup.messageLabel = Child<TextMeshProUGUI>(popup, "Message");
-		popup.acceptAlertButton = Child<Button>(popup, "Accept");
+		popup.titleLabel = UiWidgetTests.Child<TextMeshProUGUI>(popup, "Title");
+		popup.messageLabel = UiWidgetTests.Child<TextMeshProUGUI>(popup, "Message");
+		popup.acceptAlertButton = UiWidgetTests.Child<Button>(popup, "Accept");
 		popup.buttonsAlert = popup.acceptAlertButton.gameObject;
 		popup.buttonsConfirmation = new GameObject("Confirmation");
 		popup.buttonsResources = new GameObject("Resources");

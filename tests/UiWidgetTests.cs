@@ -24,7 +24,8 @@ public class UiWidgetTests
 		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
 	}
 
-	private static T Child<T>(Component parent, string name) where T : Component
+	/// <summary>A new child object of the parent, holding that component.</summary>
+	internal static T Child<T>(Component parent, string name) where T : Component
 	{
 		var go = new GameObject(name);
 		go.transform.SetParent(parent.transform);
