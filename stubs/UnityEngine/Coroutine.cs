@@ -42,7 +42,7 @@ namespace UnityEngine
 			{
 				case Coroutine c: return c.Done;
 				case WaitForSeconds _: return Time.time >= _resumeAt - 1e-4f;
-				case WaitForSecondsRealtime _: return Time.time >= _resumeAt - 1e-4f;
+				case WaitForSecondsRealtime _: return Time.unscaledTime >= _resumeAt - 1e-4f;
 				case AsyncOperation op: return op.isDone;
 				case CustomYieldInstruction y: return !y.keepWaiting;
 				default: return Time.frameCount > _yieldFrame;
@@ -86,7 +86,7 @@ namespace UnityEngine
 				if (current is WaitForSeconds w)
 					_resumeAt = Time.time + w.seconds;
 				else if (current is WaitForSecondsRealtime r)
-					_resumeAt = Time.time + r.waitTime;
+					_resumeAt = Time.unscaledTime + r.waitTime;
 				if ((current is Coroutine || current is AsyncOperation) && Ready())
 					continue;
 				return;
@@ -127,10 +127,10 @@ namespace UnityEngine
 		public WaitForSecondsRealtime(float time)
 		{
 			waitTime = time;
-			_until = Time.time + time;
+			_until = Time.unscaledTime + time;
 		}
 
-		public override bool keepWaiting { get { return Time.time < _until; } }
+		public override bool keepWaiting { get { return Time.unscaledTime < _until; } }
 	}
 
 	public sealed class WaitUntil : CustomYieldInstruction

@@ -246,13 +246,13 @@ namespace UnityEngine
 				Frame();
 		}
 
-		/// <summary>Runs frames for that many seconds of game time.</summary>
-		public static void RunFor(float seconds) { RunFrames(Mathf.CeilToInt(seconds / Time.deltaTime)); }
+		/// <summary>Runs frames for that many seconds of real time, which game time follows unless timeScale changes it.</summary>
+		public static void RunFor(float seconds) { RunFrames(Mathf.CeilToInt(seconds / Time.unscaledDeltaTime)); }
 
-		/// <summary>Runs frames until the condition holds, or the seconds of game time run out; says which.</summary>
+		/// <summary>Runs frames until the condition holds, or the seconds of real time run out; says which.</summary>
 		public static bool RunUntil(Func<bool> condition, float seconds)
 		{
-			for (int i = Mathf.CeilToInt(seconds / Time.deltaTime); i > 0; i--)
+			for (int i = Mathf.CeilToInt(seconds / Time.unscaledDeltaTime); i > 0; i--)
 			{
 				if (condition())
 					return true;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Time: game time advances by a fixed step each frame, so runs repeat.
+// Stand-in for UnityEngine.Time: game time advances by a fixed step each frame, scaled by timeScale, so runs repeat.
 namespace UnityEngine
 {
 	public static class Time
@@ -8,11 +8,13 @@ namespace UnityEngine
 
 		public static int frameCount { get; private set; }
 
-		public static float time { get { return frameCount * Step; } }
+		private static double _time;
 
-		public static float unscaledTime { get { return time; } }
+		public static float time { get { return (float)_time; } }
 
-		public static float realtimeSinceStartup { get { return time; } }
+		public static float unscaledTime { get { return frameCount * Step; } }
+
+		public static float realtimeSinceStartup { get { return unscaledTime; } }
 
 		public static float timeSinceLevelLoad { get { return time; } }
 
@@ -24,11 +26,16 @@ namespace UnityEngine
 
 		public static float fixedDeltaTime = 0.02f;
 
-		internal static void Advance() { frameCount++; }
+		internal static void Advance()
+		{
+			frameCount++;
+			_time += Step * timeScale;
+		}
 
 		internal static void Reset()
 		{
 			frameCount = 0;
+			_time = 0;
 			timeScale = 1f;
 		}
 	}
