@@ -105,6 +105,20 @@ public class BattleSceneTests
 	}
 
 	[Fact]
+	public void PauseHoldsTheBattleAndGivingUpLosesIt()
+	{
+		BattleManager battle = EnterLevel("CHAPTER1_EASY_1", "CHAPTER1", "GOLEM_W");
+		Assert.True(PlayersTurn(battle));
+		Assert.True(Commands.Tap("ManualAutoButton"));
+		Assert.True(Commands.Tap("PauseButton"));
+		float time = Time.time;
+		Engine.RunFor(5f);
+		Assert.Equal(time, Time.time);
+		Assert.True(Commands.Tap("LeaveButton"));
+		Assert.False(EndScreen(5f));
+	}
+
+	[Fact]
 	public void AClearedWaveBringsTheNextWithItsBanner()
 	{
 		BattleManager battle = EnterLevel("CHAPTER1_EASY_2", "CHAPTER1", "GOLEM_W");
