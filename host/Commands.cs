@@ -35,12 +35,16 @@ namespace Host
 					Console.WriteLine(Tap(line.Trim().Substring(4).Trim()) ? "tapped " + parts[1] : "nothing to tap named " + parts[1]);
 					Engine.RunFor(Settle);
 					break;
+				case "open" when parts.Length > 1:
+					Console.WriteLine(Open(parts[1]) ? "opened " + parts[1] : "no screen named " + parts[1]);
+					Engine.RunFor(Settle);
+					break;
 				case "type" when parts.Length > 2:
 					Console.WriteLine(Type(parts[1], parts[2]) ? "typed into " + parts[1] : "no input field named " + parts[1]);
 					Engine.RunFor(Settle);
 					break;
 				default:
-					Console.WriteLine("commands: tap NAME | type NAME TEXT | wait SECONDS | show | quit");
+					Console.WriteLine("commands: tap NAME | type NAME TEXT | open NAME | wait SECONDS | show | quit");
 					break;
 			}
 			return true;
@@ -51,13 +55,59 @@ namespace Host
 			return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(go => go.name == name).ToArray();
 		}
 
+		/// <summary>Clicks the active, interactable button of that object name, or else the one showing that text.</summary>
 		public static bool Tap(string name)
 		{
-			Button button = Active(name).Select(go => go.GetComponent<Button>()).FirstOrDefault(b => b != null && b.IsInteractable());
+			Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.IsInteractable()).ToArray();
+			Button button = buttons.FirstOrDefault(b => b.name == name)
+				?? buttons.FirstOrDefault(b => b.GetComponentsInChildren<TMP_Text>().Any(t => Shows(t.text, name)) || b.GetComponentsInChildren<Text>().Any(t => Shows(t.text, name)));
 			if (button == null)
 				return false;
-			button.onClick.Invoke();
+			Run(button.onClick.Invoke);
 			return true;
+		}
+
+		private static bool Shows(string text, string name)
+		{
+			return string.Equals(text?.Trim(), name, StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>
+		/// Opens a screen that only the scene's data would open: a menu by its TYPE_MENU name, through the
+		/// menu provider, or else the hidden object of that name, shown, with its Initialize run.
+		/// </summary>
+		public static bool Open(string name)
+		{
+			DoozyUI.UIElement element = DoozyUI.UIManager.GetUiElements(name).FirstOrDefault();
+			Zaltanix.Rings.UI.BaseMenuUI menu = element != null ? element.GetComponent<Zaltanix.Rings.UI.BaseMenuUI>() : null;
+			if (menu != null)
+			{
+				Run(() => Zaltanix.Rings.UI.MenuProvider.GoNextMenu(menu));
+				return true;
+			}
+			GameObject go = element != null ? element.gameObject : Game.ActiveScene.GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject).FirstOrDefault(o => o.name == name && !o.activeInHierarchy);
+			if (go == null)
+				return false;
+			Run(() =>
+			{
+				go.SetActive(true);
+				foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+					mb.GetType().GetMethod("Initialize", System.Type.EmptyTypes)?.Invoke(mb, null);
+			});
+			return true;
+		}
+
+		/// <summary>Runs what a touch sets off; as in the player, an exception is logged and the game goes on.</summary>
+		private static void Run(Action action)
+		{
+			try
+			{
+				action();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+			}
 		}
 
 		public static bool Type(string name, string text)

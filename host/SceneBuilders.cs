@@ -51,7 +51,7 @@ namespace Host
 			splash.popupErrorText.transform.SetParent(splash.popupError.transform, false);
 		}
 
-		/// <summary>Scene 1, the game scene: its installers, and the loading tasks that build the player's world.</summary>
+		/// <summary>Scene 1, the game scene: its installers, the loading tasks that build the player's world, and its screens.</summary>
 		public static void GameScene()
 		{
 			Game.CreateSceneContext(typeof(DIWarehousesInstaller), typeof(DIRingsItemInstaller), typeof(DIPlayerInstaller), typeof(DIRingsCharacterInstaller),
@@ -65,7 +65,7 @@ namespace Host
 			Game.CreateChild<TaskInitControllers>(manager, "TaskInitControllers");
 			var warehouses = Game.CreateChild<TaskInitWarehouses>(manager, "TaskInitWarehouses");
 			Game.CreateChild<TaskCreateBuildings>(manager, "TaskCreateBuildings").dependencies = new Task[] { warehouses };
-			SceneFiller.Fill(SceneManager.GetActiveScene().GetRootGameObjects());
+			Screens.Build(manager);
 		}
 
 		/// <summary>Binds a scene object in the scene's container, as its ZenjectBinding component does.</summary>

@@ -9,7 +9,8 @@ namespace Host
 {
 	/// <summary>
 	/// Fills each unset serialized reference of the scene's game components with a fresh child object of
-	/// the field's type, or with the scene object of that type that the builder made.
+	/// the field's type, or with the scene-level (root) object of that type that the builder made; a
+	/// DoozyUI element is the owner's own. Unset serialized lists and arrays are empty, as Unity has them.
 	/// </summary>
 	public static class SceneFiller
 	{
@@ -24,6 +25,8 @@ namespace Host
 				Component owner = queue.Dequeue();
 				foreach (FieldInfo field in SerializedFields(owner.GetType()))
 				{
+					if (field.GetValue(owner) == null && IsList(field.FieldType))
+						field.SetValue(owner, field.FieldType.IsArray ? Array.CreateInstance(field.FieldType.GetElementType(), 0) : Activator.CreateInstance(field.FieldType));
 					if (!typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType) || (UnityEngine.Object)field.GetValue(owner) != null)
 						continue;
 					UnityEngine.Object value = Make(field, owner, made);
@@ -42,12 +45,19 @@ namespace Host
 						yield return f;
 		}
 
+		private static bool IsList(Type type)
+		{
+			return type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>));
+		}
+
 		private static UnityEngine.Object Make(FieldInfo field, Component owner, List<Component> made)
 		{
 			Type type = field.FieldType;
-			if (typeof(Component).IsAssignableFrom(type))
+			if (type == typeof(DoozyUI.UIElement))
+				return owner.GetComponent<DoozyUI.UIElement>() ?? owner.gameObject.AddComponent<DoozyUI.UIElement>();
+			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform))
 			{
-				Component existing = made.FirstOrDefault(c => type.IsInstanceOfType(c) && c != owner);
+				Component existing = made.FirstOrDefault(c => type.IsInstanceOfType(c) && c != owner && c.transform.parent == null);
 				if (existing != null)
 					return existing;
 			}
@@ -57,6 +67,8 @@ namespace Host
 			{
 				var child = new GameObject(field.Name);
 				child.transform.SetParent(owner.transform, false);
+				if (type == typeof(Transform))
+					return child.transform;
 				return type == typeof(GameObject) ? (UnityEngine.Object)child : child.AddComponent(type);
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(type))

@@ -2,6 +2,7 @@ using UnityEngine;
 using Zenject;
 using zaltanix.ui;
 using Zaltanix.Rings.UI;
+using Zaltanix.Core.Game.AssetsProviders;
 
 public class DIUIInstaller : MonoInstaller
 {
@@ -13,5 +14,7 @@ public class DIUIInstaller : MonoInstaller
         // object.
         Container.Bind<UISettings>().FromInstance(settings).AsSingle();        
         Container.Bind<MenuProvider>().FromInstance(menuProvider).AsSingle();
+        Container.Bind<IAssetProvider>().To<ResourcesAssetProvider>().AsSingle();
+        Container.Bind<IChatController>().To<ChatController>().AsSingle();
     }    
 }
