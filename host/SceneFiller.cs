@@ -9,7 +9,7 @@ namespace Host
 {
 	/// <summary>
 	/// Fills each unset serialized reference of the scene's game components with a fresh child object of
-	/// the field's type, or with the scene-level (root) object of that type that the builder made; a
+	/// the field's type, or with the object of that type that the builder made, a scene-level (root) one first; a
 	/// DoozyUI element is the owner's own. Unset serialized lists and arrays are empty, as Unity has them.
 	/// </summary>
 	public static class SceneFiller
@@ -57,9 +57,9 @@ namespace Host
 				return owner.GetComponent<DoozyUI.UIElement>() ?? owner.gameObject.AddComponent<DoozyUI.UIElement>();
 			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform))
 			{
-				Component existing = made.FirstOrDefault(c => type.IsInstanceOfType(c) && c != owner && c.transform.parent == null);
-				if (existing != null)
-					return existing;
+				List<Component> existing = made.Where(c => type.IsInstanceOfType(c) && c != owner).ToList();
+				if (existing.Count > 0)
+					return existing.FirstOrDefault(c => c.transform.parent == null) ?? existing[0];
 			}
 			if (type.IsAbstract)
 				return null;
