@@ -9,6 +9,7 @@ using zaltanix.coreserver.engine;
 using zaltanix.game;
 using zaltanix.kernel;
 using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Calls;
 using Zaltanix.Rings.Config;
 using Zenject;
 
@@ -18,12 +19,14 @@ namespace Host
 	{
 		public const int SplashSceneId = 0;
 		public const int GameSceneId = 1;
+		public const int BattleSceneId = 3;
 
 		/// <summary>The scenes by id, as the kernel settings asset names them.</summary>
 		public static readonly SceneModel[] Scenes =
 		{
 			new SceneModel { id = SplashSceneId, sceneName = "Splash" },
 			new SceneModel { id = GameSceneId, sceneName = "Game" },
+			new SceneModel { id = BattleSceneId, sceneName = "Battle" },
 		};
 
 		private static GameServer.Server _server;
@@ -64,6 +67,7 @@ namespace Host
 			var dataInstaller = go.AddComponent<DIRingsGameDataInstaller>();
 			dataInstaller.ringsGameConfig = ScriptableObject.CreateInstance<RingsGameConfig>();
 			context.Installers.Add(dataInstaller);
+			context.Installers.Add(go.AddComponent<DIRingsServerCallsInstaller>());
 			go.SetActive(true);
 			return context;
 		}
