@@ -7,8 +7,8 @@ namespace Zaltanix.Rings.Base
 {
 	/// <summary>
 	/// Binds the Rings game models, so that both the plain interfaces and the Rings types reach the
-	/// same shared objects, the Rings game's settings and the battle level chosen; DIRingsServerCallsInstaller
-	/// binds the local user.
+	/// same shared objects, the Rings game's settings and the battle level chosen;
+	/// DIRingsServerCallsInstaller binds the local user.
 	/// </summary>
 	public class DIRingsGameDataInstaller : MonoInstaller
 	{
