@@ -10,7 +10,8 @@ namespace Host
 	/// <summary>
 	/// Fills each unset serialized reference of the scene's game components with a fresh child object of
 	/// the field's type, or with the scene-level (root) object of that type that the builder made; a
-	/// DoozyUI element is the owner's own. Unset serialized lists and arrays are empty, as Unity has them.
+	/// DoozyUI element is the owner's own; a prefab is made hidden, as a prefab is no live object. Unset
+	/// serialized lists and arrays are empty, as Unity has them.
 	/// </summary>
 	public static class SceneFiller
 	{
@@ -67,6 +68,8 @@ namespace Host
 			{
 				var child = new GameObject(field.Name);
 				child.transform.SetParent(owner.transform, false);
+				if (field.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
+					child.SetActive(false);
 				if (type == typeof(Transform))
 					return child.transform;
 				return type == typeof(GameObject) ? (UnityEngine.Object)child : child.AddComponent(type);

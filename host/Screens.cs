@@ -24,6 +24,9 @@ namespace Host
 		/// <summary>The resources the bars show, one counter each.</summary>
 		private static readonly RESOURCE_TYPE[] BarResources = { RESOURCE_TYPE.GEMS, RESOURCE_TYPE.GOLD, RESOURCE_TYPE.ENERGY, RESOURCE_TYPE.TECH, RESOURCE_TYPE.ARENA_TICKETS };
 
+		/// <summary>The shop's sections (its three kinds, then the merchants) and the items a section can show.</summary>
+		private const int ShopSections = 6, ShopItems = 8;
+
 		public static void Build(TaskManager manager)
 		{
 			SceneContext context = Game.ActiveScene.GetRootGameObjects().Select(go => go.GetComponent<SceneContext>()).First(c => c != null);
@@ -37,18 +40,29 @@ namespace Host
 			CameraPathController path = camera.gameObject.AddComponent<CameraPathController>();
 			path.zoomInSplineRoot = Path("ZoomIn", 5);
 			path.zoomOutSplineRoot = Path("ZoomOut", 10);
+			camera.gameObject.AddComponent<BuildingPortraitCamera>();
+			Game.Create<Camera>("UI Camera");
 
 			var city = new GameObject("City");
 			Object.FindObjectOfType<BuildingConstructorManager>().transform.SetParent(city.transform, false);
 
+			var editor = new GameObject("BattleEditorMenu");
+			editor.AddComponent<UIElement>().elementName = editor.name;
+			editor.SetActive(false);
 			GameMenuUI home = Menu<GameMenuUI>(TYPE_MENU.GameMenuUI);
+			home.battleEditorMenu = editor.AddComponent<BattleEditorMenu>();
 			home.city = city;
 			home.allResourcesWidget = ResourceBar(home);
 			home.allButtonWithPosition = new List<GameMenuUI.ButtonPositions>
 			{
 				new GameMenuUI.ButtonPositions { allButtons = ButtonBar(home, System.Enum.GetValues(typeof(ConfigUI.GAME_MENU_BUTTON_FUNCIONS)).Length), position = ConfigUI.GAME_MENU_BUTTON_POSITIONS.BOTTOM }
 			};
-			Menu<ShopMenuUI>(TYPE_MENU.ShopMenuUI).allResourcesWidget = ResourceBar(Menu<ShopMenuUI>(TYPE_MENU.ShopMenuUI));
+			ShopMenuUI shop = Menu<ShopMenuUI>(TYPE_MENU.ShopMenuUI);
+			shop.allResourcesWidget = ResourceBar(shop);
+			shop.sections = new List<ShopSectionWidgetData.SHOP_SECTION> { ShopSectionWidgetData.SHOP_SECTION.BUILDINGS, ShopSectionWidgetData.SHOP_SECTION.INAPPS, ShopSectionWidgetData.SHOP_SECTION.INGAMES };
+			shop.shopSections = Enumerable.Range(0, ShopSections).Select(i => Game.CreateChild<ShopSectionWidget>(shop, "Section" + i)).ToList();
+			foreach (ShopSectionWidget section in shop.shopSections)
+				section.itemWidgets = Enumerable.Range(0, ShopItems).Select(i => Game.CreateChild<ShopItemWidget>(section, "Item" + i)).ToList();
 			SummonMenuUI summon = Menu<SummonMenuUI>(TYPE_MENU.SummonMenuUI);
 			summon.allResourcesWidget = ResourceBar(summon);
 			CharactersMenuUI heroes = Menu<CharactersMenuUI>(TYPE_MENU.CharactersMenuUI);
@@ -74,12 +88,36 @@ namespace Host
 			Game.CreateChild<TaskInitGameMenu>(manager, "TaskInitGameMenu").dependencies = loading;
 
 			SceneFiller.Fill(Game.ActiveScene.GetRootGameObjects());
-			foreach (BaseMenuUI menu in Game.ActiveScene.GetRootGameObjects().SelectMany(go => go.GetComponents<BaseMenuUI>()))
+			foreach (CharacterLineWidget line in All<CharacterLineWidget>())
+				Prefab<CharacterWidget>(line, "characterWidgetPrefab");
+			foreach (SetDefenseMenu defense in All<SetDefenseMenu>())
+				Prefab<CharacterInfoWidget>(defense, "characterInfoWidgetPrefab");
+			foreach (ScrollRect scroll in All<ScrollRect>().Where(s => s.content == null))
+				scroll.content = Game.CreateChild<RectTransform>(scroll, "Content");
+			SceneFiller.Fill(Game.ActiveScene.GetRootGameObjects());
+			foreach (ReloadRivalsWidget reload in All<ReloadRivalsWidget>())
+				reload.gameObject.AddComponent<CountDown>();
+			foreach (BaseMenuUI menu in All<BaseMenuUI>())
 				menu.lastMenu = null;
+			Object.DestroyImmediate(home.closeButton.gameObject);
+			home.closeButton = null;
 			Button accept = Game.CreateChild<Button>(login, "AcceptButton");
 			accept.onClick.AddListener(login.OnAcceptButton);
 			OneCharMenuUI oneChar = Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Game.CreateChild<Button>(oneChar, "ShareButton").onClick.AddListener(oneChar.ShareCurrentChar);
+		}
+
+		/// <summary>A hidden child holding that widget, set as the owner's prefab field of that name.</summary>
+		private static void Prefab<T>(Component owner, string field) where T : Component
+		{
+			GameObject prefab = Game.CreateChild<T>(owner, field).gameObject;
+			prefab.SetActive(false);
+			owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(owner, prefab);
+		}
+
+		private static IEnumerable<T> All<T>()
+		{
+			return Game.ActiveScene.GetRootGameObjects().SelectMany(go => go.GetComponentsInChildren<T>(true));
 		}
 
 		/// <summary>The scene's hidden element of that TYPE_MENU name, made the first time it is asked for.</summary>

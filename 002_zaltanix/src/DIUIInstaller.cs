@@ -3,6 +3,7 @@ using Zenject;
 using zaltanix.ui;
 using Zaltanix.Rings.UI;
 using Zaltanix.Core.Game.AssetsProviders;
+using Zaltanix.Rings.Gameplay.Effect;
 
 public class DIUIInstaller : MonoInstaller
 {
@@ -16,5 +17,7 @@ public class DIUIInstaller : MonoInstaller
         Container.Bind<MenuProvider>().FromInstance(menuProvider).AsSingle();
         Container.Bind<IAssetProvider>().To<ResourcesAssetProvider>().AsSingle();
         Container.Bind<IChatController>().To<ChatController>().AsSingle();
+        Container.Bind<ModelFactory>().AsSingle();
+        Container.Bind<EffectControllerFactory>().AsSingle();
     }    
 }

@@ -112,11 +112,19 @@ namespace GameServer
 			return call(player, p);
 		}
 
+		/// <summary>A new player from the seed; a seeded building with no lastProductionTime starts producing now.</summary>
 		private JObject Register(JObject p)
 		{
 			var data = new JObject { ["id_user"] = "u" + ++_userCount, ["nick"] = NewNick() };
 			data.Merge(_data.NewPlayerData());
 			var player = new Player(data, _data.NewDynamicData());
+			foreach (var building in (player.DynamicData["buildings"] as JObject ?? new JObject()).Properties().Select(b => b.Value).OfType<JObject>())
+			{
+				if (building["lastProductionTime"] == null)
+				{
+					building["lastProductionTime"] = Now();
+				}
+			}
 			_players[player.IdUser] = player;
 			foreach (var merchant in _data.Section("merchants").Properties())
 			{
@@ -160,6 +168,7 @@ namespace GameServer
 			};
 		}
 
+		/// <summary>Gives the player a new nick (fails with 901 for its own nick, 900 for one another player or an arena rival holds).</summary>
 		private JObject UpdateNick(Player player, JObject p)
 		{
 			var nick = Required(p, "nick");
@@ -167,7 +176,7 @@ namespace GameServer
 			{
 				throw new CommandException(901);
 			}
-			if (_players.Values.Any(other => other.Nick == nick))
+			if (_players.Values.Any(other => other.Nick == nick) || (_data.Arena["rivals"] as JArray ?? new JArray()).Any(rival => (string)rival["nick"] == nick))
 			{
 				throw new CommandException(900);
 			}
