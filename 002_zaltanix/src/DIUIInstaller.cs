@@ -2,6 +2,8 @@ using UnityEngine;
 using Zenject;
 using zaltanix.ui;
 using Zaltanix.Rings.UI;
+using Zaltanix.Core.Game.AssetsProviders;
+using Zaltanix.Rings.Gameplay.Effect;
 
 public class DIUIInstaller : MonoInstaller
 {
@@ -13,5 +15,9 @@ public class DIUIInstaller : MonoInstaller
         // object.
         Container.Bind<UISettings>().FromInstance(settings).AsSingle();        
         Container.Bind<MenuProvider>().FromInstance(menuProvider).AsSingle();
+        Container.Bind<IAssetProvider>().To<ResourcesAssetProvider>().AsSingle();
+        Container.Bind<IChatController>().To<ChatController>().AsSingle();
+        Container.Bind<ModelFactory>().AsSingle();
+        Container.Bind<EffectControllerFactory>().AsSingle();
     }    
 }
