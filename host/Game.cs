@@ -34,9 +34,14 @@ namespace Host
 		/// <summary>The game server stand-in on this machine, started the first time it is asked for.</summary>
 		public static GameServer.Server Server { get { return _server ?? (_server = GameServer.Server.Start()); } }
 
+		private static readonly long ClockStart = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		private static float _clockBefore;
+
 		/// <summary>Starts afresh: the project context, the scenes' builders, and the initial scene, loaded on the next frame.</summary>
 		public static void Start()
 		{
+			_clockBefore += Time.realtimeSinceStartup;
+			GameServer.Server.Clock = () => ClockStart + (long)(_clockBefore + Time.realtimeSinceStartup);
 			Engine.Reset();
 			CreateProjectContext();
 			SceneBuilders.Register();

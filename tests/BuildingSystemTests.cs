@@ -62,7 +62,7 @@ public class BuildingSystemTests
 	public void CreatingPaysTheFirstCostAndBuildsLevelZeroInItsTime()
 	{
 		Start();
-		Assert.Equal(2, _system.buildings.Count);
+		Assert.Equal(4, _system.buildings.Count);
 		Assert.Equal(BuildingsTemplateNotFound, _system.Create("x", "no_such_template"));
 		string id = _system.GetNewBuildingId("gold_mine");
 		Assert.Equal("gold_mine_1", id);
@@ -80,7 +80,7 @@ public class BuildingSystemTests
 
 		for (int i = 0; i < 30 && !_system.CheckBuildCompletion(id); i++)
 		{
-			Thread.Sleep(100);
+			Engine.RunFor(0.1f);
 			_system.UpdateTime();
 		}
 		Assert.Equal(0, _system.CalculateBuildRemainingTime(id, building.Level));

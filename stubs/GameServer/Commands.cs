@@ -161,7 +161,7 @@ namespace GameServer
 			return new JObject
 			{
 				["session"] = session,
-				["server_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+				["server_time"] = Now(),
 				["player"] = player.Data.DeepClone(),
 				["dynamicData"] = dynamicData,
 				["gameData"] = gameData
@@ -290,7 +290,7 @@ namespace GameServer
 			{
 				throw new CommandException(501);
 			}
-			var now = DateTime.UtcNow;
+			var now = DateTimeOffset.FromUnixTimeSeconds(Now()).UtcDateTime;
 			if (now < Date(spin["start_date"], DateTime.MinValue) || now >= Date(spin["end_date"], DateTime.MaxValue))
 			{
 				throw new CommandException(502);
@@ -981,7 +981,7 @@ namespace GameServer
 
 		private static int Now()
 		{
-			return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			return (int)Server.Clock();
 		}
 
 		/// <summary>The storage of a resource: the resource_storage, at their level, of the built buildings that produce it there, or else the resource's capacity.</summary>

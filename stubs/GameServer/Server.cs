@@ -18,6 +18,9 @@ namespace GameServer
 		/// <summary>The secret shared with the client (CoreServerSettings.signKey).</summary>
 		public const string SignKey = "zaltanix-stand-in-sign-key";
 
+		/// <summary>The server's clock in Unix seconds; the host runs it with the game's time.</summary>
+		public static Func<long> Clock = () => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
 		private readonly GameData _data;
 		private readonly Commands _commands;
 		private readonly HttpListener _listener = new HttpListener();

@@ -21,6 +21,7 @@ namespace Zaltanix.UI.Widgets
                 Image portrait = Instantiate(portraitPrefab, transform);
                 portrait.sprite = assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconCharacter(character, ConfigResources.TYPE_ICON.HEXAGON), false);
                 portrait.color = color;
+                portrait.gameObject.SetActive(true);
             }
         }
     }
