@@ -29,6 +29,8 @@ public class LevelMenuTests
 		Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Game", 3f));
 		var card = Game.Create<AreaWidget>("AreaWidget");
 		SceneFiller.Fill(new[] { card.gameObject });
+		PortraitsWidget portraits = card.GetComponentInChildren<PortraitsWidget>(true);
+		Set(portraits, "portraitPrefab", Game.CreateChild<Image>(portraits, "Portrait"));
 		card.gameObject.SetActive(false);
 		var menu = Game.Create<LevelMenu>("LevelMenu");
 		Set(menu, "AreaWidgetPrefab", card.gameObject);
