@@ -1,26 +1,22 @@
 using System;
-using UnityEngine;
 
 namespace zaltanix.coreserver.controllers
 {
     /// <summary>
-    /// The server's clock: the time the last login reported, advanced by the time the game has run
-    /// since, so that the device's own clock plays no part.
+    /// The server's clock, as the last login reported it.
     /// </summary>
     public class ServerTimeController
     {
-        private DateTime _serverTime = DateTime.UtcNow;
-        private float _receivedAt = Time.realtimeSinceStartup;
+        private TimeSpan _offset = TimeSpan.Zero;
 
         public void SetServerTimestamp(long timestamp)
         {
-            _serverTime = DateTimeOffset.FromUnixTimeSeconds(timestamp).UtcDateTime;
-            _receivedAt = Time.realtimeSinceStartup;
+            _offset = DateTimeOffset.FromUnixTimeSeconds(timestamp).UtcDateTime - DateTime.UtcNow;
         }
 
         public DateTime GetServerTime()
         {
-            return _serverTime.AddSeconds(Time.realtimeSinceStartup - _receivedAt);
+            return DateTime.UtcNow + _offset;
         }
 
         /// <summary>
