@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using HedgehogTeam.EasyTouch;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -55,15 +56,24 @@ namespace Host
 			return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(go => go.name == name).ToArray();
 		}
 
-		/// <summary>Clicks the active, interactable button of that object name, or else the one showing that text.</summary>
+		/// <summary>
+		/// Clicks the active, interactable button of that object name, or else the one showing that text, or else
+		/// touches the active object of that name, as EasyTouch reports it.
+		/// </summary>
 		public static bool Tap(string name)
 		{
 			Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.IsInteractable()).ToArray();
 			Button button = buttons.FirstOrDefault(b => b.name == name)
 				?? buttons.FirstOrDefault(b => b.GetComponentsInChildren<TMP_Text>().Any(t => Shows(t.text, name)) || b.GetComponentsInChildren<Text>().Any(t => Shows(t.text, name)));
-			if (button == null)
+			if (button != null)
+			{
+				Run(button.onClick.Invoke);
+				return true;
+			}
+			GameObject[] named = Active(name);
+			if (named.Length == 0)
 				return false;
-			Run(button.onClick.Invoke);
+			Run(() => EasyTouch.RaiseSimpleTap(new Gesture { touchedObject = named[0] }));
 			return true;
 		}
 

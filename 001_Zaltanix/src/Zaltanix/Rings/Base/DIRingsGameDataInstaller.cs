@@ -1,4 +1,5 @@
 using zaltanix.corebase;
+using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Config;
 using Zenject;
 
@@ -6,8 +7,8 @@ namespace Zaltanix.Rings.Base
 {
 	/// <summary>
 	/// Binds the Rings game models, so that both the plain interfaces and the Rings types reach the
-	/// same shared objects, and the Rings game's settings; DIRingsServerCallsInstaller binds the
-	/// local user.
+	/// same shared objects, the Rings game's settings and the battle level chosen;
+	/// DIRingsServerCallsInstaller binds the local user.
 	/// </summary>
 	public class DIRingsGameDataInstaller : MonoInstaller
 	{
@@ -16,6 +17,7 @@ namespace Zaltanix.Rings.Base
 		public override void InstallBindings()
 		{
 			Container.Bind<RingsGameConfig>().FromInstance(ringsGameConfig);
+			Container.Bind<BattleLevelConfig>().AsSingle();
 
 			Container.Bind<IGameStaticModel>().To<RingsGameStaticModel>().FromResolve();
 			Container.Bind<RingsGameStaticModel>().AsSingle().NonLazy();
