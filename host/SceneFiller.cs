@@ -9,8 +9,9 @@ namespace Host
 {
 	/// <summary>
 	/// Fills each unset serialized reference of the scene's game components with a fresh child object of
-	/// the field's type, or with the object of that type that the builder made, a scene-level (root) one first; a
-	/// DoozyUI element is the owner's own; a prefab is made hidden, as a prefab is no live object. Unset
+	/// the field's type, or with the object of that type that the builder made, a scene-level (root) one first
+	/// (a nested one only if it is one of the game's own components and no UI widget); a
+	/// DoozyUI element is the owner's own; a prefab is kept in a hidden holder, as a prefab is no live object. Unset
 	/// serialized lists and arrays are empty, as Unity has them.
 	/// </summary>
 	public static class SceneFiller
@@ -46,6 +47,28 @@ namespace Host
 						yield return f;
 		}
 
+		/// <summary>
+		/// A nested object the builder made that other objects may point at: one of the game's own
+		/// components, but no UI widget, which is a part of the screen holding it.
+		/// </summary>
+		private static bool Shared(Component c)
+		{
+			return c.GetType().Assembly == Game && !(c is Zaltanix.Rings.UI.BaseWidget) && !(c is Zaltanix.Rings.UI.BaseButtonWidget);
+		}
+
+		/// <summary>The owner's hidden holder of prefabs: a prefab is active itself, as its clones are, but no live object.</summary>
+		public static Transform Prefabs(Component owner)
+		{
+			Transform holder = owner.transform.Find("Prefabs");
+			if (holder == null)
+			{
+				holder = new GameObject("Prefabs").transform;
+				holder.SetParent(owner.transform, false);
+				holder.gameObject.SetActive(false);
+			}
+			return holder;
+		}
+
 		private static bool IsList(Type type)
 		{
 			return type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>));
@@ -58,7 +81,7 @@ namespace Host
 				return owner.GetComponent<DoozyUI.UIElement>() ?? owner.gameObject.AddComponent<DoozyUI.UIElement>();
 			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform))
 			{
-				List<Component> existing = made.Where(c => type.IsInstanceOfType(c) && c != owner).ToList();
+				List<Component> existing = made.Where(c => type.IsInstanceOfType(c) && c != owner && (c.transform.parent == null || Shared(c))).ToList();
 				if (existing.Count > 0)
 					return existing.FirstOrDefault(c => c.transform.parent == null) ?? existing[0];
 			}
@@ -67,9 +90,8 @@ namespace Host
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				var child = new GameObject(field.Name);
-				child.transform.SetParent(owner.transform, false);
-				if (field.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
-					child.SetActive(false);
+				bool prefab = field.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+				child.transform.SetParent(prefab ? Prefabs(owner) : owner.transform, false);
 				if (type == typeof(Transform))
 					return child.transform;
 				return type == typeof(GameObject) ? (UnityEngine.Object)child : child.AddComponent(type);

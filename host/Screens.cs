@@ -107,11 +107,10 @@ namespace Host
 			Game.CreateChild<Button>(oneChar, "ShareButton").onClick.AddListener(oneChar.ShareCurrentChar);
 		}
 
-		/// <summary>A hidden child holding that widget, set as the owner's prefab field of that name.</summary>
+		/// <summary>A prefab holding that widget, in the owner's hidden holder, set as the owner's prefab field of that name.</summary>
 		private static void Prefab<T>(Component owner, string field) where T : Component
 		{
-			GameObject prefab = Game.CreateChild<T>(owner, field).gameObject;
-			prefab.SetActive(false);
+			GameObject prefab = Game.CreateChild<T>(SceneFiller.Prefabs(owner), field).gameObject;
 			owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(owner, prefab);
 		}
 
