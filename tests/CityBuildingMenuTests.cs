@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using EnhancedUI.EnhancedScroller;
 using TMPro;
 using UnityEngine;
@@ -59,12 +58,7 @@ public class CityBuildingMenuTests
 		Assert.Equal("gold_mine_1, template: gold_mine, level: -1", menu.statsLabel.text);
 		Engine.Frame();
 		Assert.StartsWith("BUILD TIME LEFT: 1s", menu.timeLeftLabel.text);
-		// Build times run on the server's clock, which is the real one.
-		for (int i = 0; i < 30 && menu.statsLabel.text.EndsWith("-1"); i++)
-		{
-			Thread.Sleep(100);
-			Engine.Frame();
-		}
+		Assert.True(Engine.RunUntil(() => !menu.statsLabel.text.EndsWith("-1"), 3f));
 		Assert.Equal("gold_mine_1, template: gold_mine, level: 0", menu.statsLabel.text);
 		Assert.Equal("BUILD TIME LEFT: 0s, BOOST TIME LEFT: 0s", menu.timeLeftLabel.text);
 	}

@@ -1,22 +1,26 @@
 using System;
+using UnityEngine;
 
 namespace zaltanix.coreserver.controllers
 {
     /// <summary>
-    /// The server's clock, as the last login reported it.
+    /// The server's clock: the time the last login reported, advanced by the time the game has run
+    /// since, so that the device's own clock plays no part.
     /// </summary>
     public class ServerTimeController
     {
-        private TimeSpan _offset = TimeSpan.Zero;
+        private DateTime _serverTime = DateTime.UtcNow;
+        private float _receivedAt = Time.realtimeSinceStartup;
 
         public void SetServerTimestamp(long timestamp)
         {
-            _offset = DateTimeOffset.FromUnixTimeSeconds(timestamp).UtcDateTime - DateTime.UtcNow;
+            _serverTime = DateTimeOffset.FromUnixTimeSeconds(timestamp).UtcDateTime;
+            _receivedAt = Time.realtimeSinceStartup;
         }
 
         public DateTime GetServerTime()
         {
-            return DateTime.UtcNow + _offset;
+            return _serverTime.AddSeconds(Time.realtimeSinceStartup - _receivedAt);
         }
 
         /// <summary>
