@@ -32,16 +32,40 @@ namespace Host
 		private static GameServer.Server _server;
 
 		/// <summary>The game server stand-in on this machine, started the first time it is asked for.</summary>
-		public static GameServer.Server Server { get { return _server ?? (_server = GameServer.Server.Start()); } }
+		public static GameServer.Server Server
+		{
+			get
+			{
+				if (_server == null)
+				{
+					GameServer.Server.Clock = Clock;
+					_server = GameServer.Server.Start();
+				}
+				return _server;
+			}
+		}
 
 		private static readonly long ClockStart = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		private static readonly object ClockLock = new object();
 		private static float _clockBefore;
+		private static float _clockLast;
+
+		/// <summary>The server stand-in's clock: the game's time since this start, carried on across the engine's resets.</summary>
+		private static long Clock()
+		{
+			lock (ClockLock)
+			{
+				float now = Time.realtimeSinceStartup;
+				if (now < _clockLast)
+					_clockBefore += _clockLast;
+				_clockLast = now;
+				return ClockStart + (long)(_clockBefore + now);
+			}
+		}
 
 		/// <summary>Starts afresh: the project context, the scenes' builders, and the initial scene, loaded on the next frame.</summary>
 		public static void Start()
 		{
-			_clockBefore += Time.realtimeSinceStartup;
-			GameServer.Server.Clock = () => ClockStart + (long)(_clockBefore + Time.realtimeSinceStartup);
 			Engine.Reset();
 			CreateProjectContext();
 			SceneBuilders.Register();

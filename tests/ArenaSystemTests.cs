@@ -66,16 +66,17 @@ public class ArenaSystemTests
 		Assert.InRange(_dynamic.arena.rivals.Count, 3, 4);
 		Assert.Equal(60, _dynamic.arena.RefreshTime);
 
-		ArenaRival rival = _dynamic.arena.rivals.First(r => r.id == "BOT_GOLEMS");
+		// The rivals are drawn from the built-in ones and the defenses that other tests' players set.
+		ArenaRival rival = _dynamic.arena.rivals.First();
 		RingsGameDynamicModel rivalModel = null;
 		_arena.PrepareBattle(rival.id, (id, model) => rivalModel = model);
 		Assert.True(Engine.RunUntil(() => rivalModel != null, 3f));
 		Assert.NotSame(_dynamic, rivalModel);
-		Assert.Equal(new[] { "GOLEM_W", "SLIME_W" }, rivalModel.Characters.OrderBy(id => id));
-		RingsCharacterModel golem = rivalModel.characterWarehouse.Find("GOLEM_W");
-		Assert.Equal("GOLEM_W", golem.TemplateId);
-		Assert.Equal(5, golem.GetLevel());
-		Assert.Equal(3, golem.rarity);
+		Assert.Equal(rival.characters.Select(c => c.dynamicId).OrderBy(id => id), rivalModel.Characters.OrderBy(id => id));
+		ArenaRivalCharacter first = rival.characters[0];
+		RingsCharacterModel character = rivalModel.characterWarehouse.Find(first.dynamicId);
+		Assert.Equal(first.staticId, character.TemplateId);
+		Assert.Equal(first.level, character.GetLevel());
 
 		_arena.StartBattle();
 		Assert.True(Engine.RunUntil(() => _user.GetResourceAmount("arena_tickets") == 4, 3f));

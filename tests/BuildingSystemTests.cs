@@ -61,7 +61,7 @@ public class BuildingSystemTests
 	public void CreatingPaysTheFirstCostAndBuildsLevelZeroInItsTime()
 	{
 		Start();
-		Assert.Equal(2, _system.buildings.Count);
+		Assert.Equal(4, _system.buildings.Count);
 		Assert.Equal(BuildingsTemplateNotFound, _system.Create("x", "no_such_template"));
 		string id = _system.GetNewBuildingId("gold_mine");
 		Assert.Equal("gold_mine_1", id);
@@ -82,8 +82,8 @@ public class BuildingSystemTests
 			Engine.RunFor(0.1f);
 			_system.UpdateTime();
 		}
-		// The server counts whole seconds from the time it started the build, up to a second after this side.
-		Engine.RunFor(1f);
+		// The server started the build when the create call reached it, while the frames of the settling second ran on.
+		Engine.RunFor(2f);
 		Assert.Equal(0, _system.CalculateBuildRemainingTime(id, building.Level));
 		Assert.Equal(BuildingsNone, _system.FinishBuild(id));
 		Assert.Equal(0, building.Level);

@@ -112,11 +112,19 @@ namespace GameServer
 			return call(player, p);
 		}
 
+		/// <summary>A new player from the seed; a seeded building with no lastProductionTime starts producing now.</summary>
 		private JObject Register(JObject p)
 		{
 			var data = new JObject { ["id_user"] = "u" + ++_userCount, ["nick"] = NewNick() };
 			data.Merge(_data.NewPlayerData());
 			var player = new Player(data, _data.NewDynamicData());
+			foreach (var building in (player.DynamicData["buildings"] as JObject ?? new JObject()).Properties().Select(b => b.Value).OfType<JObject>())
+			{
+				if (building["lastProductionTime"] == null)
+				{
+					building["lastProductionTime"] = Now();
+				}
+			}
 			_players[player.IdUser] = player;
 			foreach (var merchant in _data.Section("merchants").Properties())
 			{
