@@ -56,6 +56,15 @@ public class HomeScreenTests
 		Assert.True(Object.FindObjectOfType<Zaltanix.Rings.Camera.CameraPathController>().enabled);
 	}
 
+	[Fact]
+	public void EnergyIsCollectedFromItsBuildingEachProductionIntervalAndShownOnTheBar()
+	{
+		Engine.RunFor(130f);
+		int energy = _user.GetResourceAmount("energy");
+		Assert.True(energy > 50);
+		Assert.Equal(energy + "/100", Amount("ENERGY"));
+	}
+
 	[Theory]
 	[InlineData("BUILD", typeof(ShopMenuUI))]
 	[InlineData("Heroes", typeof(CharactersMenuUI))]
