@@ -186,7 +186,7 @@ namespace Host
 		}
 
 		/// <summary>A camera path: a loop of four nodes round the city.</summary>
-		private static GameObject Path(string name, float size)
+		public static GameObject Path(string name, float size)
 		{
 			var root = new GameObject(name);
 			Vector3[] corners = { new Vector3(size, 0, 0), new Vector3(0, 0, size), new Vector3(-size, 0, 0), new Vector3(0, 0, -size) };

@@ -1,4 +1,5 @@
 using HedgehogTeam.EasyTouch;
+using Host;
 using UnityEngine;
 using Xunit;
 using Zaltanix.Rings.Camera;
@@ -12,23 +13,10 @@ public class CameraPathControllerTests
 		var camera = new GameObject("Main Camera");
 		camera.AddComponent<CameraPathInterpolator>();
 		CameraPathController controller = camera.AddComponent<CameraPathController>();
-		controller.zoomInSplineRoot = Path("ZoomIn", 5);
-		controller.zoomOutSplineRoot = Path("ZoomOut", 10);
+		controller.zoomInSplineRoot = Screens.Path("ZoomIn", 5);
+		controller.zoomOutSplineRoot = Screens.Path("ZoomOut", 10);
 		Engine.Frame();
 		return controller;
-	}
-
-	private static GameObject Path(string name, float size)
-	{
-		var root = new GameObject(name);
-		Vector3[] corners = { new Vector3(size, 0, 0), new Vector3(0, 0, size), new Vector3(-size, 0, 0), new Vector3(0, 0, -size) };
-		foreach (Vector3 corner in corners)
-		{
-			var node = new GameObject("Node");
-			node.transform.SetParent(root.transform);
-			node.transform.position = corner;
-		}
-		return root;
 	}
 
 	private static void Swipe(float dx, int steps)
