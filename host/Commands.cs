@@ -58,7 +58,8 @@ namespace Host
 
 		/// <summary>
 		/// Clicks the active, interactable button of that object name, or else the one showing that text, or else
-		/// touches the active object of that name, as EasyTouch reports it.
+		/// the IMGUI button of that text that the last frame drew, or else touches the active object of that
+		/// name, as EasyTouch reports it.
 		/// </summary>
 		public static bool Tap(string name)
 		{
@@ -70,6 +71,8 @@ namespace Host
 				Run(button.onClick.Invoke);
 				return true;
 			}
+			if (GUILayout.Press(name))
+				return true;
 			GameObject[] named = Active(name);
 			if (named.Length == 0)
 				return false;
@@ -120,23 +123,39 @@ namespace Host
 			}
 		}
 
+		/// <summary>
+		/// Types into the active input field of that name, or picks the option showing that text in the dropdown of
+		/// that name, or else types into the IMGUI text field drawn after that label.
+		/// </summary>
 		public static bool Type(string name, string text)
 		{
 			TMP_InputField field = Active(name).Select(go => go.GetComponent<TMP_InputField>()).FirstOrDefault(f => f != null);
+			TMP_Dropdown dropdown = Active(name).Select(go => go.GetComponent<TMP_Dropdown>()).FirstOrDefault(d => d != null);
+			if (field == null && dropdown != null)
+			{
+				int option = dropdown.options.FindIndex(o => Shows(o.text, text));
+				if (option >= 0)
+					Run(() => dropdown.value = option);
+				return option >= 0;
+			}
 			if (field == null)
-				return false;
+				return GUILayout.Type(name, text);
 			field.text = text;
 			field.onEndEdit.Invoke(text);
 			return true;
 		}
 
-		/// <summary>The loaded scenes' active objects, with the texts and values of their UI.</summary>
+		/// <summary>The loaded scenes' active objects, with the texts and values of their UI, then what IMGUI drew.</summary>
 		public static string Show()
 		{
 			var sb = new StringBuilder();
 			sb.AppendLine("scene: " + Game.ActiveScene.name);
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
 				Describe(t, 1, sb);
+			if (GUILayout.Drawn.Count > 0)
+				sb.AppendLine("gui:");
+			foreach (string row in GUILayout.Drawn)
+				sb.Append("  ").AppendLine(row);
 			return sb.ToString();
 		}
 
@@ -160,6 +179,7 @@ namespace Host
 				case TMP_Text text: return "text \"" + text.text + "\"";
 				case Text text: return "text \"" + text.text + "\"";
 				case TMP_InputField field: return "input \"" + field.text + "\"";
+				case TMP_Dropdown dropdown: return "dropdown \"" + (dropdown.options.Count > 0 ? dropdown.options[dropdown.value].text : "") + "\" of " + string.Join("|", dropdown.options.Select(o => o.text));
 				case Slider slider: return "slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
 				case Button button: return button.IsInteractable() ? "button" : "button (disabled)";
 				default: return c.GetType().Name;

@@ -26,6 +26,7 @@ namespace Host
 		{
 			new SceneModel { id = SplashSceneId, sceneName = "Splash" },
 			new SceneModel { id = GameSceneId, sceneName = "Game" },
+			new SceneModel { id = 2, sceneName = "Map" },
 			new SceneModel { id = BattleSceneId, sceneName = "Battle" },
 		};
 

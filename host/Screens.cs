@@ -105,6 +105,7 @@ namespace Host
 			accept.onClick.AddListener(login.OnAcceptButton);
 			OneCharMenuUI oneChar = Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Game.CreateChild<Button>(oneChar, "ShareButton").onClick.AddListener(oneChar.ShareCurrentChar);
+			DevScreens.Build();
 		}
 
 		/// <summary>A prefab holding that widget, in the owner's hidden holder, set as the owner's prefab field of that name.</summary>

@@ -89,7 +89,9 @@ namespace UnityEngine
 				case Object o:
 					return map.TryGetValue(o, out Object mapped) ? mapped : o;
 				case Events.UnityEventBase e:
-					return Activator.CreateInstance(e.GetType());
+					var copied = (Events.UnityEventBase)Activator.CreateInstance(e.GetType());
+					e.CopyPersistent(copied, o => map.TryGetValue(o, out Object to) ? to : o);
+					return copied;
 				case Array a:
 					var array = (Array)a.Clone();
 					for (int i = 0; i < array.Length; i++)

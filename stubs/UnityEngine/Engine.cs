@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Runs the message methods in Unity's order: Awake and OnEnable on activation, Start before the first
-	/// Update, then Update, coroutines and invokes, LateUpdate, and destruction at the end of the frame.
+	/// Update, then Update, coroutines and invokes, LateUpdate, OnGUI, and destruction at the end of the frame.
 	/// </summary>
 	public static class Engine
 	{
@@ -229,6 +229,11 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Ordered())
 				if (mb._started && mb.isActiveAndEnabled && !mb._destroyed)
 					Call(mb, "LateUpdate");
+			GUILayout.BeginFrame();
+			foreach (MonoBehaviour mb in Ordered())
+				if (mb._started && mb.isActiveAndEnabled && !mb._destroyed)
+					Call(mb, "OnGUI");
+			GUILayout.EndFrame();
 			foreach (var entry in _toDestroy.ToList())
 				if (entry.time <= Time.time + 1e-4f)
 				{
@@ -275,6 +280,7 @@ namespace UnityEngine
 			_deferred.Clear();
 			_io.Clear();
 			Deferred = false;
+			GUILayout.Reset();
 			Time.Reset();
 			if (!keepPrefs)
 				PlayerPrefs.DeleteAll();

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events: runtime listeners only.
+// Stand-in for UnityEngine.Events: runtime listeners, and the persistent ones a scene file holds, which a clone keeps, pointed at its own objects.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,20 +12,31 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		private readonly List<Delegate> _listeners = new List<Delegate>();
+		private readonly List<Delegate> _persistent = new List<Delegate>();
 
 		protected void Add(Delegate d) { _listeners.Add(d); }
+
+		/// <summary>Adds a listener as the scene file holds it (what the editor's persistent-listener tools do).</summary>
+		public void AddPersistentListener(Delegate d) { _persistent.Add(d); }
+
+		/// <summary>The persistent listeners, each re-pointed from an object of the cloned tree to its clone.</summary>
+		internal void CopyPersistent(UnityEventBase to, Func<Object, Object> map)
+		{
+			foreach (Delegate d in _persistent)
+				to._persistent.Add(d.Target is Object target ? Delegate.CreateDelegate(d.GetType(), map(target), d.Method) : d);
+		}
 
 		protected void Remove(Delegate d) { _listeners.Remove(d); }
 
 		protected void Raise(params object[] args)
 		{
-			foreach (Delegate d in _listeners.ToList())
+			foreach (Delegate d in _persistent.Concat(_listeners).ToList())
 				d.DynamicInvoke(args);
 		}
 
 		public void RemoveAllListeners() { _listeners.Clear(); }
 
-		public int GetPersistentEventCount() { return 0; }
+		public int GetPersistentEventCount() { return _persistent.Count; }
 	}
 
 	[Serializable]

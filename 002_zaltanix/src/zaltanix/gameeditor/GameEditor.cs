@@ -4,8 +4,8 @@ using UnityEngine;
 namespace zaltanix.gameeditor
 {
     /// <summary>
-    /// The in-game debug overlay: a bar with a button per registered menu; the chosen menu is enabled
-    /// and drawn under the bar until it is chosen again or another one is.
+    /// The in-game debug overlay: a bar with a button per registered menu, sized by the settings; the
+    /// chosen menu is enabled and drawn under the bar until it is chosen again or another one is.
     /// </summary>
     public class GameEditor : MonoBehaviour
     {
@@ -40,7 +40,7 @@ namespace zaltanix.gameeditor
             GUILayout.BeginHorizontal();
             foreach (IGameEditorMenu menu in _menus)
             {
-                if (menu.showInMenuBar && GUILayout.Button(menu.name))
+                if (menu.showInMenuBar && GUILayout.Button(menu.name, GUILayout.Width(settings.menuBarButtonWidth), GUILayout.Height(settings.menuBarHeight)))
                 {
                     chosen = menu;
                 }
