@@ -29,6 +29,16 @@ namespace zaltanix.inapp
     public bool isTestAccount { get; set; }
 
     /// <summary>
+    /// The store opens with its products as soon as the game asks for it, which is once logged in.
+    /// </summary>
+    [Inject]
+    private void OnInject ()
+    {
+      Initialize();
+      RequestInAppsData();
+    }
+
+    /// <summary>
     /// Takes the skus of the static data's in-apps as the products on sale.
     /// </summary>
     public void Initialize ()
