@@ -77,6 +77,7 @@ namespace Host
 			if (named.Length == 0)
 				return false;
 			Run(() => EasyTouch.RaiseSimpleTap(new Gesture { touchedObject = named[0] }));
+			Run(() => named[0].SendMessage("OnMouseUpAsButton"));
 			return true;
 		}
 

@@ -9,16 +9,19 @@ using UnityEngine.UI;
 using zaltanix.game;
 using zaltanix.game.ui;
 using zaltanix.gameeditor;
+using zaltanix.kernel;
 using zaltanix.video;
 using Zaltanix.Frameworks.MVC;
 using Zaltanix.Rings.UI;
+using Zaltanix.UI.Widgets;
 using Zenject;
 
 namespace Host
 {
 	/// <summary>
 	/// Scene 1's tools: the game editor overlay with its menus, the video ad system with its test buttons, and the
-	/// template screens (main menu, city, inventory, levels), hidden until opened; and the battle editor's controls.
+	/// template screens (main menu, city, inventory, levels), hidden until opened; the battle editor's controls; and
+	/// scene 2, the template's map.
 	/// </summary>
 	public static class DevScreens
 	{
@@ -60,6 +63,70 @@ namespace Host
 
 			SceneFiller.Fill(new Component[] { editor.transform, video, test, main, city, pools }.Select(c => c.gameObject).Concat(Roots().Where(r => r.name == "InventoryMenu" || r.name == "LevelMenu")));
 			BattleEditor(battleEditor);
+		}
+
+		/// <summary>
+		/// Scene 2, the template's campaign map: its camera moving between the world and the underworld, a 3D button
+		/// for each zone (named after it) opening the zone's level list, the level cards' prefab, team selection and
+		/// the battle editor (hidden until an area shows them), the back button, and the task that opens the map.
+		/// </summary>
+		public static void MapScene()
+		{
+			SceneContext context = Game.CreateSceneContext(typeof(DIUIInstaller));
+			context.GetComponent<DIUIInstaller>().menuProvider = new MenuProvider();
+			CampaingMenu map = Game.Create<CampaingMenu>("CampaingMenu");
+			var camera = Game.CreateChild<Camera>(map, "CampaignCamera");
+			camera.gameObject.SetActive(false);
+			CameraMovement movement = camera.gameObject.AddComponent<CameraMovement>();
+			Set(map, "camera", camera);
+			Set(map, "cameraMovement", movement);
+			Set(movement, "targets", new[] { "World", "UnderWorld" }.Select(n => Child(map, n)).ToArray());
+			var zones = ((Zaltanix.Rings.Base.RingsGameStaticModel)ProjectContext.Instance.Container.Resolve<zaltanix.corebase.IGameStaticModel>()).GetZoneModelKeys();
+			Set(map, "SceneLoadButtons", zones.Select(zone => Game.CreateChild<Button3D>(map, zone)).ToArray());
+			map.GoToWorldButton = Game.CreateChild<Button3D>(map, "GoToWorldButton");
+			map.GoToUnderWorldButton = Game.CreateChild<Button3D>(map, "GoToUnderWorldButton");
+			Button(map, "BackButton", map.BackToMain);
+
+			Zaltanix.UI.Menus.LevelMenu levels = Hidden<Zaltanix.UI.Menus.LevelMenu>("LevelMenu");
+			Set(map, "levelMenu", levels.gameObject.AddComponent<DoozyUI.UIElement>());
+			Set(map, "levelMenuScript", levels);
+			foreach (string difficulty in new[] { "EASY", "MEDIUM", "HARD" })
+				Button(levels, difficulty, () => levels.OnDifficultSelected(difficulty));
+			AreaWidget card = Game.CreateChild<AreaWidget>(SceneFiller.Prefabs(levels), "AreaWidget");
+			Set(levels, "AreaWidgetPrefab", card.gameObject);
+			map.battleEditorMenu = Hidden<BattleEditorMenu>("BattleEditorMenu");
+			map.battleCharracterSelectionMenu = Hidden<BattleCharacterSelectionMenu>("BattleCharacterSelectionMenu");
+			foreach (Component menu in new Component[] { map, map.battleEditorMenu, map.battleCharracterSelectionMenu })
+				menu.gameObject.AddComponent<DoozyUI.UIElement>().elementName = menu.name;
+
+			var manager = Game.Create<zaltanix.taskmanager.TaskManager>("TaskManager");
+			manager.startOnStart = true;
+			Game.CreateChild<TaskCallFunction>(manager, "TaskCallFunction").menuCampaign = map;
+
+			SceneFiller.Fill(Roots());
+			PortraitsWidget portraits = card.GetComponentInChildren<PortraitsWidget>(true);
+			Set(portraits, "portraitPrefab", Game.CreateChild<Image>(SceneFiller.Prefabs(portraits), "Portrait"));
+			Set(map, "CampaingMenuUIElement", map.GetComponent<DoozyUI.UIElement>());
+			BattleEditor(map.battleEditorMenu);
+			BattleCharacterSelectionMenu team = map.battleCharracterSelectionMenu;
+			team.uiElement.useInAnimationsStartEvents = true;
+			team.uiElement.onInAnimationsStart.AddPersistentListener((UnityAction)team.Initialize);
+			Button(team, "FightButton", team.OnEnterButtonClick);
+		}
+
+		/// <summary>Sets a serialized field by hand, as the scene file holds it.</summary>
+		private static void Set(object owner, string field, object value)
+		{
+			for (System.Type t = owner.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null)
+				{
+					f.SetValue(owner, value);
+					return;
+				}
+			}
+			throw new System.MissingFieldException(owner.GetType().Name, field);
 		}
 
 		/// <summary>The editor's sizes, the same on desktop and mobile.</summary>
@@ -120,9 +187,14 @@ namespace Host
 		/// <summary>A child button of that name, clicking as its scene file connects it.</summary>
 		private static Button Button(Component owner, string name, UnityAction onClick)
 		{
+			return Button(Child(owner, name).gameObject, onClick);
+		}
+
+		private static Transform Child(Component parent, string name)
+		{
 			var go = new GameObject(name);
-			go.transform.SetParent(owner.transform, false);
-			return Button(go, onClick);
+			go.transform.SetParent(parent.transform, false);
+			return go.transform;
 		}
 
 		private static Button Button(GameObject go, UnityAction onClick)

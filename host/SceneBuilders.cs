@@ -25,6 +25,7 @@ namespace Host
 		{
 			SceneManager.RegisterScene("Splash", Splash);
 			SceneManager.RegisterScene("Game", GameScene);
+			SceneManager.RegisterScene("Map", DevScreens.MapScene);
 			SceneManager.RegisterScene("Battle", BattleSceneBuilder.Build);
 			SceneManager.RegisterScene("TestTasks", TestTasks);
 			SceneManager.RegisterScene("TestWebEngine", TestScene);

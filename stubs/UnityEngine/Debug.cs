@@ -1,11 +1,11 @@
-// Stand-in for UnityEngine.Debug: writes to standard output.
+// Stand-in for UnityEngine.Debug: writes to standard output; the player runs as a development build.
 using System;
 
 namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return false; } }
+		public static bool isDebugBuild { get { return true; } }
 
 		public static void Log(object message) { Console.WriteLine(message); }
 
