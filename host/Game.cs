@@ -11,6 +11,7 @@ using zaltanix.kernel;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.Calls;
 using Zaltanix.Rings.Config;
+using Zaltanix.Rings.RingsCharacter;
 using Zenject;
 
 namespace Host
@@ -97,6 +98,7 @@ namespace Host
 			dataInstaller.ringsGameConfig = ScriptableObject.CreateInstance<RingsGameConfig>();
 			context.Installers.Add(dataInstaller);
 			context.Installers.Add(go.AddComponent<DIRingsServerCallsInstaller>());
+			context.Installers.Add(go.AddComponent<DIRingsCharacterInstaller>());
 			go.SetActive(true);
 			return context;
 		}

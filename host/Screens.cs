@@ -82,6 +82,7 @@ namespace Host
 			MultiPopup(Menu<MultiPopupUI>(TYPE_MENU.MultiPopupUI));
 			LoginPopupUI login = Menu<LoginPopupUI>(TYPE_MENU.LoginPopupUI);
 			Element(TYPE_MENU.IntroPopup).AddComponent<IntroPopup>();
+			CampaignScreens.Build();
 
 			Task[] loading = manager.GetComponentsInChildren<Task>(true);
 			Game.CreateChild<TaskConnectChat>(manager, "TaskConnectChat");

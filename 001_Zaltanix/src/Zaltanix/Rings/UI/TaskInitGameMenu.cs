@@ -5,7 +5,8 @@ using Zenject;
 namespace Zaltanix.Rings.UI
 {
     /// <summary>
-    /// Last loading step of the game scene: shows the home screen, initialized, as the current menu.
+    /// Last loading step of the game scene: shows the home screen, initialized, as the current menu, and from it
+    /// the menu a battle asked to come back to.
     /// </summary>
     public class TaskInitGameMenu : Task
     {
@@ -19,6 +20,7 @@ namespace Zaltanix.Rings.UI
             menu.Initialize();
             DoozyUI.UIManager.ShowUiElement(menu.uiElement.elementName);
             MenuProvider.SetCurrentMenu(menu);
+            menu.SendMessage("ForceMenu");
             Complete();
         }
     }
