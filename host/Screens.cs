@@ -74,6 +74,7 @@ namespace Host
 			Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Menu<ChapterMenuUI>(TYPE_MENU.ChapterMenuUI);
 			Menu<BattleCharacterSelectionMenu>(TYPE_MENU.BattleCharacterSelectionMenuUI);
+			CampaignScreens.Build();
 			Menu<BuildingSelectionMenu>(TYPE_MENU.BuildingSelectionMenuUI);
 			Menu<BuildingConstruictionMenuUI>(TYPE_MENU.BuildingConstructionMenuUI);
 			Menu<SetDefenseMenu>(TYPE_MENU.SetDefenseMenu);
@@ -82,7 +83,6 @@ namespace Host
 			MultiPopup(Menu<MultiPopupUI>(TYPE_MENU.MultiPopupUI));
 			LoginPopupUI login = Menu<LoginPopupUI>(TYPE_MENU.LoginPopupUI);
 			Element(TYPE_MENU.IntroPopup).AddComponent<IntroPopup>();
-			CampaignScreens.Build();
 
 			Task[] loading = manager.GetComponentsInChildren<Task>(true);
 			Game.CreateChild<TaskConnectChat>(manager, "TaskConnectChat");
