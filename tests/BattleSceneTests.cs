@@ -170,4 +170,36 @@ public class BattleSceneTests
 		Assert.Equal(new[] { 2, 1, 0 }, durations);
 		Assert.Equal(defense, valkyrie.GetStatValue(Zaltanix.Rings.RPG.RingsStatType.DEF));
 	}
+
+	[Fact]
+	public void WhenBothSidesFallInOneTurnTheBattleIsADrawWithoutRewards()
+	{
+		BattleManager battle = EnterLevel("CHAPTER1_EASY_1", "CHAPTER1", "GOLEM_W");
+		RingsBattleCharacterController golem = Fighter(battle, "GOLEM_W", true), slime = Fighter(battle, "SLIME_W", false);
+		Assert.True(PlayersTurn(battle));
+		slime.KillCharacter();
+		golem.KillCharacter();
+		battle.CharacterFinishedTurn();
+
+		Assert.True(EndScreen(5f));
+		Assert.Empty(Named("rewardsGrid").transform.Cast<Transform>());
+	}
+
+	[Fact]
+	public void ARevivedFighterComesBackIntoTheTurnOrderAndPlaysAgain()
+	{
+		BattleManager battle = EnterLevel("CHAPTER1_EASY_2", "CHAPTER1", "GOLEM_W", "VALKYRIA_N");
+		RingsBattleCharacterController valkyrie = Fighter(battle, "VALKYRIA_N", true);
+		Assert.True(PlayersTurn(battle));
+		valkyrie.KillCharacter();
+		Assert.Null(battle.GetActiveCharacterById(valkyrie.ID));
+		Assert.DoesNotContain(valkyrie.ID, battle.tm.GetNextTurnsPrediction(6));
+
+		battle.ReviveCharacter(valkyrie.ID);
+		Assert.False(valkyrie.IsDead());
+		Assert.Contains(valkyrie.ID, battle.tm.GetNextTurnsPrediction(6));
+		Assert.True(Commands.Tap("ManualAutoButton"));
+		Assert.True(Engine.RunUntil(() => battle.GetCurrentTurnCharacter() != valkyrie, 10f));
+		Assert.True(Engine.RunUntil(() => battle.GetCurrentTurnCharacter() == valkyrie, 20f));
+	}
 }
