@@ -74,6 +74,7 @@ namespace Host
 			Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Menu<ChapterMenuUI>(TYPE_MENU.ChapterMenuUI);
 			Menu<BattleCharacterSelectionMenu>(TYPE_MENU.BattleCharacterSelectionMenuUI);
+			CampaignScreens.Build();
 			Menu<BuildingSelectionMenu>(TYPE_MENU.BuildingSelectionMenuUI);
 			Menu<BuildingConstruictionMenuUI>(TYPE_MENU.BuildingConstructionMenuUI);
 			Menu<SetDefenseMenu>(TYPE_MENU.SetDefenseMenu);
