@@ -87,9 +87,8 @@ namespace Host
 			Game.CreateChild<TaskConnectChat>(manager, "TaskConnectChat");
 			Game.CreateChild<TaskInitGameMenu>(manager, "TaskInitGameMenu").dependencies = loading;
 
+			HeroScreens.Build();
 			SceneFiller.Fill(Game.ActiveScene.GetRootGameObjects());
-			foreach (CharacterLineWidget line in All<CharacterLineWidget>())
-				Prefab<CharacterWidget>(line, "characterWidgetPrefab");
 			foreach (SetDefenseMenu defense in All<SetDefenseMenu>())
 				Prefab<CharacterInfoWidget>(defense, "characterInfoWidgetPrefab");
 			foreach (ScrollRect scroll in All<ScrollRect>().Where(s => s.content == null))

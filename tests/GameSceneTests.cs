@@ -27,7 +27,7 @@ public class GameSceneTests
 		Assert.Equal(ELEMENT_TYPE.NATURE, valkyrie.ElementType);
 		Assert.NotNull(scene.Resolve<IWarehouse<RingsCharacterModel>>().Find("MAIN_PLAYER"));
 		Assert.Equal(5, scene.Resolve<IWarehouse<Item>>().Find("i1").Quantity);
-		Assert.Same(scene.Resolve<IWarehouse<Item>>().Find("i1"), scene.Resolve<IWarehouse<Inventory>>().Find("inv1").GetitemByTemplate("IRON"));
+		Assert.Same(scene.Resolve<IWarehouse<Item>>().Find("i1"), scene.Resolve<IWarehouse<Inventory>>().Find("CRAFTING").GetitemByTemplate("IRON"));
 	}
 
 	[Fact]

@@ -5,8 +5,8 @@ using Zaltanix.Rings.RingsCharacter;
 namespace Zaltanix.Rings.UI
 {
 	/// <summary>
-	/// The hero list: the player's characters, then those still to summon, of the shown elements,
-	/// rarest first (or last when reversed), in lines of the character list.
+	/// The hero list: the player's characters (not the player's own), then those still to summon, of
+	/// the shown elements, each by rarity (rarest first when reversed), in lines of the character list.
 	/// </summary>
 	public class AllCharactersWidget : BaseWidget
 	{
@@ -33,21 +33,27 @@ namespace Zaltanix.Rings.UI
 		{
 			CharactersMenuUI menu = data.menu;
 			List<CharRarityElement> owned = menu._characterWarehouse
+				.Where(c => c.Data != menu._iGameDynamicModel.GetMainCharacter())
 				.Select(c => new CharRarityElement { charModel = c, staticModel = c.staticModel }).ToList();
 			List<CharRarityElement> toSummon = menu.ringsModel.Characters
 				.Where(id => !owned.Any(e => e.staticModel.id == id))
 				.Select(id => new CharRarityElement { staticModel = (RingsCharacterStaticModel)menu.ringsModel.GetCharacter(id) }).ToList();
 
-			List<CharRarityElement> shown = owned.OrderByDescending(e => e.staticModel.rarity)
-				.Concat(toSummon.OrderByDescending(e => e.staticModel.rarity))
-				.Where(IsShown).ToList();
-			if (data.reverseSort)
-			{
-				shown.Reverse();
-			}
+			List<CharRarityElement> shown = Sorted(owned).Concat(Sorted(toSummon)).Where(IsShown).ToList();
 
 			characterList.SetData(menu._assetProvider, menu._inventoryWarehouse, shown.ChunkBy(CHARACTERS_PER_LINE), OnCharacterClick);
 			characterList.Initialize();
+		}
+
+		private IEnumerable<CharRarityElement> Sorted(List<CharRarityElement> _elements)
+		{
+			return data.reverseSort ? _elements.OrderByDescending(Rarity) : _elements.OrderBy(Rarity);
+		}
+
+		/// <summary>An owned character's rarity counts its evolutions.</summary>
+		private static int Rarity(CharRarityElement _element)
+		{
+			return _element.charModel != null ? _element.charModel.rarity : _element.staticModel.rarity;
 		}
 
 		private bool IsShown(CharRarityElement _element)
