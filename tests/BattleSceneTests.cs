@@ -89,8 +89,9 @@ public class BattleSceneTests
 
 		Assert.Equal(45, Energy());
 		Assert.True(Commands.Tap("quitButton"));
-		Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Game", 3f));
-		Assert.Equal("CHAPTER1", GameMenuUI.forceMenu_zoneKey);
+		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu is ChapterMenuUI, 5f));
+		Assert.Equal("CH_CHAPTER1_NAME", Named("chapterNameText").GetComponent<TMPro.TMP_Text>().text);
+		Assert.Equal("", GameMenuUI.forceMenu_zoneKey);
 	}
 
 	[Fact]
