@@ -90,7 +90,7 @@ public class BattleSceneTests
 		Assert.Equal(45, Energy());
 		Assert.True(Commands.Tap("quitButton"));
 		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu is ChapterMenuUI, 5f));
-		Assert.Equal("CH_CHAPTER1_NAME", Named("chapterNameText").GetComponent<TMPro.TMP_Text>().text);
+		Assert.Equal("The Valley", Named("chapterNameText").GetComponent<TMPro.TMP_Text>().text);
 		Assert.Equal("", GameMenuUI.forceMenu_zoneKey);
 	}
 

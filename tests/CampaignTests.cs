@@ -66,7 +66,7 @@ public class CampaignTests
 		Assert.True(Commands.Tap("GoButton"));
 
 		Assert.IsType<ChapterMenuUI>(MenuProvider.currentMenu);
-		Assert.IsType<MultiPopupUI>(MenuProvider.currentPopup);
+		Assert.Equal("Not enough energy", MenuProvider.GetMenu<MultiPopupUI>(TYPE_MENU.MultiPopupUI).titleLabel.text);
 		Assert.True(Menu(TYPE_MENU.MultiPopupUI).gameObject.activeSelf);
 		Assert.False(Menu(TYPE_MENU.BattleCharacterSelectionMenuUI).gameObject.activeSelf);
 	}
