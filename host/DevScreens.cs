@@ -164,6 +164,7 @@ namespace Host
 			Button(menu, "BackButton", menu.GoGameScene);
 			BattleWaveEditorWidget wave = menu.battleWavesWidget.cellViewPrefab;
 			wave.button.onClick.AddPersistentListener((UnityAction)wave.OnButtonClick);
+			wave.text.transform.SetParent(wave.button.transform, false);
 			foreach (EnemyEditorWidget enemy in new[] { menu.enemiesWidget.cellViewPrefab, menu.playerCharactersWidget.cellViewPrefab })
 			{
 				enemy.templateIdDropdown.onValueChanged.AddPersistentListener((UnityAction<int>)enemy.OnTemplateIdDropdownValueChanged);

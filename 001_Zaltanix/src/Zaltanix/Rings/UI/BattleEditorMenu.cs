@@ -520,7 +520,6 @@ namespace Zaltanix.Rings.UI
         public void OnZoneLevelDropdownValueChanged(int newOption)
         {
             currentZoneLevel =  _zoneLevelOptions[newOption];
-            RefreshCampaignDropdowns();
         }
         public void OnDifficultDropdownValueChanged(int newOption)
         {
