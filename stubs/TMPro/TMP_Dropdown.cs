@@ -39,10 +39,11 @@ namespace TMPro
 			}
 		}
 
+		/// <summary>Empties the list; the value goes back to the first option without a change event, as no one chose it.</summary>
 		public void ClearOptions()
 		{
 			options.Clear();
-			value = 0;
+			_value = 0;
 		}
 
 		public void AddOptions(List<string> options)

@@ -613,8 +613,8 @@ namespace Zaltanix.Rings.UI
         }
 
         /// <summary>
-        /// Draws until four characters are accepted, all at level 1. A rejected draw is rerolled
-        /// and does not count toward the four.
+        /// Draws until four characters are accepted (without repeats, no more than the filter
+        /// leaves), all at level 1. A rejected draw is rerolled and does not count toward the four.
         /// </summary>
         public List<BattleEnemyStaticModel> GetRandomEnemyList(string nameFilter = "", bool allowedRepeated = false)
         {
@@ -634,7 +634,7 @@ namespace Zaltanix.Rings.UI
             }
             
             bool teamReady = false;
-            int teamSize = 4;
+            int teamSize = allowedRepeated ? 4 : Math.Min(4, filteredNames.Count);
             int teamIteration = 0;
             while (!teamReady)
             {
