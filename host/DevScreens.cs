@@ -25,6 +25,9 @@ namespace Host
 	/// </summary>
 	public static class DevScreens
 	{
+		/// <summary>The team selection's slots in scene 2.</summary>
+		private const int TeamSlots = 4;
+
 		public static void Build()
 		{
 			var editor = new GameObject("GameEditor");
@@ -74,6 +77,7 @@ namespace Host
 		{
 			SceneContext context = Game.CreateSceneContext(typeof(DIUIInstaller));
 			context.GetComponent<DIUIInstaller>().menuProvider = new MenuProvider();
+			Game.Create<Camera>("UI Camera");
 			CampaingMenu map = Game.Create<CampaingMenu>("CampaingMenu");
 			var camera = Game.CreateChild<Camera>(map, "CampaignCamera");
 			camera.gameObject.SetActive(false);
@@ -98,6 +102,11 @@ namespace Host
 			map.battleCharracterSelectionMenu = Hidden<BattleCharacterSelectionMenu>("BattleCharacterSelectionMenu");
 			foreach (Component menu in new Component[] { map, map.battleEditorMenu, map.battleCharracterSelectionMenu })
 				menu.gameObject.AddComponent<DoozyUI.UIElement>().elementName = menu.name;
+			BattleCharacterSelectionMenu team = map.battleCharracterSelectionMenu;
+			Set(team, "fightButton", Button(team, "fightButton", team.OnEnterButtonClick));
+			Set(team, "characterWidget", Game.CreateChild<CharacterInfoWidget>(SceneFiller.Prefabs(team), "characterWidget").gameObject);
+			team.selectionZone = Child(team, "selectionZone").gameObject;
+			team.teamPlaceholders = Enumerable.Range(0, TeamSlots).Select(i => Game.CreateChild<CharacterSelectionPlaceholder>(team.selectionZone.transform, "TeamSlot" + i).gameObject).ToList();
 
 			var manager = Game.Create<zaltanix.taskmanager.TaskManager>("TaskManager");
 			manager.startOnStart = true;
@@ -108,10 +117,8 @@ namespace Host
 			Set(portraits, "portraitPrefab", Game.CreateChild<Image>(SceneFiller.Prefabs(portraits), "Portrait"));
 			Set(map, "CampaingMenuUIElement", map.GetComponent<DoozyUI.UIElement>());
 			BattleEditor(map.battleEditorMenu);
-			BattleCharacterSelectionMenu team = map.battleCharracterSelectionMenu;
 			team.uiElement.useInAnimationsStartEvents = true;
 			team.uiElement.onInAnimationsStart.AddPersistentListener((UnityAction)team.Initialize);
-			Button(team, "FightButton", team.OnEnterButtonClick);
 		}
 
 		/// <summary>Sets a serialized field by hand, as the scene file holds it.</summary>

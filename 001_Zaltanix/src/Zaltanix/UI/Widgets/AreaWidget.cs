@@ -55,10 +55,12 @@ namespace Zaltanix.UI.Widgets
         }
 
         /// <summary>
-        /// Setup must run before this, or the menu reference is null.
+        /// Setup must run before this, or the menu reference is null. Team selection is set to this
+        /// level before it is shown.
         /// </summary>
         public void GoToBattle()
         {
+            battleCharacterSelectionMenu.Setup(data.zone, data.id, new System.Collections.Generic.List<Zaltanix.Rings.Calls.Arena.ArenaRivalCharacter>());
             UIManager.ShowUiElement(battleCharacterSelectionMenu.uiElement.name);
         }
 
