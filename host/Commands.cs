@@ -58,8 +58,8 @@ namespace Host
 
 		/// <summary>
 		/// Clicks the active, interactable button of that object name, or else the one showing that text, or else
-		/// the IMGUI button of that text that the last frame drew, or else touches the active object of that
-		/// name, as EasyTouch reports it.
+		/// the IMGUI button of that text that the last frame drew (answered in the next frame, run here), or else
+		/// touches the active object of that name, as EasyTouch reports it.
 		/// </summary>
 		public static bool Tap(string name)
 		{
@@ -72,7 +72,10 @@ namespace Host
 				return true;
 			}
 			if (GUILayout.Press(name))
+			{
+				Engine.Frame();
 				return true;
+			}
 			GameObject[] named = Active(name);
 			if (named.Length == 0)
 				return false;
@@ -132,17 +135,22 @@ namespace Host
 		{
 			TMP_InputField field = Active(name).Select(go => go.GetComponent<TMP_InputField>()).FirstOrDefault(f => f != null);
 			TMP_Dropdown dropdown = Active(name).Select(go => go.GetComponent<TMP_Dropdown>()).FirstOrDefault(d => d != null);
-			if (field == null && dropdown != null)
+			if (field != null)
+			{
+				field.text = text;
+				field.onEndEdit.Invoke(text);
+				return true;
+			}
+			if (dropdown != null)
 			{
 				int option = dropdown.options.FindIndex(o => Shows(o.text, text));
 				if (option >= 0)
 					Run(() => dropdown.value = option);
 				return option >= 0;
 			}
-			if (field == null)
-				return GUILayout.Type(name, text);
-			field.text = text;
-			field.onEndEdit.Invoke(text);
+			if (!GUILayout.Type(name, text))
+				return false;
+			Engine.Frame();
 			return true;
 		}
 

@@ -13,6 +13,7 @@ using zaltanix.kernel;
 using zaltanix.video;
 using Zaltanix.Frameworks.MVC;
 using Zaltanix.Rings.UI;
+using Zaltanix.Rings.UI.Tutorial;
 using Zaltanix.UI.Widgets;
 using Zenject;
 
@@ -20,7 +21,8 @@ namespace Host
 {
 	/// <summary>
 	/// Scene 1's tools: the game editor overlay with its menus, the video ad system with its test buttons, and the
-	/// template screens (main menu, city, inventory, levels), hidden until opened; the battle editor's controls; and
+	/// template screens (main menu, city, inventory, levels), hidden until opened; the tutorial's popup and loading
+	/// step; the battle editor's controls; and
 	/// scene 2, the template's map.
 	/// </summary>
 	public static class DevScreens
@@ -58,13 +60,19 @@ namespace Host
 			Button(city, "CollectResourcesButton", city.OnCollectResourcesButtonClick);
 			Button(city, "BoostProductionButton", city.OnBoostProductionButtonClick);
 
+			var tutorial = new GameObject(TYPE_MENU.TutorialPopup.ToString());
+			tutorial.AddComponent<DoozyUI.UIElement>().elementName = tutorial.name;
+			tutorial.AddComponent<TutorialPopupController>();
+			tutorial.SetActive(false);
+			Zaltanix.Tasks.TaskInitTutorial tutorialTask = Game.CreateChild<Zaltanix.Tasks.TaskInitTutorial>(Roots().Select(r => r.GetComponent<zaltanix.taskmanager.TaskManager>()).First(m => m != null), "TaskInitTutorial");
+
 			Hidden<InventoryMenu>("InventoryMenu");
 			Hidden<LevelMenu>("LevelMenu");
 			PooledByTypeController pools = Roots().Select(r => r.GetComponent<PooledByTypeController>()).First(p => p != null);
 			GenericPooledController levelCells = Game.CreateChild<GenericPooledController>(pools, "LevelCellView");
 			levelCells.prefab = Game.CreateChild<LevelCellView>(SceneFiller.Prefabs(levelCells), "LevelCellView").gameObject;
 
-			SceneFiller.Fill(new Component[] { editor.transform, video, test, main, city, pools }.Select(c => c.gameObject).Concat(Roots().Where(r => r.name == "InventoryMenu" || r.name == "LevelMenu")));
+			SceneFiller.Fill(new Component[] { editor.transform, video, test, main, city, pools, tutorial.transform, tutorialTask }.Select(c => c.gameObject).Concat(Roots().Where(r => r.name == "InventoryMenu" || r.name == "LevelMenu")));
 			BattleEditor(battleEditor);
 		}
 
@@ -98,7 +106,7 @@ namespace Host
 				Button(levels, difficulty, () => levels.OnDifficultSelected(difficulty));
 			AreaWidget card = Game.CreateChild<AreaWidget>(SceneFiller.Prefabs(levels), "AreaWidget");
 			Set(levels, "AreaWidgetPrefab", card.gameObject);
-			map.battleEditorMenu = Hidden<BattleEditorMenu>("BattleEditorMenu");
+			map.battleEditorMenu = Game.Create<BattleEditorMenu>("BattleEditorMenu");
 			map.battleCharracterSelectionMenu = Hidden<BattleCharacterSelectionMenu>("BattleCharacterSelectionMenu");
 			foreach (Component menu in new Component[] { map, map.battleEditorMenu, map.battleCharracterSelectionMenu })
 				menu.gameObject.AddComponent<DoozyUI.UIElement>().elementName = menu.name;
@@ -148,10 +156,12 @@ namespace Host
 
 		/// <summary>
 		/// The battle editor's controls, as its scene file connects them once the filler made them: its dropdowns and
-		/// buttons, the wave and character cells' controls, and its Initialize on being shown.
+		/// buttons, the wave and character cells' controls, and its Initialize on being shown; it starts, then hides.
 		/// </summary>
 		public static void BattleEditor(BattleEditorMenu menu)
 		{
+			menu.uiElement.startHidden = true;
+			menu.gameObject.SetActive(true);
 			menu.uiElement.useInAnimationsStartEvents = true;
 			menu.uiElement.onInAnimationsStart.AddPersistentListener((UnityAction)menu.Initialize);
 			menu.levelSceneDropdown.onValueChanged.AddPersistentListener((UnityAction<int>)menu.OnLevelSceneDropdownValueChanged);

@@ -13,6 +13,9 @@ namespace DoozyUI
 		public string elementName = "";
 		public bool disableWhenHidden = true;
 
+		/// <summary>Hidden in its first frame, after its object's components have started, as the inspector's start-hidden option does.</summary>
+		public bool startHidden;
+
 		public bool useInAnimationsStartEvents;
 		public bool useInAnimationsFinishEvents;
 		public bool useOutAnimationsStartEvents;
@@ -22,6 +25,14 @@ namespace DoozyUI
 		public UnityEvent onInAnimationsFinish = new UnityEvent();
 		public UnityEvent onOutAnimationsStart = new UnityEvent();
 		public UnityEvent onOutAnimationsFinish = new UnityEvent();
+
+		private void Start()
+		{
+			if (startHidden)
+				Invoke(nameof(HideAtStart), 0f);
+		}
+
+		private void HideAtStart() { Hide(true); }
 
 		public void Show() { Show(false); }
 

@@ -4,6 +4,7 @@ namespace Zaltanix.Tasks
 {
     /// <summary>
     /// Loading step of the tutorial; while the tutorial runs, the menus hold back what it guides.
+    /// No tutorial flow is loaded here, so none runs and the flag is cleared.
     /// </summary>
     public class TaskInitTutorial : Task
     {
@@ -11,6 +12,7 @@ namespace Zaltanix.Tasks
 
         protected override void DoStart()
         {
+            TutorialRunnig = false;
             Complete();
         }
     }
