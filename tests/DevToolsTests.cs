@@ -89,6 +89,39 @@ public class DevToolsTests
 	}
 
 	[Fact]
+	public void TheTemplateInventoryAndLevelsListThePlayersItemsAndAThousandLevels()
+	{
+		Assert.True(Commands.Open("InventoryMenu"));
+		InventoryMenu inventory = Object.FindObjectOfType<InventoryMenu>();
+		Assert.StartsWith("PLAYERBASE (BASE)\n0: POTION x3\n1: -", inventory.inventoryWidget.text.text);
+		Assert.StartsWith("EQUIPMENT (EQUIPMENT)\n0: SWORD x1", inventory.equipmentWidget.text.text);
+		Assert.True(Commands.Open("LevelMenu"));
+		LevelCellView[] cells = Object.FindObjectsOfType<LevelCellView>();
+		Assert.Equal(1000, cells.Length);
+		Assert.Equal("Level 999", cells.Single(c => c.name == "Cell 999").text.text);
+	}
+
+	[Fact]
+	public void TheMapsAreaOpensTeamSelectionForItsLevelAndItsBattle()
+	{
+		Assert.True(Commands.Open("MainMenu"));
+		Assert.True(Commands.Tap("MapButton"));
+		Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Map", 2f));
+		Engine.RunFor(Commands.Settle);
+		Assert.True(Commands.Tap("CHAPTER1"));
+		Assert.True(Commands.Tap("EASY"));
+		Engine.Frame();
+		Assert.True(Commands.Tap("GoToBattleButton"));
+		Assert.True(Commands.Tap("characterWidget(Clone)"));
+		Assert.True(Commands.Tap("fightButton"));
+		Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null, 3f));
+		Engine.RunFor(Commands.Settle);
+		Assert.Equal(new[] { "GOLEM_W", "SLIME_W" },
+			Object.FindObjectsOfType<Zaltanix.Rings.RingsCharacter.RingsBattleCharacterView>().Select(v => v.name.Substring(0, v.name.IndexOf('('))).OrderBy(n => n));
+		Assert.Equal("CHAPTER1_EASY_1", ProjectContext.Instance.Container.Resolve<BattleLevelConfig>().levelAreaId);
+	}
+
+	[Fact]
 	public void TheMapsAreaOpensTheBattleEditorWhoseTeamAndEnemiesOfAClassFightInTheBattleScene()
 	{
 		Assert.True(Commands.Open("MainMenu"));
