@@ -62,4 +62,20 @@ public class CityBuildingMenuTests
 		Assert.Equal("gold_mine_1, template: gold_mine, level: 0", menu.statsLabel.text);
 		Assert.Equal("BUILD TIME LEFT: 0s, BOOST TIME LEFT: 0s", menu.timeLeftLabel.text);
 	}
+
+	[Fact]
+	public void AnActionItRefusesShowsItsCode()
+	{
+		CityBuildingMenu menu = Open();
+		menu.templateIdDropdown.value = menu.templateIdDropdown.options.FindIndex(o => o.text == "gold_mine");
+		menu.OnCreateButtonClick();
+		Cells(menu).Single(c => c.text.text.StartsWith("gold_mine_1 ")).OnButtonClick();
+		menu.OnBuildButtonClick();
+		Assert.Equal("ERROR: 206", menu.resultLabel.text);
+		menu.OnCreateButtonClick();
+		Assert.Equal("SUCCESS", menu.resultLabel.text);
+		menu.OnCreateButtonClick();
+		Assert.Equal("ERROR: 209", menu.resultLabel.text);
+		Assert.Contains("gold: 0", menu.resourcesLabel.text);
+	}
 }

@@ -71,26 +71,11 @@ public class DevToolsTests
 	}
 
 	[Fact]
-	public void TheTemplateCityShowsTheCodesOfWhatItRefuses()
+	public void TheTemplateScreensListThePlayersBuildingsAndItemsAndAThousandLevels()
 	{
 		Assert.True(Commands.Open("CityBuildingMenu"));
-		Assert.True(Commands.Type("templateIdDropdown", "gold_mine"));
-		CityBuildingMenu city = Object.FindObjectOfType<CityBuildingMenu>();
-		city.OnCreateButtonClick();
-		Assert.Equal("SUCCESS", city.resultLabel.text);
-		city.buildingsScroller.GetComponentsInChildren<BuildingCellView>().Last().OnButtonClick();
-		Assert.Equal("gold_mine_1, template: gold_mine, level: -1", city.statsLabel.text);
-		city.OnBuildButtonClick();
-		Assert.Equal("ERROR: 206", city.resultLabel.text);
-		city.OnCreateButtonClick();
-		city.OnCreateButtonClick();
-		Assert.Equal("ERROR: 209", city.resultLabel.text);
-		Assert.Contains("gold: 0", city.resourcesLabel.text);
-	}
-
-	[Fact]
-	public void TheTemplateInventoryAndLevelsListThePlayersItemsAndAThousandLevels()
-	{
+		Assert.Equal(new[] { "MAIN (main) level 0", "GOLD (gold_mine) level 0", "ENERGY (energy) level 0", "ARENA_TICKETS (arena) level 0" },
+			Object.FindObjectOfType<CityBuildingMenu>().buildingsScroller.GetComponentsInChildren<BuildingCellView>().Select(c => c.text.text));
 		Assert.True(Commands.Open("InventoryMenu"));
 		InventoryMenu inventory = Object.FindObjectOfType<InventoryMenu>();
 		Assert.StartsWith("PLAYERBASE (BASE)\n0: POTION x3\n1: -", inventory.inventoryWidget.text.text);
