@@ -17,7 +17,7 @@ public class CampaignTests
 	public CampaignTests()
 	{
 		Game.Start();
-		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu is GameMenuUI, 5f));
+		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu != null && MenuProvider.currentMenu is GameMenuUI, 5f));
 	}
 
 	private static Transform Menu(TYPE_MENU type) { return MenuProvider.GetMenu<Component>(type).transform; }

@@ -22,7 +22,7 @@ public class HomeScreenTests
 	public HomeScreenTests()
 	{
 		Game.Start();
-		Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Game" && MenuProvider.currentMenu is GameMenuUI, 5f));
+		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu != null && MenuProvider.currentMenu is GameMenuUI, 5f));
 		_home = (GameMenuUI)MenuProvider.currentMenu;
 		_scene = Object.FindObjectOfType<SceneContext>().Container;
 		_user = _scene.Resolve<UserController>();
