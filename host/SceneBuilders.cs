@@ -30,6 +30,7 @@ namespace Host
 			SceneManager.RegisterScene("TestWebEngine", TestScene);
 			SceneManager.RegisterScene("TestJson", TestScene);
 			SceneManager.RegisterScene("TestWebEngineRings", TestScene);
+			SceneManager.RegisterScene("TestCallBattles", TestScene);
 			SceneManager.RegisterScene("TestMVC", TestMVC);
 			SceneManager.RegisterScene("TestWarehouses", TestWarehouses);
 		}

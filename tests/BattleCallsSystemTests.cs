@@ -8,16 +8,19 @@ using zaltanix.coreserver.calls.gachas;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Calls.Battle;
+using Zaltanix.Rings.RingsCharacter;
 using Zenject;
 
 /// <summary>
-/// BattleCallsSystem for a new player of the server stand-in (50 energy, VALKYRIA_N at level 0), on the zone level
-/// CHAPTER1_EASY_1 (cost 5, one SLIME_W, rewards one IRON).
+/// BattleCallsSystem for a new player of the server stand-in (50 energy, 1000 gold, VALKYRIA_N at level 0), on the zone
+/// level CHAPTER1_EASY_1 (cost 5, one SLIME_W, rewards one IRON); by the leveling table, level 0 needs 15 xp and an
+/// enemy of level 2 gives 20 xp and 20 gold.
 /// </summary>
 public class BattleCallsSystemTests
 {
 	private readonly BattleCallsSystem _battleCalls;
 	private readonly UserController _user;
+	private readonly RingsGameDynamicModel _dynamic;
 	private readonly BattleConfig _config = new BattleConfig { levelName = "CHAPTER1_EASY_1", realCharacters = new List<string> { "VALKYRIA_N" } };
 
 	public BattleCallsSystemTests()
@@ -25,6 +28,7 @@ public class BattleCallsSystemTests
 		DiContainer scene = TestPlayer.Register("TestWebEngine", "BATTLE TEST DEVICE");
 		_battleCalls = scene.Instantiate<BattleCallsSystem>();
 		_user = scene.Resolve<UserController>();
+		_dynamic = scene.Resolve<RingsGameDynamicModel>("localplayer");
 	}
 
 	private GachaPrizesModel[] EndBattle(Dictionary<string, DynamicCharacterPreBattleInfo> killed, out Dictionary<string, DynamicCharacterPreBattleInfo> prebattle)
@@ -44,19 +48,24 @@ public class BattleCallsSystemTests
 	}
 
 	[Fact]
-	public void StartingALevelPaysItsEnergyAndKillingItsEnemiesGivesItsRewards()
+	public void StartingALevelPaysItsEnergyAndKillingItsEnemiesGivesGoldItsRewardsAndExperience()
 	{
 		bool started = false;
 		_battleCalls.StartBattle(_config, () => started = true);
 		Assert.True(Engine.RunUntil(() => started, 3f));
 		Assert.Equal(45, _user.GetResourceAmount("energy"));
+		RingsCharacterModel valkyrie = _dynamic.characterWarehouse.Find("VALKYRIA_N");
 
-		var killed = new Dictionary<string, DynamicCharacterPreBattleInfo> { ["slime"] = new DynamicCharacterPreBattleInfo("SLIME_W", 1) };
+		var killed = new Dictionary<string, DynamicCharacterPreBattleInfo> { ["slime"] = new DynamicCharacterPreBattleInfo("SLIME_W", 2) };
 		Dictionary<string, DynamicCharacterPreBattleInfo> prebattle;
 		GachaPrizesModel[] loot = EndBattle(killed, out prebattle);
 
-		Assert.Equal(new[] { "IRON" }, loot.Select(prize => prize.json).ToArray());
+		Assert.Equal(new[] { "gold", "IRON" }, loot.Select(prize => prize.json).ToArray());
+		Assert.Equal(1020, _user.GetResourceAmount("gold"));
 		Assert.Equal(0, prebattle["VALKYRIA_N"].level);
+		Assert.Equal(1, valkyrie.GetLevel());
+		Assert.Equal(5, valkyrie.Data.xp);
+		Assert.Equal(5f / 16, valkyrie.percent_xp, 3);
 	}
 
 	[Fact]

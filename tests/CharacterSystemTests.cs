@@ -12,7 +12,7 @@ using static zaltanix.ErrorCodes;
 /// <summary>
 /// CharacterSystem for a new player of the server stand-in: VALKYRIA_N at level 0, GOLEM_W at its max_level 40 (two
 /// evolutions, for 500 and 1000 gold and 15 and 30 fragments), gold 1000, and in FRAGMENTS 20 of GOLEM_W's fragments and
-/// 15 of SLIME_W's (10 summon it).
+/// 15 of SLIME_F's (10 summon it).
 /// </summary>
 public class CharacterSystemTests
 {
@@ -66,13 +66,13 @@ public class CharacterSystemTests
 	{
 		Assert.Equal(CharacterInvalidDefinition, _characters.CanInvoke("NO_SUCH_TEMPLATE"));
 		Assert.Equal(CharacterInvalidInstanceId, _characters.CanInvoke("VALKYRIA_N"));
-		Assert.Equal(CharacterNone, _characters.CanInvoke("SLIME_W"));
+		Assert.Equal(CharacterNone, _characters.CanInvoke("SLIME_F"));
 
-		Assert.True(Finish(done => _characters.Invoke("SLIME_W", done)));
+		Assert.True(Finish(done => _characters.Invoke("SLIME_F", done)));
 
-		Assert.Equal("SLIME_W", _dynamic.GetCharacter("SLIME_W").templateId);
+		Assert.Equal("SLIME_F", _dynamic.GetCharacter("SLIME_F").templateId);
 		Assert.Equal(5, Fragments("f2"));
 		Assert.Equal(1, _refreshes);
-		Assert.Equal(CharacterInvalidInstanceId, _characters.CanInvoke("SLIME_W"));
+		Assert.Equal(CharacterInvalidInstanceId, _characters.CanInvoke("SLIME_F"));
 	}
 }

@@ -28,6 +28,7 @@ public class WebEngineIntegrationTests
 	[InlineData(typeof(TestMerchant))]
 	[InlineData(typeof(TestArenaRefresh))]
 	[InlineData(typeof(SkillImproveTest))]
+	[InlineData(typeof(TestCallBattle))]
 	public void PassesInItsScene(Type test)
 	{
 		Assert.Equal(TestResultState.Success, IntegrationTests.Run(test));

@@ -28,7 +28,7 @@ public class TestCallBattle : MonoBehaviour
 		callBattleStart = _container.Resolve<CallBattleStart>();
 		callBattleEnd = _container.Resolve<CallBattleEnd>();
 		player = _container.Resolve<UserController>();
-		dynamicData = _container.Resolve<IGameDynamicModel>();
+		dynamicData = _container.Resolve<IGameDynamicModel>("localplayer");
 
 		//Primero nos registramos para tener el usuario de test
 		callRegister.device = "EDITOR TEST DEVICE";

@@ -533,18 +533,22 @@ namespace GameServer
 			};
 		}
 
-		/// <summary>Makes the player's characters of the given ids (comma-joined) the arena defense (fails with 700 for one the player lacks).</summary>
-		/// <summary>Starts a level: a zone level costs its energy; a level of no zone (the battle editor's) costs nothing.</summary>
+		/// <summary>Starts a level with the characters taken in (comma-joined ids): a zone level costs its energy; a level of no zone (the battle editor's) costs nothing.</summary>
 		private JObject StartLevel(Player player, JObject p)
 		{
 			var levelId = Required(p, "level");
 			var level = _data.Section("zoneLevels")[levelId] as JObject;
 			Pay(player, "energy", (int?)level?["cost"] ?? 0, 801);
 			player.Level = levelId;
+			player.LevelCharacters = (Param(p, "characters") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries);
 			return new JObject { ["player"] = ResourcesOf(player) };
 		}
 
-		/// <summary>Ends the level started: a zone level whose every wave's enemies were all killed ("id,level" pairs) gives its reward characters and items as loot.</summary>
+		/// <summary>
+		/// Ends the level started. The enemies killed ("id,level" pairs) give, by the leveling entry of their level, their
+		/// enemy_xp to each character taken in, which levels up by the table, and their enemy_gold as the loot's first prize;
+		/// a zone level whose every wave's enemies were all killed also gives its reward characters and items.
+		/// </summary>
 		private JObject EndLevel(Player player, JObject p)
 		{
 			var levelId = Required(p, "level");
@@ -554,13 +558,24 @@ namespace GameServer
 			}
 			player.Level = null;
 			var level = _data.Section("zoneLevels")[levelId] as JObject;
-			var killed = (Param(p, "killed") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries).Length / 2;
-			var enemies = Enumerable.Range(1, 5).Sum(wave => (level?["wave" + wave + "_characters"] as JArray)?.Count ?? 0);
-			var changed = new SortedSet<string>();
-			var loot = new JArray();
-			if (level != null && killed >= enemies)
+			var killed = (Param(p, "killed") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries);
+			var leveling = _data.Section("leveling");
+			var xp = 0;
+			var gold = 0;
+			for (var i = 1; i < killed.Length; i += 2)
 			{
-				var rewards = new JArray();
+				xp += (int?)leveling[killed[i]]?["enemy_xp"] ?? 0;
+				gold += (int?)leveling[killed[i]]?["enemy_gold"] ?? 0;
+			}
+			var changed = new SortedSet<string>();
+			var rewards = new JArray();
+			if (gold > 0)
+			{
+				rewards.Add(new JObject { ["type"] = "RESOURCES", ["json"] = "gold", ["value"] = gold });
+			}
+			var enemies = Enumerable.Range(1, 5).Sum(wave => (level?["wave" + wave + "_characters"] as JArray)?.Count ?? 0);
+			if (level != null && killed.Length / 2 >= enemies)
+			{
 				foreach (var id in level["reward_characters"] as JArray ?? new JArray())
 				{
 					rewards.Add(new JObject { ["type"] = "CHARACTERS", ["json"] = id, ["value"] = 1 });
@@ -569,11 +584,38 @@ namespace GameServer
 				{
 					rewards.Add(new JObject { ["type"] = "ITEMS", ["json"] = id, ["value"] = 1 });
 				}
-				loot = GivePrizes(player, rewards, changed);
+			}
+			var loot = GivePrizes(player, rewards, changed);
+			foreach (var id in player.LevelCharacters ?? new string[0])
+			{
+				if (player.Dynamic("characters")[id] is JObject character)
+				{
+					GainXp(character, xp);
+					changed.Add("characters");
+				}
 			}
 			return new JObject { ["loot"] = loot, ["player"] = ResourcesOf(player), ["dynamicData"] = DynamicReply(player, changed) };
 		}
 
+		/// <summary>Adds experience to a character, which rises a level each time it holds the xp of its level's leveling entry, up to its template's max_level; percent_xp is its share of the next.</summary>
+		private void GainXp(JObject character, int xp)
+		{
+			var maxLevel = (int?)_data.Section("characters")[(string)character["templateId"] ?? string.Empty]?["max_level"] ?? 0;
+			var level = (int?)character["level"] ?? 0;
+			var total = ((int?)character["xp"] ?? 0) + xp;
+			var needed = (int?)_data.Section("leveling")[level.ToString(CultureInfo.InvariantCulture)]?["xp"] ?? 0;
+			while (needed > 0 && level < maxLevel && total >= needed)
+			{
+				total -= needed;
+				level++;
+				needed = (int?)_data.Section("leveling")[level.ToString(CultureInfo.InvariantCulture)]?["xp"] ?? 0;
+			}
+			character["level"] = level;
+			character["xp"] = total;
+			character["percent_xp"] = needed > 0 ? Math.Min(1f, (float)total / needed) : 0f;
+		}
+
+		/// <summary>Makes the player's characters of the given ids (comma-joined) the arena defense (fails with 700 for one the player lacks).</summary>
 		private JObject ArenaSetDefense(Player player, JObject p)
 		{
 			var characters = new JArray();

@@ -28,6 +28,9 @@ namespace GameServer
 		/// <summary>The level started and not yet ended, if any.</summary>
 		public string Level { get; set; }
 
+		/// <summary>The ids of the characters taken into that level.</summary>
+		public string[] LevelCharacters { get; set; }
+
 		public string Language { get; set; }
 
 		public string Token { get; set; }

@@ -37,6 +37,8 @@ namespace Zaltanix.Rings.Calls{
             // request.
             Container.BindFactory<CallBattleStart,CallBattleStart.Factory>().NonLazy();
             Container.BindFactory<CallBattleEnd,CallBattleEnd.Factory>().NonLazy();
+            Container.Bind<CallBattleStart>();
+            Container.Bind<CallBattleEnd>();
 
             Container.BindFactory<CallArenaSetDefense, CallArenaSetDefense.Factory>().NonLazy();
             Container.BindFactory<CallArenaRefreshRivals, CallArenaRefreshRivals.Factory>().NonLazy();

@@ -14,10 +14,10 @@ using Zaltanix.Rings.Base;
 namespace Zaltanix.Rings.Calls.Battle
 {
     /// <summary>
-    /// Ends a level on the server. The session and an empty killed list are set when the call is
-    /// built.
+    /// Ends a level on the server, for the session of when it is sent. An empty killed list is set
+    /// when the call is built.
     /// </summary>
-    public class CallBattleEnd : CallBase
+    public class CallBattleEnd : CallSessionBase
     {
         [Inject(Id="localplayer")] public UserModel player;
         [Inject(Id="localplayer")] public IGameDynamicModel dynamicData;

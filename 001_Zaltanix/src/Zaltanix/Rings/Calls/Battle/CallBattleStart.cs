@@ -8,10 +8,10 @@ using zaltanix.coreserver.calls;
 namespace Zaltanix.Rings.Calls.Battle
 {
     /// <summary>
-    /// Starts a level on the server. The session is set at construction, and level and characters
-    /// go through write-only properties.
+    /// Starts a level on the server, for the session of when it is sent. Level and characters go
+    /// through write-only properties.
     /// </summary>
-    public class CallBattleStart : CallBase
+    public class CallBattleStart : CallSessionBase
     {
         [Inject(Id="localplayer")] public UserModel player;
 		
