@@ -6,13 +6,14 @@ using Xunit;
 using zaltanix;
 using zaltanix.corebase.user;
 using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Calls.Arena;
 using Zaltanix.Rings.RingsCharacter;
 using Zenject;
 
 /// <summary>
 /// ArenaSystem for a new player of the server stand-in (characters VALKYRIA_N and GOLEM_W at level 40, 5 arena tickets, elo 1000),
-/// against the built-in rivals of its arena data.
+/// against the built-in rivals of its arena data (a battle costs a ticket; a win gives 20 elo, a loss takes 10).
 /// </summary>
 public class ArenaSystemTests
 {
@@ -56,8 +57,45 @@ public class ArenaSystemTests
 		Assert.Equal(_user.GetNick(), _dynamic.global_ranking.ranking[position - 1].arena_defense.nick);
 	}
 
+	private void Fight(ArenaRival rival, ConfigGameplay.BATTLE_RESULT result)
+	{
+		int tickets = _user.GetResourceAmount("arena_tickets");
+		bool prepared = false, ended = false;
+		_arena.PrepareBattle(rival.id, (id, model) => prepared = true);
+		Assert.True(Engine.RunUntil(() => prepared, 3f));
+		_arena.StartBattle();
+		Assert.True(Engine.RunUntil(() => _user.GetResourceAmount("arena_tickets") == tickets - 1, 3f));
+		_arena.EndBattle(new BattleConfig(), new Dictionary<string, DynamicCharacterPreBattleInfo>(), rival.id, result, (r, chars, loot) => ended = true);
+		Assert.True(Engine.RunUntil(() => ended, 3f));
+	}
+
 	[Fact]
-	public void ARivalIsRefreshedPreparedAndFoughtForATicket()
+	public void AWinAndALossMoveTheEloAndTheRankingAndAWonRivalCannotBeFoughtAgain()
+	{
+		SetDefense("GOLEM_W");
+		int? error = null;
+		_arena.RefreshRivals(e => error = e);
+		Assert.True(Engine.RunUntil(() => error != null, 3f));
+		ArenaRival first = _dynamic.arena.rivals[0], second = _dynamic.arena.rivals[1];
+
+		Fight(first, ConfigGameplay.BATTLE_RESULT.VICTORY);
+		Assert.Equal(1020, _user.GetElo());
+		Assert.True(_dynamic.arena.rivals.Single(rival => rival.id == first.id).defeated);
+		Assert.Equal(1020, _dynamic.global_ranking.ranking[_dynamic.global_ranking.position - 1].arena_defense.elo);
+
+		Fight(second, ConfigGameplay.BATTLE_RESULT.DEFEAT);
+		Assert.Equal(1010, _user.GetElo());
+		Assert.False(_dynamic.arena.rivals.Single(rival => rival.id == second.id).defeated);
+		Assert.Equal(1010, _dynamic.global_ranking.ranking[_dynamic.global_ranking.position - 1].arena_defense.elo);
+
+		_arena.PrepareBattle(first.id, (id, model) => { });
+		_arena.StartBattle();
+		Engine.RunFor(0.5f);
+		Assert.Equal(3, _user.GetResourceAmount("arena_tickets"));
+	}
+
+	[Fact]
+	public void RivalsAreRefreshedAndARivalsDefenseIsPrepared()
 	{
 		int? error = null;
 		_arena.RefreshRivals(e => error = e);
@@ -77,8 +115,5 @@ public class ArenaSystemTests
 		RingsCharacterModel character = rivalModel.characterWarehouse.Find(first.dynamicId);
 		Assert.Equal(first.staticId, character.TemplateId);
 		Assert.Equal(first.level, character.GetLevel());
-
-		_arena.StartBattle();
-		Assert.True(Engine.RunUntil(() => _user.GetResourceAmount("arena_tickets") == 4, 3f));
 	}
 }

@@ -59,6 +59,9 @@ public class CharacterSystemTests
 		Assert.Equal(5, Fragments("f1"));
 		Assert.Equal(CharacterMaxLevelNeeded, _characters.CanEvolveCharacter("GOLEM_W"));
 		Assert.False(Finish(done => _characters.Evolve("GOLEM_W", done)));
+		Assert.Equal(1, golem.evolution);
+		Assert.Equal(500, _user.GetResourceAmount("gold"));
+		Assert.Equal(5, Fragments("f1"));
 	}
 
 	[Fact]
@@ -74,5 +77,8 @@ public class CharacterSystemTests
 		Assert.Equal(5, Fragments("f2"));
 		Assert.Equal(1, _refreshes);
 		Assert.Equal(CharacterInvalidInstanceId, _characters.CanInvoke("SLIME_F"));
+		Assert.False(Finish(done => _characters.Invoke("SLIME_F", done)));
+		Assert.Equal(5, Fragments("f2"));
+		Assert.Equal(1, _refreshes);
 	}
 }

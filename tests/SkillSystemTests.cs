@@ -39,5 +39,6 @@ public class SkillSystemTests
 		skills.ImproveSkill("VALKYRIA_SWORD_ATTACK", "VALKYRIA_N", factories.Resolve<ModelFactory>(), ok => improved = ok);
 		Assert.False(improved);
 		Assert.Equal(2, sword.level);
+		Assert.Equal(1, dynamicModel.GetItem("m1").quantity);
 	}
 }
