@@ -40,12 +40,20 @@ namespace Host
 					Console.WriteLine(Open(parts[1]) ? "opened " + parts[1] : "no screen named " + parts[1]);
 					Engine.RunFor(Settle);
 					break;
+				case "swipe" when parts.Length > 1:
+					Run(() => Swipe(float.Parse(parts[1], CultureInfo.InvariantCulture)));
+					Engine.RunFor(Settle);
+					break;
+				case "pinch" when parts.Length > 1:
+					Run(() => Pinch(float.Parse(parts[1], CultureInfo.InvariantCulture)));
+					Engine.RunFor(Settle);
+					break;
 				case "type" when parts.Length > 2:
 					Console.WriteLine(Type(parts[1], parts[2]) ? "typed into " + parts[1] : "no input field named " + parts[1]);
 					Engine.RunFor(Settle);
 					break;
 				default:
-					Console.WriteLine("commands: tap NAME | type NAME TEXT | open NAME | wait SECONDS | show | quit");
+					Console.WriteLine("commands: tap NAME | type NAME TEXT | open NAME | swipe DX | pinch D | wait SECONDS | show | quit");
 					break;
 			}
 			return true;
@@ -120,6 +128,33 @@ namespace Host
 			}
 		}
 
+		/// <summary>Frames a swipe lasts.</summary>
+		private const int SwipeFrames = 5;
+
+		/// <summary>A finger drawn sideways by dx screen units over a few frames, then lifted, as EasyTouch reports it.</summary>
+		public static void Swipe(float dx)
+		{
+			EasyTouch.RaiseSwipeStart(new Gesture());
+			for (int i = 0; i < SwipeFrames; i++)
+			{
+				EasyTouch.RaiseSwipe(new Gesture { deltaPosition = new Vector2(dx / SwipeFrames, 0) });
+				Engine.Frame();
+			}
+			EasyTouch.RaiseSwipeEnd(new Gesture());
+		}
+
+		/// <summary>Two fingers drawn apart by d screen units (together, for a negative d), as EasyTouch reports it.</summary>
+		public static void Pinch(float d)
+		{
+			var gesture = new Gesture { deltaPinch = Math.Abs(d) };
+			EasyTouch.RaisePinch(gesture);
+			if (d > 0)
+				EasyTouch.RaisePinchOut(gesture);
+			else
+				EasyTouch.RaisePinchIn(gesture);
+			EasyTouch.RaisePinchEnd(gesture);
+		}
+
 		public static bool Type(string name, string text)
 		{
 			TMP_InputField field = Active(name).Select(go => go.GetComponent<TMP_InputField>()).FirstOrDefault(f => f != null);
@@ -153,6 +188,11 @@ namespace Host
 				Describe(child, depth + 1, sb);
 		}
 
+		private static string Format(Vector3 v)
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z);
+		}
+
 		private static string Value(Component c)
 		{
 			switch (c)
@@ -162,6 +202,8 @@ namespace Host
 				case TMP_InputField field: return "input \"" + field.text + "\"";
 				case Slider slider: return "slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
 				case Button button: return button.IsInteractable() ? "button" : "button (disabled)";
+				case Camera camera: return "Camera at " + Format(camera.transform.position);
+				case Zaltanix.Rings.Camera.CameraPathController path: return "CameraPathController time " + path.currentTime.ToString("0.###", CultureInfo.InvariantCulture) + ", zoom " + path.currentZoom.ToString("0.###", CultureInfo.InvariantCulture);
 				default: return c.GetType().Name;
 			}
 		}

@@ -83,6 +83,8 @@ namespace Host
 			LoginPopupUI login = Menu<LoginPopupUI>(TYPE_MENU.LoginPopupUI);
 			Element(TYPE_MENU.IntroPopup).AddComponent<IntroPopup>();
 
+			CityScreen.Build(city);
+
 			Task[] loading = manager.GetComponentsInChildren<Task>(true);
 			Game.CreateChild<TaskConnectChat>(manager, "TaskConnectChat");
 			Game.CreateChild<TaskInitGameMenu>(manager, "TaskInitGameMenu").dependencies = loading;

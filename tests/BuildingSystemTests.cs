@@ -61,7 +61,7 @@ public class BuildingSystemTests
 	public void CreatingPaysTheFirstCostAndBuildsLevelZeroInItsTime()
 	{
 		Start();
-		Assert.Equal(4, _system.buildings.Count);
+		Assert.Equal(5, _system.buildings.Count);
 		Assert.Equal(BuildingsTemplateNotFound, _system.Create("x", "no_such_template"));
 		string id = _system.GetNewBuildingId("gold_mine");
 		Assert.Equal("gold_mine_1", id);

@@ -84,6 +84,8 @@ namespace GameServer
 				"BuildingService/FinishLevelUpInstantly" => (player, p) => BuildingFinishLevelUp(player, p, true),
 				"BuildingService/Collect" => BuildingCollect,
 				"BuildingService/Boost" => BuildingBoost,
+				"Rings/BuildingService/Create" => RingsBuildingCreate,
+				"Rings/BuildingService/Move" => RingsBuildingMove,
 				"Item/Craft" => ItemCraft,
 				"ItemService/ImproveItem" => ItemImprove,
 				"Merchant/Buy" => MerchantBuy,
@@ -728,6 +730,21 @@ namespace GameServer
 				["boostStartTime"] = 0
 			};
 			player.Dynamic("buildings")[id] = building;
+			return BuildingReply(player, building);
+		}
+
+		/// <summary>Makes a building as BuildingService/Create does, standing on the city's spot of the position given.</summary>
+		private JObject RingsBuildingCreate(Player player, JObject p)
+		{
+			BuildingCreate(player, p, false);
+			return RingsBuildingMove(player, p);
+		}
+
+		/// <summary>Moves a building to the city's spot of the position given.</summary>
+		private JObject RingsBuildingMove(Player player, JObject p)
+		{
+			var building = FindBuilding(player, p);
+			building["position"] = IntParam(p, "position");
 			return BuildingReply(player, building);
 		}
 

@@ -141,7 +141,7 @@ namespace zaltanix.buildings
         /// </summary>
         public int Create(string id, string templateId)
         {
-            return Create(id, templateId, false);
+            return Create(id, templateId, false, null);
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace zaltanix.buildings
         /// </summary>
         public int CreateInstantly(string id, string templateId)
         {
-            return Create(id, templateId, true);
+            return Create(id, templateId, true, null);
         }
 
         /// <summary>
@@ -338,7 +338,11 @@ namespace zaltanix.buildings
             return _gameStaticModel.GetResource(resource).capacity;
         }
 
-        private int Create(string id, string templateId, bool instantly)
+        /// <summary>
+        /// Creates the building and sends the call given, or else the building service's create call
+        /// of its template.
+        /// </summary>
+        protected int Create(string id, string templateId, bool instantly, CallBuildingsBase call)
         {
             UpdateTime();
             if (!_gameStaticModel.Buildings.Contains(templateId))
@@ -366,18 +370,19 @@ namespace zaltanix.buildings
             building.Init(template, data);
             _warehouse.RegisterAndResolve(id, building);
             buildings.Add(building);
-            if (instantly)
+            if (call == null && instantly)
             {
-                CallCreateInstantly call = _callFactory.Create<CallCreateInstantly>();
-                call.StaticId = templateId;
-                Send(call, id);
+                CallCreateInstantly create = _callFactory.Create<CallCreateInstantly>();
+                create.StaticId = templateId;
+                call = create;
             }
-            else
+            else if (call == null)
             {
-                CallCreate call = _callFactory.Create<CallCreate>();
-                call.StaticId = templateId;
-                Send(call, id);
+                CallCreate create = _callFactory.Create<CallCreate>();
+                create.StaticId = templateId;
+                call = create;
             }
+            Send(call, id);
             return BuildingsNone;
         }
 

@@ -9,6 +9,11 @@ namespace Zaltanix.Rings.UI
 	{
 		public string buildingTemplateId;
 
+		/// <summary>
+		/// The building standing on this spot, shown while the player has one of its template.
+		/// </summary>
+		public GameObject building;
+
 		public string GetBuildingTemplateId()
 		{
 			return buildingTemplateId;
