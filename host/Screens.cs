@@ -82,7 +82,6 @@ namespace Host
 			MultiPopup(Menu<MultiPopupUI>(TYPE_MENU.MultiPopupUI));
 			LoginPopupUI login = Menu<LoginPopupUI>(TYPE_MENU.LoginPopupUI);
 			Element(TYPE_MENU.IntroPopup).AddComponent<IntroPopup>();
-
 			CityScreen.Build(city);
 
 			Task[] loading = manager.GetComponentsInChildren<Task>(true);
