@@ -90,6 +90,33 @@ namespace Host
 			return string.Equals(text?.Trim(), name, StringComparison.OrdinalIgnoreCase);
 		}
 
+		/// <summary>Frames a swipe lasts.</summary>
+		private const int SwipeFrames = 5;
+
+		/// <summary>A finger drawn sideways by dx screen units over a few frames, then lifted, as EasyTouch reports it.</summary>
+		public static void Swipe(float dx)
+		{
+			EasyTouch.RaiseSwipeStart(new Gesture());
+			for (int i = 0; i < SwipeFrames; i++)
+			{
+				EasyTouch.RaiseSwipe(new Gesture { deltaPosition = new Vector2(dx / SwipeFrames, 0) });
+				Engine.Frame();
+			}
+			EasyTouch.RaiseSwipeEnd(new Gesture());
+		}
+
+		/// <summary>Two fingers drawn apart by d screen units (together, for a negative d), as EasyTouch reports it.</summary>
+		public static void Pinch(float d)
+		{
+			var gesture = new Gesture { deltaPinch = Math.Abs(d) };
+			EasyTouch.RaisePinch(gesture);
+			if (d > 0)
+				EasyTouch.RaisePinchOut(gesture);
+			else
+				EasyTouch.RaisePinchIn(gesture);
+			EasyTouch.RaisePinchEnd(gesture);
+		}
+
 		/// <summary>
 		/// Opens a screen that only the scene's data would open: a menu by its TYPE_MENU name, through the
 		/// menu provider, or else the hidden object of that name, shown, with its Initialize run.
@@ -126,33 +153,6 @@ namespace Host
 			{
 				Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e);
 			}
-		}
-
-		/// <summary>Frames a swipe lasts.</summary>
-		private const int SwipeFrames = 5;
-
-		/// <summary>A finger drawn sideways by dx screen units over a few frames, then lifted, as EasyTouch reports it.</summary>
-		public static void Swipe(float dx)
-		{
-			EasyTouch.RaiseSwipeStart(new Gesture());
-			for (int i = 0; i < SwipeFrames; i++)
-			{
-				EasyTouch.RaiseSwipe(new Gesture { deltaPosition = new Vector2(dx / SwipeFrames, 0) });
-				Engine.Frame();
-			}
-			EasyTouch.RaiseSwipeEnd(new Gesture());
-		}
-
-		/// <summary>Two fingers drawn apart by d screen units (together, for a negative d), as EasyTouch reports it.</summary>
-		public static void Pinch(float d)
-		{
-			var gesture = new Gesture { deltaPinch = Math.Abs(d) };
-			EasyTouch.RaisePinch(gesture);
-			if (d > 0)
-				EasyTouch.RaisePinchOut(gesture);
-			else
-				EasyTouch.RaisePinchIn(gesture);
-			EasyTouch.RaisePinchEnd(gesture);
 		}
 
 		public static bool Type(string name, string text)
