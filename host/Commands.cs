@@ -40,12 +40,20 @@ namespace Host
 					Console.WriteLine(Open(parts[1]) ? "opened " + parts[1] : "no screen named " + parts[1]);
 					Engine.RunFor(Settle);
 					break;
+				case "swipe" when parts.Length > 1:
+					Run(() => Swipe(float.Parse(parts[1], CultureInfo.InvariantCulture)));
+					Engine.RunFor(Settle);
+					break;
+				case "pinch" when parts.Length > 1:
+					Run(() => Pinch(float.Parse(parts[1], CultureInfo.InvariantCulture)));
+					Engine.RunFor(Settle);
+					break;
 				case "type" when parts.Length > 2:
 					Console.WriteLine(Type(parts[1], parts[2]) ? "typed into " + parts[1] : "no input field named " + parts[1]);
 					Engine.RunFor(Settle);
 					break;
 				default:
-					Console.WriteLine("commands: tap NAME | type NAME TEXT | open NAME | wait SECONDS | show | quit");
+					Console.WriteLine("commands: tap NAME | type NAME TEXT | open NAME | swipe DX | pinch D | wait SECONDS | show | quit");
 					break;
 			}
 			return true;
@@ -58,7 +66,8 @@ namespace Host
 
 		/// <summary>
 		/// Clicks the active, interactable button of that object name, or else the one showing that text, or else
-		/// touches the active object of that name, as EasyTouch reports it.
+		/// the IMGUI button of that text that the last frame drew, or else touches the active object of that
+		/// name, as EasyTouch reports it.
 		/// </summary>
 		public static bool Tap(string name)
 		{
@@ -70,6 +79,8 @@ namespace Host
 				Run(button.onClick.Invoke);
 				return true;
 			}
+			if (GUILayout.Press(name))
+				return true;
 			GameObject[] named = Active(name);
 			if (named.Length == 0)
 				return false;
@@ -80,6 +91,33 @@ namespace Host
 		private static bool Shows(string text, string name)
 		{
 			return string.Equals(text?.Trim(), name, StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>Frames a swipe lasts.</summary>
+		private const int SwipeFrames = 5;
+
+		/// <summary>A finger drawn sideways by dx screen units over a few frames, then lifted, as EasyTouch reports it.</summary>
+		public static void Swipe(float dx)
+		{
+			EasyTouch.RaiseSwipeStart(new Gesture());
+			for (int i = 0; i < SwipeFrames; i++)
+			{
+				EasyTouch.RaiseSwipe(new Gesture { deltaPosition = new Vector2(dx / SwipeFrames, 0) });
+				Engine.Frame();
+			}
+			EasyTouch.RaiseSwipeEnd(new Gesture());
+		}
+
+		/// <summary>Two fingers drawn apart by d screen units (together, for a negative d), as EasyTouch reports it.</summary>
+		public static void Pinch(float d)
+		{
+			var gesture = new Gesture { deltaPinch = Math.Abs(d) };
+			EasyTouch.RaisePinch(gesture);
+			if (d > 0)
+				EasyTouch.RaisePinchOut(gesture);
+			else
+				EasyTouch.RaisePinchIn(gesture);
+			EasyTouch.RaisePinchEnd(gesture);
 		}
 
 		/// <summary>
@@ -120,23 +158,39 @@ namespace Host
 			}
 		}
 
+		/// <summary>
+		/// Types into the active input field of that name, or picks the option showing that text in the dropdown of
+		/// that name, or else types into the IMGUI text field drawn after that label.
+		/// </summary>
 		public static bool Type(string name, string text)
 		{
 			TMP_InputField field = Active(name).Select(go => go.GetComponent<TMP_InputField>()).FirstOrDefault(f => f != null);
+			TMP_Dropdown dropdown = Active(name).Select(go => go.GetComponent<TMP_Dropdown>()).FirstOrDefault(d => d != null);
+			if (field == null && dropdown != null)
+			{
+				int option = dropdown.options.FindIndex(o => Shows(o.text, text));
+				if (option >= 0)
+					Run(() => dropdown.value = option);
+				return option >= 0;
+			}
 			if (field == null)
-				return false;
+				return GUILayout.Type(name, text);
 			field.text = text;
 			field.onEndEdit.Invoke(text);
 			return true;
 		}
 
-		/// <summary>The loaded scenes' active objects, with the texts and values of their UI.</summary>
+		/// <summary>The loaded scenes' active objects, with the texts and values of their UI, then what IMGUI drew.</summary>
 		public static string Show()
 		{
 			var sb = new StringBuilder();
 			sb.AppendLine("scene: " + Game.ActiveScene.name);
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
 				Describe(t, 1, sb);
+			if (GUILayout.Drawn.Count > 0)
+				sb.AppendLine("gui:");
+			foreach (string row in GUILayout.Drawn)
+				sb.Append("  ").AppendLine(row);
 			return sb.ToString();
 		}
 
@@ -153,6 +207,11 @@ namespace Host
 				Describe(child, depth + 1, sb);
 		}
 
+		private static string Format(Vector3 v)
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z);
+		}
+
 		private static string Value(Component c)
 		{
 			switch (c)
@@ -160,8 +219,11 @@ namespace Host
 				case TMP_Text text: return "text \"" + text.text + "\"";
 				case Text text: return "text \"" + text.text + "\"";
 				case TMP_InputField field: return "input \"" + field.text + "\"";
+				case TMP_Dropdown dropdown: return "dropdown \"" + (dropdown.options.Count > 0 ? dropdown.options[dropdown.value].text : "") + "\" of " + string.Join("|", dropdown.options.Select(o => o.text));
 				case Slider slider: return "slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
 				case Button button: return button.IsInteractable() ? "button" : "button (disabled)";
+				case Camera camera: return "Camera at " + Format(camera.transform.position);
+				case Zaltanix.Rings.Camera.CameraPathController path: return "CameraPathController time " + path.currentTime.ToString("0.###", CultureInfo.InvariantCulture) + ", zoom " + path.currentZoom.ToString("0.###", CultureInfo.InvariantCulture);
 				default: return c.GetType().Name;
 			}
 		}

@@ -83,14 +83,14 @@ namespace Host
 			MultiPopup(Menu<MultiPopupUI>(TYPE_MENU.MultiPopupUI));
 			LoginPopupUI login = Menu<LoginPopupUI>(TYPE_MENU.LoginPopupUI);
 			Element(TYPE_MENU.IntroPopup).AddComponent<IntroPopup>();
+			CityScreen.Build(city);
 
 			Task[] loading = manager.GetComponentsInChildren<Task>(true);
 			Game.CreateChild<TaskConnectChat>(manager, "TaskConnectChat");
 			Game.CreateChild<TaskInitGameMenu>(manager, "TaskInitGameMenu").dependencies = loading;
 
+			HeroScreens.Build();
 			SceneFiller.Fill(Game.ActiveScene.GetRootGameObjects());
-			foreach (CharacterLineWidget line in All<CharacterLineWidget>())
-				Prefab<CharacterWidget>(line, "characterWidgetPrefab");
 			foreach (SetDefenseMenu defense in All<SetDefenseMenu>())
 				Prefab<CharacterInfoWidget>(defense, "characterInfoWidgetPrefab");
 			foreach (ScrollRect scroll in All<ScrollRect>().Where(s => s.content == null))
@@ -106,6 +106,7 @@ namespace Host
 			accept.onClick.AddListener(login.OnAcceptButton);
 			OneCharMenuUI oneChar = Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Game.CreateChild<Button>(oneChar, "ShareButton").onClick.AddListener(oneChar.ShareCurrentChar);
+			DevScreens.Build();
 		}
 
 		/// <summary>A prefab holding that widget, in the owner's hidden holder, set as the owner's prefab field of that name.</summary>
