@@ -92,6 +92,8 @@ public class BattleSceneTests
 		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu is ChapterMenuUI, 5f));
 		Assert.Equal("The Valley", Named("chapterNameText").GetComponent<TMPro.TMP_Text>().text);
 		Assert.Equal("", GameMenuUI.forceMenu_zoneKey);
+		Assert.True(Named("LevelNode1").GetComponent<UnityEngine.UI.Button>().IsInteractable());
+		Assert.Equal("33%", Named("CurrentProgressValueText").GetComponent<TMPro.TMP_Text>().text);
 	}
 
 	[Fact]

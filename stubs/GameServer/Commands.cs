@@ -549,7 +549,7 @@ namespace GameServer
 		/// <summary>
 		/// Ends the level started. The enemies killed ("id,level" pairs) give, by the leveling entry of their level, their
 		/// enemy_xp to each character taken in, which levels up by the table, and their enemy_gold as the loot's first prize;
-		/// a zone level whose every wave's enemies were all killed also gives its reward characters and items.
+		/// a zone level whose every wave's enemies were all killed also gives its reward characters and items, and counts as cleared.
 		/// </summary>
 		private JObject EndLevel(Player player, JObject p)
 		{
@@ -586,6 +586,7 @@ namespace GameServer
 				{
 					rewards.Add(new JObject { ["type"] = "ITEMS", ["json"] = id, ["value"] = 1 });
 				}
+				Clear(player, level, changed);
 			}
 			var loot = GivePrizes(player, rewards, changed);
 			foreach (var id in player.LevelCharacters ?? new string[0])
@@ -597,6 +598,23 @@ namespace GameServer
 				}
 			}
 			return new JObject { ["loot"] = loot, ["player"] = ResourcesOf(player), ["dynamicData"] = DynamicReply(player, changed) };
+		}
+
+		/// <summary>
+		/// A zone level won when it was the next of its zone and difficulty to clear: the progress "zone_DIFFICULT" moves
+		/// past it, its currentLevel counting the levels cleared in the data's order.
+		/// </summary>
+		private void Clear(Player player, JObject level, ISet<string> changed)
+		{
+			var id = (string)level["zone"] + "_" + (string)level["difficult"];
+			var index = _data.Section("zoneLevels").Properties().Select(l => l.Value)
+				.Where(l => (string)l["zone"] == (string)level["zone"] && (string)l["difficult"] == (string)level["difficult"]).ToList().IndexOf(level);
+			var progress = player.Dynamic("progress");
+			if (((int?)progress[id]?["currentLevel"] ?? 0) == index)
+			{
+				progress[id] = new JObject { ["id"] = id, ["templateId"] = id, ["currentLevel"] = index + 1 };
+				changed.Add("progress");
+			}
 		}
 
 		/// <summary>Adds experience to a character, which rises a level each time it holds the xp of its level's leveling entry, up to its template's max_level; percent_xp is its share of the next.</summary>
