@@ -30,8 +30,31 @@ namespace zaltanix.game {
         ICharacterFactory<Character,CharacterStaticModel,CharacterDynamicModel> characterFactory;
         [Inject]
         private DiContainer _zenject;
+        [Inject]
+        private Zaltanix.Messaging.IMessageBus _messageBus;
 
         protected override void DoStart()
+        {
+            _messageBus.UnSubscribe<EventRefreshWarehouses>(OnRefreshWarehouses);
+            _messageBus.Subscribe<EventRefreshWarehouses>(OnRefreshWarehouses);
+            BuildWarehouses();
+            Complete();
+        }
+
+        /// <summary>
+        /// A call that changed the player's objects has the warehouses built again.
+        /// </summary>
+        private void OnRefreshWarehouses(Zaltanix.Messaging.IMessageBusEvent _event)
+        {
+            BuildWarehouses();
+        }
+
+        private void OnDestroy()
+        {
+            _messageBus.UnSubscribe<EventRefreshWarehouses>(OnRefreshWarehouses);
+        }
+
+        private void BuildWarehouses()
         {
             // Clearing first lets the task run again without duplicate registrations from an
             // earlier load.
@@ -92,8 +115,6 @@ namespace zaltanix.game {
                 _playerWarehouse.Register(id, player);
 			}
             _playerWarehouse.ResolvePending();
-
-			Complete();
 		}
 
         /// <summary>
