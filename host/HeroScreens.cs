@@ -18,8 +18,19 @@ namespace Host
 		/// <summary>Slots of the hero screen: stats, item slots, skill buttons, skill levels and costs, an item's stat modifiers.</summary>
 		private const int Stats = 8, Items = 6, Skills = 4, SkillLevels = 5, SkillCosts = 3, Modifiers = 4, Stars = 5;
 
+		/// <summary>The summon screen's spin widgets.</summary>
+		private const int Spins = 4;
+
 		public static void Build()
 		{
+			SummonMenuUI summon = Menu<SummonMenuUI>(TYPE_MENU.SummonMenuUI);
+			summon.summonWidgets = Enumerable.Range(0, Spins).Select(i => Game.CreateChild<SummonWidget>(summon, "Summon" + i)).ToList();
+			foreach (SummonWidget widget in summon.summonWidgets)
+				widget.button = widget.gameObject.AddComponent<Button>();
+			var summonBuilding = new GameObject("Summon_Build");
+			summonBuilding.transform.SetParent(GameObject.Find("City").transform, false);
+			summonBuilding.AddComponent<ParticlesEvents>();
+
 			CharactersMenuUI heroes = Menu<CharactersMenuUI>(TYPE_MENU.CharactersMenuUI);
 			heroes.filterButtons = Enumerable.Range(0, (int)ELEMENT_TYPE.MAX)
 				.Select(i => new CharactersMenuUI.FilterButton { type = (ELEMENT_TYPE)i, button = Button<ActiveColorButtonWidget>(heroes, ((ELEMENT_TYPE)i).ToString()) }).ToList();

@@ -302,7 +302,7 @@ namespace GameServer
 		}
 
 		/// <summary>Gives the player each prize of a list ({type, json, value, highlight}); returns them as the client reads prizes, with what each made.</summary>
-		private static JArray GivePrizes(Player player, JToken list, ISet<string> changed)
+		private JArray GivePrizes(Player player, JToken list, ISet<string> changed)
 		{
 			var prizes = new JArray();
 			foreach (var prize in (list as JArray ?? new JArray()).OfType<JObject>())
@@ -335,7 +335,7 @@ namespace GameServer
 		}
 
 		/// <summary>Gives the player a prize or a bought item: an amount of a resource, a new stack of items, or a character; returns the id of what it made, if anything; the dynamic sections it changed are added to the set.</summary>
-		private static string Grant(Player player, string type, string id, int value, ISet<string> changed)
+		private string Grant(Player player, string type, string id, int value, ISet<string> changed)
 		{
 			switch (type)
 			{
@@ -348,6 +348,10 @@ namespace GameServer
 				case "CHARACTERS":
 					changed.Add("characters");
 					return AddCharacter(player, id);
+				case "FRAGMENTS":
+					changed.Add("items");
+					changed.Add("inventories");
+					return AddFragments(player, id, value);
 			}
 			return null;
 		}
@@ -511,8 +515,7 @@ namespace GameServer
 		/// <summary>The stack of a character's fragments in the FRAGMENTS inventory (its first EvolutionItems entry, or else "fragment_" and its id), or fails with 100 when it holds fewer than needed.</summary>
 		private static JObject Fragments(Player player, JObject template, int needed)
 		{
-			var fragmentId = (string)(template["EvolutionItems"] as JArray)?.FirstOrDefault() ?? "fragment_" + (string)template["id"];
-			var stack = InventoryStack(player, "FRAGMENTS", fragmentId);
+			var stack = InventoryStack(player, "FRAGMENTS", FragmentItem(template));
 			if (stack == null || ((int?)stack["quantity"] ?? 0) < needed)
 			{
 				throw new CommandException(100);
@@ -1041,11 +1044,35 @@ namespace GameServer
 			player.AddResource(resource, -amount);
 		}
 
+		/// <summary>A new character of that template, under the template's id as the game keys characters; one the player has is kept as it is.</summary>
 		private static string AddCharacter(Player player, string templateId)
 		{
-			var id = Guid.NewGuid().ToString("N");
-			player.Dynamic("characters")[id] = new JObject { ["id"] = id, ["templateId"] = templateId, ["level"] = 0 };
-			return id;
+			if (player.Dynamic("characters")[templateId] == null)
+			{
+				player.Dynamic("characters")[templateId] = new JObject { ["id"] = templateId, ["templateId"] = templateId, ["level"] = 0, ["inventories"] = new JArray() };
+			}
+			return templateId;
+		}
+
+		/// <summary>The item a character's fragments are: its first EvolutionItems entry, or else "fragment_" and its id.</summary>
+		private static string FragmentItem(JObject template)
+		{
+			return (string)(template["EvolutionItems"] as JArray)?.FirstOrDefault() ?? "fragment_" + (string)template["id"];
+		}
+
+		/// <summary>Adds fragments ("fragment_" and a character's id) to that character's stack in the FRAGMENTS inventory, made if need be; returns the stack's id.</summary>
+		private string AddFragments(Player player, string fragments, int quantity)
+		{
+			var template = _data.Section("characters")[fragments.Replace("fragment_", string.Empty)] as JObject ?? throw new CommandException(303);
+			var stack = InventoryStack(player, "FRAGMENTS", FragmentItem(template));
+			if (stack == null)
+			{
+				stack = (JObject)player.Dynamic("items")[AddItem(player, FragmentItem(template), 0)];
+				var slots = (JArray)player.Dynamic("inventories")["FRAGMENTS"]["slots"];
+				slots.Add(new JObject { ["position"] = slots.Select(slot => (int)slot["position"]).DefaultIfEmpty(-1).Max() + 1, ["itemId"] = stack["id"] });
+			}
+			stack["quantity"] = (int)stack["quantity"] + quantity;
+			return (string)stack["id"];
 		}
 
 		private static string AddItem(Player player, string templateId, int quantity)

@@ -35,14 +35,15 @@ namespace zaltanix.game {
 
         protected override void DoStart()
         {
-            _messageBus.UnSubscribe<EventRefreshWarehouses>(OnRefreshWarehouses);
+            OnDestroy();
             _messageBus.Subscribe<EventRefreshWarehouses>(OnRefreshWarehouses);
+            _messageBus.Subscribe<zaltanix.coreserver.calls.gachas.EventGachaCallSuccessful>(OnRefreshWarehouses);
             BuildWarehouses();
             Complete();
         }
 
         /// <summary>
-        /// A call that changed the player's objects has the warehouses built again.
+        /// A call that changed the player's objects, or gave prizes, has the warehouses built again.
         /// </summary>
         private void OnRefreshWarehouses(Zaltanix.Messaging.IMessageBusEvent _event)
         {
@@ -52,6 +53,7 @@ namespace zaltanix.game {
         private void OnDestroy()
         {
             _messageBus.UnSubscribe<EventRefreshWarehouses>(OnRefreshWarehouses);
+            _messageBus.UnSubscribe<zaltanix.coreserver.calls.gachas.EventGachaCallSuccessful>(OnRefreshWarehouses);
         }
 
         private void BuildWarehouses()
