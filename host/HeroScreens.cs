@@ -27,6 +27,15 @@ namespace Host
 			summon.summonWidgets = Enumerable.Range(0, Spins).Select(i => Game.CreateChild<SummonWidget>(summon, "Summon" + i)).ToList();
 			foreach (SummonWidget widget in summon.summonWidgets)
 				widget.button = widget.gameObject.AddComponent<Button>();
+			foreach (ShopSectionWidget section in Menu<ShopMenuUI>(TYPE_MENU.ShopMenuUI).shopSections)
+			{
+				section.alertGO = new GameObject("Alert");
+				section.alertGO.transform.SetParent(section.transform, false);
+				section.alertResourceWidget = Game.CreateChild<ResourceWidget>(section.alertGO.transform, "RefreshButton");
+				section.alertResourceWidget.button = section.alertResourceWidget.gameObject.AddComponent<Button>();
+				foreach (ShopItemWidget item in section.itemWidgets)
+					item.button = item.gameObject.AddComponent<Button>();
+			}
 			var summonBuilding = new GameObject("Summon_Build");
 			summonBuilding.transform.SetParent(GameObject.Find("City").transform, false);
 			summonBuilding.AddComponent<ParticlesEvents>();
