@@ -8,10 +8,10 @@ namespace Core.DomainObject
     public enum PhotonLordsError
     {
         UPGRADE_CHARACTER_INVALIDINSTANCEID = ErrorCodes.CharacterInvalidInstanceId,
-        CHARACTER_MAX_RARITY_REACHED,
-        CHARACTER_INVALID_DEFINITION,
-        ITEM_USE_NO_QUANTITY,
-        UPGRADE_CHARACTER_MAXLEVEL,
-        UPGRADE_CHARACTER_RESOURCES
+        CHARACTER_MAX_RARITY_REACHED = ErrorCodes.CharacterMaxRarityReached,
+        CHARACTER_INVALID_DEFINITION = ErrorCodes.CharacterInvalidDefinition,
+        ITEM_USE_NO_QUANTITY = ErrorCodes.ItemsNoQuantity,
+        UPGRADE_CHARACTER_MAXLEVEL = ErrorCodes.CharacterMaxLevelNeeded,
+        UPGRADE_CHARACTER_RESOURCES = ErrorCodes.CharacterNoResources
     }
 }
