@@ -74,6 +74,7 @@ namespace Host
 			Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Menu<ChapterMenuUI>(TYPE_MENU.ChapterMenuUI);
 			Menu<BattleCharacterSelectionMenu>(TYPE_MENU.BattleCharacterSelectionMenuUI);
+			CampaignScreens.Build();
 			Menu<BuildingSelectionMenu>(TYPE_MENU.BuildingSelectionMenuUI);
 			Menu<BuildingConstruictionMenuUI>(TYPE_MENU.BuildingConstructionMenuUI);
 			Menu<SetDefenseMenu>(TYPE_MENU.SetDefenseMenu);
@@ -82,6 +83,7 @@ namespace Host
 			MultiPopup(Menu<MultiPopupUI>(TYPE_MENU.MultiPopupUI));
 			LoginPopupUI login = Menu<LoginPopupUI>(TYPE_MENU.LoginPopupUI);
 			Element(TYPE_MENU.IntroPopup).AddComponent<IntroPopup>();
+			CityScreen.Build(city);
 
 			Task[] loading = manager.GetComponentsInChildren<Task>(true);
 			Game.CreateChild<TaskConnectChat>(manager, "TaskConnectChat");
@@ -104,6 +106,7 @@ namespace Host
 			accept.onClick.AddListener(login.OnAcceptButton);
 			OneCharMenuUI oneChar = Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Game.CreateChild<Button>(oneChar, "ShareButton").onClick.AddListener(oneChar.ShareCurrentChar);
+			DevScreens.Build();
 		}
 
 		/// <summary>A prefab holding that widget, in the owner's hidden holder, set as the owner's prefab field of that name.</summary>
