@@ -11,7 +11,7 @@ namespace Host
 	/// <summary>
 	/// The widgets of the heroes list and the hero screen that the scene file lists by hand (filter
 	/// buttons, stat, item and skill slots, the crafting panels), the hero screen's own preview camera,
-	/// and the summon and shop screens' lists.
+	/// the summon screen's spins and the shop's items and refresh buttons.
 	/// </summary>
 	public static class HeroScreens
 	{
@@ -36,9 +36,6 @@ namespace Host
 				foreach (ShopItemWidget item in section.itemWidgets)
 					item.button = item.gameObject.AddComponent<Button>();
 			}
-			var summonBuilding = new GameObject("Summon_Build");
-			summonBuilding.transform.SetParent(GameObject.Find("City").transform, false);
-			summonBuilding.AddComponent<ParticlesEvents>();
 
 			CharactersMenuUI heroes = Menu<CharactersMenuUI>(TYPE_MENU.CharactersMenuUI);
 			heroes.filterButtons = Enumerable.Range(0, (int)ELEMENT_TYPE.MAX)

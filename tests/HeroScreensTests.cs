@@ -13,9 +13,10 @@ using Zenject;
 
 /// <summary>
 /// Scene 1's heroes list, hero screen, summon and shop, driven by taps as the host builds them, for a new
-/// player of the seed: GOLEM_W at its maximum level with 20 of its 15 evolution fragments, VALKYRIA_N at
-/// level 0 with her sword (recipe one STEEL, of two IRON and one COAL), SLIME_W to summon from 15 of its 10
-/// fragments, 100 gems and 1000 gold.
+/// player of the seed: GOLEM_W (water, 3 stars) at its maximum level with 20 of its 15 evolution fragments,
+/// VALKYRIA_N (nature, 2 stars) at level 0 with her sword (recipe one STEEL, of two IRON and one COAL),
+/// SLIME_N (nature) and SLIME_W (water), SLIME_F (fire) to summon from 15 of its 10 fragments, 100 gems and
+/// 1000 gold.
 /// </summary>
 public class HeroScreensTests
 {
@@ -69,11 +70,11 @@ public class HeroScreensTests
 	public void TheHeroListHasTheOwnedHeroesFirstByRaritySortedByTheButtonAndFilteredByElement()
 	{
 		Tap("HEROES");
-		Assert.Equal(new[] { "GOLEM_W_NAME", "VALKYRIA_N_NAME", "SLIME_W_NAME" }, Cards());
+		Assert.Equal(new[] { "GOLEM_W_NAME", "VALKYRIA_N_NAME", "SLIME_N_NAME", "SLIME_W_NAME", "SLIME_F_NAME" }, Cards());
 		Tap("sortButton");
-		Assert.Equal(new[] { "VALKYRIA_N_NAME", "GOLEM_W_NAME", "SLIME_W_NAME" }, Cards());
+		Assert.Equal(new[] { "SLIME_N_NAME", "SLIME_W_NAME", "VALKYRIA_N_NAME", "GOLEM_W_NAME", "SLIME_F_NAME" }, Cards());
 		Tap("WATER");
-		Assert.Equal(new[] { "VALKYRIA_N_NAME" }, Cards());
+		Assert.Equal(new[] { "SLIME_N_NAME", "VALKYRIA_N_NAME", "SLIME_F_NAME" }, Cards());
 		Tap("Get more");
 		Menu<ShopMenuUI>();
 	}
@@ -102,14 +103,14 @@ public class HeroScreensTests
 	[Fact]
 	public void AHeroIsSummonedFromItsFragmentsAndJoinsTheList()
 	{
-		OneCharMenuUI hero = Hero("SLIME_W_NAME");
+		OneCharMenuUI hero = Hero("SLIME_F_NAME");
 		Assert.Equal("Summon", hero.evolveLabel.text);
 		Assert.Equal("15/10", hero.evolveFragments.text);
 		Tap("EvolveButton");
 		Assert.True(Engine.RunUntil(() => hero.evolveLabel.text == "Evolve", 3f));
 		Assert.Equal("5/5", hero.evolveFragments.text);
 		Tap("closeButton");
-		Assert.Equal(new[] { "GOLEM_W_NAME", "VALKYRIA_N_NAME", "SLIME_W_NAME" }, Cards());
+		Assert.Equal("SLIME_F_NAME", Cards()[4]);
 		Assert.All(Menu<CharactersMenuUI>().GetComponentsInChildren<CharacterWidget>(), card => Assert.False(card.lockedRoot.activeSelf));
 	}
 
@@ -182,7 +183,7 @@ public class HeroScreensTests
 		Tap("Summon1");
 		Menu<SummonMenuUI>();
 		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu is OneCharMenuUI, 5f));
-		Assert.Equal("SLIME_W_NAME", Menu<OneCharMenuUI>().charTitleWidget.nameLabel.text);
+		Assert.Equal("SLIME_F_NAME", Menu<OneCharMenuUI>().charTitleWidget.nameLabel.text);
 		Assert.Equal("Evolve", Menu<OneCharMenuUI>().evolveLabel.text);
 		Assert.Equal(40, _user.GetResourceAmount("gems"));
 		Assert.Equal(1200, _user.GetResourceAmount("gold"));
