@@ -30,8 +30,33 @@ namespace zaltanix.game {
         ICharacterFactory<Character,CharacterStaticModel,CharacterDynamicModel> characterFactory;
         [Inject]
         private DiContainer _zenject;
+        [Inject]
+        private Zaltanix.Messaging.IMessageBus _messageBus;
 
         protected override void DoStart()
+        {
+            OnDestroy();
+            _messageBus.Subscribe<EventRefreshWarehouses>(OnRefreshWarehouses);
+            _messageBus.Subscribe<zaltanix.coreserver.calls.gachas.EventGachaCallSuccessful>(OnRefreshWarehouses);
+            BuildWarehouses();
+            Complete();
+        }
+
+        /// <summary>
+        /// A call that changed the player's objects, or gave prizes, has the warehouses built again.
+        /// </summary>
+        private void OnRefreshWarehouses(Zaltanix.Messaging.IMessageBusEvent _event)
+        {
+            BuildWarehouses();
+        }
+
+        private void OnDestroy()
+        {
+            _messageBus.UnSubscribe<EventRefreshWarehouses>(OnRefreshWarehouses);
+            _messageBus.UnSubscribe<zaltanix.coreserver.calls.gachas.EventGachaCallSuccessful>(OnRefreshWarehouses);
+        }
+
+        private void BuildWarehouses()
         {
             // Clearing first lets the task run again without duplicate registrations from an
             // earlier load.
@@ -92,8 +117,6 @@ namespace zaltanix.game {
                 _playerWarehouse.Register(id, player);
 			}
             _playerWarehouse.ResolvePending();
-
-			Complete();
 		}
 
         /// <summary>
