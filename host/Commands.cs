@@ -58,7 +58,8 @@ namespace Host
 
 		/// <summary>
 		/// Clicks the active, interactable button of that object name, or else the one showing that text, or else
-		/// touches the active object of that name, as EasyTouch reports it.
+		/// the toggle of that name (one of a group turns on, another flips), or else touches the active object of
+		/// that name, as EasyTouch reports it and as Unity tells the object's scripts (OnMouseUpAsButton).
 		/// </summary>
 		public static bool Tap(string name)
 		{
@@ -70,10 +71,17 @@ namespace Host
 				Run(button.onClick.Invoke);
 				return true;
 			}
+			Toggle toggle = UnityEngine.Object.FindObjectsOfType<Toggle>().FirstOrDefault(t => t.name == name && t.IsInteractable());
+			if (toggle != null)
+			{
+				Run(() => toggle.isOn = toggle.group != null || !toggle.isOn);
+				return true;
+			}
 			GameObject[] named = Active(name);
 			if (named.Length == 0)
 				return false;
 			Run(() => EasyTouch.RaiseSimpleTap(new Gesture { touchedObject = named[0] }));
+			Run(() => named[0].SendMessage("OnMouseUpAsButton"));
 			return true;
 		}
 
@@ -162,6 +170,7 @@ namespace Host
 				case TMP_InputField field: return "input \"" + field.text + "\"";
 				case Slider slider: return "slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
 				case Button button: return button.IsInteractable() ? "button" : "button (disabled)";
+				case Toggle toggle: return toggle.isOn ? "toggle (on)" : "toggle";
 				default: return c.GetType().Name;
 			}
 		}

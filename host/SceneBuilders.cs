@@ -26,6 +26,7 @@ namespace Host
 			SceneManager.RegisterScene("Splash", Splash);
 			SceneManager.RegisterScene("Game", GameScene);
 			SceneManager.RegisterScene("Battle", BattleSceneBuilder.Build);
+			SceneManager.RegisterScene(ArenaScreens.ZoneScene, ArenaScreens.SelectionZone);
 			SceneManager.RegisterScene("TestTasks", TestTasks);
 			SceneManager.RegisterScene("TestWebEngine", TestScene);
 			SceneManager.RegisterScene("TestJson", TestScene);

@@ -84,6 +84,7 @@ namespace Host
 			Element(TYPE_MENU.IntroPopup).AddComponent<IntroPopup>();
 
 			Task[] loading = manager.GetComponentsInChildren<Task>(true);
+			ArenaScreens.Build(manager);
 			Game.CreateChild<TaskConnectChat>(manager, "TaskConnectChat");
 			Game.CreateChild<TaskInitGameMenu>(manager, "TaskInitGameMenu").dependencies = loading;
 
