@@ -1,0 +1,149 @@
+using System.Linq;
+using System.Reflection;
+using Host;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using zaltanix.corebase.user;
+using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Calls.Arena;
+using Zaltanix.Rings.UI;
+using Zenject;
+
+/// <summary>
+/// The arena as a new player reaches it from the home screen (VALKYRIA_N and GOLEM_W, 5 arena tickets, elo 1000):
+/// the defense, the rivals, the ranking, and a rival's battle.
+/// </summary>
+public class ArenaTests
+{
+	private readonly ArenaMenuUI _arena;
+	private readonly SetDefenseMenu _defense;
+	private readonly ArenaSystem _system;
+	private readonly RingsGameDynamicModel _player;
+
+	public ArenaTests()
+	{
+		Game.Start();
+		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu is GameMenuUI home && home != null && Object.FindObjectOfType<TaskLoadArenaCharacterSelectionZone>().completed, 5f));
+		_arena = MenuProvider.GetMenu<ArenaMenuUI>(TYPE_MENU.ArenaMenuUI);
+		_defense = MenuProvider.GetMenu<SetDefenseMenu>(TYPE_MENU.SetDefenseMenu);
+		DiContainer scene = Object.FindObjectOfType<SceneContext>().Container;
+		_system = scene.Resolve<ArenaSystem>();
+		_player = scene.Resolve<RingsGameDynamicModel>("localplayer");
+	}
+
+	private static void Tap(string name)
+	{
+		Assert.True(Commands.Tap(name), "nothing to tap named " + name);
+		Engine.RunFor(Commands.Settle);
+	}
+
+	private static string Text(Component parent, string name)
+	{
+		return parent.GetComponentsInChildren<TMP_Text>().First(t => t.name == name).text;
+	}
+
+	private PlayerArenaEntry[] Rows()
+	{
+		return _arena.GetComponentsInChildren<PlayerArenaEntry>();
+	}
+
+	/// <summary>Sets GOLEM_W as the defense from the defense screen the arena opens, and comes back to the arena.</summary>
+	private void SetDefense()
+	{
+		Tap("ARENA");
+		Tap("icon_character_quad_golem_w");
+		Tap("okButton");
+		Assert.True(_arena.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void WithNoDefenseTheArenaOpensTheDefenseScreenWhichSendsTheTeamAndShowsItNextTime()
+	{
+		Tap("ARENA");
+		Assert.True(_defense.gameObject.activeSelf);
+		Assert.False(_arena.gameObject.activeSelf);
+
+		Tap("closeButton");
+		MultiPopupUI popup = MenuProvider.GetMenu<MultiPopupUI>(TYPE_MENU.MultiPopupUI);
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.Equal("Defense", popup.titleLabel.text);
+		Tap("AcceptButton");
+		Assert.True(_defense.gameObject.activeSelf);
+
+		Tap("icon_character_quad_golem_w");
+		Assert.Equal("GOLEM_W(Clone)", GameObject.Find("Slot0").transform.GetChild(0).name);
+		Tap("okButton");
+		Assert.True(_arena.gameObject.activeSelf);
+		Assert.Equal(new[] { "GOLEM_W" }, _system.GetDefense().Select(c => c.staticId));
+
+		Tap("closeButton");
+		Tap("ARENA");
+		Assert.True(_arena.gameObject.activeSelf);
+		Tap("DefenseToggle");
+		Assert.Equal("41", Text(_defense.transform.Find("Selected0"), "Level"));
+		Assert.Equal(1, GameObject.Find("Slot0").transform.childCount);
+		Tap("closeButton");
+		Assert.True(_arena.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AHeroIsTakenOnlyWhileTheTeamHasRoomAndATapOnItsSlotTakesItOff()
+	{
+		typeof(SetDefenseMenu).GetField("MAX_CHARACTER_SELECTED", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_defense, 1);
+		Tap("ARENA");
+		Tap("icon_character_quad_golem_w");
+		Tap("icon_character_quad_valkyria_n");
+		Assert.Equal("GOLEM_W(Clone)", GameObject.Find("Slot0").transform.GetChild(0).name);
+		Assert.Equal(0, GameObject.Find("Slot1").transform.childCount);
+
+		Tap("Slot0");
+		Assert.Equal(0, GameObject.Find("Slot0").transform.childCount);
+		Assert.False(_defense.transform.Find("okButton").GetComponent<Button>().interactable);
+		Tap("icon_character_quad_valkyria_n");
+		Assert.Equal("VALKYRIA_N(Clone)", GameObject.Find("Slot0").transform.GetChild(0).name);
+	}
+
+	[Fact]
+	public void TheReloadButtonListsNewRivalsWithTheirTeamsAndTheCountdownToTheNextRefresh()
+	{
+		SetDefense();
+		Assert.Empty(Rows());
+		Tap("ReloadButton");
+		Assert.True(Engine.RunUntil(() => Rows().Length > 0, 3f));
+		Assert.Equal(_player.arena.rivals.Select(r => r.nick.Split('#')[0]), Rows().Select(r => Text(r, "Name")));
+		Assert.Equal(_player.arena.rivals.Select(r => r.characters.Count), Rows().Select(r => r.GetComponentsInChildren<CharacterInfoWidget>().Length));
+		string left = Text(_arena, "timeLabel");
+		Assert.StartsWith("59m", left);
+		Engine.RunFor(2f);
+		Assert.NotEqual(left, Text(_arena, "timeLabel"));
+	}
+
+	[Fact]
+	public void TheRankingToggleListsThePlayersByPositionWithTheirDefenses()
+	{
+		SetDefense();
+		Tap("RankingToggle");
+		PlayerArenaEntry[] rows = Rows();
+		Assert.Equal(System.Math.Min(_player.global_ranking.ranking.Count, 10), rows.Length);
+		Assert.Equal(Enumerable.Range(1, rows.Length).Select(i => "#" + i), rows.Select(r => Text(r, "rankingPosition")));
+		int[] elos = rows.Select(r => int.Parse(Text(r, "Elo"))).ToArray();
+		Assert.Equal(elos.OrderByDescending(e => e), elos);
+		string nick = ProjectContext.Instance.Container.Resolve<RingsUserModel>("localplayer").nick.Split('#')[0];
+		Assert.Contains(rows, r => Text(r, "Name") == nick && r.GetComponentsInChildren<CharacterInfoWidget>().Single().transform.Find("icon_character_quad_golem_w") != null);
+		Assert.All(rows, r => Assert.False(r.GetComponent<Button>().interactable));
+		Assert.False(_arena.transform.Find("reloadWidget").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void WithNoTicketsATapOnARivalShowsThePopupAndStartsNoBattle()
+	{
+		SetDefense();
+		Tap("ReloadButton");
+		Object.FindObjectOfType<SceneContext>().Container.Resolve<UserController>().AddResourceAmount("arena_tickets", -5);
+		Tap("Rival0");
+		Assert.Equal("No tickets", MenuProvider.GetMenu<MultiPopupUI>(TYPE_MENU.MultiPopupUI).titleLabel.text);
+		Assert.False(MenuProvider.GetMenu<BattleCharacterSelectionMenu>(TYPE_MENU.BattleCharacterSelectionMenuUI).gameObject.activeSelf);
+	}
+}
