@@ -11,6 +11,7 @@ using zaltanix.kernel;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.Calls;
 using Zaltanix.Rings.Config;
+using Zaltanix.Rings.RingsCharacter;
 using Zenject;
 
 namespace Host
@@ -26,6 +27,7 @@ namespace Host
 		{
 			new SceneModel { id = SplashSceneId, sceneName = "Splash" },
 			new SceneModel { id = GameSceneId, sceneName = "Game" },
+			new SceneModel { id = 2, sceneName = "Map" },
 			new SceneModel { id = BattleSceneId, sceneName = "Battle" },
 		};
 
@@ -97,6 +99,7 @@ namespace Host
 			dataInstaller.ringsGameConfig = ScriptableObject.CreateInstance<RingsGameConfig>();
 			context.Installers.Add(dataInstaller);
 			context.Installers.Add(go.AddComponent<DIRingsServerCallsInstaller>());
+			context.Installers.Add(go.AddComponent<DIRingsCharacterInstaller>());
 			go.SetActive(true);
 			return context;
 		}

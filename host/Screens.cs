@@ -74,6 +74,7 @@ namespace Host
 			Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Menu<ChapterMenuUI>(TYPE_MENU.ChapterMenuUI);
 			Menu<BattleCharacterSelectionMenu>(TYPE_MENU.BattleCharacterSelectionMenuUI);
+			CampaignScreens.Build();
 			Menu<BuildingSelectionMenu>(TYPE_MENU.BuildingSelectionMenuUI);
 			Menu<BuildingConstruictionMenuUI>(TYPE_MENU.BuildingConstructionMenuUI);
 			Menu<SetDefenseMenu>(TYPE_MENU.SetDefenseMenu);
@@ -88,9 +89,8 @@ namespace Host
 			Game.CreateChild<TaskConnectChat>(manager, "TaskConnectChat");
 			Game.CreateChild<TaskInitGameMenu>(manager, "TaskInitGameMenu").dependencies = loading;
 
+			HeroScreens.Build();
 			SceneFiller.Fill(Game.ActiveScene.GetRootGameObjects());
-			foreach (CharacterLineWidget line in All<CharacterLineWidget>())
-				Prefab<CharacterWidget>(line, "characterWidgetPrefab");
 			foreach (SetDefenseMenu defense in All<SetDefenseMenu>())
 				Prefab<CharacterInfoWidget>(defense, "characterInfoWidgetPrefab");
 			foreach (ScrollRect scroll in All<ScrollRect>().Where(s => s.content == null))
@@ -106,6 +106,7 @@ namespace Host
 			accept.onClick.AddListener(login.OnAcceptButton);
 			OneCharMenuUI oneChar = Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Game.CreateChild<Button>(oneChar, "ShareButton").onClick.AddListener(oneChar.ShareCurrentChar);
+			DevScreens.Build();
 		}
 
 		/// <summary>A prefab holding that widget, in the owner's hidden holder, set as the owner's prefab field of that name.</summary>
