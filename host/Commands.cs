@@ -66,8 +66,9 @@ namespace Host
 
 		/// <summary>
 		/// Clicks the active, interactable button of that object name, or else the one showing that text, or else
-		/// the IMGUI button of that text that the last frame drew, or else touches the active object of that
-		/// name, as EasyTouch reports it.
+		/// the toggle of that name (one of a group turns on, another flips), or else the IMGUI button of that text
+		/// that the last frame drew, or else touches the active object of that name, as EasyTouch reports it and as
+		/// Unity tells the object's scripts (OnMouseUpAsButton).
 		/// </summary>
 		public static bool Tap(string name)
 		{
@@ -79,12 +80,19 @@ namespace Host
 				Run(button.onClick.Invoke);
 				return true;
 			}
+			Toggle toggle = UnityEngine.Object.FindObjectsOfType<Toggle>().FirstOrDefault(t => t.name == name && t.IsInteractable());
+			if (toggle != null)
+			{
+				Run(() => toggle.isOn = toggle.group != null || !toggle.isOn);
+				return true;
+			}
 			if (GUILayout.Press(name))
 				return true;
 			GameObject[] named = Active(name);
 			if (named.Length == 0)
 				return false;
 			Run(() => EasyTouch.RaiseSimpleTap(new Gesture { touchedObject = named[0] }));
+			Run(() => named[0].SendMessage("OnMouseUpAsButton"));
 			return true;
 		}
 
@@ -222,6 +230,7 @@ namespace Host
 				case TMP_Dropdown dropdown: return "dropdown \"" + (dropdown.options.Count > 0 ? dropdown.options[dropdown.value].text : "") + "\" of " + string.Join("|", dropdown.options.Select(o => o.text));
 				case Slider slider: return "slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
 				case Button button: return button.IsInteractable() ? "button" : "button (disabled)";
+				case Toggle toggle: return toggle.isOn ? "toggle (on)" : "toggle";
 				case Camera camera: return "Camera at " + Format(camera.transform.position);
 				case Zaltanix.Rings.Camera.CameraPathController path: return "CameraPathController time " + path.currentTime.ToString("0.###", CultureInfo.InvariantCulture) + ", zoom " + path.currentZoom.ToString("0.###", CultureInfo.InvariantCulture);
 				default: return c.GetType().Name;

@@ -86,6 +86,7 @@ namespace Host
 			CityScreen.Build(city);
 
 			Task[] loading = manager.GetComponentsInChildren<Task>(true);
+			ArenaScreens.Build(manager);
 			Game.CreateChild<TaskConnectChat>(manager, "TaskConnectChat");
 			Game.CreateChild<TaskInitGameMenu>(manager, "TaskInitGameMenu").dependencies = loading;
 
