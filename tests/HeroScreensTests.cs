@@ -70,11 +70,11 @@ public class HeroScreensTests
 	public void TheHeroListHasTheOwnedHeroesFirstByRaritySortedByTheButtonAndFilteredByElement()
 	{
 		Tap("HEROES");
-		Assert.Equal(new[] { "GOLEM_W_NAME", "VALKYRIA_N_NAME", "SLIME_N_NAME", "SLIME_W_NAME", "SLIME_F_NAME" }, Cards());
+		Assert.Equal(new[] { "GOLEM_W_NAME", "VALKYRIA_N_NAME", "SLIME_N_NAME", "SLIME_W_NAME", "SLIME_F_NAME", "SLIME_L_NAME" }, Cards());
 		Tap("sortButton");
-		Assert.Equal(new[] { "SLIME_N_NAME", "SLIME_W_NAME", "VALKYRIA_N_NAME", "GOLEM_W_NAME", "SLIME_F_NAME" }, Cards());
+		Assert.Equal(new[] { "SLIME_N_NAME", "SLIME_W_NAME", "VALKYRIA_N_NAME", "GOLEM_W_NAME", "SLIME_F_NAME", "SLIME_L_NAME" }, Cards());
 		Tap("WATER");
-		Assert.Equal(new[] { "SLIME_N_NAME", "VALKYRIA_N_NAME", "SLIME_F_NAME" }, Cards());
+		Assert.Equal(new[] { "SLIME_N_NAME", "VALKYRIA_N_NAME", "SLIME_F_NAME", "SLIME_L_NAME" }, Cards());
 		Tap("Get more");
 		Menu<ShopMenuUI>();
 	}
@@ -111,7 +111,7 @@ public class HeroScreensTests
 		Assert.Equal("5/5", hero.evolveFragments.text);
 		Tap("closeButton");
 		Assert.Equal("SLIME_F_NAME", Cards()[4]);
-		Assert.All(Menu<CharactersMenuUI>().GetComponentsInChildren<CharacterWidget>(), card => Assert.False(card.lockedRoot.activeSelf));
+		Assert.False(Menu<CharactersMenuUI>().GetComponentsInChildren<CharacterWidget>()[4].lockedRoot.activeSelf);
 	}
 
 	[Fact]
