@@ -43,9 +43,17 @@ public class HeroScreensTests
 		return Assert.IsType<T>(MenuProvider.currentMenu);
 	}
 
-	private static string[] Cards()
+	private static CharacterWidget[] Cards()
 	{
-		return Menu<CharactersMenuUI>().GetComponentsInChildren<CharacterWidget>().Select(card => card.nameLabel.text).ToArray();
+		return Menu<CharactersMenuUI>().GetComponentsInChildren<CharacterWidget>();
+	}
+
+	/// <summary>The owned heroes' cards, which come before those still to summon.</summary>
+	private static string[] Owned()
+	{
+		CharacterWidget[] cards = Cards();
+		Assert.All(cards.SkipWhile(card => !card.lockedRoot.activeSelf), card => Assert.True(card.lockedRoot.activeSelf));
+		return cards.TakeWhile(card => !card.lockedRoot.activeSelf).Select(card => card.nameLabel.text).ToArray();
 	}
 
 	private static MultiPopupUI Popup()
@@ -70,11 +78,13 @@ public class HeroScreensTests
 	public void TheHeroListHasTheOwnedHeroesFirstByRaritySortedByTheButtonAndFilteredByElement()
 	{
 		Tap("HEROES");
-		Assert.Equal(new[] { "GOLEM_W_NAME", "VALKYRIA_N_NAME", "SLIME_N_NAME", "SLIME_W_NAME", "SLIME_F_NAME" }, Cards());
+		Assert.Equal(new[] { "GOLEM_W_NAME", "VALKYRIA_N_NAME", "SLIME_N_NAME", "SLIME_W_NAME" }, Owned());
+		Assert.Contains("SLIME_F_NAME", Cards().Select(card => card.nameLabel.text));
 		Tap("sortButton");
-		Assert.Equal(new[] { "SLIME_N_NAME", "SLIME_W_NAME", "VALKYRIA_N_NAME", "GOLEM_W_NAME", "SLIME_F_NAME" }, Cards());
+		Assert.Equal(new[] { "SLIME_N_NAME", "SLIME_W_NAME", "VALKYRIA_N_NAME", "GOLEM_W_NAME" }, Owned());
 		Tap("WATER");
-		Assert.Equal(new[] { "SLIME_N_NAME", "VALKYRIA_N_NAME", "SLIME_F_NAME" }, Cards());
+		Assert.Equal(new[] { "SLIME_N_NAME", "VALKYRIA_N_NAME" }, Owned());
+		Assert.Contains("SLIME_F_NAME", Cards().Select(card => card.nameLabel.text));
 		Tap("Get more");
 		Menu<ShopMenuUI>();
 	}
@@ -110,8 +120,7 @@ public class HeroScreensTests
 		Assert.True(Engine.RunUntil(() => hero.evolveLabel.text == "Evolve", 3f));
 		Assert.Equal("5/5", hero.evolveFragments.text);
 		Tap("closeButton");
-		Assert.Equal("SLIME_F_NAME", Cards()[4]);
-		Assert.All(Menu<CharactersMenuUI>().GetComponentsInChildren<CharacterWidget>(), card => Assert.False(card.lockedRoot.activeSelf));
+		Assert.Contains("SLIME_F_NAME", Owned());
 	}
 
 	[Fact]
