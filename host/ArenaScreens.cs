@@ -1,6 +1,5 @@
 // The host's part: the arena's screens in scene 1, and the additive scene of the arena's selection zone.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -30,21 +29,21 @@ namespace Host
 		{
 			ArenaMenuUI arena = Root<ArenaMenuUI>();
 			var title = Game.CreateChild<ArenaMenuTitleWidget>(arena, "titleWidget");
-			Set(title, "avatar", Game.CreateChild<AvatarWidget>(title, "avatar"));
-			Set(arena, "titleWidget", title);
-			Set(arena, "playerEntries", Enumerable.Range(0, Rows).Select(i => Row(arena, "Rival" + i)).ToArray());
+			BattleSceneBuilder.Set(title, "avatar", Game.CreateChild<AvatarWidget>(title, "avatar"));
+			BattleSceneBuilder.Set(arena, "titleWidget", title);
+			BattleSceneBuilder.Set(arena, "playerEntries", Enumerable.Range(0, Rows).Select(i => Row(arena, "Rival" + i)).ToArray());
 
 			var group = Game.CreateChild<ToggleGroup>(arena, "selectionButtons");
-			Set(arena, "selectionButtons", group);
-			Set(arena, "matchButton", Toggle(group, "RivalsToggle", arena.ShowRivals));
+			BattleSceneBuilder.Set(arena, "selectionButtons", group);
+			BattleSceneBuilder.Set(arena, "matchButton", Toggle(group, "RivalsToggle", arena.ShowRivals));
 			Toggle(group, "RankingToggle", arena.ShowRanking);
 			Toggle(group, "DefenseToggle", arena.OpenSetDefenseMenu);
 			var reload = Game.CreateChild<ReloadRivalsWidget>(arena, "reloadWidget");
 			Game.CreateChild<Button>(reload, "ReloadButton").onClick.AddListener(arena.LoadNewRivals);
-			Set(arena, "reloadWidget", reload);
+			BattleSceneBuilder.Set(arena, "reloadWidget", reload);
 
 			SetDefenseMenu defense = Root<SetDefenseMenu>();
-			Set(defense, "selectedCharactersInfoWidget", Enumerable.Range(0, Team).Select(i => Hidden(Game.CreateChild<CharacterInfoWidget>(defense, "Selected" + i))).ToArray());
+			BattleSceneBuilder.Set(defense, "selectedCharactersInfoWidget", Enumerable.Range(0, Team).Select(i => Hidden(Game.CreateChild<CharacterInfoWidget>(defense, "Selected" + i))).ToArray());
 
 			Game.CreateChild<TaskLoadArenaCharacterSelectionZone>(manager, "TaskLoadArenaCharacterSelectionZone").sceneName = ZoneScene;
 		}
@@ -57,7 +56,7 @@ namespace Host
 			for (int i = 0; i < Team; i++)
 			{
 				var slot = Game.CreateChild<CharacterSelectionPlaceholder>(zone, "Slot" + i);
-				Set(slot, "button3d", slot.gameObject.AddComponent<Button3D>());
+				BattleSceneBuilder.Set(slot, "button3d", slot.gameObject.AddComponent<Button3D>());
 				zone.teamPlaceholders.Add(slot.gameObject);
 			}
 		}
@@ -68,9 +67,9 @@ namespace Host
 			var row = Game.CreateChild<PlayerArenaEntry>(parent, name);
 			var button = row.gameObject.AddComponent<Button>();
 			button.onClick.AddListener(row.SetSelected);
-			Set(row, "button", button);
-			Set(row, "avatar", Game.CreateChild<AvatarWidget>(row, "avatar"));
-			Set(row, "infoWidgets", Enumerable.Range(0, Team).Select(i => Game.CreateChild<CharacterInfoWidget>(row, "Hero" + i)).ToArray());
+			BattleSceneBuilder.Set(row, "button", button);
+			BattleSceneBuilder.Set(row, "avatar", Game.CreateChild<AvatarWidget>(row, "avatar"));
+			BattleSceneBuilder.Set(row, "infoWidgets", Enumerable.Range(0, Team).Select(i => Game.CreateChild<CharacterInfoWidget>(row, "Hero" + i)).ToArray());
 			return row;
 		}
 
@@ -92,12 +91,6 @@ namespace Host
 		{
 			component.gameObject.SetActive(false);
 			return component;
-		}
-
-		/// <summary>Sets a serialized field by hand, as the scene file holds it.</summary>
-		private static void Set(object target, string name, object value)
-		{
-			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 		}
 	}
 }

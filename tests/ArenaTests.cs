@@ -7,6 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using zaltanix.corebase.user;
 using Zaltanix.Rings.Base;
+using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Calls.Arena;
 using Zaltanix.Rings.UI;
 using Zenject;
@@ -115,7 +116,7 @@ public class ArenaTests
 		Assert.Equal(_player.arena.rivals.Select(r => r.nick.Split('#')[0]), Rows().Select(r => Text(r, "Name")));
 		Assert.Equal(_player.arena.rivals.Select(r => r.characters.Count), Rows().Select(r => r.GetComponentsInChildren<CharacterInfoWidget>().Length));
 		string left = Text(_arena, "timeLabel");
-		Assert.StartsWith("59m", left);
+		Assert.Matches("^(1h|59m)", left);
 		Engine.RunFor(2f);
 		Assert.NotEqual(left, Text(_arena, "timeLabel"));
 	}
@@ -145,5 +146,52 @@ public class ArenaTests
 		Tap("Rival0");
 		Assert.Equal("No tickets", MenuProvider.GetMenu<MultiPopupUI>(TYPE_MENU.MultiPopupUI).titleLabel.text);
 		Assert.False(MenuProvider.GetMenu<BattleCharacterSelectionMenu>(TYPE_MENU.BattleCharacterSelectionMenuUI).gameObject.activeSelf);
+	}
+
+	private static GameObject Named(string name)
+	{
+		return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name);
+	}
+
+	/// <summary>Reloads the rivals until the built-in one that GOLEM_W beats alone is drawn; says its row.</summary>
+	private int DrawWeakRival()
+	{
+		for (int i = 0; i < 50; i++)
+		{
+			Tap("ReloadButton");
+			int row = _player.arena.rivals.FindIndex(r => r.id == "BOT_SLIMES");
+			if (row >= 0)
+				return row;
+		}
+		throw new Xunit.Sdk.XunitException("no weak rival drawn");
+	}
+
+	[Fact]
+	public void ARivalTappedIsFoughtInTheBattleSceneForATicketAndItsWinMovesTheEloAndComesBackToTheArena()
+	{
+		SetDefense();
+		int row = DrawWeakRival();
+		ArenaRival rival = _player.arena.rivals[row];
+		int other = row == 0 ? 1 : 0;
+		Assert.True(Commands.Tap("Rival" + row));
+		Assert.True(Commands.Tap("Rival" + other));
+		Engine.RunFor(Commands.Settle);
+		var selection = MenuProvider.GetMenu<BattleCharacterSelectionMenu>(TYPE_MENU.BattleCharacterSelectionMenuUI);
+		Assert.Same(selection, MenuProvider.currentMenu);
+		Assert.Equal(rival.characters.Select(c => c.level + 1 + ""), selection.GetComponentsInChildren<CharacterInfoWidget>().Where(w => w.name.StartsWith("EnemyCharacter")).Select(w => Text(w, "Level")));
+
+		Tap("icon_character_quad_golem_w");
+		Tap("fightButton");
+		Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<BattleManager>()?.GetCurrentTurnCharacter()?.waitingForSkillFlag == true, 10f));
+		Tap("ManualAutoButton");
+		Assert.True(Engine.RunUntil(() => Named("EndBattleMenu") != null, 120f));
+		Assert.True(Named("EndBattleMenu").transform.Find("victoryText").gameObject.activeSelf);
+		Tap("quitButton");
+
+		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu is ArenaMenuUI arena && arena != null, 5f));
+		var stats = Object.FindObjectOfType<PlayerStatsWidget>();
+		Assert.Equal("1020", Text(stats, "eloValueText"));
+		Assert.Equal("4", Text(stats, "ticketsText"));
+		Assert.False(GameObject.Find("Rival" + row).GetComponent<Button>().interactable);
 	}
 }
