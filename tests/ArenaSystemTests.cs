@@ -40,7 +40,7 @@ public class ArenaSystemTests
 	public void TheDefenseIsTheCharactersSentAndPlacesThePlayerInTheRanking()
 	{
 		Assert.False(_arena.IsDefenseReady());
-		Assert.Equal(0, _dynamic.global_ranking.position);
+		Assert.Equal(-1, _dynamic.global_ranking.position);
 
 		SetDefense("NOT_OWNED");
 		Assert.Equal(ArenaSystem.ArenaSystemStatus.SET_DEFENSE_ERROR, _arena.Status);
@@ -53,8 +53,8 @@ public class ArenaSystemTests
 		Assert.Equal(3, _arena.GetDefense()[0].rarity);
 		Assert.Equal(40, _arena.GetDefense()[0].level);
 		int position = _dynamic.global_ranking.position;
-		Assert.True(position > 0);
-		Assert.Equal(_user.GetNick(), _dynamic.global_ranking.ranking[position - 1].arena_defense.nick);
+		Assert.True(position >= 0);
+		Assert.Equal(_user.GetNick(), _dynamic.global_ranking.ranking[position].arena_defense.nick);
 	}
 
 	private void Fight(ArenaRival rival, ConfigGameplay.BATTLE_RESULT result)
@@ -81,12 +81,12 @@ public class ArenaSystemTests
 		Fight(first, ConfigGameplay.BATTLE_RESULT.VICTORY);
 		Assert.Equal(1020, _user.GetElo());
 		Assert.True(_dynamic.arena.rivals.Single(rival => rival.id == first.id).defeated);
-		Assert.Equal(1020, _dynamic.global_ranking.ranking[_dynamic.global_ranking.position - 1].arena_defense.elo);
+		Assert.Equal(1020, _dynamic.global_ranking.ranking[_dynamic.global_ranking.position].arena_defense.elo);
 
 		Fight(second, ConfigGameplay.BATTLE_RESULT.DEFEAT);
 		Assert.Equal(1010, _user.GetElo());
 		Assert.False(_dynamic.arena.rivals.Single(rival => rival.id == second.id).defeated);
-		Assert.Equal(1010, _dynamic.global_ranking.ranking[_dynamic.global_ranking.position - 1].arena_defense.elo);
+		Assert.Equal(1010, _dynamic.global_ranking.ranking[_dynamic.global_ranking.position].arena_defense.elo);
 
 		_arena.PrepareBattle(first.id, (id, model) => { });
 		_arena.StartBattle();

@@ -131,8 +131,10 @@ public class ArenaTests
 		Assert.Equal(Enumerable.Range(1, rows.Length).Select(i => "#" + i), rows.Select(r => Text(r, "rankingPosition")));
 		int[] elos = rows.Select(r => int.Parse(Text(r, "Elo"))).ToArray();
 		Assert.Equal(elos.OrderByDescending(e => e), elos);
-		string nick = ProjectContext.Instance.Container.Resolve<RingsUserModel>("localplayer").nick.Split('#')[0];
-		Assert.Contains(rows, r => Text(r, "Name") == nick && r.GetComponentsInChildren<CharacterInfoWidget>().Single().transform.Find("icon_character_quad_golem_w") != null);
+		Assert.Equal(_player.global_ranking.ranking.Take(rows.Length).Select(r => r.arena_defense.characters.Count), rows.Select(r => r.GetComponentsInChildren<CharacterInfoWidget>().Length));
+		string nick = ProjectContext.Instance.Container.Resolve<RingsUserModel>("localplayer").nick;
+		int place = _player.global_ranking.ranking.FindIndex(r => r.arena_defense.nick == nick) + 1;
+		Assert.Equal("Rank #" + place, Text(_arena, "rankValueText"));
 		Assert.All(rows, r => Assert.False(r.GetComponent<Button>().interactable));
 		Assert.False(_arena.transform.Find("reloadWidget").gameObject.activeSelf);
 	}

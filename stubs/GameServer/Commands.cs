@@ -723,11 +723,11 @@ namespace GameServer
 			return builtIn.Concat(players).Select(defense => (JObject)defense.DeepClone());
 		}
 
-		/// <summary>The ranking of the defenses by elo, best first, with the player's place in it (0 for none).</summary>
+		/// <summary>The ranking of the defenses by elo, best first, with the player's place in it (from 0; -1 for none).</summary>
 		private JObject Ranking(Player player)
 		{
 			var ranking = Defenses().OrderByDescending(defense => (int?)defense["elo"] ?? 0).ToList();
-			var position = ranking.FindIndex(defense => (string)defense["id"] == player.IdUser) + 1;
+			var position = ranking.FindIndex(defense => (string)defense["id"] == player.IdUser);
 			return new JObject { ["position"] = position, ["ranking"] = new JArray(ranking.Select(defense => new JObject { ["arena_defense"] = defense })) };
 		}
 

@@ -5,7 +5,7 @@ namespace Zaltanix.Rings.Ranking
 {
 	/// <summary>
 	/// The ranking by elo of the players with an arena defense, best first, and the local player's
-	/// place in it (1 for the first; 0 while the player has no defense).
+	/// place in it (0 for the first; -1 while the player has no defense).
 	/// </summary>
 	public class RingsRankingModel
 	{
