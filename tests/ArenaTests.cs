@@ -13,7 +13,7 @@ using Zaltanix.Rings.UI;
 using Zenject;
 
 /// <summary>
-/// The arena as a new player reaches it from the home screen (VALKYRIA_N and GOLEM_W, 5 arena tickets, elo 1000):
+/// The arena as a new player of the seed reaches it from the home screen (four heroes, 5 arena tickets, elo 1000):
 /// the defense, the rivals, the ranking, and a rival's battle.
 /// </summary>
 public class ArenaTests
@@ -92,6 +92,7 @@ public class ArenaTests
 	[Fact]
 	public void AHeroIsTakenOnlyWhileTheTeamHasRoomAndATapOnItsSlotTakesItOff()
 	{
+		// A new player owns no more heroes than a full team holds, so the team is one hero here.
 		typeof(SetDefenseMenu).GetField("MAX_CHARACTER_SELECTED", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_defense, 1);
 		Tap("ARENA");
 		Tap("icon_character_quad_golem_w");
