@@ -46,6 +46,16 @@ public class BattleSceneTests
 		return Object.FindObjectOfType<BattleManager>();
 	}
 
+	/// <summary>Starts the game and taps, from the home screen, a card of the map, the go button of its current level, the heroes' portraits and the fight button.</summary>
+	private static BattleManager Choose(string card, params string[] portraits)
+	{
+		Game.Start();
+		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu != null && MenuProvider.currentMenu is GameMenuUI, 5f));
+		CampaignTests.Tap(new[] { "Play", card, "GoButton" }.Concat(portraits).Append("fightButton").ToArray());
+		Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<BattleManager>()?.GetBattleConfig() != null, 3f));
+		return Object.FindObjectOfType<BattleManager>();
+	}
+
 	private static int Energy() { return ProjectContext.Instance.Container.Resolve<UserController>().GetResourceAmount("energy"); }
 
 	private static GameObject Named(string name) { return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name); }
@@ -73,9 +83,9 @@ public class BattleSceneTests
 	private static float Hp(RingsBattleCharacterController fighter) { return fighter.GetStatValue(Zaltanix.RPG.Stats.StatType.HP); }
 
 	[Fact]
-	public void ACampaignLevelPlayedByHandThenInAutoModeIsWonShowsItsEndScreenAndGoesBackToSceneOne()
+	public void ACampaignLevelChosenOnTheMapAndPlayedByHandThenInAutoModeIsWonShowsItsEndScreenAndGoesBackToItsChapter()
 	{
-		BattleManager battle = EnterLevel("CHAPTER1_EASY_1", "CHAPTER1", "GOLEM_W");
+		BattleManager battle = Choose("ChapterCard1", "icon_character_quad_golem_w", "icon_character_quad_valkyria_n");
 		RingsBattleCharacterController slime = Fighter(battle, "SLIME_W", false);
 		Assert.True(PlayersTurn(battle));
 		Assert.True(Commands.Tap("SkillButton0"));
@@ -86,6 +96,8 @@ public class BattleSceneTests
 		Assert.True(PlayersTurn(battle));
 		Assert.True(Commands.Tap("ManualAutoButton"));
 		Assert.True(EndScreen(60f));
+		Assert.Equal(new[] { "10", "10" }, Named("EndBattleMenu").GetComponentsInChildren<TMPro.TMP_Text>().Where(t => t.name == "experienceValue").Select(t => t.text));
+		Assert.Equal(2, Named("rewardsGrid").transform.childCount);
 
 		Assert.Equal(45, Energy());
 		Assert.True(Commands.Tap("quitButton"));
@@ -99,7 +111,7 @@ public class BattleSceneTests
 	[Fact]
 	public void ALevelLostShowsTheDefeat()
 	{
-		BattleManager battle = EnterLevel("TEMPLE_FIRE_1", "TEMPLE_FIRE", "VALKYRIA_N");
+		BattleManager battle = Choose("TempleCard1", "icon_character_quad_valkyria_n");
 		Assert.True(PlayersTurn(battle));
 		Assert.True(Commands.Tap("ManualAutoButton"));
 		Assert.False(EndScreen(120f));

@@ -20,6 +20,16 @@ public class CampaignTests
 		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu != null && MenuProvider.currentMenu is GameMenuUI, 5f));
 	}
 
+	/// <summary>Taps each in turn, as a player does, the game running on for a moment after each.</summary>
+	public static void Tap(params string[] names)
+	{
+		foreach (string name in names)
+		{
+			Assert.True(Commands.Tap(name));
+			Engine.RunFor(Commands.Settle);
+		}
+	}
+
 	private static Transform Menu(TYPE_MENU type) { return MenuProvider.GetMenu<Component>(type).transform; }
 
 	private static string Text(Transform parent, string name) { return parent.Find(name).GetComponent<TMP_Text>().text; }
@@ -27,14 +37,14 @@ public class CampaignTests
 	[Fact]
 	public void TheMapOpensTheUnlockedChapterAtItsCurrentLevelWhoseGoButtonShowsTheTeamSelection()
 	{
-		Assert.True(Commands.Tap("Play"));
+		Tap("Play");
 		Transform map = Menu(TYPE_MENU.MapMenuUI);
 		Assert.False(map.Find("ChapterCard1/lockImage").gameObject.activeSelf);
 		Assert.True(map.Find("ChapterCard2/lockImage").gameObject.activeSelf);
-		Assert.True(Commands.Tap("ChapterCard2"));
+		Tap("ChapterCard2");
 		Assert.IsType<MapMenuUI>(MenuProvider.currentMenu);
 
-		Assert.True(Commands.Tap("ChapterCard1"));
+		Tap("ChapterCard1");
 		Transform chapter = Menu(TYPE_MENU.ChapterMenuUI);
 		Assert.IsType<ChapterMenuUI>(MenuProvider.currentMenu);
 		Assert.True(chapter.Find("scrollGrid/LevelMap0/LevelNode0").GetComponent<Button>().IsInteractable());
@@ -47,13 +57,13 @@ public class CampaignTests
 		Assert.Equal(1, chapter.Find("enemiesGrid").Cast<Transform>().Count(t => t.gameObject.activeSelf));
 		Assert.Equal(1, chapter.Find("rewardsGrid").Cast<Transform>().Count(t => t.gameObject.activeSelf));
 
-		Assert.True(Commands.Tap("GoButton"));
+		Tap("GoButton");
 		Transform selection = Menu(TYPE_MENU.BattleCharacterSelectionMenuUI);
 		Assert.IsType<BattleCharacterSelectionMenu>(MenuProvider.currentMenu);
 		Assert.Equal("CH_SLIME_W_NAME", Text(selection.Find("EnemyCharacter0"), "nameLabel"));
 		Assert.False(selection.Find("EnemyCharacter1").gameObject.activeSelf);
 		Assert.False(selection.Find("fightButton").GetComponent<Button>().IsInteractable());
-		Assert.True(Commands.Tap("closeButton"));
+		Tap("closeButton");
 		Assert.IsType<ChapterMenuUI>(MenuProvider.currentMenu);
 	}
 
@@ -61,13 +71,35 @@ public class CampaignTests
 	public void ALevelChosenWithTooLittleEnergyShowsItsPopupAndNothingElse()
 	{
 		Object.FindObjectOfType<SceneContext>().Container.Resolve<UserController>().AddResourceAmount("energy", -46);
-		Assert.True(Commands.Tap("Play"));
-		Assert.True(Commands.Tap("ChapterCard1"));
-		Assert.True(Commands.Tap("GoButton"));
+		Tap("Play", "ChapterCard1", "GoButton");
 
 		Assert.IsType<ChapterMenuUI>(MenuProvider.currentMenu);
 		Assert.Equal("Not enough energy", MenuProvider.GetMenu<MultiPopupUI>(TYPE_MENU.MultiPopupUI).titleLabel.text);
 		Assert.True(Menu(TYPE_MENU.MultiPopupUI).gameObject.activeSelf);
 		Assert.False(Menu(TYPE_MENU.BattleCharacterSelectionMenuUI).gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TappedHeroesJoinTheTeamInTheFirstFreeSlotLeaveItOnASecondTapAndTheTeamComesBackNextTime()
+	{
+		Tap("Play", "ChapterCard1", "GoButton");
+		Button fight = Menu(TYPE_MENU.BattleCharacterSelectionMenuUI).Find("fightButton").GetComponent<Button>();
+		Tap("icon_character_quad_golem_w", "icon_character_quad_valkyria_n");
+		Assert.True(fight.IsInteractable());
+		Assert.Equal(new[] { 1, 1, 0 }, Slots(3));
+
+		Tap("Slot0");
+		Assert.Equal(new[] { 0, 1, 0 }, Slots(3));
+		Tap("icon_character_quad_valkyria_n");
+		Assert.False(fight.IsInteractable());
+		Tap("icon_character_quad_golem_w", "closeButton", "GoButton");
+		Assert.Equal(new[] { 1, 0, 0 }, Slots(3));
+		Assert.True(fight.IsInteractable());
+	}
+
+	/// <summary>How many views each of the selection zone's first slots holds.</summary>
+	private static int[] Slots(int count)
+	{
+		return Enumerable.Range(0, count).Select(i => GameObject.Find("Slot" + i).transform.Cast<Transform>().Count(view => view != null)).ToArray();
 	}
 }
