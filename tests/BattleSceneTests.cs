@@ -143,7 +143,7 @@ public class BattleSceneTests
 
 		Assert.NotNull(Named("NewWaveBanner"));
 		Assert.True(Engine.RunUntil(() => Named("NewWaveBanner") == null && battle.GetActiveCharactersAmount() == 2, 10f));
-		Assert.Equal("BA_WAVE_TEXT 2", Named("waveText").GetComponent<TMPro.TMP_Text>().text);
+		Assert.Equal("Wave 2", Named("waveText").GetComponent<TMPro.TMP_Text>().text);
 		Assert.True(EndScreen(120f));
 	}
 
