@@ -12,7 +12,7 @@ using static zaltanix.ErrorCodes;
 
 /// <summary>
 /// BuildingSystem as DIRingsBuildingInstaller binds it in the test scene, for a new player of the server stand-in
-/// (gems 100, gold 1000; buildings MAIN, which produces nothing, and GOLD, a gold_mine at level 0 never collected).
+/// (gems 100, gold 1000; buildings MAIN, which produces nothing, GOLD, a gold_mine at level 0 never collected, and the energy, arena and summon buildings).
 /// Each change is checked here, then once its call is answered, against what the server's reply left.
 /// </summary>
 public class BuildingSystemTests
