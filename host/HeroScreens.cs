@@ -11,15 +11,32 @@ namespace Host
 	/// <summary>
 	/// The widgets of the heroes list and the hero screen that the scene file lists by hand (filter
 	/// buttons, stat, item and skill slots, the crafting panels), the hero screen's own preview camera,
-	/// and the summon and shop screens' lists.
+	/// the summon screen's spins and the shop's items and refresh buttons.
 	/// </summary>
 	public static class HeroScreens
 	{
 		/// <summary>Slots of the hero screen: stats, item slots, skill buttons, skill levels and costs, an item's stat modifiers.</summary>
 		private const int Stats = 8, Items = 6, Skills = 4, SkillLevels = 5, SkillCosts = 3, Modifiers = 4, Stars = 5;
 
+		/// <summary>The summon screen's spin widgets.</summary>
+		private const int Spins = 4;
+
 		public static void Build()
 		{
+			SummonMenuUI summon = Menu<SummonMenuUI>(TYPE_MENU.SummonMenuUI);
+			summon.summonWidgets = Enumerable.Range(0, Spins).Select(i => Game.CreateChild<SummonWidget>(summon, "Summon" + i)).ToList();
+			foreach (SummonWidget widget in summon.summonWidgets)
+				widget.button = widget.gameObject.AddComponent<Button>();
+			foreach (ShopSectionWidget section in Menu<ShopMenuUI>(TYPE_MENU.ShopMenuUI).shopSections)
+			{
+				section.alertGO = new GameObject("Alert");
+				section.alertGO.transform.SetParent(section.transform, false);
+				section.alertResourceWidget = Game.CreateChild<ResourceWidget>(section.alertGO.transform, "RefreshButton");
+				section.alertResourceWidget.button = section.alertResourceWidget.gameObject.AddComponent<Button>();
+				foreach (ShopItemWidget item in section.itemWidgets)
+					item.button = item.gameObject.AddComponent<Button>();
+			}
+
 			CharactersMenuUI heroes = Menu<CharactersMenuUI>(TYPE_MENU.CharactersMenuUI);
 			heroes.filterButtons = Enumerable.Range(0, (int)ELEMENT_TYPE.MAX)
 				.Select(i => new CharactersMenuUI.FilterButton { type = (ELEMENT_TYPE)i, button = Button<ActiveColorButtonWidget>(heroes, ((ELEMENT_TYPE)i).ToString()) }).ToList();

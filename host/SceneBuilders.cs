@@ -27,10 +27,12 @@ namespace Host
 			SceneManager.RegisterScene("Game", GameScene);
 			SceneManager.RegisterScene("Map", DevScreens.MapScene);
 			SceneManager.RegisterScene("Battle", BattleSceneBuilder.Build);
+			SceneManager.RegisterScene(ArenaScreens.ZoneScene, ArenaScreens.SelectionZone);
 			SceneManager.RegisterScene("TestTasks", TestTasks);
 			SceneManager.RegisterScene("TestWebEngine", TestScene);
 			SceneManager.RegisterScene("TestJson", TestScene);
 			SceneManager.RegisterScene("TestWebEngineRings", TestScene);
+			SceneManager.RegisterScene("TestCallBattles", TestScene);
 			SceneManager.RegisterScene("TestMVC", TestMVC);
 			SceneManager.RegisterScene("TestWarehouses", TestWarehouses);
 		}

@@ -12,7 +12,7 @@ using static zaltanix.ErrorCodes;
 
 /// <summary>
 /// BuildingSystem as DIRingsBuildingInstaller binds it in the test scene, for a new player of the server stand-in
-/// (gems 100, gold 1000; buildings MAIN, which produces nothing, and GOLD, a gold_mine at level 0 never collected).
+/// (gems 100, gold 1000; buildings MAIN, which produces nothing, GOLD, a gold_mine at level 0 never collected, and the energy, arena and summon buildings).
 /// Each change is checked here, then once its call is answered, against what the server's reply left.
 /// </summary>
 public class BuildingSystemTests
@@ -61,7 +61,7 @@ public class BuildingSystemTests
 	public void CreatingPaysTheFirstCostAndBuildsLevelZeroInItsTime()
 	{
 		Start();
-		Assert.Equal(4, _system.buildings.Count);
+		Assert.Equal(5, _system.buildings.Count);
 		Assert.Equal(BuildingsTemplateNotFound, _system.Create("x", "no_such_template"));
 		string id = _system.GetNewBuildingId("gold_mine");
 		Assert.Equal("gold_mine_1", id);

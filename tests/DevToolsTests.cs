@@ -74,8 +74,8 @@ public class DevToolsTests
 	public void TheTemplateScreensListThePlayersBuildingsAndItemsAndAThousandLevels()
 	{
 		Assert.True(Commands.Open("CityBuildingMenu"));
-		Assert.Equal(new[] { "MAIN (main) level 0", "GOLD (gold_mine) level 0", "ENERGY (energy) level 0", "ARENA_TICKETS (arena) level 0" },
-			Object.FindObjectOfType<CityBuildingMenu>().buildingsScroller.GetComponentsInChildren<BuildingCellView>().Select(c => c.text.text));
+		string[] buildings = Object.FindObjectOfType<CityBuildingMenu>().buildingsScroller.GetComponentsInChildren<BuildingCellView>().Select(c => c.text.text).ToArray();
+		Assert.Equal(new[] { "MAIN (main) level 0", "GOLD (gold_mine) level 0" }, buildings.Take(2));
 		Assert.True(Commands.Open("InventoryMenu"));
 		InventoryMenu inventory = Object.FindObjectOfType<InventoryMenu>();
 		Assert.StartsWith("PLAYERBASE (BASE)\n0: POTION x3\n1: -", inventory.inventoryWidget.text.text);

@@ -84,6 +84,8 @@ namespace GameServer
 				"BuildingService/FinishLevelUpInstantly" => (player, p) => BuildingFinishLevelUp(player, p, true),
 				"BuildingService/Collect" => BuildingCollect,
 				"BuildingService/Boost" => BuildingBoost,
+				"Rings/BuildingService/Create" => RingsBuildingCreate,
+				"Rings/BuildingService/Move" => RingsBuildingMove,
 				"Item/Craft" => ItemCraft,
 				"ItemService/ImproveItem" => ItemImprove,
 				"Merchant/Buy" => MerchantBuy,
@@ -302,7 +304,7 @@ namespace GameServer
 		}
 
 		/// <summary>Gives the player each prize of a list ({type, json, value, highlight}); returns them as the client reads prizes, with what each made.</summary>
-		private static JArray GivePrizes(Player player, JToken list, ISet<string> changed)
+		private JArray GivePrizes(Player player, JToken list, ISet<string> changed)
 		{
 			var prizes = new JArray();
 			foreach (var prize in (list as JArray ?? new JArray()).OfType<JObject>())
@@ -335,7 +337,7 @@ namespace GameServer
 		}
 
 		/// <summary>Gives the player a prize or a bought item: an amount of a resource, a new stack of items, or a character; returns the id of what it made, if anything; the dynamic sections it changed are added to the set.</summary>
-		private static string Grant(Player player, string type, string id, int value, ISet<string> changed)
+		private string Grant(Player player, string type, string id, int value, ISet<string> changed)
 		{
 			switch (type)
 			{
@@ -348,6 +350,10 @@ namespace GameServer
 				case "CHARACTERS":
 					changed.Add("characters");
 					return AddCharacter(player, id);
+				case "FRAGMENTS":
+					changed.Add("items");
+					changed.Add("inventories");
+					return AddFragments(player, id, value);
 			}
 			return null;
 		}
@@ -511,8 +517,7 @@ namespace GameServer
 		/// <summary>The stack of a character's fragments in the FRAGMENTS inventory (its first EvolutionItems entry, or else "fragment_" and its id), or fails with 100 when it holds fewer than needed.</summary>
 		private static JObject Fragments(Player player, JObject template, int needed)
 		{
-			var fragmentId = (string)(template["EvolutionItems"] as JArray)?.FirstOrDefault() ?? "fragment_" + (string)template["id"];
-			var stack = InventoryStack(player, "FRAGMENTS", fragmentId);
+			var stack = InventoryStack(player, "FRAGMENTS", FragmentItem(template));
 			if (stack == null || ((int?)stack["quantity"] ?? 0) < needed)
 			{
 				throw new CommandException(100);
@@ -533,18 +538,22 @@ namespace GameServer
 			};
 		}
 
-		/// <summary>Makes the player's characters of the given ids (comma-joined) the arena defense (fails with 700 for one the player lacks).</summary>
-		/// <summary>Starts a level: a zone level costs its energy; a level of no zone (the battle editor's) costs nothing.</summary>
+		/// <summary>Starts a level with the characters taken in (comma-joined ids): a zone level costs its energy; a level of no zone (the battle editor's) costs nothing.</summary>
 		private JObject StartLevel(Player player, JObject p)
 		{
 			var levelId = Required(p, "level");
 			var level = _data.Section("zoneLevels")[levelId] as JObject;
 			Pay(player, "energy", (int?)level?["cost"] ?? 0, 801);
 			player.Level = levelId;
+			player.LevelCharacters = (Param(p, "characters") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries);
 			return new JObject { ["player"] = ResourcesOf(player) };
 		}
 
-		/// <summary>Ends the level started: a zone level whose every wave's enemies were all killed ("id,level" pairs) gives its reward characters and items as loot.</summary>
+		/// <summary>
+		/// Ends the level started. The enemies killed ("id,level" pairs) give, by the leveling entry of their level, their
+		/// enemy_xp to each character taken in, which levels up by the table, and their enemy_gold as the loot's first prize;
+		/// a zone level whose every wave's enemies were all killed also gives its reward characters and items, and counts as cleared.
+		/// </summary>
 		private JObject EndLevel(Player player, JObject p)
 		{
 			var levelId = Required(p, "level");
@@ -554,13 +563,24 @@ namespace GameServer
 			}
 			player.Level = null;
 			var level = _data.Section("zoneLevels")[levelId] as JObject;
-			var killed = (Param(p, "killed") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries).Length / 2;
-			var enemies = Enumerable.Range(1, 5).Sum(wave => (level?["wave" + wave + "_characters"] as JArray)?.Count ?? 0);
-			var changed = new SortedSet<string>();
-			var loot = new JArray();
-			if (level != null && killed >= enemies)
+			var killed = (Param(p, "killed") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries);
+			var leveling = _data.Section("leveling");
+			var xp = 0;
+			var gold = 0;
+			for (var i = 1; i < killed.Length; i += 2)
 			{
-				var rewards = new JArray();
+				xp += (int?)leveling[killed[i]]?["enemy_xp"] ?? 0;
+				gold += (int?)leveling[killed[i]]?["enemy_gold"] ?? 0;
+			}
+			var changed = new SortedSet<string>();
+			var rewards = new JArray();
+			if (gold > 0)
+			{
+				rewards.Add(new JObject { ["type"] = "RESOURCES", ["json"] = "gold", ["value"] = gold });
+			}
+			var enemies = Enumerable.Range(1, 5).Sum(wave => (level?["wave" + wave + "_characters"] as JArray)?.Count ?? 0);
+			if (level != null && killed.Length / 2 >= enemies)
+			{
 				foreach (var id in level["reward_characters"] as JArray ?? new JArray())
 				{
 					rewards.Add(new JObject { ["type"] = "CHARACTERS", ["json"] = id, ["value"] = 1 });
@@ -569,11 +589,56 @@ namespace GameServer
 				{
 					rewards.Add(new JObject { ["type"] = "ITEMS", ["json"] = id, ["value"] = 1 });
 				}
-				loot = GivePrizes(player, rewards, changed);
+				Clear(player, level, changed);
+			}
+			var loot = GivePrizes(player, rewards, changed);
+			foreach (var id in player.LevelCharacters ?? new string[0])
+			{
+				if (player.Dynamic("characters")[id] is JObject character)
+				{
+					GainXp(character, xp);
+					changed.Add("characters");
+				}
 			}
 			return new JObject { ["loot"] = loot, ["player"] = ResourcesOf(player), ["dynamicData"] = DynamicReply(player, changed) };
 		}
 
+		/// <summary>
+		/// A zone level won when it was the next of its zone and difficulty to clear: the progress "zone_DIFFICULT" moves
+		/// past it, its currentLevel counting the levels cleared in the data's order.
+		/// </summary>
+		private void Clear(Player player, JObject level, ISet<string> changed)
+		{
+			var id = (string)level["zone"] + "_" + (string)level["difficult"];
+			var index = _data.Section("zoneLevels").Properties().Select(l => l.Value)
+				.Where(l => (string)l["zone"] == (string)level["zone"] && (string)l["difficult"] == (string)level["difficult"]).ToList().IndexOf(level);
+			var progress = player.Dynamic("progress");
+			if (((int?)progress[id]?["currentLevel"] ?? 0) == index)
+			{
+				progress[id] = new JObject { ["id"] = id, ["templateId"] = id, ["currentLevel"] = index + 1 };
+				changed.Add("progress");
+			}
+		}
+
+		/// <summary>Adds experience to a character, which rises a level each time it holds the xp of its level's leveling entry, up to its template's max_level; percent_xp is its share of the next.</summary>
+		private void GainXp(JObject character, int xp)
+		{
+			var maxLevel = (int?)_data.Section("characters")[(string)character["templateId"] ?? string.Empty]?["max_level"] ?? 0;
+			var level = (int?)character["level"] ?? 0;
+			var total = ((int?)character["xp"] ?? 0) + xp;
+			var needed = (int?)_data.Section("leveling")[level.ToString(CultureInfo.InvariantCulture)]?["xp"] ?? 0;
+			while (needed > 0 && level < maxLevel && total >= needed)
+			{
+				total -= needed;
+				level++;
+				needed = (int?)_data.Section("leveling")[level.ToString(CultureInfo.InvariantCulture)]?["xp"] ?? 0;
+			}
+			character["level"] = level;
+			character["xp"] = total;
+			character["percent_xp"] = needed > 0 ? Math.Min(1f, (float)total / needed) : 0f;
+		}
+
+		/// <summary>Makes the player's characters of the given ids (comma-joined) the arena defense (fails with 700 for one the player lacks).</summary>
 		private JObject ArenaSetDefense(Player player, JObject p)
 		{
 			var characters = new JArray();
@@ -679,11 +744,11 @@ namespace GameServer
 			return builtIn.Concat(players).Select(defense => (JObject)defense.DeepClone());
 		}
 
-		/// <summary>The ranking of the defenses by elo, best first, with the player's place in it (0 for none).</summary>
+		/// <summary>The ranking of the defenses by elo, best first, with the player's place in it (from 0; -1 for none).</summary>
 		private JObject Ranking(Player player)
 		{
 			var ranking = Defenses().OrderByDescending(defense => (int?)defense["elo"] ?? 0).ToList();
-			var position = ranking.FindIndex(defense => (string)defense["id"] == player.IdUser) + 1;
+			var position = ranking.FindIndex(defense => (string)defense["id"] == player.IdUser);
 			return new JObject { ["position"] = position, ["ranking"] = new JArray(ranking.Select(defense => new JObject { ["arena_defense"] = defense })) };
 		}
 
@@ -728,6 +793,21 @@ namespace GameServer
 				["boostStartTime"] = 0
 			};
 			player.Dynamic("buildings")[id] = building;
+			return BuildingReply(player, building);
+		}
+
+		/// <summary>Makes a building as BuildingService/Create does, standing on the city's spot of the position given.</summary>
+		private JObject RingsBuildingCreate(Player player, JObject p)
+		{
+			BuildingCreate(player, p, false);
+			return RingsBuildingMove(player, p);
+		}
+
+		/// <summary>Moves a building to the city's spot of the position given.</summary>
+		private JObject RingsBuildingMove(Player player, JObject p)
+		{
+			var building = FindBuilding(player, p);
+			building["position"] = IntParam(p, "position");
 			return BuildingReply(player, building);
 		}
 
@@ -1041,11 +1121,35 @@ namespace GameServer
 			player.AddResource(resource, -amount);
 		}
 
+		/// <summary>A new character of that template, under the template's id as the game keys characters; one the player has is kept as it is.</summary>
 		private static string AddCharacter(Player player, string templateId)
 		{
-			var id = Guid.NewGuid().ToString("N");
-			player.Dynamic("characters")[id] = new JObject { ["id"] = id, ["templateId"] = templateId, ["level"] = 0 };
-			return id;
+			if (player.Dynamic("characters")[templateId] == null)
+			{
+				player.Dynamic("characters")[templateId] = new JObject { ["id"] = templateId, ["templateId"] = templateId, ["level"] = 0, ["inventories"] = new JArray() };
+			}
+			return templateId;
+		}
+
+		/// <summary>The item a character's fragments are: its first EvolutionItems entry, or else "fragment_" and its id.</summary>
+		private static string FragmentItem(JObject template)
+		{
+			return (string)(template["EvolutionItems"] as JArray)?.FirstOrDefault() ?? "fragment_" + (string)template["id"];
+		}
+
+		/// <summary>Adds fragments ("fragment_" and a character's id) to that character's stack in the FRAGMENTS inventory, made if need be; returns the stack's id.</summary>
+		private string AddFragments(Player player, string fragments, int quantity)
+		{
+			var template = _data.Section("characters")[fragments.Replace("fragment_", string.Empty)] as JObject ?? throw new CommandException(303);
+			var stack = InventoryStack(player, "FRAGMENTS", FragmentItem(template));
+			if (stack == null)
+			{
+				stack = (JObject)player.Dynamic("items")[AddItem(player, FragmentItem(template), 0)];
+				var slots = (JArray)player.Dynamic("inventories")["FRAGMENTS"]["slots"];
+				slots.Add(new JObject { ["position"] = slots.Select(slot => (int)slot["position"]).DefaultIfEmpty(-1).Max() + 1, ["itemId"] = stack["id"] });
+			}
+			stack["quantity"] = (int)stack["quantity"] + quantity;
+			return (string)stack["id"];
 		}
 
 		private static string AddItem(Player player, string templateId, int quantity)
