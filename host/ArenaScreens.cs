@@ -27,7 +27,7 @@ namespace Host
 		/// <summary>Scene 1's arena parts, made before the scene filler fills the rest.</summary>
 		public static void Build(TaskManager manager)
 		{
-			ArenaMenuUI arena = Root<ArenaMenuUI>();
+			ArenaMenuUI arena = Game.Root<ArenaMenuUI>();
 			var title = Game.CreateChild<ArenaMenuTitleWidget>(arena, "titleWidget");
 			BattleSceneBuilder.Set(title, "avatar", Game.CreateChild<AvatarWidget>(title, "avatar"));
 			BattleSceneBuilder.Set(arena, "titleWidget", title);
@@ -42,7 +42,7 @@ namespace Host
 			Game.CreateChild<Button>(reload, "ReloadButton").onClick.AddListener(arena.LoadNewRivals);
 			BattleSceneBuilder.Set(arena, "reloadWidget", reload);
 
-			SetDefenseMenu defense = Root<SetDefenseMenu>();
+			SetDefenseMenu defense = Game.Root<SetDefenseMenu>();
 			BattleSceneBuilder.Set(defense, "selectedCharactersInfoWidget", Enumerable.Range(0, Team).Select(i => Hidden(Game.CreateChild<CharacterInfoWidget>(defense, "Selected" + i))).ToArray());
 
 			Game.CreateChild<TaskLoadArenaCharacterSelectionZone>(manager, "TaskLoadArenaCharacterSelectionZone").sceneName = ZoneScene;
@@ -71,12 +71,6 @@ namespace Host
 			BattleSceneBuilder.Set(row, "avatar", Game.CreateChild<AvatarWidget>(row, "avatar"));
 			BattleSceneBuilder.Set(row, "infoWidgets", Enumerable.Range(0, Team).Select(i => Game.CreateChild<CharacterInfoWidget>(row, "Hero" + i)).ToArray());
 			return row;
-		}
-
-		/// <summary>The scene's root object holding that component, a hidden menu too.</summary>
-		private static T Root<T>() where T : Component
-		{
-			return Game.ActiveScene.GetRootGameObjects().Select(go => go.GetComponent<T>()).First(c => c != null);
 		}
 
 		private static Toggle Toggle(ToggleGroup group, string name, UnityAction<bool> onValueChanged)

@@ -21,14 +21,9 @@ namespace Host
 		/// <summary>Fills the campaign menus that Screens made; runs before the scene filler.</summary>
 		public static void Build()
 		{
-			Map(Menu<MapMenuUI>(TYPE_MENU.MapMenuUI));
-			Chapter(Menu<ChapterMenuUI>(TYPE_MENU.ChapterMenuUI));
-			Selection(Menu<BattleCharacterSelectionMenu>(TYPE_MENU.BattleCharacterSelectionMenuUI));
-		}
-
-		private static T Menu<T>(TYPE_MENU type) where T : Component
-		{
-			return Game.ActiveScene.GetRootGameObjects().First(r => r.name == type.ToString()).GetComponent<T>();
+			Map(Game.Root<MapMenuUI>());
+			Chapter(Game.Root<ChapterMenuUI>());
+			Selection(Game.Root<BattleCharacterSelectionMenu>());
 		}
 
 		/// <summary>The cards: each is its own button, showing the chapter's or temple's name.</summary>

@@ -1,7 +1,6 @@
 // The host's part: scene 1's city, as the scene file would hold it.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DoozyUI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -41,22 +40,16 @@ namespace Host
 					spot.building.AddComponent<ParticlesEvents>();
 			}
 
-			Set(Object.FindObjectOfType<BuildingPortraitCamera>(), "goHelper", new GameObject("PortraitHelper"));
+			BattleSceneBuilder.Set(Object.FindObjectOfType<BuildingPortraitCamera>(), "goHelper", new GameObject("PortraitHelper"));
 
-			BuildingConstruictionMenuUI bar = Root<BuildingConstruictionMenuUI>();
-			Set(bar, "buttonAccept", BarButton(bar, "AcceptButton", manager.AcceptBuilding));
-			Set(bar, "buttonCancel", BarButton(bar, "CancelButton", manager.CancelBuilding));
+			BuildingConstruictionMenuUI bar = Game.Root<BuildingConstruictionMenuUI>();
+			BattleSceneBuilder.Set(bar, "buttonAccept", BarButton(bar, "AcceptButton", manager.AcceptBuilding));
+			BattleSceneBuilder.Set(bar, "buttonCancel", BarButton(bar, "CancelButton", manager.CancelBuilding));
 
-			BuildingSelectionMenu picker = Root<BuildingSelectionMenu>();
+			BuildingSelectionMenu picker = Game.Root<BuildingSelectionMenu>();
 			BuildingCardWidget card = Game.CreateChild<BuildingCardWidget>(SceneFiller.Prefabs(picker), "BuildingCard");
-			card.gameObject.AddComponent<Button>();
-			card.gameObject.AddComponent<CardClick>();
+			BattleSceneBuilder.Button(card.gameObject, card.ButtonClick);
 			picker.buildingCardWidget = card.gameObject;
-		}
-
-		private static T Root<T>() where T : Component
-		{
-			return Game.ActiveScene.GetRootGameObjects().Select(r => r.GetComponent<T>()).First(c => c != null);
 		}
 
 		private static UIButton BarButton(Component bar, string name, UnityEngine.Events.UnityAction onClick)
@@ -64,21 +57,6 @@ namespace Host
 			UIButton button = Game.CreateChild<UIButton>(bar, name);
 			button.gameObject.AddComponent<Button>().onClick.AddListener(onClick);
 			return button;
-		}
-
-		/// <summary>Sets a serialized field that the scene file fills.</summary>
-		private static void Set(Component owner, string field, object value)
-		{
-			owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
-		}
-
-		/// <summary>The card's button calls its ButtonClick, as the prefab's click event does in each clone.</summary>
-		private class CardClick : MonoBehaviour
-		{
-			private void Awake()
-			{
-				GetComponent<Button>().onClick.AddListener(GetComponent<BuildingCardWidget>().ButtonClick);
-			}
 		}
 	}
 }

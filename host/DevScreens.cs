@@ -1,7 +1,6 @@
 // The host's part: the developers' tools and the template screens, as the scene files would hold them.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -42,7 +41,7 @@ namespace Host
 			Button(test, "PreloadVideoButton", test.OnPreloadVideoButtonClick);
 			Button(test, "ShowVideoButton", test.OnShowVideoButtonClick);
 
-			BattleEditorMenu battleEditor = Roots().Select(r => r.GetComponent<BattleEditorMenu>()).First(m => m != null);
+			BattleEditorMenu battleEditor = Game.Root<BattleEditorMenu>();
 			MainMenu main = Hidden<MainMenu>("MainMenu");
 			main.battleEditorMenu = battleEditor;
 			Button(main, "VideoAdsButton", main.OnVideoAdsButtonClick);
@@ -50,7 +49,7 @@ namespace Host
 
 			CityBuildingMenu city = Hidden<CityBuildingMenu>("CityBuildingMenu");
 			city.buildingsCellViewPrefab = Game.CreateChild<BuildingCellView>(SceneFiller.Prefabs(city), "BuildingCellView");
-			city.buildingsCellViewPrefab.button = Button(city.buildingsCellViewPrefab.gameObject, city.buildingsCellViewPrefab.OnButtonClick);
+			city.buildingsCellViewPrefab.button = BattleSceneBuilder.Button(city.buildingsCellViewPrefab.gameObject, city.buildingsCellViewPrefab.OnButtonClick);
 			Button(city, "CreateButton", city.OnCreateButtonClick);
 			Button(city, "CreateInstantlyButton", city.OnCreateInstantlyButtonClick);
 			Button(city, "BuildButton", city.OnBuildButtonClick);
@@ -64,11 +63,11 @@ namespace Host
 			tutorial.AddComponent<DoozyUI.UIElement>().elementName = tutorial.name;
 			tutorial.AddComponent<TutorialPopupController>();
 			tutorial.SetActive(false);
-			Zaltanix.Tasks.TaskInitTutorial tutorialTask = Game.CreateChild<Zaltanix.Tasks.TaskInitTutorial>(Roots().Select(r => r.GetComponent<zaltanix.taskmanager.TaskManager>()).First(m => m != null), "TaskInitTutorial");
+			Zaltanix.Tasks.TaskInitTutorial tutorialTask = Game.CreateChild<Zaltanix.Tasks.TaskInitTutorial>(Game.Root<zaltanix.taskmanager.TaskManager>(), "TaskInitTutorial");
 
 			Hidden<InventoryMenu>("InventoryMenu");
 			Hidden<LevelMenu>("LevelMenu");
-			PooledByTypeController pools = Roots().Select(r => r.GetComponent<PooledByTypeController>()).First(p => p != null);
+			PooledByTypeController pools = Game.Root<PooledByTypeController>();
 			GenericPooledController levelCells = Game.CreateChild<GenericPooledController>(pools, "LevelCellView");
 			levelCells.prefab = Game.CreateChild<LevelCellView>(SceneFiller.Prefabs(levelCells), "LevelCellView").gameObject;
 
@@ -90,30 +89,30 @@ namespace Host
 			var camera = Game.CreateChild<Camera>(map, "CampaignCamera");
 			camera.gameObject.SetActive(false);
 			CameraMovement movement = camera.gameObject.AddComponent<CameraMovement>();
-			Set(map, "camera", camera);
-			Set(map, "cameraMovement", movement);
-			Set(movement, "targets", new[] { "World", "UnderWorld" }.Select(n => Child(map, n)).ToArray());
+			BattleSceneBuilder.Set(map, "camera", camera);
+			BattleSceneBuilder.Set(map, "cameraMovement", movement);
+			BattleSceneBuilder.Set(movement, "targets", new[] { "World", "UnderWorld" }.Select(n => BattleSceneBuilder.Child(map, n).transform).ToArray());
 			var zones = ((Zaltanix.Rings.Base.RingsGameStaticModel)ProjectContext.Instance.Container.Resolve<zaltanix.corebase.IGameStaticModel>()).GetZoneModelKeys();
-			Set(map, "SceneLoadButtons", zones.Select(zone => Game.CreateChild<Button3D>(map, zone)).ToArray());
+			BattleSceneBuilder.Set(map, "SceneLoadButtons", zones.Select(zone => Game.CreateChild<Button3D>(map, zone)).ToArray());
 			map.GoToWorldButton = Game.CreateChild<Button3D>(map, "GoToWorldButton");
 			map.GoToUnderWorldButton = Game.CreateChild<Button3D>(map, "GoToUnderWorldButton");
 			Button(map, "BackButton", map.BackToMain);
 
 			Zaltanix.UI.Menus.LevelMenu levels = Hidden<Zaltanix.UI.Menus.LevelMenu>("LevelMenu");
-			Set(map, "levelMenu", levels.gameObject.AddComponent<DoozyUI.UIElement>());
-			Set(map, "levelMenuScript", levels);
+			BattleSceneBuilder.Set(map, "levelMenu", levels.gameObject.AddComponent<DoozyUI.UIElement>());
+			BattleSceneBuilder.Set(map, "levelMenuScript", levels);
 			foreach (string difficulty in new[] { "EASY", "MEDIUM", "HARD" })
 				Button(levels, difficulty, () => levels.OnDifficultSelected(difficulty));
 			AreaWidget card = Game.CreateChild<AreaWidget>(SceneFiller.Prefabs(levels), "AreaWidget");
-			Set(levels, "AreaWidgetPrefab", card.gameObject);
+			BattleSceneBuilder.Set(levels, "AreaWidgetPrefab", card.gameObject);
 			map.battleEditorMenu = Game.Create<BattleEditorMenu>("BattleEditorMenu");
 			map.battleCharracterSelectionMenu = Hidden<BattleCharacterSelectionMenu>("BattleCharacterSelectionMenu");
 			foreach (Component menu in new Component[] { map, map.battleEditorMenu, map.battleCharracterSelectionMenu })
 				menu.gameObject.AddComponent<DoozyUI.UIElement>().elementName = menu.name;
 			BattleCharacterSelectionMenu team = map.battleCharracterSelectionMenu;
-			Set(team, "fightButton", Button(team, "fightButton", team.OnEnterButtonClick));
-			Set(team, "characterWidget", Game.CreateChild<CharacterInfoWidget>(SceneFiller.Prefabs(team), "characterWidget").gameObject);
-			team.selectionZone = Child(team, "selectionZone").gameObject;
+			BattleSceneBuilder.Set(team, "fightButton", Button(team, "fightButton", team.OnEnterButtonClick));
+			BattleSceneBuilder.Set(team, "characterWidget", Game.CreateChild<CharacterInfoWidget>(SceneFiller.Prefabs(team), "characterWidget").gameObject);
+			team.selectionZone = BattleSceneBuilder.Child(team, "selectionZone");
 			team.teamPlaceholders = Enumerable.Range(0, TeamSlots).Select(i => Game.CreateChild<CharacterSelectionPlaceholder>(team.selectionZone.transform, "TeamSlot" + i).gameObject).ToList();
 
 			var manager = Game.Create<zaltanix.taskmanager.TaskManager>("TaskManager");
@@ -122,26 +121,11 @@ namespace Host
 
 			SceneFiller.Fill(Roots());
 			PortraitsWidget portraits = card.GetComponentInChildren<PortraitsWidget>(true);
-			Set(portraits, "portraitPrefab", Game.CreateChild<Image>(SceneFiller.Prefabs(portraits), "Portrait"));
-			Set(map, "CampaingMenuUIElement", map.GetComponent<DoozyUI.UIElement>());
+			BattleSceneBuilder.Set(portraits, "portraitPrefab", Game.CreateChild<Image>(SceneFiller.Prefabs(portraits), "Portrait"));
+			BattleSceneBuilder.Set(map, "CampaingMenuUIElement", map.GetComponent<DoozyUI.UIElement>());
 			BattleEditor(map.battleEditorMenu);
 			team.uiElement.useInAnimationsStartEvents = true;
 			team.uiElement.onInAnimationsStart.AddPersistentListener((UnityAction)team.Initialize);
-		}
-
-		/// <summary>Sets a serialized field by hand, as the scene file holds it.</summary>
-		private static void Set(object owner, string field, object value)
-		{
-			for (System.Type t = owner.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-				{
-					f.SetValue(owner, value);
-					return;
-				}
-			}
-			throw new System.MissingFieldException(owner.GetType().Name, field);
 		}
 
 		/// <summary>The editor's sizes, the same on desktop and mobile.</summary>
@@ -150,7 +134,7 @@ namespace Host
 			var settings = ScriptableObject.CreateInstance<GameEditorSettings>();
 			var sizes = new PlatformGameEditorSettings { menuBarHeight = 40, menuBarPadding = 4, menuBarButtonWidth = 120, menuWidth = 480, menuHeight = 640, menuButtonW = 200, menuY = 48, fontSize = 18, toggleSize = 24 };
 			foreach (string field in new[] { "desktopUI", "mobileUI" })
-				typeof(GameEditorSettings).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(settings, sizes);
+				BattleSceneBuilder.Set(settings, field, sizes);
 			return settings;
 		}
 
@@ -205,21 +189,7 @@ namespace Host
 		/// <summary>A child button of that name, clicking as its scene file connects it.</summary>
 		private static Button Button(Component owner, string name, UnityAction onClick)
 		{
-			return Button(Child(owner, name).gameObject, onClick);
-		}
-
-		private static Transform Child(Component parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.SetParent(parent.transform, false);
-			return go.transform;
-		}
-
-		private static Button Button(GameObject go, UnityAction onClick)
-		{
-			Button button = go.AddComponent<Button>();
-			button.onClick.AddPersistentListener(onClick);
-			return button;
+			return BattleSceneBuilder.Button(BattleSceneBuilder.Child(owner, name), onClick);
 		}
 	}
 }

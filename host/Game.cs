@@ -126,5 +126,8 @@ namespace Host
 		}
 
 		public static Scene ActiveScene { get { return SceneManager.GetActiveScene(); } }
+
+		/// <summary>The component on a root object of the active scene, a hidden one too.</summary>
+		public static T Root<T>() where T : Component { return ActiveScene.GetRootGameObjects().Select(r => r.GetComponent<T>()).First(c => c != null); }
 	}
 }

@@ -23,11 +23,11 @@ namespace Host
 
 		public static void Build()
 		{
-			SummonMenuUI summon = Menu<SummonMenuUI>(TYPE_MENU.SummonMenuUI);
+			SummonMenuUI summon = Game.Root<SummonMenuUI>();
 			summon.summonWidgets = Enumerable.Range(0, Spins).Select(i => Game.CreateChild<SummonWidget>(summon, "Summon" + i)).ToList();
 			foreach (SummonWidget widget in summon.summonWidgets)
 				widget.button = widget.gameObject.AddComponent<Button>();
-			foreach (ShopSectionWidget section in Menu<ShopMenuUI>(TYPE_MENU.ShopMenuUI).shopSections)
+			foreach (ShopSectionWidget section in Game.Root<ShopMenuUI>().shopSections)
 			{
 				section.alertGO = new GameObject("Alert");
 				section.alertGO.transform.SetParent(section.transform, false);
@@ -37,7 +37,7 @@ namespace Host
 					item.button = item.gameObject.AddComponent<Button>();
 			}
 
-			CharactersMenuUI heroes = Menu<CharactersMenuUI>(TYPE_MENU.CharactersMenuUI);
+			CharactersMenuUI heroes = Game.Root<CharactersMenuUI>();
 			heroes.filterButtons = Enumerable.Range(0, (int)ELEMENT_TYPE.MAX)
 				.Select(i => new CharactersMenuUI.FilterButton { type = (ELEMENT_TYPE)i, button = Button<ActiveColorButtonWidget>(heroes, ((ELEMENT_TYPE)i).ToString()) }).ToList();
 			heroes.allCharactersWidget = Game.CreateChild<AllCharactersWidget>(heroes, "Heroes");
@@ -48,9 +48,9 @@ namespace Host
 			card.button = card.gameObject.AddComponent<Button>();
 			line.characterWidgetPrefab = card.gameObject;
 
-			OneCharMenuUI hero = Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
+			OneCharMenuUI hero = Game.Root<OneCharMenuUI>();
 			heroes.onCharMenuUI = hero;
-			Set(hero, "previewCamera", Game.CreateChild<Camera>(hero, "PreviewCamera"));
+			BattleSceneBuilder.Set(hero, "previewCamera", Game.CreateChild<Camera>(hero, "PreviewCamera"));
 			hero.allStatsWidget = Game.CreateChild<AllStatsWidget>(hero, "Stats");
 			hero.allStatsWidget.statWidgets = List<StatWidget>(hero.allStatsWidget, "Stat", Stats);
 			hero.charTitleWidget = Game.CreateChild<CharTitleWidget>(hero, "Title");
@@ -95,16 +95,6 @@ namespace Host
 			};
 		}
 
-		/// <summary>The menu of that TYPE_MENU name, which the scene's builder made.</summary>
-		private static T Menu<T>(TYPE_MENU type) where T : Component
-		{
-			return Game.ActiveScene.GetRootGameObjects().First(r => r.name == type.ToString()).GetComponent<T>();
-		}
-
-		private static void Set(Component owner, string field, Object value)
-		{
-			owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(owner, value);
-		}
 
 		private static List<T> List<T>(Component owner, string name, int count) where T : Component
 		{

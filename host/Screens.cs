@@ -29,7 +29,7 @@ namespace Host
 
 		public static void Build(TaskManager manager)
 		{
-			SceneContext context = Game.ActiveScene.GetRootGameObjects().Select(go => go.GetComponent<SceneContext>()).First(c => c != null);
+			SceneContext context = Game.Root<SceneContext>();
 			DIUIInstaller installer = context.gameObject.AddComponent<DIUIInstaller>();
 			installer.menuProvider = new MenuProvider();
 			context.Installers.Add(installer);
