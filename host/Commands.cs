@@ -175,8 +175,9 @@ namespace Host
 		/// </summary>
 		public static bool Type(string name, string text)
 		{
-			TMP_InputField field = Active(name).Select(go => go.GetComponent<TMP_InputField>()).FirstOrDefault(f => f != null);
-			TMP_Dropdown dropdown = Active(name).Select(go => go.GetComponent<TMP_Dropdown>()).FirstOrDefault(d => d != null);
+			GameObject[] named = Active(name);
+			TMP_InputField field = named.Select(go => go.GetComponent<TMP_InputField>()).FirstOrDefault(f => f != null);
+			TMP_Dropdown dropdown = named.Select(go => go.GetComponent<TMP_Dropdown>()).FirstOrDefault(d => d != null);
 			if (field != null)
 			{
 				field.text = text;

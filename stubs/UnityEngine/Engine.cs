@@ -226,11 +226,12 @@ namespace UnityEngine
 				if (!i.owner._destroyed)
 					i.owner.CallByName(i.method);
 			}
-			foreach (MonoBehaviour mb in Ordered())
+			List<MonoBehaviour> ordered = Ordered();
+			foreach (MonoBehaviour mb in ordered)
 				if (mb._started && mb.isActiveAndEnabled && !mb._destroyed)
 					Call(mb, "LateUpdate");
 			GUILayout.BeginFrame();
-			foreach (MonoBehaviour mb in Ordered())
+			foreach (MonoBehaviour mb in ordered)
 				if (mb._started && mb.isActiveAndEnabled && !mb._destroyed)
 					Call(mb, "OnGUI");
 			GUILayout.EndFrame();
