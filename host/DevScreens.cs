@@ -36,7 +36,7 @@ namespace Host
 			editor.AddComponent<GameEditorRegister>();
 
 			VideoAdSystem video = Game.Create<VideoAdSystem>("VideoAdSystem");
-			video.gameObject.AddComponent<ZenjectBinding>().Components = new Component[] { video };
+			SceneBuilders.Bind(video);
 			TestVideoSystem test = Game.Create<TestVideoSystem>("TestVideoSystem");
 			Button(test, "PreloadVideoButton", test.OnPreloadVideoButtonClick);
 			Button(test, "ShowVideoButton", test.OnShowVideoButtonClick);
@@ -59,10 +59,8 @@ namespace Host
 			Button(city, "CollectResourcesButton", city.OnCollectResourcesButtonClick);
 			Button(city, "BoostProductionButton", city.OnBoostProductionButtonClick);
 
-			var tutorial = new GameObject(TYPE_MENU.TutorialPopup.ToString());
-			tutorial.AddComponent<DoozyUI.UIElement>().elementName = tutorial.name;
+			GameObject tutorial = Screens.Element(TYPE_MENU.TutorialPopup);
 			tutorial.AddComponent<TutorialPopupController>();
-			tutorial.SetActive(false);
 			Zaltanix.Tasks.TaskInitTutorial tutorialTask = Game.CreateChild<Zaltanix.Tasks.TaskInitTutorial>(Game.Root<zaltanix.taskmanager.TaskManager>(), "TaskInitTutorial");
 
 			Hidden<InventoryMenu>("InventoryMenu");

@@ -73,7 +73,7 @@ namespace Host
 		}
 
 		/// <summary>Binds a scene object in the scene's container, as its ZenjectBinding component does.</summary>
-		private static void Bind(Component component)
+		internal static void Bind(Component component)
 		{
 			component.gameObject.AddComponent<ZenjectBinding>().Components = new[] { component };
 		}

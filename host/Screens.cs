@@ -123,7 +123,7 @@ namespace Host
 		}
 
 		/// <summary>The scene's hidden element of that TYPE_MENU name, made the first time it is asked for.</summary>
-		private static GameObject Element(TYPE_MENU type)
+		internal static GameObject Element(TYPE_MENU type)
 		{
 			string name = type.ToString();
 			GameObject go = Game.ActiveScene.GetRootGameObjects().FirstOrDefault(r => r.name == name);
