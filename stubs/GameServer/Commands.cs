@@ -478,22 +478,11 @@ namespace GameServer
 			var resources = cost["resources"].Select(resource => ((string)resource).Replace("ELEMENT", element)).ToList();
 			var amounts = cost["amount"].Select(amount => (int)amount).ToList();
 			var items = resources.Select(resource => InventoryStack(player, "MEMORIES", resource)).ToList();
-			for (var i = 0; i < items.Count; i++)
-			{
-				if (items[i] == null)
-				{
-					throw new CommandException(402);
-				}
-				if ((int)items[i]["quantity"] < amounts[i])
-				{
-					throw new CommandException(401);
-				}
-			}
+			Take(items, amounts, 402, 401);
 			var changed = new JObject();
-			for (var i = 0; i < items.Count; i++)
+			foreach (var item in items)
 			{
-				items[i]["quantity"] = (int)items[i]["quantity"] - amounts[i];
-				changed[(string)items[i]["id"]] = items[i].DeepClone();
+				changed[(string)item["id"]] = item.DeepClone();
 			}
 			skill["level"] = level + 1;
 			skill["tier"] = tiers[Math.Min(level + 1, tiers.Count - 1)];
@@ -965,10 +954,9 @@ namespace GameServer
 			{
 				var id = Required(p, "dynamic_id");
 				player.Dynamic("items")[id] = new JObject { ["id"] = id, ["templateId"] = template["id"], ["quantity"] = 1, ["level"] = 0 };
-				var slots = (JArray)inventory["slots"];
-				slots.Add(new JObject { ["position"] = slots.Select(slot => (int)slot["position"]).DefaultIfEmpty(-1).Max() + 1, ["itemId"] = id });
+				AddSlot((JArray)inventory["slots"], id);
 			}
-			return new JObject { ["dynamicData"] = new JObject { ["items"] = player.Dynamic("items").DeepClone() } };
+			return new JObject { ["dynamicData"] = Changed(player, new[] { "items" }) };
 		}
 
 		/// <summary>Raises an item one level for the materials of its recipe, taken from any of the player's items.</summary>
@@ -978,7 +966,13 @@ namespace GameServer
 			var template = _data.Section("items")[(string)item["templateId"]] as JObject ?? throw new CommandException(60);
 			UseRecipe(template, player.Dynamic("items").Properties().Select(entry => (JObject)entry.Value).ToList());
 			item["level"] = ((int?)item["level"] ?? 0) + 1;
-			return new JObject { ["dynamicData"] = new JObject { ["items"] = player.Dynamic("items").DeepClone() } };
+			return new JObject { ["dynamicData"] = Changed(player, new[] { "items" }) };
+		}
+
+		/// <summary>Puts the item in the inventory's next free position.</summary>
+		private static void AddSlot(JArray slots, string itemId)
+		{
+			slots.Add(new JObject { ["position"] = slots.Select(slot => (int)slot["position"]).DefaultIfEmpty(-1).Max() + 1, ["itemId"] = itemId });
 		}
 
 		/// <summary>Takes a recipe's materials from the items given, or fails with 63 when one is short or the item is a raw material.</summary>
@@ -986,17 +980,26 @@ namespace GameServer
 		{
 			var materials = template["CraftingMaterials"]?.ToObject<string[]>() ?? new string[0];
 			var amounts = template["CraftingAmount"]?.ToObject<int[]>() ?? new int[0];
-			var sources = materials.Select(material => items.FirstOrDefault(item => (string)item["templateId"] == material)).ToList();
-			for (int i = 0; i < materials.Length; i++)
+			Take(materials.Select(material => items.FirstOrDefault(item => (string)item["templateId"] == material)).ToList(), amounts, 63, 63);
+		}
+
+		/// <summary>Takes each amount from its stack once every stack holds it; fails with missingCode for a stack not held, shortCode for one too small.</summary>
+		private static void Take(List<JObject> stacks, IList<int> amounts, int missingCode, int shortCode)
+		{
+			for (int i = 0; i < stacks.Count; i++)
 			{
-				if (sources[i] == null || (int)sources[i]["quantity"] < amounts[i])
+				if (stacks[i] == null)
 				{
-					throw new CommandException(63);
+					throw new CommandException(missingCode);
+				}
+				if ((int)stacks[i]["quantity"] < amounts[i])
+				{
+					throw new CommandException(shortCode);
 				}
 			}
-			for (int i = 0; i < materials.Length; i++)
+			for (int i = 0; i < stacks.Count; i++)
 			{
-				sources[i]["quantity"] = (int)sources[i]["quantity"] - amounts[i];
+				stacks[i]["quantity"] = (int)stacks[i]["quantity"] - amounts[i];
 			}
 		}
 
@@ -1145,8 +1148,7 @@ namespace GameServer
 			if (stack == null)
 			{
 				stack = (JObject)player.Dynamic("items")[AddItem(player, FragmentItem(template), 0)];
-				var slots = (JArray)player.Dynamic("inventories")["FRAGMENTS"]["slots"];
-				slots.Add(new JObject { ["position"] = slots.Select(slot => (int)slot["position"]).DefaultIfEmpty(-1).Max() + 1, ["itemId"] = stack["id"] });
+				AddSlot((JArray)player.Dynamic("inventories")["FRAGMENTS"]["slots"], (string)stack["id"]);
 			}
 			stack["quantity"] = (int)stack["quantity"] + quantity;
 			return (string)stack["id"];
