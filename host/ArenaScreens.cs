@@ -43,6 +43,7 @@ namespace Host
 			BattleSceneBuilder.Set(arena, "reloadWidget", reload);
 
 			SetDefenseMenu defense = Game.Root<SetDefenseMenu>();
+			BattleSceneBuilder.Set(defense, "characterInfoWidgetPrefab", Game.CreateChild<CharacterInfoWidget>(SceneFiller.Prefabs(defense), "characterInfoWidgetPrefab").gameObject);
 			BattleSceneBuilder.Set(defense, "selectedCharactersInfoWidget", Enumerable.Range(0, Team).Select(i => Hidden(Game.CreateChild<CharacterInfoWidget>(defense, "Selected" + i))).ToArray());
 
 			Game.CreateChild<TaskLoadArenaCharacterSelectionZone>(manager, "TaskLoadArenaCharacterSelectionZone").sceneName = ZoneScene;

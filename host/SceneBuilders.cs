@@ -60,7 +60,7 @@ namespace Host
 		{
 			Game.CreateSceneContext(typeof(DIWarehousesInstaller), typeof(DIRingsItemInstaller), typeof(DIPlayerInstaller), typeof(DIRingsCharacterInstaller),
 				typeof(DIControllerInstaller), typeof(DIRingsBuildingInstaller), typeof(DIGachaInstaller), typeof(DIItemServiceInstaller), typeof(DIInventoryServiceInstaller),
-				typeof(DICharacterServiceInstaller), typeof(DIBuildingServiceInstaller));
+				typeof(DICharacterServiceInstaller), typeof(DIBuildingServiceInstaller), typeof(DIUIInstaller));
 			Game.Create<PooledByTypeController>("PooledByTypeController");
 			Bind(Game.Create<BuildingConstructorManager>("BuildingConstructorManager"));
 			Bind(Game.Create<BuildingsButtonsWarehouse>("BuildingsButtonsWarehouse"));

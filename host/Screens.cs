@@ -29,10 +29,7 @@ namespace Host
 
 		public static void Build(TaskManager manager)
 		{
-			SceneContext context = Game.Root<SceneContext>();
-			DIUIInstaller installer = context.gameObject.AddComponent<DIUIInstaller>();
-			installer.menuProvider = new MenuProvider();
-			context.Installers.Add(installer);
+			Game.Root<SceneContext>().GetComponent<DIUIInstaller>().menuProvider = new MenuProvider();
 
 			Camera camera = Game.Create<Camera>("Main Camera");
 			camera.gameObject.tag = "MainCamera";
@@ -92,11 +89,8 @@ namespace Host
 
 			HeroScreens.Build();
 			SceneFiller.Fill(Game.ActiveScene.GetRootGameObjects());
-			foreach (SetDefenseMenu defense in All<SetDefenseMenu>())
-				Prefab<CharacterInfoWidget>(defense, "characterInfoWidgetPrefab");
 			foreach (ScrollRect scroll in All<ScrollRect>().Where(s => s.content == null))
 				scroll.content = Game.CreateChild<RectTransform>(scroll, "Content");
-			SceneFiller.Fill(Game.ActiveScene.GetRootGameObjects());
 			foreach (ReloadRivalsWidget reload in All<ReloadRivalsWidget>())
 				reload.gameObject.AddComponent<CountDown>();
 			foreach (BaseMenuUI menu in All<BaseMenuUI>())
@@ -108,13 +102,6 @@ namespace Host
 			OneCharMenuUI oneChar = Menu<OneCharMenuUI>(TYPE_MENU.OneCharMenuUI);
 			Game.CreateChild<Button>(oneChar, "ShareButton").onClick.AddListener(oneChar.ShareCurrentChar);
 			DevScreens.Build();
-		}
-
-		/// <summary>A prefab holding that widget, in the owner's hidden holder, set as the owner's prefab field of that name.</summary>
-		private static void Prefab<T>(Component owner, string field) where T : Component
-		{
-			GameObject prefab = Game.CreateChild<T>(SceneFiller.Prefabs(owner), field).gameObject;
-			owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(owner, prefab);
 		}
 
 		private static IEnumerable<T> All<T>()
