@@ -70,7 +70,6 @@ namespace Zaltanix.Rings.RingsCharacter
                 HealthBar healthBar = BattleCanvas._instance.Load<HealthBar>();
                 healthBar.Initialize();
                 healthBar.Show(gameObject, _model.Level.ToString(), hp.GetBaseValue(), hp.GetCurrentValue());
-                healthBar.UpdateValue(hp.GetCurrentValue());
                 _hpSubscription = hp.Subscribe(value => healthBar.UpdateValue(value));
                 _healthBar = healthBar;
             }

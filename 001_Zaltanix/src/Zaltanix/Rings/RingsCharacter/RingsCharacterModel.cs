@@ -7,22 +7,17 @@ using Zaltanix.Rings.Gameplay.Skill;
 namespace Zaltanix.Rings.RingsCharacter
 {
 	/// <summary>
-	/// A character of the player as the menus and the battle see it: its template and data, with
-	/// the leveling table and the inventories it carries. Its stats are the template's at its level,
+	/// A character of the player as the menus and the battle see it: its template and data. Its stats are the template's at its level,
 	/// changed by the items it has equipped: at first those of its inventories that affect their
 	/// owner.
 	/// </summary>
 	public class RingsCharacterModel : Character
 	{
-		private Dictionary<string, LevelingStaticModel> _leveling;
-		private Dictionary<string, Inventory> _inventories;
 		private List<Item> _equippedItems = new List<Item>();
 
 		public RingsCharacterModel(RingsCharacterStaticModel template, RingsCharacterDynamicModel data, Dictionary<string, LevelingStaticModel> leveling, Dictionary<string, Inventory> inventories)
 		{
 			Init(template, data);
-			_leveling = leveling;
-			_inventories = inventories;
 			foreach (Inventory inventory in inventories.Values)
 			{
 				if (inventory.IsOwnerAffected)
