@@ -23,8 +23,6 @@ public class InAppSystemTests
 		_user = Project.Resolve<UserController>();
 		_gameData = Project.Resolve<IGameStaticModel>();
 		_store = Project.Resolve<INativeInAppSystem>();
-		_store.Initialize();
-		_store.RequestInAppsData();
 	}
 
 	private PURCHASE_RESULT Buy(InAppStaticModel inApp)

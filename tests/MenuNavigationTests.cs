@@ -1,4 +1,5 @@
 using DoozyUI;
+using Host;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,11 +32,11 @@ public class MenuNavigationTests
 		QuestMenuUI first = Menu<QuestMenuUI>("First");
 		QuestMenuUI second = Menu<QuestMenuUI>(TYPE_MENU.QuestMenuUI.ToString());
 		second.hideCity = true;
-		second.closeButton = UiWidgetTests.Child<Button>(second, "Close");
+		second.closeButton = Game.CreateChild<Button>(second, "Close");
 		MultiPopupUI popup = Menu<MultiPopupUI>(TYPE_MENU.MultiPopupUI.ToString());
-		popup.titleLabel = UiWidgetTests.Child<TextMeshProUGUI>(popup, "Title");
-		popup.messageLabel = UiWidgetTests.Child<TextMeshProUGUI>(popup, "Message");
-		popup.acceptAlertButton = UiWidgetTests.Child<Button>(popup, "Accept");
+		popup.titleLabel = Game.CreateChild<TextMeshProUGUI>(popup, "Title");
+		popup.messageLabel = Game.CreateChild<TextMeshProUGUI>(popup, "Message");
+		popup.acceptAlertButton = Game.CreateChild<Button>(popup, "Accept");
 		popup.buttonsAlert = popup.acceptAlertButton.gameObject;
 		popup.buttonsConfirmation = new GameObject("Confirmation");
 		popup.buttonsResources = new GameObject("Resources");

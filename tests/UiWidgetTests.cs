@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DoozyUI;
 using EnhancedUI.EnhancedScroller;
+using Host;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,14 +23,6 @@ public class UiWidgetTests
 	private static void Set(object target, string field, object value)
 	{
 		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	/// <summary>A new child object of the parent, holding that component.</summary>
-	internal static T Child<T>(Component parent, string name) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform);
-		return go.AddComponent<T>();
 	}
 
 	[Fact]
@@ -66,7 +59,7 @@ public class UiWidgetTests
 		var reload = new GameObject("Reload");
 		reload.AddComponent<CountDown>();
 		ReloadRivalsWidget widget = reload.AddComponent<ReloadRivalsWidget>();
-		widget.timeLabel = Child<TextMeshProUGUI>(widget, "Time");
+		widget.timeLabel = Game.CreateChild<TextMeshProUGUI>(widget, "Time");
 		container.Inject(widget);
 		long now = serverTime.GetServerTimestamp();
 
@@ -87,7 +80,7 @@ public class UiWidgetTests
 		EnterLevelWidget level = node.AddComponent<EnterLevelWidget>();
 		Button button = node.AddComponent<Button>();
 		Image image = node.AddComponent<Image>();
-		TextMeshProUGUI text = Child<TextMeshProUGUI>(level, "Number");
+		TextMeshProUGUI text = Game.CreateChild<TextMeshProUGUI>(level, "Number");
 		Set(level, "button", button);
 		Set(level, "image", image);
 		Set(level, "levelText", text);
@@ -110,7 +103,7 @@ public class UiWidgetTests
 	{
 		Engine.Reset();
 		BattleWavesEditorWidget list = new GameObject("Waves").AddComponent<BattleWavesEditorWidget>();
-		list.scroller = Child<EnhancedScroller>(list, "Scroller");
+		list.scroller = Game.CreateChild<EnhancedScroller>(list, "Scroller");
 		var cell = new GameObject("WaveCell");
 		list.cellViewPrefab = cell.AddComponent<BattleWaveEditorWidget>();
 		list.cellViewPrefab.text = cell.AddComponent<TextMeshProUGUI>();
