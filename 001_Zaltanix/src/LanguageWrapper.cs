@@ -13,6 +13,11 @@ public static class LanguageWrapper
 
     public static string Get(string key, LanguageSheetType sheet)
     {
-        return Language.Get(key, sheet.ToString());
+        return Get(key, sheet.ToString());
+    }
+
+    public static string Get(string key, string sheet)
+    {
+        return Language.Get(key, sheet);
     }
 }

@@ -81,10 +81,10 @@ public class VisualSkillProcessor
 
             if (skillmodel != null && skillmodel.IsPassiveSkill)
             {
-                playerPassive = " (" + Language.Get("BU_PASSIVE", "BUILDER") + ")";
+                playerPassive = " (" + LanguageWrapper.Get("BU_PASSIVE", "BUILDER") + ")";
             }
 
-            string name = Language.Get(skillResult.skillName + "_NAME", "SKILLS");
+            string name = LanguageWrapper.Get(skillResult.skillName + "_NAME", "SKILLS");
             fcTl.Show(battleManager.GetActiveCharactersAmount(), _character.view.gameObject, name + playerPassive, TemporaryLabel.LABEL_TYPES.SKILL, 1.5f, false);
         }
     }

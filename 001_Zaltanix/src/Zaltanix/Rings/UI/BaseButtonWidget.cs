@@ -63,7 +63,7 @@ namespace Zaltanix.Rings.UI
             {
                 // When usingKey is set, the label comes from the localization key and sheet, and
                 // the data's own text is ignored.
-                textLabel.text = usingKey ? Language.Get(key, sheet) : baseData.text;
+                textLabel.text = usingKey ? LanguageWrapper.Get(key, sheet) : baseData.text;
             }
             if (icon != null && baseData.spriteIcon != null)
             {

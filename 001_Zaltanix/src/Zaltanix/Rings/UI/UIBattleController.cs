@@ -95,7 +95,7 @@ namespace Zaltanix.Rings.UI
             {
                 var levelTextValue = splits[2];
                 var chapterTextValue = splits[0];
-                levelText.text = Language.Get("BA_LEVEL_TEXT", "BATTLE") + " " + levelTextValue;
+                levelText.text = LanguageWrapper.Get("BA_LEVEL_TEXT", "BATTLE") + " " + levelTextValue;
                 // Temple levels take their title from the configured chapter name and not from the
                 // level name parts.
                 if (battleManager.GetBattleConfig().levelName.Contains("TEMPLE"))
@@ -103,14 +103,14 @@ namespace Zaltanix.Rings.UI
                     campaingText.text = LanguageWrapper.Get("CH_" + battleManager.GetBattleConfig().chapterName + "_NAME", LanguageSheetType.CHAPTERS);
                 } else
                 {
-                    campaingText.text = Language.Get("CH_" + chapterTextValue + "_" + levelTextValue, "CHAPTERS");
+                    campaingText.text = LanguageWrapper.Get("CH_" + chapterTextValue + "_" + levelTextValue, "CHAPTERS");
                 }
                 UpdateWaveText();
             } else
             {
                 levelText.text = string.Empty;
                 waveText.text = string.Empty;
-                campaingText.text = Language.Get("BA_ARENA_TEXT", "BATTLE");
+                campaingText.text = LanguageWrapper.Get("BA_ARENA_TEXT", "BATTLE");
             }
             
         }
@@ -118,7 +118,7 @@ namespace Zaltanix.Rings.UI
         private void UpdateWaveText()
         {
             // The wave index is zero-based; index 0 is shown as "1".
-            waveText.text = Language.Get("BA_WAVE_TEXT", "BATTLE") + " " + (battleManager.GetCurrentWaveIndex() +1);
+            waveText.text = LanguageWrapper.Get("BA_WAVE_TEXT", "BATTLE") + " " + (battleManager.GetCurrentWaveIndex() +1);
         }
 
         public void Clear()
@@ -334,7 +334,7 @@ namespace Zaltanix.Rings.UI
         /// </summary>
         private IEnumerator ShowNextWaveBannerRoutine(Action onFinish)
         {
-            newWaveText.text = string.Format(Language.Get("BA_WAVE_OF_TEXT", "BATTLE"), battleManager.GetCurrentWaveIndex() + 1, battleManager.GetBattleConfig().battleWaves.Count);
+            newWaveText.text = string.Format(LanguageWrapper.Get("BA_WAVE_OF_TEXT", "BATTLE"), battleManager.GetCurrentWaveIndex() + 1, battleManager.GetBattleConfig().battleWaves.Count);
             newWaveBanner.Show(false);
             yield return new WaitForSeconds(3.5f/ battleManager.GetBattleConfig().battleSpeed);
             newWaveBanner.Hide(false);
