@@ -16,12 +16,6 @@ namespace Zaltanix.Rings.UI
 		/// </summary>
 		public string loadedId { get; set; }
 
-		public override void Initialize(BaseWidgetData _data)
-		{
-			base.Initialize(_data);
-			Refresh();
-		}
-
 		public override void Refresh()
 		{
 			for (int i = 0; i < buttons.Count; i++)

@@ -20,7 +20,6 @@ namespace Zaltanix.Rings.UI
 		{
 			base.Initialize(_data);
 			activeItemPosition = -1;
-			Refresh();
 		}
 
 		public override void Refresh()
