@@ -33,11 +33,15 @@ namespace zaltanix.game {
         [Inject]
         private Zaltanix.Messaging.IMessageBus _messageBus;
 
-        protected override void DoStart()
+        [Inject]
+        private void OnInject()
         {
-            OnDestroy();
             _messageBus.Subscribe<EventRefreshWarehouses>(OnRefreshWarehouses);
             _messageBus.Subscribe<zaltanix.coreserver.calls.gachas.EventGachaCallSuccessful>(OnRefreshWarehouses);
+        }
+
+        protected override void DoStart()
+        {
             BuildWarehouses();
             Complete();
         }
