@@ -370,17 +370,20 @@ namespace zaltanix.buildings
             building.Init(template, data);
             _warehouse.RegisterAndResolve(id, building);
             buildings.Add(building);
-            if (call == null && instantly)
+            if (call == null)
             {
-                CallCreateInstantly create = _callFactory.Create<CallCreateInstantly>();
-                create.StaticId = templateId;
-                call = create;
-            }
-            else if (call == null)
-            {
-                CallCreate create = _callFactory.Create<CallCreate>();
-                create.StaticId = templateId;
-                call = create;
+                if (instantly)
+                {
+                    CallCreateInstantly create = _callFactory.Create<CallCreateInstantly>();
+                    create.StaticId = templateId;
+                    call = create;
+                }
+                else
+                {
+                    CallCreate create = _callFactory.Create<CallCreate>();
+                    create.StaticId = templateId;
+                    call = create;
+                }
             }
             Send(call, id);
             return BuildingsNone;
@@ -424,10 +427,6 @@ namespace zaltanix.buildings
         }
 
         /// <summary>
-        /// Takes the cost of building that level and, done instantly, the premium price of its
-        /// whole build time, if the player has both.
-        /// </summary>
-        /// <summary>
         /// Reads the clock and finds the building; false when there is none of that id.
         /// </summary>
         private bool FindBuilding(string id, out Building building)
@@ -450,6 +449,10 @@ namespace zaltanix.buildings
             return building.IsBuilding ? BuildingsNone : BuildingsNotBuilding;
         }
 
+        /// <summary>
+        /// Takes the cost of building that level and, done instantly, the premium price of its
+        /// whole build time, if the player has both.
+        /// </summary>
         private int PayBuild(BuildingStaticModel template, int level, bool instantly)
         {
             string resource = template.build_resource_1[level];
