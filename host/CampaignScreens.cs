@@ -103,13 +103,19 @@ namespace Host
 			return slot;
 		}
 
-		/// <summary>Team selection: the hero card prefab for its grids, the enemies' cards and the fight button.</summary>
+		/// <summary>Team selection: the hero card prefab for its grids, the enemies' cards, whose portraits take no touch, and the fight button.</summary>
 		private static void Selection(BattleCharacterSelectionMenu selection)
 		{
 			BattleSceneBuilder.Set(selection, "characterWidget", Game.CreateChild<CharacterInfoWidget>(SceneFiller.Prefabs(selection), "characterWidget").gameObject);
 			var enemies = (List<CharacterInfoWidget>)BattleSceneBuilder.Get(selection, "enemyCharacters");
 			for (int i = 0; i < EnemyCards; i++)
-				enemies.Add(Game.CreateChild<CharacterInfoWidget>(selection, "EnemyCharacter" + i));
+			{
+				CharacterInfoWidget card = Game.CreateChild<CharacterInfoWidget>(selection, "EnemyCharacter" + i);
+				Image portrait = Game.CreateChild<Image>(card, "portraitSprite");
+				portrait.raycastTarget = false;
+				BattleSceneBuilder.Set(card, "portraitSprite", portrait);
+				enemies.Add(card);
+			}
 			BattleSceneBuilder.Set(selection, "fightButton", BattleSceneBuilder.Button(BattleSceneBuilder.Child(selection.transform, "fightButton"), selection.OnEnterButtonClick));
 		}
 

@@ -68,7 +68,8 @@ namespace Host
 		/// Clicks the active, interactable button of that object name, or else the one showing that text, or else
 		/// the toggle of that name (one of a group turns on, another flips), or else the IMGUI button of that text
 		/// that the last frame drew (answered in the next frame, run here), or else touches the active object of
-		/// that name, as EasyTouch reports it and as Unity tells the object's scripts (OnMouseUpAsButton).
+		/// that name that takes touches (no graphic that is not a raycast target), as EasyTouch reports it and as
+		/// Unity tells the object's scripts (OnMouseUpAsButton).
 		/// </summary>
 		public static bool Tap(string name)
 		{
@@ -91,7 +92,7 @@ namespace Host
 				Engine.Frame();
 				return true;
 			}
-			GameObject[] named = Active(name);
+			GameObject[] named = Active(name).Where(go => go.GetComponent<Graphic>()?.raycastTarget ?? true).ToArray();
 			if (named.Length == 0)
 				return false;
 			Run(() => EasyTouch.RaiseSimpleTap(new Gesture { touchedObject = named[0] }));

@@ -110,9 +110,10 @@ public class ArenaSystemTests
 		_arena.PrepareBattle(rival.id, (id, model) => rivalModel = model);
 		Assert.True(Engine.RunUntil(() => rivalModel != null, 3f));
 		Assert.NotSame(_dynamic, rivalModel);
-		Assert.Equal(rival.characters.Select(c => c.dynamicId).OrderBy(id => id), rivalModel.Characters.OrderBy(id => id));
+		// Under ids of the rival's own, which no character of the player's shares.
+		Assert.Equal(rival.characters.Select(c => rival.id + "_" + c.dynamicId).OrderBy(id => id), rivalModel.Characters.OrderBy(id => id));
 		ArenaRivalCharacter first = rival.characters[0];
-		RingsCharacterModel character = rivalModel.characterWarehouse.Find(first.dynamicId);
+		RingsCharacterModel character = rivalModel.characterWarehouse.Find(rival.id + "_" + first.dynamicId);
 		Assert.Equal(first.staticId, character.TemplateId);
 		Assert.Equal(first.level, character.GetLevel());
 	}

@@ -183,7 +183,9 @@ public class ArenaTests
 		Assert.Same(selection, MenuProvider.currentMenu);
 		Assert.Equal(rival.characters.Select(c => c.level + 1 + ""), selection.GetComponentsInChildren<CharacterInfoWidget>().Where(w => w.name.StartsWith("EnemyCharacter")).Select(w => Text(w, "Level")));
 
+		// SLIME_W, whose card the rival's team also shows, fights its own SLIME_W.
 		Tap("icon_character_quad_golem_w");
+		Tap("icon_character_quad_slime_w");
 		Tap("fightButton");
 		Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<BattleManager>()?.GetCurrentTurnCharacter()?.waitingForSkillFlag == true, 10f));
 		Tap("ManualAutoButton");

@@ -220,6 +220,7 @@ public class HeroScreensTests
 		Tap("AcceptButton");
 		Assert.True(Engine.RunUntil(() => iron.lockedGO.activeSelf, 3f));
 		Assert.Equal(850, _user.GetResourceAmount("gold"));
+		Assert.Equal(15, Held("CRAFTING", "IRON"));
 		Tap("Iron");
 		Assert.Null(Popup());
 

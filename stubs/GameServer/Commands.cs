@@ -16,6 +16,12 @@ namespace GameServer
 		private readonly Dictionary<string, Player> _players = new Dictionary<string, Player>();
 		private readonly Random _random = new Random();
 		private readonly object _lock = new object();
+
+		/// <summary>The player's inventory that holds each type of item.</summary>
+		private static readonly Dictionary<string, string> _inventories = new Dictionary<string, string>
+		{
+			["MATERIAL"] = "CRAFTING", ["FRAGMENT"] = "FRAGMENTS", ["MEMORY"] = "MEMORIES", ["CONSUMABLE"] = "BASE", ["WEAPON"] = "EQUIPMENT"
+		};
 		private int _userCount;
 
 		public Commands(GameData data)
@@ -144,7 +150,7 @@ namespace GameServer
 			return Sync(player, p);
 		}
 
-		/// <summary>The reply of Register and Login: a new session, the player, its dynamic data with the ranking as of now, and the static sections whose crc the client lacks.</summary>
+		/// <summary>The reply of Register and Login: a new session, the player (its arena defense null when none), its dynamic data with the ranking as of now, and the static sections whose crc the client lacks.</summary>
 		private JObject Sync(Player player, JObject p)
 		{
 			var session = Guid.NewGuid().ToString();
@@ -160,11 +166,13 @@ namespace GameServer
 			}
 			var dynamicData = (JObject)player.DynamicData.DeepClone();
 			dynamicData["global_ranking"] = Ranking(player);
+			var data = (JObject)player.Data.DeepClone();
+			data["arena_defense"] ??= JValue.CreateNull();
 			return new JObject
 			{
 				["session"] = session,
 				["server_time"] = Now(),
-				["player"] = player.Data.DeepClone(),
+				["player"] = data,
 				["dynamicData"] = dynamicData,
 				["gameData"] = gameData
 			};
@@ -336,7 +344,7 @@ namespace GameServer
 			return prizes;
 		}
 
-		/// <summary>Gives the player a prize or a bought item: an amount of a resource, a new stack of items, or a character; returns the id of what it made, if anything; the dynamic sections it changed are added to the set.</summary>
+		/// <summary>Gives the player a prize or a bought item: an amount of a resource, items on their stack in the inventory of their type, or a character; returns the id of what it made, if anything; the dynamic sections it changed are added to the set.</summary>
 		private string Grant(Player player, string type, string id, int value, ISet<string> changed)
 		{
 			switch (type)
@@ -346,7 +354,8 @@ namespace GameServer
 					return null;
 				case "ITEMS":
 					changed.Add("items");
-					return AddItem(player, id, value);
+					changed.Add("inventories");
+					return AddToInventory(player, _inventories[(string)_data.Section("items")[id]["type"]], id, value);
 				case "CHARACTERS":
 					changed.Add("characters");
 					return AddCharacter(player, id);
@@ -664,13 +673,14 @@ namespace GameServer
 			return new JObject { ["dynamicData"] = DynamicReply(player, new[] { "arena" }) };
 		}
 
-		/// <summary>A rival's defending characters, as the characters of a game model of its own.</summary>
+		/// <summary>A rival's defending characters, as the characters of a game model of its own, under ids of the rival's own.</summary>
 		private JObject ArenaPrepareBattle(Player player, JObject p)
 		{
 			var characters = new JObject();
-			foreach (var character in ((JArray)FindRival(player, p)["characters"]).OfType<JObject>())
+			var rival = FindRival(player, p);
+			foreach (var character in ((JArray)rival["characters"]).OfType<JObject>())
 			{
-				var id = (string)character["dynamicId"];
+				var id = (string)rival["id"] + "_" + (string)character["dynamicId"];
 				characters[id] = new JObject { ["id"] = id, ["templateId"] = character["staticId"], ["level"] = character["level"] };
 			}
 			return new JObject { ["rival"] = new JObject { ["characters"] = characters } };
@@ -1144,11 +1154,17 @@ namespace GameServer
 		private string AddFragments(Player player, string fragments, int quantity)
 		{
 			var template = _data.Section("characters")[fragments.Replace("fragment_", string.Empty)] as JObject ?? throw new CommandException(303);
-			var stack = InventoryStack(player, "FRAGMENTS", FragmentItem(template));
+			return AddToInventory(player, "FRAGMENTS", FragmentItem(template), quantity);
+		}
+
+		/// <summary>Adds a quantity of items to their stack in the inventory, made with a slot there if need be; returns the stack's id.</summary>
+		private static string AddToInventory(Player player, string inventoryId, string templateId, int quantity)
+		{
+			var stack = InventoryStack(player, inventoryId, templateId);
 			if (stack == null)
 			{
-				stack = (JObject)player.Dynamic("items")[AddItem(player, FragmentItem(template), 0)];
-				AddSlot((JArray)player.Dynamic("inventories")["FRAGMENTS"]["slots"], (string)stack["id"]);
+				stack = (JObject)player.Dynamic("items")[AddItem(player, templateId, 0)];
+				AddSlot((JArray)player.Dynamic("inventories")[inventoryId]["slots"], (string)stack["id"]);
 			}
 			stack["quantity"] = (int)stack["quantity"] + quantity;
 			return (string)stack["id"];

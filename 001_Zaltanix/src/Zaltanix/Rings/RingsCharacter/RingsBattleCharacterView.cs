@@ -69,7 +69,7 @@ namespace Zaltanix.Rings.RingsCharacter
                 var hp = _model.GetStat(StatType.HP);
                 HealthBar healthBar = BattleCanvas._instance.Load<HealthBar>();
                 healthBar.Initialize();
-                healthBar.Show(gameObject, _model.Level.ToString(), hp.GetBaseValue(), hp.GetCurrentValue());
+                healthBar.Show(gameObject, (_model.Level + 1).ToString(), hp.GetBaseValue(), hp.GetCurrentValue());
                 _hpSubscription = hp.Subscribe(value => healthBar.UpdateValue(value));
                 _healthBar = healthBar;
             }
