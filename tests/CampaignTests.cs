@@ -60,7 +60,7 @@ public class CampaignTests
 		Tap("GoButton");
 		Transform selection = Menu(TYPE_MENU.BattleCharacterSelectionMenuUI);
 		Assert.IsType<BattleCharacterSelectionMenu>(MenuProvider.currentMenu);
-		Assert.Equal("CH_SLIME_W_NAME", Text(selection.Find("EnemyCharacter0"), "nameLabel"));
+		Assert.Equal("Water Slime", Text(selection.Find("EnemyCharacter0"), "nameLabel"));
 		Assert.False(selection.Find("EnemyCharacter1").gameObject.activeSelf);
 		Assert.False(selection.Find("fightButton").GetComponent<Button>().IsInteractable());
 		Tap("closeButton");

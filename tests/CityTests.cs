@@ -49,7 +49,7 @@ public class CityTests
 		Assert.False(Building("barracks").activeSelf);
 
 		Assert.True(Commands.Open("BuildingSelectionMenuUI"));
-		Assert.True(Commands.Tap("BU_BARRACKS"));
+		Assert.True(Commands.Tap("Barracks"));
 		Assert.Same(_home, MenuProvider.currentMenu);
 		Assert.True(BarShown);
 		Assert.False(Commands.Tap("AcceptButton"));
@@ -89,21 +89,21 @@ public class CityTests
 	public void ABuildingThePlayerCantPayForOrAlreadyOwnsIsNotPlaced()
 	{
 		Assert.True(Commands.Open("BuildingSelectionMenuUI"));
-		Assert.True(Commands.Tap("BU_FORGE"));
+		Assert.True(Commands.Tap("Forge"));
 		Assert.IsType<BuildingSelectionMenu>(MenuProvider.currentMenu);
 		Assert.False(BarShown);
-		Assert.False(Commands.Tap("BU_GOLD_MINE"));
+		Assert.False(Commands.Tap("Gold mine"));
 		Assert.True(Commands.Tap("closeButton"));
 
 		Assert.True(Commands.Tap("Shop"));
 		ShopMenuUI shop = (ShopMenuUI)MenuProvider.currentMenu;
-		shop.shopSections[0].itemWidgets.Single(w => w.titleLabel.text.EndsWith("BU_GOLD_MINE")).button.onClick.Invoke();
+		shop.shopSections[0].itemWidgets.Single(w => w.titleLabel.text.EndsWith("Gold mine")).button.onClick.Invoke();
 		Assert.Same(shop, MenuProvider.currentMenu);
 		Assert.False(BarShown);
 		Assert.True(Commands.Tap("closeButton"));
 
 		Assert.True(Commands.Open("BuildingSelectionMenuUI"));
-		Assert.True(Commands.Tap("BU_BARRACKS"));
+		Assert.True(Commands.Tap("Barracks"));
 		_user.AddResourceAmount("gold", -600);
 		Assert.True(Commands.Tap("Spot_barracks"));
 		Assert.True(Commands.Tap("AcceptButton"));

@@ -78,13 +78,13 @@ public class HeroScreensTests
 	public void TheHeroListHasTheOwnedHeroesFirstByRaritySortedByTheButtonAndFilteredByElement()
 	{
 		Tap("HEROES");
-		Assert.Equal(new[] { "GOLEM_W_NAME", "VALKYRIA_N_NAME", "SLIME_N_NAME", "SLIME_W_NAME" }, Owned());
-		Assert.Contains("SLIME_F_NAME", Cards().Select(card => card.nameLabel.text));
+		Assert.Equal(new[] { "Water Golem", "Valkyria", "Nature Slime", "Water Slime" }, Owned());
+		Assert.Contains("Fire Slime", Cards().Select(card => card.nameLabel.text));
 		Tap("sortButton");
-		Assert.Equal(new[] { "SLIME_N_NAME", "SLIME_W_NAME", "VALKYRIA_N_NAME", "GOLEM_W_NAME" }, Owned());
+		Assert.Equal(new[] { "Nature Slime", "Water Slime", "Valkyria", "Water Golem" }, Owned());
 		Tap("WATER");
-		Assert.Equal(new[] { "SLIME_N_NAME", "VALKYRIA_N_NAME" }, Owned());
-		Assert.Contains("SLIME_F_NAME", Cards().Select(card => card.nameLabel.text));
+		Assert.Equal(new[] { "Nature Slime", "Valkyria" }, Owned());
+		Assert.Contains("Fire Slime", Cards().Select(card => card.nameLabel.text));
 		Tap("Get more");
 		Menu<ShopMenuUI>();
 	}
@@ -93,7 +93,7 @@ public class HeroScreensTests
 	public void AHeroAtItsMaximumLevelEvolvesAndItsScreenRestartsOneThatCannotShowsWhyAndSendsNothing()
 	{
 		OneCharMenuUI hero = Hero("GOLEM_TUTORIAL");
-		Assert.Equal("GOLEM_W_NAME", hero.charTitleWidget.nameLabel.text);
+		Assert.Equal("Water Golem", hero.charTitleWidget.nameLabel.text);
 		Assert.Equal("2400", hero.allStatsWidget.statWidgets[0].baseAmountLabel.text);
 		Assert.Equal("Evolve", hero.evolveLabel.text);
 		Assert.Equal("20/15", hero.evolveFragments.text);
@@ -103,7 +103,7 @@ public class HeroScreensTests
 		Assert.Equal(500, _user.GetResourceAmount("gold"));
 
 		Tap("closeButton");
-		Tap("VALKYRIA_N_NAME");
+		Tap("Valkyria");
 		Tap("EvolveButton");
 		Assert.Equal("Maximum level needed", Popup().titleLabel.text);
 		Assert.Equal(500, _user.GetResourceAmount("gold"));
@@ -113,20 +113,20 @@ public class HeroScreensTests
 	[Fact]
 	public void AHeroIsSummonedFromItsFragmentsAndJoinsTheList()
 	{
-		OneCharMenuUI hero = Hero("SLIME_F_NAME");
+		OneCharMenuUI hero = Hero("Fire Slime");
 		Assert.Equal("Summon", hero.evolveLabel.text);
 		Assert.Equal("15/10", hero.evolveFragments.text);
 		Tap("EvolveButton");
 		Assert.True(Engine.RunUntil(() => hero.evolveLabel.text == "Evolve", 3f));
 		Assert.Equal("5/5", hero.evolveFragments.text);
 		Tap("closeButton");
-		Assert.Contains("SLIME_F_NAME", Owned());
+		Assert.Contains("Fire Slime", Owned());
 	}
 
 	[Fact]
 	public void ASkillImprovesForItsCostAndOneThePlayerCannotPayForStaysAsItIs()
 	{
-		OneCharMenuUI hero = Hero("VALKYRIA_N_NAME");
+		OneCharMenuUI hero = Hero("Valkyria");
 		CraftAreaSkillInfoWidget skill = hero.craftingWidget.transitionController.craftAreaSkillInfo;
 		Tap("VALKYRIA_SWORD_ATTACK");
 		Assert.Equal("Level 1", skill.levelLabel.text);
@@ -150,7 +150,7 @@ public class HeroScreensTests
 	[Fact]
 	public void BackFromTheCraftingPanelReturnsToTheItemThenToTheStats()
 	{
-		OneCharMenuUI hero = Hero("VALKYRIA_N_NAME");
+		OneCharMenuUI hero = Hero("Valkyria");
 		OneCharTransitionController panels = hero.craftingWidget.transitionController;
 		Tap("SWORD");
 		Tap("Craft");
@@ -166,7 +166,7 @@ public class HeroScreensTests
 	[Fact]
 	public void AnItemsMaterialIsCraftedThenTheItemImprovedWithIt()
 	{
-		OneCharMenuUI hero = Hero("VALKYRIA_N_NAME");
+		OneCharMenuUI hero = Hero("Valkyria");
 		OneCharTransitionController panels = hero.craftingWidget.transitionController;
 		Tap("SWORD");
 		Assert.Equal("0 / 1", panels.craftAreaItemInfo.resourceQuantityLabel.text);
@@ -179,7 +179,7 @@ public class HeroScreensTests
 		Tap("Apply");
 		Assert.Equal(1, _scene.Resolve<IWarehouse<Item>>().Find("s1").Level);
 		Assert.Equal(0, Held("CRAFTING", "STEEL"));
-		Assert.Equal("ST_INTE + 15", hero.temporaryLabel.text);
+		Assert.Equal("Intelligence + 15", hero.temporaryLabel.text);
 		Assert.Equal("0 / 1", panels.craftAreaItemInfo.resourceQuantityLabel.text);
 	}
 
@@ -192,7 +192,7 @@ public class HeroScreensTests
 		Tap("Summon1");
 		Menu<SummonMenuUI>();
 		Assert.True(Engine.RunUntil(() => MenuProvider.currentMenu is OneCharMenuUI, 5f));
-		Assert.Equal("SLIME_F_NAME", Menu<OneCharMenuUI>().charTitleWidget.nameLabel.text);
+		Assert.Equal("Fire Slime", Menu<OneCharMenuUI>().charTitleWidget.nameLabel.text);
 		Assert.Equal("Evolve", Menu<OneCharMenuUI>().evolveLabel.text);
 		Assert.Equal(40, _user.GetResourceAmount("gems"));
 		Assert.Equal(1200, _user.GetResourceAmount("gold"));

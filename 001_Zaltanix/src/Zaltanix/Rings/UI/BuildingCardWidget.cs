@@ -21,7 +21,7 @@ namespace Zaltanix.Rings.UI
     
     public void Initialize(BuildingStaticModel staticBuilding, Action<string> buttonCallback = null)
     {
-      buildingName.text = staticBuilding.name;
+      buildingName.text = LanguageWrapper.Get(staticBuilding.name);
       // Shows only the first entry of build_cost_1 as the gold cost; an empty list throws here.
       goldCost.text = staticBuilding.build_cost_1[0].ToString();
       this.buttonCallback = buttonCallback;
