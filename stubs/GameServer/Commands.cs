@@ -16,13 +16,13 @@ namespace GameServer
 		private readonly Dictionary<string, Player> _players = new Dictionary<string, Player>();
 		private readonly Random _random = new Random();
 		private readonly object _lock = new object();
+		private int _userCount;
 
 		/// <summary>The player's inventory that holds each type of item.</summary>
 		private static readonly Dictionary<string, string> _inventories = new Dictionary<string, string>
 		{
 			["MATERIAL"] = "CRAFTING", ["FRAGMENT"] = "FRAGMENTS", ["MEMORY"] = "MEMORIES", ["CONSUMABLE"] = "BASE", ["WEAPON"] = "EQUIPMENT"
 		};
-		private int _userCount;
 
 		public Commands(GameData data)
 		{
