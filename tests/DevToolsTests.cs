@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using TMPro;
@@ -30,6 +31,22 @@ public class DevToolsTests
 	}
 
 	private static bool Drew(string row) { return GUILayout.Drawn.Contains(row); }
+
+	/// <summary>Enters the template's map from its main menu and taps the first zone's button.</summary>
+	private static void OpenChapter1OnTheMap()
+	{
+		Assert.True(Commands.Open("MainMenu"));
+		Assert.True(Commands.Tap("MapButton"));
+		Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Map", 2f));
+		Engine.RunFor(Commands.Settle);
+		Assert.True(Commands.Tap("CHAPTER1"));
+	}
+
+	/// <summary>The battle's fighters by template, sorted.</summary>
+	private static IEnumerable<string> Fighters()
+	{
+		return Object.FindObjectsOfType<Zaltanix.Rings.RingsCharacter.RingsBattleCharacterView>().Select(v => v.name.Substring(0, v.name.IndexOf('('))).OrderBy(n => n);
+	}
 
 	private static string Text(string name)
 	{
@@ -89,11 +106,7 @@ public class DevToolsTests
 	[Fact]
 	public void TheMapsAreaOpensTeamSelectionForItsLevelAndItsBattle()
 	{
-		Assert.True(Commands.Open("MainMenu"));
-		Assert.True(Commands.Tap("MapButton"));
-		Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Map", 2f));
-		Engine.RunFor(Commands.Settle);
-		Assert.True(Commands.Tap("CHAPTER1"));
+		OpenChapter1OnTheMap();
 		Assert.True(Commands.Tap("EASY"));
 		Engine.Frame();
 		Assert.True(Commands.Tap("GoToBattleButton"));
@@ -101,19 +114,14 @@ public class DevToolsTests
 		Assert.True(Commands.Tap("fightButton"));
 		Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null, 3f));
 		Engine.RunFor(Commands.Settle);
-		Assert.Equal(new[] { "GOLEM_W", "SLIME_W" },
-			Object.FindObjectsOfType<Zaltanix.Rings.RingsCharacter.RingsBattleCharacterView>().Select(v => v.name.Substring(0, v.name.IndexOf('('))).OrderBy(n => n));
+		Assert.Equal(new[] { "GOLEM_W", "SLIME_W" }, Fighters());
 		Assert.Equal("CHAPTER1_EASY_1", ProjectContext.Instance.Container.Resolve<BattleLevelConfig>().levelAreaId);
 	}
 
 	[Fact]
 	public void TheMapsAreaOpensTheBattleEditorWhoseTeamAndEnemiesOfAClassFightInTheBattleScene()
 	{
-		Assert.True(Commands.Open("MainMenu"));
-		Assert.True(Commands.Tap("MapButton"));
-		Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Map", 2f));
-		Engine.RunFor(Commands.Settle);
-		Assert.True(Commands.Tap("CHAPTER1"));
+		OpenChapter1OnTheMap();
 		Assert.Equal(new[] { "CHAPTER1_MEDIUM_1" }, Object.FindObjectsOfType<Zaltanix.UI.Widgets.AreaWidget>().Select(a => a.nameLabel.text));
 		Assert.True(Commands.Tap("GoToBattleEditorButton"));
 		Assert.Equal("CHAPTER1_MEDIUM_1", Text("textLoadedLevel"));
@@ -122,8 +130,7 @@ public class DevToolsTests
 		Assert.True(Commands.Tap("EnterButton"));
 		Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null, 3f));
 		Engine.RunFor(Commands.Settle);
-		Assert.Equal(new[] { "GOLEM_W", "GOLEM_W", "GOLEM_W", "GOLEM_W", "VALKYRIA_N" },
-			Object.FindObjectsOfType<Zaltanix.Rings.RingsCharacter.RingsBattleCharacterView>().Select(v => v.name.Substring(0, v.name.IndexOf('('))).OrderBy(n => n));
+		Assert.Equal(new[] { "GOLEM_W", "GOLEM_W", "GOLEM_W", "GOLEM_W", "VALKYRIA_N" }, Fighters());
 	}
 
 	[Fact]
