@@ -55,6 +55,17 @@ public class ItemSystemTests
 	}
 
 	[Fact]
+	public void CraftingIsRefusedWhenTheSlotsOfTheInventorysLevelAreFull()
+	{
+		_inventory.Init(new InventoryStaticModel { id = "backpack", size = new[] { 1, 2 }, upgrade_cost = new[] { 0, 50 }, slot_groups = new[] { "ALL" } },
+			new InventoryDynamicModel { id = "inv2", templateId = "backpack" }, _scene.Resolve<IWarehouse<Item>>(), _scene.Resolve<IGameDynamicModel>("localplayer"));
+		AddItem("i2", "IRON", 7);
+
+		Assert.False(_scene.Resolve<ItemSystem>().CraftItem("SWORD", _inventory));
+		Assert.Equal(7, _inventory.GetitemByTemplate("IRON").Quantity);
+	}
+
+	[Fact]
 	public void ImprovingRaisesTheLevelForTheRecipeUntilAMaterialIsShort()
 	{
 		var items = _scene.Resolve<ItemSystem>();

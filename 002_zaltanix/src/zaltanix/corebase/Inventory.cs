@@ -48,8 +48,7 @@ namespace zaltanix.corebase
             this.Template = template;
             this.Data = data;
             // CategoriesAllowed is sized to the largest size, which is the last size entry, not
-            // the current level's size. Slots beyond the current Size are therefore still searched
-            // by FindFreeValidSlotForItem.
+            // the current level's size; FindFreeValidSlotForItem searches only the current Size.
             int size = template.size[template.size.Length - 1];
             this.CategoriesAllowed = new ItemCategory[size];
             ItemCategory[] groups = EnumBaseType.Parse<ItemCategory, ItemCategory>(template.slot_groups);
@@ -97,7 +96,7 @@ namespace zaltanix.corebase
 
         private int FindFreeValidSlotForItem(Item item)
         {
-            for (int i = 0; i < this.CategoriesAllowed.Length; i++)
+            for (int i = 0; i < this.Size; i++)
             {
                 if (this.IsValidSlot(i, item))
                 {

@@ -132,7 +132,6 @@ namespace zaltanix.coreserver.engine
                 try
                 {
                     json.PopulateObject(webCall.downloadHandler.text,call);
-                    call.ProcessResult();
                 }
                 catch (Exception e)
                 {
@@ -140,10 +139,10 @@ namespace zaltanix.coreserver.engine
                     Debug.LogError("Unable to deserialize call result: " + e);
                     _analyticsProvider.SendEvent(new ErrorEvent("UNABLE TO DESERIALIZE " + (settings.serverURL + command), ErrorEvent.ESeverity.Critical, sendData.ToString()  + " Result:" + webCall.downloadHandler.text));
                     call.result = 0;
-                    call.ProcessResult();
                 }
-                
+                call.ProcessResult();
             }
+            webCall.Dispose();
         }
     }
 }

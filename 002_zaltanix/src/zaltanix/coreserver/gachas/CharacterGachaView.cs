@@ -26,7 +26,7 @@ namespace zaltanix.coreserver.gachas
         {
             // model.json is used as the prefab name; the loaded prefab is released when the scene
             // is left.
-            var prefab = assetProvider.ProvideResourceByName<GameObject>(model.json, false, CleanType.ON_EXIT_SCENE);
+            prefab = assetProvider.ProvideResourceByName<GameObject>(model.json, false, CleanType.ON_EXIT_SCENE);
             prefab = Instantiate(prefab);
             prefab.transform.SetParent(transform, false);
         }

@@ -97,7 +97,8 @@ namespace zaltanix.coreserver.gachas
             var prizeView = Tools.Instantiate<CharacterGachaView>(CharacterGachaView);
             prizeView.Setup(assetProvider, model);
             prizeView.transform.SetParent(characterPlaceHolder, false);
-            // Only the last character is kept; an earlier one would not be destroyed by OnClose.
+            // Only the last character is kept; an earlier one is destroyed.
+            Destroy(createdCharacter);
             createdCharacter = prizeView.gameObject;
         }
         #endregion creation
