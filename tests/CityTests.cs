@@ -158,5 +158,13 @@ public class CityTests
 		Assert.Equal(origin, _camera.transform.position);
 		Assert.True(_camera.enabled);
 		Assert.False(heroes.IsBlocked());
+
+		Assert.True(Commands.Tap("gold_mine_Build"));
+		Engine.RunFor(0.2f);
+		_camera.GetComponent<BuildingPortraitCamera>().HidePortraitCamera();
+		Engine.RunFor(1.5f);
+		Assert.Equal(origin, _camera.transform.position);
+		Assert.True(_camera.enabled);
+		Assert.False(heroes.IsBlocked());
 	}
 }

@@ -42,6 +42,18 @@ public class StartupTests
 	}
 
 	[Fact]
+	public void UnlockShowsTheEnterButtonRatherThanTheErrorPopup()
+	{
+		Game.Start();
+		Engine.Frame();
+		var splash = Object.FindObjectOfType<SplashScreen>();
+		splash.Unlock("Ready");
+
+		Assert.True(splash.enterButton.gameObject.activeSelf);
+		Assert.False(splash.popupError.activeSelf);
+	}
+
+	[Fact]
 	public void TheNextStartLogsTheStoredUserInAndKeepsTheCachedStaticData()
 	{
 		Game.Start();

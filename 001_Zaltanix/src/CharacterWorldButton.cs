@@ -18,10 +18,11 @@ public class CharacterWorldButton : MonoBehaviour
     void Update()
     {
     // Logs every frame whether the pointer is over UI; currentSelectedGameObject can be null while
-    // the pointer is over UI.
+    // the pointer is over UI, and is then logged as none.
     if (EventSystem.current.IsPointerOverGameObject())
     {
-            Debug.Log("no click button: " + EventSystem.current.currentSelectedGameObject.name);
+            GameObject selected = EventSystem.current.currentSelectedGameObject;
+            Debug.Log("no click button: " + (selected != null ? selected.name : "none"));
     }
     else
     {

@@ -44,9 +44,8 @@ public class TestFillWarehouseCall : MonoBehaviour {
         callRegister.Call(callObject =>
         {
             CallUserRegister callReg = callObject as CallUserRegister;
-            // Only the combination of a non-guest nick and a non-empty session counts as a
-            // registration failure.
-            if (!userController.GetNick().StartsWith("guest") && !string.IsNullOrEmpty(callReg.session)) {
+            // A non-guest nick or an empty session counts as a registration failure.
+            if (!userController.GetNick().StartsWith("guest") || string.IsNullOrEmpty(callReg.session)) {
                 IntegrationTest.Fail();
             } else {
                 DoFill();

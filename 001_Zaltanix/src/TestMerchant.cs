@@ -39,7 +39,8 @@ public class TestMerchant : MonoBehaviour
                 // steps index it directly.
                 if(!_dynamicModel.merchant_shops.ContainsKey("TEST_MERCHANT"))
                     IntegrationTest.Fail();
-                DoBuy();
+                else
+                    DoBuy();
             }, 
             result => IntegrationTest.Fail()
             );

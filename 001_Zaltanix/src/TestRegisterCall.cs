@@ -44,9 +44,9 @@ public class TestRegisterCall : MonoBehaviour {
             delegate (CallBase callObject)
             {
                 var callRegisterResult = (CallUserRegister)callObject;
-                // Only a non-guest nick combined with a non-empty session counts as failure. Every
-                // other result passes.
-                if (!userController.GetNick().StartsWith("guest") && !string.IsNullOrEmpty(callRegisterResult.session))
+                // A non-guest nick or an empty session counts as failure. Every other result
+                // passes.
+                if (!userController.GetNick().StartsWith("guest") || string.IsNullOrEmpty(callRegisterResult.session))
                 {
                     IntegrationTest.Fail();
                 }

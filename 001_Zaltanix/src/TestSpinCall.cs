@@ -57,8 +57,8 @@ public class TestSpinCall : MonoBehaviour {
             delegate(CallBase callObject)
             {
                 var callRegisterResult = (CallUserRegister) callObject;
-                if (!userController.GetNick().StartsWith("guest") &&
-                    !string.IsNullOrEmpty(callRegisterResult.session))
+                if (!userController.GetNick().StartsWith("guest") ||
+                    string.IsNullOrEmpty(callRegisterResult.session))
                 {
                     IntegrationTest.Fail();
                 }

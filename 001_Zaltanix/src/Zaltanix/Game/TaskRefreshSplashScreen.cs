@@ -35,6 +35,7 @@ namespace zaltanix.game {
         /// </summary>
         void OnDestroy() {
             _messageBus.UnSubscribe<LoginErrorEvent>(OnLoginError);
+            EtceteraAndroidManager.alertButtonClickedEvent -= OnAlertButtonClicked;
         }
 
         protected override void DoStart(){
@@ -61,12 +62,14 @@ namespace zaltanix.game {
         /// </summary>
         protected virtual void ForceUpdate() {
             Debug.LogError("Se requiere actualizar la version del cliente");
-            // The handler is added on every call, so repeated errors add more handlers to the
-            // event.
-            EtceteraAndroidManager.alertButtonClickedEvent += delegate(string s) {
-                Application.OpenURL(_gameSettings.URL_GOOGLE_PLAY);
-            };
+            // Removed first, so repeated errors keep a single handler on the event.
+            EtceteraAndroidManager.alertButtonClickedEvent -= OnAlertButtonClicked;
+            EtceteraAndroidManager.alertButtonClickedEvent += OnAlertButtonClicked;
             Prime31.EtceteraAndroid.showAlert(Language.Get("UI_FORCE_UPDATE_TITLE","UI"),Language.Get("UI_FORCE_UPDATE_DESCRIPTION","UI"),Language.Get("UI_FORCE_UPDATE_BUTTON","UI"));
+        }
+
+        private void OnAlertButtonClicked(string s) {
+            Application.OpenURL(_gameSettings.URL_GOOGLE_PLAY);
         }
     }
 }

@@ -47,12 +47,11 @@ namespace zaltanix.kernel {
             // Ascending priority: a bundle with priority 1 loads before one with priority 3.
             bundles.Sort((x,y)=> x.priority-y.priority);
             foreach (BundleModel model in bundles) {
-                // PlayerPrefs keyed by bundle name stores the last hash; an equal hash means this
-                // version is already handled.
+                // PlayerPrefs keyed by bundle name stores the last hash, once its bundle is mapped;
+                // an equal hash means this version is already handled.
                 var isSameVersion = PlayerPrefs.GetString(model.name, string.Empty).Equals(model.hash);
                 if (isSameVersion)
                     continue;
-                PlayerPrefs.SetString(model.name, model.hash);
                 UnityWebRequest request;
                 // A URL containing "local" loads from the project's build folder instead of the
                 // network.
@@ -68,6 +67,8 @@ namespace zaltanix.kernel {
                 yield return request.Send();
                 if (request.isError) {
                     splashScreen.downloadingText.text = "Error " + request.error;
+                    request.Dispose();
+                    continue;
                 }
                 // Maps each asset's file name without its extension to the bundle name; for
                 // example, "a/b/hero.prefab" stores "hero" mapped to that bundle.
@@ -82,6 +83,8 @@ namespace zaltanix.kernel {
                 }
                 // Passing false frees the bundle but keeps assets that are already loaded.
                 bundle.Unload(false);
+                request.Dispose();
+                PlayerPrefs.SetString(model.name, model.hash);
             }
             Complete();
         }

@@ -67,13 +67,12 @@ namespace zaltanix.game.ui
         }
 
         /// <summary>
-        /// Shows the popup exactly like ShowError; the enter button hidden at start is not made
-        /// visible here.
+        /// Shows the enter button hidden at start, with the text beside it.
         /// </summary>
         public void Unlock(string text)
         {
-            popupError.SetActive(true);
-            popupErrorText.text = text;
+            enterButton.gameObject.SetActive(true);
+            downloadingText.text = text;
         }
 
         public void ShowError(string text)

@@ -36,8 +36,13 @@ namespace Zaltanix.Rings.Camera
 
             this.waitTime = waitTime;
             OnCameraPositionedCallback = OnCameraPositioned;
-            originPosition = transform.position;
-            originRotation = transform.rotation;
+            // A portrait still under way keeps the origin it saved and gives way to this one.
+            if (!animationRunning)
+            {
+                originPosition = transform.position;
+                originRotation = transform.rotation;
+            }
+            StopAllCoroutines();
 
             // With the defaults, a target at the origin facing +z puts the helper at (0,2,12),
             // looking at (0,1.5,0).
@@ -104,9 +109,10 @@ namespace Zaltanix.Rings.Camera
 
         public void HidePortraitCamera()
         {
-            // Does nothing unless a portrait animation is in progress.
+            // Does nothing unless a portrait animation is in progress, which the return replaces.
             if (animationRunning)
             {
+                StopAllCoroutines();
                 StartCoroutine("DoCameraReturnAnimation");
             }
         }

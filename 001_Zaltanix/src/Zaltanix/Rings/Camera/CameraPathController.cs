@@ -172,10 +172,11 @@ namespace Zaltanix.Rings.Camera
             EasyTouch.On_PinchOut -= HandleOn_PinchOut;
             EasyTouch.On_PinchEnd -= HandleOn_PinchEnd;
 
-            // Ends an open pinch so a later swipe is not blocked by _isZooming staying true.
+            // Ends an open pinch so a later swipe is not blocked by _isZooming staying true, even
+            // while interaction is off.
             if (_isZooming)
             {
-                HandleOn_PinchEnd(null);
+                _isZooming = false;
             }
 
             StopMovement();
@@ -266,8 +267,8 @@ namespace Zaltanix.Rings.Camera
                 return listTransform.ToArray();
             }
 
-            // With no root set this returns null, and Start's callers then read .Length on it.
-            return null;
+            // With no root set this returns no nodes, so Start reports the paths as unusable.
+            return new Transform[0];
         }
 
         private void InitializeAndStartInterpolator()

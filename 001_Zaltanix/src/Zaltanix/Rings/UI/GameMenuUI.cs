@@ -323,11 +323,12 @@ namespace Zaltanix.Rings.UI {
 				// Waits out what is left of the current interval; overdue production is clamped to
 				// zero so collection happens right away.
 				yield return new WaitForSeconds(Mathf.Clamp(productionTime - lastProductionSeconds, 0, float.MaxValue));
+				// That wait used up the elapsed time, and a collection restarts the interval.
+				lastProductionSeconds = 0;
 				while (true) {
 					_buildingSystem.CollectResources(buildingId);
 
-					// After the first collection the modulo removes the time already spent;
-					// lastProductionSeconds is then zeroed so later waits last a full interval.
+					// Each wait after a collection lasts a full interval.
 					yield return new WaitForSeconds(productionTime - (lastProductionSeconds % productionTime));
 					lastProductionSeconds = 0;
 				}
