@@ -151,6 +151,25 @@ public class DevToolsTests
 	}
 
 	[Fact]
+	public void TheBattleEditorKeepsTheChosenZoneAndLevelAndLoadsNoCampaignLevelWhileNoneIsLoaded()
+	{
+		Assert.True(Commands.Open("BattleEditorMenu"));
+		BattleEditorMenu editor = Object.FindObjectOfType<BattleEditorMenu>();
+		BattleLevelConfig config = ProjectContext.Instance.Container.Resolve<BattleLevelConfig>();
+		Assert.True(Commands.Type("zoneLevelDropdown", "CHAPTER1_EASY_2"));
+		Assert.True(Commands.Tap("LoadDropDownLevelButton"));
+		Assert.Equal("CHAPTER1_EASY_2", config.levelAreaId);
+		Assert.Equal("CHAPTER1_EASY_2", editor.zoneLevelDropdown.options[editor.zoneLevelDropdown.value].text);
+
+		Assert.True(Commands.Type("zoneDropdown", "CHAPTER2"));
+		Assert.True(Commands.Tap("RandomTeamButton"));
+		Assert.Equal(new[] { "CHAPTER2_EASY_1" }, editor.zoneLevelDropdown.options.Select(o => o.text));
+		Assert.Empty(editor.GetRandomEnemyList("DRAGON"));
+		editor.OnLoadCampaignLevelButtonClick();
+		Assert.Equal("BATTLE_EDITOR_AREA", config.levelAreaId);
+	}
+
+	[Fact]
 	public void AVideoIsPreloadedThenWatchedToItsEnd()
 	{
 		VideoAdSystem video = _scene.Resolve<VideoAdSystem>();

@@ -222,9 +222,9 @@ namespace Zaltanix.Rings.UI
             // Converts the scene id to a full scene index, then subtracts the offset to get the
             // dropdown position.
             levelSceneDropdown.value = _kernel.settings.GetSceneIndexById(_battleLevelStaticModel.sceneId) - FIRST_SCENE_INDEX;
-            // Zone and difficulty go back to their first options on every Initialize.
-            currentDifficult = _difficultOptions[0];
-            currentZone = _zoneOptions[0];
+            // Zone and difficulty follow the options their dropdowns show.
+            currentDifficult = _difficultOptions[difficultDropdown.value];
+            currentZone = _zoneOptions[zoneDropdown.value];
             
             playerCharactersWidget.SetBattleWave(_playerCharactersStaticModel);
             playerCharactersWidget.Enable();
@@ -235,8 +235,8 @@ namespace Zaltanix.Rings.UI
         }
 
         /// <summary>
-        /// Rebuilds the level list for the current zone and difficulty and selects its first entry,
-        /// so the pair needs at least one level key.
+        /// Rebuilds the level list for the current zone and difficulty and keeps the chosen level if
+        /// the list has it, else selects its first entry, so the pair needs at least one level key.
         /// </summary>
         private void RefreshCampaignDropdowns()
         {
@@ -254,7 +254,8 @@ namespace Zaltanix.Rings.UI
 
                 zoneLevelDropdown.ClearOptions();
                 zoneLevelDropdown.AddOptions(_zoneLevelOptions);
-                currentZoneLevel = _zoneLevelOptions[0];
+                currentZoneLevel = _zoneLevelOptions.Contains(currentZoneLevel) ? currentZoneLevel : _zoneLevelOptions[0];
+                zoneLevelDropdown.value = _zoneLevelOptions.IndexOf(currentZoneLevel);
             }
             
 
@@ -295,6 +296,7 @@ namespace Zaltanix.Rings.UI
             if (!externalZoneLoaded)
             { 
                 Debug.LogError("FALLO AL CARGAR CAMPAÑA");
+                return;
             }
             
             SetLevelAreaByZoneLevel(currentExternalZone);
@@ -633,8 +635,9 @@ namespace Zaltanix.Rings.UI
                 filteredNames = fullCharacterList;
             }
             
-            bool teamReady = false;
-            int teamSize = allowedRepeated ? 4 : Math.Min(4, filteredNames.Count);
+            int usableCount = filteredNames.Count(name => !name.Contains("MAIN") && !name.Contains("TEST"));
+            bool teamReady = usableCount == 0;
+            int teamSize = allowedRepeated ? 4 : Math.Min(4, usableCount);
             int teamIteration = 0;
             while (!teamReady)
             {
