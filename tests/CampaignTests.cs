@@ -4,7 +4,10 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using zaltanix.corebase;
 using zaltanix.corebase.user;
+using Zaltanix.Core.Game.Base.Model.Progress;
+using Zaltanix.Rings.Base;
 using Zaltanix.Rings.UI;
 using Zenject;
 
@@ -95,6 +98,19 @@ public class CampaignTests
 		Tap("icon_character_quad_golem_w", "closeButton", "GoButton");
 		Assert.Equal(new[] { 1, 0, 0 }, Slots(3));
 		Assert.True(fight.IsInteractable());
+	}
+
+	[Fact]
+	public void ALevelTappedOnTheMapShowsItsOwnEnergyCost()
+	{
+		DiContainer scene = Object.FindObjectOfType<SceneContext>().Container;
+		scene.Resolve<RingsGameDynamicModel>("localplayer").progress["CHAPTER1_EASY"] = new ProgressDynamicModel { id = "CHAPTER1_EASY", currentLevel = 1 };
+		((RingsGameStaticModel)scene.Resolve<IGameStaticModel>()).GetZoneLevelModel("CHAPTER1_EASY_2").cost = 60;
+		Tap("Play", "ChapterCard1");
+		Transform chapter = Menu(TYPE_MENU.ChapterMenuUI);
+		Assert.Equal("/60", Text(chapter, "costEnergyText"));
+		Tap("LevelNode0");
+		Assert.Equal("/5", Text(chapter, "costEnergyText"));
 	}
 
 	/// <summary>How many views each of the selection zone's first slots holds.</summary>

@@ -334,9 +334,8 @@ namespace Zaltanix.Rings.UI
 
             if (index == this.selectedLevel)
             {
-                // The marker is anchored to the last widget in the list, even when that widget is
-                // currently hidden.
-                this.selectedLevelIconWidget.Configure(elw.gameObject, elw.IsLeft(), this.levelMapList[this.levelMapList.Count-1].transform);
+                // The marker is anchored to the widget holding this level, which is shown below.
+                this.selectedLevelIconWidget.Configure(elw.gameObject, elw.IsLeft(), this.levelMapList[level].transform);
                 this.SetEnergyCost();
                 this.SetEnemies();
                 this.SetRewards();
@@ -348,8 +347,7 @@ namespace Zaltanix.Rings.UI
         }
 
         /// <summary>
-        /// Reselecting the same index does nothing. The energy cost is not refreshed here, only in
-        /// SetupLevel.
+        /// Reselecting the same index does nothing.
         /// </summary>
         private void SetSelectedLevel(int index)
         {
@@ -378,6 +376,7 @@ namespace Zaltanix.Rings.UI
                 }
 
                 this.selectedLevelIconWidget.Configure(elw.gameObject, elw.IsLeft() , levelMapList[contLevel].transform);
+                this.SetEnergyCost();
                 this.SetEnemies();
                 this.SetRewards();
                 this.SetLevelName(index);
