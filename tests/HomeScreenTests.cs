@@ -57,6 +57,20 @@ public class HomeScreenTests
 	}
 
 	[Fact]
+	public void SpinsTappedBeforeTheSummonBuildingStandsLaunchOnce()
+	{
+		GameObject building = GameObject.Find("Summon_Build");
+		building.SetActive(false);
+		Assert.True(Commands.Tap("MISSIONS"));
+		Assert.True(Commands.Tap("Summon1"));
+		Engine.RunFor(0.6f);
+		Assert.True(Commands.Tap("Summon1"));
+		building.SetActive(true);
+		Engine.RunFor(5f);
+		Assert.Equal(900, _user.GetResourceAmount("gold"));
+	}
+
+	[Fact]
 	public void EnergyIsCollectedFromItsBuildingEachProductionIntervalAndShownOnTheBar()
 	{
 		Engine.RunFor(130f);

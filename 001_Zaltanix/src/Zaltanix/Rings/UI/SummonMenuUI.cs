@@ -227,6 +227,7 @@ namespace Zaltanix.Rings.UI
 		{
 			if(GameObject.Find("Summon_Build") == null)
 			{
+				StopCoroutine("WaitForInvocationBuilding");
 				StartCoroutine("WaitForInvocationBuilding", _id);
 
 				return;
@@ -295,8 +296,8 @@ namespace Zaltanix.Rings.UI
 				yield return new WaitForEndOfFrame();
 			}
 
-			// Every character prize spawns a view, but only the last one stays tracked in
-			// invokedCharacter and invokedTemplateId. Earlier ones are left under the anchor.
+			// Every character prize spawns a view that replaces the one before, so only the last
+			// one stays, tracked in invokedCharacter and invokedTemplateId.
 			for(int i = 0; i < prizes.Length; i++)
 			{
 				GachaPrizesModel invokePrize = prizes[i];
@@ -317,6 +318,10 @@ namespace Zaltanix.Rings.UI
 					}
 
 					this.invokedTemplateId = invokedTemplateId;
+					if(this.invokedCharacter != null)
+					{
+						Destroy(this.invokedCharacter);
+					}
 					RingsBattleCharacterView invokedCharacter = _assetProvider.ProvideResourceByName<RingsBattleCharacterView>(invokedTemplateId);
 					invokedCharacter = UnityEngine.Object.Instantiate(invokedCharacter);
 
