@@ -9,6 +9,7 @@ using zaltanix.corebase.user;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.Battle;
 using Zaltanix.Rings.Calls.Arena;
+using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.Rings.UI;
 using Zenject;
 
@@ -105,6 +106,16 @@ public class ArenaTests
 		Assert.False(_defense.transform.Find("okButton").GetComponent<Button>().interactable);
 		Tap("icon_character_quad_valkyria_n");
 		Assert.Equal("VALKYRIA_N(Clone)", GameObject.Find("Slot0").transform.GetChild(0).name);
+	}
+
+	[Fact]
+	public void TheDefenseScreenOpensForTwoHeroesOfOneTemplate()
+	{
+		_player.characters.Add("GOLEM_W2", new RingsCharacterDynamicModel { id = "GOLEM_W2", templateId = "GOLEM_W", level = 3 });
+		Tap("ARENA");
+		Assert.True(_defense.gameObject.activeSelf);
+		Tap("icon_character_quad_golem_w");
+		Assert.Equal("GOLEM_W(Clone)", GameObject.Find("Slot0").transform.GetChild(0).name);
 	}
 
 	[Fact]

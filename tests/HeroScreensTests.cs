@@ -6,7 +6,9 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using zaltanix.corebase;
 using zaltanix.corebase.user;
+using Zaltanix.Core.Game.AssetsProviders;
 using Zaltanix.Core.Game.Base.Warehouses;
+using Zaltanix.Rings.Base;
 using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.Rings.UI;
 using Zenject;
@@ -161,6 +163,41 @@ public class HeroScreensTests
 		Tap("BackButton");
 		Assert.True(hero.allStatsWidget.gameObject.activeSelf);
 		Assert.False(panels.craftAreaItemInfo.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheLastOfTwoQuickSwitchesShowsAloneAndBackAfterCraftingGoesToTheStatsForAPlayerWithOneInventory()
+	{
+		((RingsGameDynamicModel)_scene.Resolve<IGameDynamicModel>("localplayer")).main_player.inventories = new[] { "CRAFTING" };
+		OneCharMenuUI hero = Hero("Valkyria");
+		OneCharTransitionController panels = hero.craftingWidget.transitionController;
+		Assert.True(Commands.Tap("VALKYRIA_HEAL"));
+		Tap("SWORD");
+		Assert.False(panels.craftAreaSkillInfo.gameObject.activeSelf);
+		Assert.True(panels.craftAreaItemInfo.gameObject.activeSelf);
+		Tap("Craft");
+		Assert.Equal(new[] { "5 / 2", "2 / 1" }, new[] { panels.craftAreaCrafting.mat1, panels.craftAreaCrafting.mat2 }.Select(m => m.quantityLabel.text));
+		Tap("CRAFT");
+		Tap("BackButton");
+		Assert.False(panels.craftAreaCrafting.gameObject.activeSelf);
+		Assert.True(hero.allStatsWidget.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ThePortraitIsTintedByElementCardsShowOneLevelAndAFullStatsGridSkipsCrit()
+	{
+		OneCharMenuUI hero = Hero("GOLEM_TUTORIAL");
+		Assert.Equal(ConfigUI.GetElementColor(ELEMENT_TYPE.WATER), hero.characterWidget.backGround.color);
+		Assert.Equal("41", hero.characterWidget.levelLabel.text);
+		var golem = (RingsCharacterDynamicModel)_scene.Resolve<IGameDynamicModel>("localplayer").GetCharacter("GOLEM_W");
+		var template = (RingsCharacterStaticModel)_scene.Resolve<IGameStaticModel>().GetCharacter("GOLEM_W");
+		IAssetProvider assets = _scene.Resolve<IAssetProvider>();
+		Assert.Equal(41, WidgetHelpers.CharacterWidgetHelper.GetData(assets, golem, template, null).level);
+		Assert.Equal(41, WidgetHelpers.CharacterWidgetHelper.GetData(assets, _scene.Resolve<IWarehouse<Inventory>>(), golem, template, null).level);
+
+		hero.allStatsWidget.statWidgets.RemoveRange(6, 2);
+		hero.allStatsWidget.Refresh();
+		Assert.Equal("2400", hero.allStatsWidget.statWidgets[0].baseAmountLabel.text);
 	}
 
 	[Fact]

@@ -98,6 +98,28 @@ public class UiWidgetTests
 		Assert.False(node.activeSelf);
 	}
 
+	public class PlainWidget : BaseWidget
+	{
+		public int refreshes;
+		public override void Refresh() { refreshes++; }
+		protected override void BlockingWidget() { }
+		protected override void UnBlockingWidget() { }
+	}
+
+	public class PlainData : BaseWidgetData { }
+
+	[Fact]
+	public void AWidgetWithNoUiElementTakesNewDataWithAnimationAndShowsIt()
+	{
+		Engine.Reset();
+		PlainWidget widget = new GameObject("Plain").AddComponent<PlainWidget>();
+		widget.InitializeWithAnimation(new PlainData());
+		Engine.RunFor(0.5f);
+		Assert.Equal(1, widget.refreshes);
+		Assert.True(widget.gameObject.activeSelf);
+		Assert.False(widget.inAnimation);
+	}
+
 	[Fact]
 	public void TheWaveListHasACellPerWaveThatHandsItsWaveOn()
 	{

@@ -45,6 +45,8 @@ namespace Zaltanix.Rings.UI
 			// Hides every button first so that slots beyond the current skill count stay hidden.
 			ResetWidgets();
 			titleLabel.text = LanguageWrapper.Get("BU_ONECHAR_MENU_TITLE_SKILLS", LanguageSheetType.BUILDER);
+			// The buttons are rebuilt unselected, so no earlier selection is kept.
+			activeItemPosition = -1;
 			int widgetPosition = 0;
 			allButtonsIds = new Dictionary<int,string>();
 			foreach (var skillId in data.skillList)

@@ -50,16 +50,15 @@ namespace Zaltanix.Rings.UI
                 }
             }
             
-            if (data.stats.ContainsKey(CRIT_LABEL))
+            // Like the extra regular stats, a crit entry with no widget left is skipped.
+            if (data.stats.ContainsKey(CRIT_LABEL) && statInUseCounter < statWidgets.Count)
             {
 	            statData = WidgetHelpers.StatWidgetHelper.GetData(data.assetProvider, CRIT_LABEL, data.stats[CRIT_LABEL], false);
-	            // Unlike the loop above, this has no bounds check; statWidgets needs room for the
-	            // regular stats plus both crit entries.
 	            statWidgets[statInUseCounter].Initialize(statData);
 	            statInUseCounter++;
             }
 
-            if (data.stats.ContainsKey(CRIT_DMG_LABEL))
+            if (data.stats.ContainsKey(CRIT_DMG_LABEL) && statInUseCounter < statWidgets.Count)
             {
 	            statData = WidgetHelpers.StatWidgetHelper.GetData(data.assetProvider, CRIT_DMG_LABEL, data.stats[CRIT_DMG_LABEL], false);
 	            statWidgets[statInUseCounter].Initialize(statData);

@@ -21,6 +21,7 @@ namespace Zaltanix.Rings.UI
     [SerializeField]
     private UIElement _uiElement;
     bool subscribedToUIElement = false;
+    private bool _preDisableWhenHidden;
 
     private UnityAction inStart;
     private UnityAction outStart;
@@ -123,27 +124,41 @@ namespace Zaltanix.Rings.UI
 
 
     /////// Extenciones para mostrar y cambio de info
+    /// <summary>
+    /// Without a UIElement, hiding would deactivate the object and stop the coroutine, so the new
+    /// data is applied and shown at once through the SetActive fallback.
+    /// </summary>
     public void InitializeWithAnimation(BaseWidgetData _data, float _time = 0.4f)
     {
+      if (uiElement == null)
+      {
+        Initialize(_data);
+        Enable();
+        return;
+      }
       StartCoroutine(DisableAndEnableWithAnim(_data, _time));
     }
 
     /// <summary>
     /// The hide animation gets _time seconds, then new data is applied and the widget is shown
     /// again. disableWhenHidden is switched off meanwhile, because a deactivated GameObject would
-    /// stop this coroutine; the old value is restored at the end.
+    /// stop this coroutine; the old value, saved by the first of overlapping calls, is restored at
+    /// the end.
     /// </summary>
     IEnumerator DisableAndEnableWithAnim(BaseWidgetData dataWidget, float _time)
     {
+      if (!inAnimation)
+      {
+        _preDisableWhenHidden = uiElement.disableWhenHidden;
+      }
       inAnimation = true;
-      bool preDisableWhenHiden = uiElement.disableWhenHidden;
       uiElement.disableWhenHidden = false;
       Disable();
       yield return new WaitForSeconds(_time);
       Initialize(dataWidget);
       Enable();
       inAnimation = false;
-      uiElement.disableWhenHidden = preDisableWhenHiden;
+      uiElement.disableWhenHidden = _preDisableWhenHidden;
     }
 
     /// <summary>

@@ -483,7 +483,9 @@ namespace Zaltanix.Rings.UI
             }
             else if (teamPlaceholders.Count > usedCharacters.Count)
             {
-                var characterStaticModel = (RingsCharacterStaticModel) _gameStaticModel.GetCharacter(characterId);
+                // characterId is the player's character id; its template names the static model.
+                var characterDynamicModel = (RingsCharacterDynamicModel) player.GetCharacter(characterId);
+                var characterStaticModel = (RingsCharacterStaticModel) _gameStaticModel.GetCharacter(characterDynamicModel.templateId);
                 RingsBattleCharacterView characterView =
                     assetProvider.ProvideResourceByName<RingsBattleCharacterView>(characterStaticModel.view);
 

@@ -62,6 +62,9 @@ namespace Zaltanix.Rings.UI
             }
             levelIndexText.text = LocalizationSystem.Localize("BU_MAPMENU_CHAPTER", LocalizationSystem.ECategory.BUILDER) + " " + indexStr;
             
+            // A pulse cut short (object deactivated) leaves the lock enlarged; its base scale is
+            // put back before being read.
+            if (animatingLockflag) lockImage.rectTransform.localScale = localLockScale;
             localLockScale = lockImage.rectTransform.localScale;
             animatingLockflag = false;
             this.zoneKey = zoneKey;

@@ -27,6 +27,7 @@ namespace Zaltanix.Rings.UI
     public GameObject gridRightIcons;
 
     CharacterWidgetData data { get { return (CharacterWidgetData)baseData; } set { baseData = value; } } 
+    private string _buttonName;
 
 
     public override void FreeResources()
@@ -39,10 +40,18 @@ namespace Zaltanix.Rings.UI
       base.Initialize(_data);
 
 	  // Renames the button for this one character so other code can find it by the name
-	  // GOLEM_TUTORIAL.
+	  // GOLEM_TUTORIAL; a recycled widget gets its own name back for any other character.
+	  if (_buttonName == null)
+	  {
+		  _buttonName = button.gameObject.name;
+	  }
 	  if (data.idCharacter.Equals("GOLEM_W"))
 	  {
 		  button.gameObject.name = "GOLEM_TUTORIAL";
+	  }
+	  else
+	  {
+		  button.gameObject.name = _buttonName;
 	  }
 
 

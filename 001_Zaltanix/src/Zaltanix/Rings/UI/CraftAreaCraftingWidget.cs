@@ -80,6 +80,7 @@ namespace Zaltanix.Rings.UI
     /// </summary>
     public override void Refresh()
     {
+      titleLabel.text = this.data.title;
       ItemWidgetData data;
       data = new ItemWidgetData(this.data.resourceID,
         LanguageWrapper.Get(this.data.resourceID + "_NAME", LanguageSheetType.ITEMS),

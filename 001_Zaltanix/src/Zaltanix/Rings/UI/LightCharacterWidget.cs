@@ -66,6 +66,7 @@ namespace Zaltanix.Rings.UI
             var levelEnabled = data.level >= 0;
             levelWidget.SetActive(levelEnabled);
             iconCharacter.sprite = data.iconChar;
+            backGround.color = data.backgroundColor;
             levelLabel.text = data.level.ToString();
             // The name label shows the formatted "level of maxLevel" text, not the character name.
             nameLabel.text = data.levelLabel;

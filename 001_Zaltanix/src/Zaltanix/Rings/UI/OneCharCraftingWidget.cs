@@ -237,8 +237,9 @@ namespace Zaltanix.Rings.UI
                         }
                 }
 
-                // Rebuilding an ITEM_INFO or CRAFTING panel pushes currentData again before
-                // replacing it.
+                // The panel just crafted in is not pushed again, so back leads to the panel
+                // before the restored one.
+                currentData = null;
                 RefreshTransition(_dataStatus.status);
             }
             else

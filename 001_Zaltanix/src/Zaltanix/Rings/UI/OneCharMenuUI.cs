@@ -99,6 +99,7 @@ namespace Zaltanix.Rings.UI {
         [Inject] IMessageBusGlobalSubscriber _messageBus;
 
         private RingsBattleCharacterView currentView;
+        private Vector2? _labelRestPosition;
         [Inject]
         void OnInject() {
             ringsModel = (Zaltanix.Rings.Base.RingsGameStaticModel)_gameStaticModel;
@@ -307,12 +308,17 @@ namespace Zaltanix.Rings.UI {
             temporaryLabel.text = _message;
             temporaryLabel.gameObject.SetActive(true);
             float time = 0.75f;
-            // The starting position is saved so WaitAndUnload can put the label back where it was.
-            Vector2 startAnchoredPosition = temporaryUIElement.anchoredPosition;
-            temporaryUIElement.anchoredPosition = startAnchoredPosition;
-            // DOComplete ends any tween still running, so quick repeat messages do not stack the
+            // The resting position is saved from the first message, before any rise, so
+            // WaitAndUnload puts the label back where it was; DOComplete ends a tween still
+            // running, and the label restarts from rest, so quick repeat messages do not stack the
             // offsets.
+            if (_labelRestPosition == null)
+            {
+                _labelRestPosition = temporaryUIElement.anchoredPosition;
+            }
+            Vector2 startAnchoredPosition = _labelRestPosition.Value;
             temporaryUIElement.DOComplete();
+            temporaryUIElement.anchoredPosition = startAnchoredPosition;
             // Rises by 100 units over 0.75 s; the label is hidden after 1.5 s.
             temporaryUIElement.DOAnchorPos(new Vector2(temporaryUIElement.anchoredPosition.x, temporaryUIElement.anchoredPosition.y + 100), time).SetEase(Ease.OutBounce);
             StartCoroutine(WaitAndUnload(time * 2, startAnchoredPosition));

@@ -30,6 +30,7 @@ namespace Zaltanix.Rings.UI
 
         ONECHAR_MENU_STATUS status;
         ONECHAR_MENU_STATUS lastStatus;
+        private Coroutine _enableRoutine;
 
 
 
@@ -82,6 +83,12 @@ namespace Zaltanix.Rings.UI
 
                 }
             }
+            // A delayed enable still pending from an earlier switch would show its old widget too.
+            if (_enableRoutine != null)
+            {
+                StopCoroutine(_enableRoutine);
+                _enableRoutine = null;
+            }
             if (toEnable != null)
             {
                 // Re-selecting the current status enables at once; only a real switch waits for
@@ -92,7 +99,7 @@ namespace Zaltanix.Rings.UI
                 }
                 else
                 {
-                    StartCoroutine(EnableWidget(toEnable));
+                    _enableRoutine = StartCoroutine(EnableWidget(toEnable));
                 }
 
             }

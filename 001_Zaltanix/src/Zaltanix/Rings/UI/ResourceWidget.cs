@@ -106,7 +106,7 @@ namespace Zaltanix.Rings.UI
                 {
                     onlyTextLabel.gameObject.SetActive(false);
                     amountLabel.gameObject.SetActive(true);
-                    image.gameObject.SetActive(true);
+                    image.gameObject.SetActive(data.icon != null);
                     onlyTextLabel.text = data.text;
                 }
             }

@@ -98,9 +98,10 @@ namespace Zaltanix.Rings.UI
                 characterInfo.level = character.Level;
                 pet.Init(assetProvider, gameStaticModel, characterInfo, OnCharacterClicked);
                 doubleGrid.AddGameObject(pet.gameObject);
-                // Dictionary.Add throws if two owned characters share a TemplateId.
-                rivals.Add(characterInfo.staticId, characterInfo);
-                ownedCharacters.Add(characterInfo.staticId, pet);
+                // Two owned characters may share a TemplateId; the last one is kept, as in
+                // OnCharacterClicked.
+                rivals[characterInfo.staticId] = characterInfo;
+                ownedCharacters[characterInfo.staticId] = pet;
             }
         }
 
@@ -147,7 +148,8 @@ namespace Zaltanix.Rings.UI
         void DeleteView(string id)
         {
             CharacterViewInfo view = charactersSelected[id];
-            assetProvider.UnloadResource(view.id);
+            // The view was loaded by the static model's view name, not by the character id.
+            assetProvider.UnloadResource(((RingsCharacterStaticModel)gameStaticModel.GetCharacter(view.id)).view);
             characterSelectionManager.Remove(view.view.gameObject);
             // placeholderIndex comes from CharacterSelectionManager.Add, so the info widgets
             // follow the slot order of the scene placeholders.

@@ -170,6 +170,7 @@ namespace Zaltanix.Rings.UI {
         public override void FreeResources()
         {
             base.FreeResources();
+            FreeSections();
         }
         private void FreeSections() {
             foreach (ShopSectionWidget item in shopSections)

@@ -514,6 +514,7 @@ namespace Zaltanix.Rings.UI
 				}
 			}, (result) => {
 				Debug.LogError("FAIL");
+				OnPurchaseError ();
 			});
 		}
 
@@ -543,6 +544,7 @@ namespace Zaltanix.Rings.UI
 				}
 			}, (result) => {
 				Debug.LogError("FAIL");
+				OnPurchaseError ();
 			});
 		}
 

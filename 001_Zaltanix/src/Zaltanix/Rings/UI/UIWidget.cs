@@ -28,6 +28,11 @@ namespace Zaltanix.Rings.UI
         /// </summary>
         public void SetPositionByGameObject(GameObject go, bool follow = false)
         {
+            // A reused widget drops its earlier subscription, so it is subscribed at most once.
+            if (battleManager != null)
+            {
+                battleManager.onCameraChange -= SetPosition;
+            }
             this.follow = follow;
             targetGo = go;
             SetPosition();

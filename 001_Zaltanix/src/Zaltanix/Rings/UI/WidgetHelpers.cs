@@ -278,8 +278,8 @@ namespace Zaltanix.Rings.UI {
 			}
 
 			/// <summary>
-			/// Here the dynamic level is passed through as is, without the +1 used by the
-			/// RingsCharacterModel overload. A missing dynamic model gives -1 and sets isSelected.
+			/// The dynamic level is shown + 1, as in the RingsCharacterModel overload. A missing
+			/// dynamic model gives -1 and sets isSelected.
 			/// </summary>
 			public static CharacterWidgetData GetData(IAssetProvider _assetProvider, IWarehouse<Inventory> _inventoryWarehouse, RingsCharacterDynamicModel _dynamicModel, RingsCharacterStaticModel _staticModel, System.Action<string> _onClickCallback) {
 
@@ -287,7 +287,7 @@ namespace Zaltanix.Rings.UI {
 
 				string id = _staticModel.id;
 				string view = _staticModel.view;
-				int nextLevel = (_dynamicModel != null) ? _dynamicModel.level : -1;
+				int nextLevel = (_dynamicModel != null) ? _dynamicModel.level + 1 : -1;
 				bool isSelected = _dynamicModel == null;
 				
 				FragmentsInfo fragmentsInfo = GetCurrentFragments(_staticModel, _dynamicModel, _inventoryWarehouse);
@@ -319,7 +319,7 @@ namespace Zaltanix.Rings.UI {
 				string id = _staticModel.id;
 				string view = _staticModel.view;
 				int maxLevel = _staticModel.max_level;
-				int nextLevel = (_dynamicModel != null) ? _dynamicModel.level : -1;
+				int nextLevel = (_dynamicModel != null) ? _dynamicModel.level + 1 : -1;
 				float percentXp = (_dynamicModel != null) ? _dynamicModel.percent_xp : 0f;
 				bool isSelected = _dynamicModel == null;
 
@@ -435,9 +435,12 @@ namespace Zaltanix.Rings.UI {
 				Inventory ownInventory = null;
 				
 				zaltanix.corebase.Item itemToCraft = _inventory.GetitemByTemplate(_itemID);
+				// Name, description and stats come from the template, so an item missing from the
+				// inventory still shows them; it cannot be applied.
+				ItemStaticModel itemTemplate = _gameStaticModel.GetItem(_itemID);
 
 				bool hasMaterials = true;
-				bool canCraft = true;
+				bool canCraft = itemToCraft != null;
 			
 				// The 10 is always overwritten by GetMaxLevel on the next line.
 				int maxLevelItem = 10;
@@ -507,10 +510,10 @@ namespace Zaltanix.Rings.UI {
 					itemToCraft,
 					_charModel,
 					resourceName,
-					string.Format(LanguageWrapper.Get("BU_CRAFT_IMPROVE_TITLE", LanguageSheetType.BUILDER), LanguageWrapper.Get(itemToCraft.TemplateId + "_NAME", LanguageSheetType.ITEMS)),
-					LanguageWrapper.Get(itemToCraft.DescriptionKey, LanguageSheetType.ITEMS),
+					string.Format(LanguageWrapper.Get("BU_CRAFT_IMPROVE_TITLE", LanguageSheetType.BUILDER), LanguageWrapper.Get(itemTemplate.id + "_NAME", LanguageSheetType.ITEMS)),
+					LanguageWrapper.Get(itemTemplate.id + "_DESCRIPTION", LanguageSheetType.ITEMS),
 					LanguageWrapper.Get(materialToCraftID + "_NAME", LanguageSheetType.ITEMS),
-					GetStatsModifiers(itemToCraft.StatsModified, itemToCraft.StatsModifiedValues),
+					GetStatsModifiers(itemTemplate.StatsModified, itemTemplate.StatsModifiedValues),
 					resourceAmount,
 					resourceQuantity,
 					GetCraftingIcon(resourceName),
@@ -602,9 +605,8 @@ namespace Zaltanix.Rings.UI {
 				List<MaterialAmount> listMaterials = new List<MaterialAmount>();
 
 				if (_mainPlayer.inventories.Length > 0) {
-					// The crafting inventory is taken from index 1. The guard above only checks
-					// for a non-empty array, so the array needs at least two entries.
-					string inventoryCrafting = _mainPlayer.inventories[1];
+					// The crafting inventory is the one named "CRAFTING", as in the item info panel.
+					string inventoryCrafting = "CRAFTING";
 					ownInventory = inventoryWarehouse.Find(inventoryCrafting);
 
 					resourceToCraft = ownInventory.GetitemByTemplate(_resourceID);
@@ -691,6 +693,7 @@ namespace Zaltanix.Rings.UI {
 
 				if (model == null) {
 					Debug.LogError("NO EXISTE LA SKILL");
+					assetProvider = null;
 					return null;
 				}
 				bool isBlocked = (dynamicSkill != null) ? IsDynamicSkillBlocked(factory, dynamicSkill) : model.IsBlocked();
