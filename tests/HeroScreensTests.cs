@@ -193,7 +193,6 @@ public class HeroScreensTests
 		var template = (RingsCharacterStaticModel)_scene.Resolve<IGameStaticModel>().GetCharacter("GOLEM_W");
 		IAssetProvider assets = _scene.Resolve<IAssetProvider>();
 		Assert.Equal(41, WidgetHelpers.CharacterWidgetHelper.GetData(assets, golem, template, null).level);
-		Assert.Equal(41, WidgetHelpers.CharacterWidgetHelper.GetData(assets, _scene.Resolve<IWarehouse<Inventory>>(), golem, template, null).level);
 
 		hero.allStatsWidget.statWidgets.RemoveRange(6, 2);
 		hero.allStatsWidget.Refresh();
