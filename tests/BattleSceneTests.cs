@@ -9,6 +9,8 @@ using zaltanix.corebase.user;
 using zaltanix.kernel;
 using Zaltanix.Rings.Base;
 using Zaltanix.Rings.Battle;
+using Zaltanix.Rings.Config.ConfigGame;
+using Zaltanix.Rings.Gameplay.Effect;
 using Zaltanix.Rings.Gameplay.Buff;
 using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.RingsCharacter;
@@ -131,6 +133,7 @@ public class BattleSceneTests
 		Assert.Equal(time, Time.time);
 		Assert.True(Commands.Tap("LeaveButton"));
 		Assert.False(EndScreen(5f));
+		Assert.DoesNotContain(Object.FindObjectsOfType<ProgressBarIcon>(), icon => icon.active);
 	}
 
 	[Fact]
@@ -166,6 +169,29 @@ public class BattleSceneTests
 		slimes[1].AIController.SelectSkill();
 		Assert.True(Engine.RunUntil(() => Hp(golem) < golemHp || Hp(valkyrie) < valkyrieHp, 5f));
 		Assert.Equal(valkyrieHp, Hp(valkyrie));
+	}
+
+	[Fact]
+	public void TheAiPredictsItsOwnHitPicksRandomEnemiesAndAReusedLabelShowsItsCriticalBackground()
+	{
+		BattleManager battle = EnterLevel("CHAPTER1_EASY_1", "CHAPTER1", "GOLEM_W", "VALKYRIA_N");
+		RingsBattleCharacterController golem = Fighter(battle, "GOLEM_W", true), valkyrie = Fighter(battle, "VALKYRIA_N", true), slime = Fighter(battle, "SLIME_W", false);
+		Assert.True(PlayersTurn(battle));
+		RingsSkillModel sword = valkyrie.GetSkillByName("VALKYRIA_SWORD_ATTACK");
+		ConfigGameplay.FinalDamageCalculation Predict(string attacker) { Random.InitState(0); return sword.GetDamageAppliedFromTheEffects(battle, attacker, slime.ID); }
+		float percent = Predict(valkyrie.ID).remainingLifePerc * 100;
+		Assert.NotEqual(percent, Predict(golem.ID).remainingLifePerc * 100);
+		bool Holds(TYPE_OPERATOR oper) { Random.InitState(0); return valkyrie.AIController.PrecalculateHit(slime, sword, new StatOperatorValue { oper = oper, percent = percent }); }
+		Assert.Equal(new[] { true, false, true, false }, new[] { Holds(TYPE_OPERATOR.LESS_OR_EQUAL), Holds(TYPE_OPERATOR.LESS), Holds(TYPE_OPERATOR.MORE_OR_EQUAL), Holds(TYPE_OPERATOR.MORE) });
+		Assert.All(Enumerable.Range(0, 20), i => Assert.Same(slime, battle.GetAllCharactersByTargetType(valkyrie.ID, EffectTargetType.ENEMY_RND).Single()));
+
+		for (int i = 0; i < 2; i++)
+		{
+			TemporaryLabel label = BattleCanvas._instance.Load<TemporaryLabel>();
+			label.Show(0, slime.view.gameObject, "99", TemporaryLabel.LABEL_TYPES.DAMAGE, 1.5f, true);
+			Assert.Equal(1, label.transform.Find("criticalBackground").GetComponent<UnityEngine.UI.Image>().color.a);
+			Engine.RunFor(3f);
+		}
 	}
 
 	[Fact]
@@ -208,6 +234,7 @@ public class BattleSceneTests
 		Assert.True(PlayersTurn(battle));
 		valkyrie.KillCharacter();
 		Assert.Null(battle.GetActiveCharacterById(valkyrie.ID));
+		Assert.DoesNotContain(valkyrie, battle.GetAllCharactersForTeam(valkyrie.Owner.team.teamId, false));
 		Assert.DoesNotContain(valkyrie.ID, battle.tm.GetNextTurnsPrediction(6));
 
 		battle.ReviveCharacter(valkyrie.ID);

@@ -1,9 +1,13 @@
 using System.Collections.Generic;
+using System.Linq;
 using BehaviorDesigner.Runtime;
 using Host;
 using UnityEngine;
 using Xunit;
 using zaltanix.corebase;
+using Zaltanix.Rings.Battle;
+using Zaltanix.Rings.Config.ConfigGame;
+using Zaltanix.Rings.Gameplay.Effect;
 using Zaltanix.Rings.Gameplay.Skill;
 using Zaltanix.Rings.RingsCharacter;
 using Zaltanix.Rings.RPG;
@@ -28,7 +32,7 @@ public class ConfigGameplayTests
 			new Dictionary<string, LevelingStaticModel>(), new Dictionary<string, Inventory>());
 		var view = Game.Create<RingsBattleCharacterView>(element.ToString());
 		view.behaviorTree = view.gameObject.AddComponent<BehaviorTree>();
-		return new RingsBattleCharacterController(null, null, new RingsBattleCharacterModel(character, new List<RingsSkillModel>(), false, 0), null, null, view, null);
+		return new RingsBattleCharacterController(null, new BattlePlayer { team = new BattleCharactersTeam() }, new RingsBattleCharacterModel(character, new List<RingsSkillModel>(), false, 0), null, null, view, null);
 	}
 
 	private static float Hit(RingsBattleCharacterController attacker, RingsBattleCharacterController target, ConfigGameplay.STATVALUETYPE value, bool critical)
@@ -64,5 +68,39 @@ public class ConfigGameplayTests
 		Assert.Equal(450f * 1000 / 1120, ConfigGameplay.CalculateFinalDamage(450, 50, ELEMENT_TYPE.NATURE, nature), 3);
 		Assert.True(ConfigGameplay.AttackKillsEnemy(700, 0, ELEMENT_TYPE.NATURE, nature));
 		Assert.False(ConfigGameplay.AttackKillsEnemy(600, 0, ELEMENT_TYPE.NATURE, nature));
+	}
+
+	private static EffectModel Effect(float probability, string parameter)
+	{
+		return new EffectModel(new EffectStaticModel { id = "E", effect_type = "DAMAGE", target_type = "ENEMY", probability = new[] { probability },
+			duration = new[] { 0 }, parameters = new[] { parameter } }, null);
+	}
+
+	[Fact]
+	public void HitsAndRevivesRollTheirChanceAndAFailedHitKillsNobody()
+	{
+		var fire = Fighter(ELEMENT_TYPE.FIRE, 100, 0, 0);
+		var target = new EffectTarget(fire, new List<RingsBattleCharacterController> { Fighter(ELEMENT_TYPE.WATER, 0, 0, 0) });
+		var deadly = new EffectControllerAttackAndDieMultiple(Effect(0, "100#ATK%10%ON_KILL"), 0, new StatModifierFactory());
+		Assert.Equal(SkillResultSuccess.FAILED, deadly.Execute(null, fire, target).Single().resultType);
+
+		Random.InitState(1);
+		var never = new EffectControllerAttackAndDieMultiple(Effect(1, "0#ATK%1%NONE"), 0, new StatModifierFactory());
+		Assert.All(Enumerable.Range(0, 300), i => Assert.Empty(never.Execute(null, fire, target)));
+
+		var revive = new EffectControllerRevive(Effect(0, "0.5"), 0, new StatModifierFactory());
+		Assert.Equal(SkillResultSuccess.FAILED, revive.Execute(null, fire, target).Single().resultType);
+	}
+
+	[Fact]
+	public void AStatRequirementOnItsBoundaryPassesOnlyTheInclusiveOperators()
+	{
+		RingsBattleAIController ai = Fighter(ELEMENT_TYPE.WATER, 0, 0, 0).AIController;
+		bool Passes(TYPE_OPERATOR oper) => ai.AcomplishRequirements(new List<StatOperatorValue> { new StatOperatorValue { stat = STAT_TYPE.HP, oper = oper, percent = 100 } },
+			ELEMENT_TYPE.NONE, null, ELEMENT_TYPE.NONE, null);
+		Assert.False(Passes(TYPE_OPERATOR.LESS));
+		Assert.False(Passes(TYPE_OPERATOR.MORE));
+		Assert.True(Passes(TYPE_OPERATOR.LESS_OR_EQUAL));
+		Assert.True(Passes(TYPE_OPERATOR.MORE_OR_EQUAL));
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UniRx;
 using Xunit;
+using Zaltanix.Rings.Gameplay.Buff;
 using Zaltanix.Rings.RPG;
 using Zaltanix.RPG.Stats;
 
@@ -41,6 +42,15 @@ public class StatTests
 		stats.RemoveModifier(revive);
 		stats.AddModifier(_factory.CreateSubMultModifier(StatType.HP, "", 0.1f, true));
 		Assert.Equal(200, stats.GetStat(StatType.HP).GetCurrentValue());
+	}
+
+	[Fact]
+	public void ADamageBuffTakesItsShareOfTheBaseHp()
+	{
+		var stats = new StatCollection();
+		stats.AddStat(StatType.HP, 500);
+		stats.AddModifier(BuffFactory.CreateBuff(_factory, null, EffectType.DAMAGE, 1, 0, 0, 0.2f, true).StatModifier);
+		Assert.Equal(400, stats.GetStat(StatType.HP).GetCurrentValue());
 	}
 
 	[Fact]

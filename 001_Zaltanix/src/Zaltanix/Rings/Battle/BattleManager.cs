@@ -162,6 +162,10 @@ namespace Zaltanix.Rings.Battle
 			{
 				onCameraChange = null;
 			}
+			else
+			{
+				battleTerrain.sections[config.battleWaves[currentWaveIndex - 1].terrainSection].sectionCamera.gameObject.SetActive(false);
+			}
 
 			SectionBattleTerrain section = battleTerrain.sections[currentBattleWave.terrainSection];
 			section.sectionCamera.gameObject.SetActive(true);
@@ -638,6 +642,12 @@ namespace Zaltanix.Rings.Battle
 				return;
 			}
 
+			if (!this.deadCharacters.ContainsKey(id))
+			{
+				this.activeCharacters[id].Revive();
+				return;
+			}
+
 			RingsBattleCharacterController controller = this.deadCharacters[id];
 			
 			if (!controller.Owner.local)
@@ -661,8 +671,8 @@ namespace Zaltanix.Rings.Battle
 				return true;
 			}
 
-			// A fighter still in the active list also counts as dead if its own state says so. In
-			// that case deadCharacters[id] below throws.
+			// A fighter still in the active list also counts as dead if its own state says so; it is
+			// then revived where it stands.
 			if (this.activeCharacters.ContainsKey(id))
 			{
 				RingsBattleCharacterController controller = this.activeCharacters[id];
@@ -681,9 +691,9 @@ namespace Zaltanix.Rings.Battle
 			string teamById = string.Empty;
 			
             try{
-                // When the invoker is no longer active, teamById stays empty. TEAM then matches
-                // nobody and ENEMY matches everyone.
-                teamById = this.activeCharacters[invoker].Owner.team.teamId;
+                // A dead invoker's team is read from the dead list. When the invoker is unknown,
+                // teamById stays empty. TEAM then matches nobody and ENEMY matches everyone.
+                teamById = (this.activeCharacters.ContainsKey(invoker) ? this.activeCharacters[invoker] : this.deadCharacters[invoker]).Owner.team.teamId;
             }catch(Exception){Debug.Log("A");}
 
 			if (type == EffectTargetType.OWN)
@@ -715,10 +725,12 @@ namespace Zaltanix.Rings.Battle
 			}
 			else if (type == EffectTargetType.ENEMY_RND)
 			{
-				// ENEMY_RND picks from all active fighters, including the invoker's own team.
-				// Picking from an empty dictionary throws.
-				RingsBattleCharacterController controller = this.activeCharacters.ElementAt(UnityEngine.Random.Range(0, this.activeCharacters.Count)).Value;
-				result.Add(controller);
+				// ENEMY_RND picks one living fighter of the other teams, or none when there is none.
+				List<RingsBattleCharacterController> enemies = GetAliveCharactersForTeam(teamById, false);
+				if (enemies.Count > 0)
+				{
+					result.Add(enemies[UnityEngine.Random.Range(0, enemies.Count)]);
+				}
 			}
 
 			return result;
@@ -760,7 +772,7 @@ namespace Zaltanix.Rings.Battle
 		public List<RingsBattleCharacterController> GetDeadCharactersForTeam(string teamId, bool myTeam)
 		{
 			List<RingsBattleCharacterController> chars = new List<RingsBattleCharacterController>();
-			if (teamId == config.localPlayer.team.teamId)
+			if ((teamId == config.localPlayer.team.teamId) == myTeam)
 			{
 				chars = new List<RingsBattleCharacterController>(config.localPlayer.team.battleCharacters);
 			}
@@ -942,9 +954,9 @@ namespace Zaltanix.Rings.Battle
 			return !(this.focusInAuto == null);
 		}
 
-		private void Destroy()
+		private void OnDestroy()
 		{
-			messageBus.UnSubscribe<MessageEventExtraTurn>(MessageEventExtraTurn);
+			messageBus?.UnSubscribe<MessageEventExtraTurn>(MessageEventExtraTurn);
 		}
 
 		#endregion End Focus
@@ -1034,13 +1046,13 @@ public class FakeCharacter : MonoBehaviour
 		float time = 0;
 		float startProgress = ProgressBar.value;
 		
-		// Moves the bar toward the target over 0.5 s of scaled time. The last step can stop just
-		// short of the target.
+		// Moves the bar toward the target over 0.5 s of scaled time, then sets the target.
 		while (time < 0.5f)
 		{
 			ProgressBar.value = Mathf.Lerp(startProgress, progress, time/0.5f);
 			time += Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}
+		ProgressBar.value = progress;
 	}
 }

@@ -435,26 +435,26 @@ namespace Zaltanix.Rings.RingsCharacter
                     switch (statValue.oper)
                     {
                         case TYPE_OPERATOR.LESS:
-                            if (statValue.percent < currentStat)
+                            if (statValue.percent <= currentStat)
                             {
                                 acomplish = false;
                             }
 
                             break;
                         case TYPE_OPERATOR.MORE:
-                            if (statValue.percent > currentStat)
+                            if (statValue.percent >= currentStat)
                             {
                                 acomplish = false;
                             }
                             break;
                         case TYPE_OPERATOR.LESS_OR_EQUAL:
-                            if (statValue.percent <= currentStat)
+                            if (statValue.percent < currentStat)
                             {
                                 acomplish = false;
                             }
                             break;
                         case TYPE_OPERATOR.MORE_OR_EQUAL:
-                            if (statValue.percent >= currentStat)
+                            if (statValue.percent > currentStat)
                             {
                                 acomplish = false;
                             }
@@ -653,26 +653,26 @@ namespace Zaltanix.Rings.RingsCharacter
             switch (_stat.oper)
             {
                 case TYPE_OPERATOR.LESS:
-                    if (_stat.percent < targetFinalPercentage)
+                    if (_stat.percent <= targetFinalPercentage)
                     {
                         acomplish = false;
                     }
 
                     break;
                 case TYPE_OPERATOR.MORE:
-                    if (_stat.percent > targetFinalPercentage)
+                    if (_stat.percent >= targetFinalPercentage)
                     {
                         acomplish = false;
                     }
                     break;
                 case TYPE_OPERATOR.LESS_OR_EQUAL:
-                    if (_stat.percent <= targetFinalPercentage)
+                    if (_stat.percent < targetFinalPercentage)
                     {
                         acomplish = false;
                     }
                     break;
                 case TYPE_OPERATOR.MORE_OR_EQUAL:
-                    if (_stat.percent >= targetFinalPercentage)
+                    if (_stat.percent > targetFinalPercentage)
                     {
                         acomplish = false;
                     }

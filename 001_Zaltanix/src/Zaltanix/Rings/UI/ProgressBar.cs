@@ -36,6 +36,10 @@ namespace Zaltanix.Rings.UI
 
 		public void Clear()
 		{
+			foreach(ProgressBarIcon pbi in activeIcons.Values)
+			{
+				pbi.UnLoad();
+			}
 			activeIcons.Clear();
 		}
 

@@ -17,12 +17,15 @@ namespace Zaltanix.Rings.UI
 		[SerializeField] private TextMeshProUGUI txt;
 		[SerializeField] private Image criticalBackground;
 		private RectTransform UI_Element;
+		private Color _criticalBackgroundColor;
+		private TMP_ColorGradient _colorGradient;
 
 		private float delta = 0.6f;
 
 		private void Awake()
 		{
 			UI_Element = GetComponent<RectTransform>();
+			_criticalBackgroundColor = criticalBackground.color;
 		}
 
 		public void Show(int siblingIndex, GameObject go, string text, LABEL_TYPES labelType, float time = 1.5f, bool critical = false)
@@ -37,6 +40,7 @@ namespace Zaltanix.Rings.UI
 
 			if(critical)
 			{
+				criticalBackground.color = _criticalBackgroundColor;
 				criticalBackground.gameObject.SetActive(true);
 			}
 			else
@@ -49,12 +53,12 @@ namespace Zaltanix.Rings.UI
 
 		/// <summary>
 		/// Labels on one character are staggered 0.6 s apart through the character view's
-		/// lastTemporaryLabel. For example, if the last slot was reserved 0.2 s ago, this one waits
-		/// 0.4 s. Requires a RingsBattleCharacterView on go.
+		/// lastTemporaryLabel, which holds the next free slot. For example, if that slot is 0.4 s
+		/// away, this one waits 0.4 s. Requires a RingsBattleCharacterView on go.
 		/// </summary>
 		private IEnumerator WaitAndShow(GameObject go, LABEL_TYPES labelType, string text, float time = 1.5f)
 		{
-			float waitTime = delta - (Time.time - go.GetComponent<RingsBattleCharacterView>().lastTemporaryLabel);
+			float waitTime = go.GetComponent<RingsBattleCharacterView>().lastTemporaryLabel - Time.time;
 			if(waitTime < 0)
 			{
 				waitTime = 0;
@@ -107,9 +111,13 @@ namespace Zaltanix.Rings.UI
 
 		private TMP_ColorGradient GetColorByType(LABEL_TYPES labelType)
 		{
-			// Each call creates a new ScriptableObject instance. Unknown types get a default
-			// gradient.
-			TMP_ColorGradient colorGradientPreset = ScriptableObject.CreateInstance<TMP_ColorGradient>();
+			// Each label creates its ScriptableObject once and reuses it. Unknown types keep the
+			// gradient as it is.
+			if(_colorGradient == null)
+			{
+				_colorGradient = ScriptableObject.CreateInstance<TMP_ColorGradient>();
+			}
+			TMP_ColorGradient colorGradientPreset = _colorGradient;
 
 			switch(labelType)
 			{

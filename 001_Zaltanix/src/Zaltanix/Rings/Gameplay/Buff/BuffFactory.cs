@@ -114,7 +114,7 @@ namespace Zaltanix.Rings.Gameplay.Buff
                     statModifier = statFactory.CreateMultModifier(StatType.NONE, string.Empty, ConfigGameplay.BASE_STAT_MODIFIER, false);
                     break;
                 case EffectType.DAMAGE:
-                    statModifier = statFactory.CreateMultModifier(StatType.HP, string.Empty, _amount, true);
+                    statModifier = statFactory.CreateSubMultModifier(StatType.HP, string.Empty, _amount, true);
                     break;
                 case EffectType.REVIVE:
                     statModifier = statFactory.CreateMultModifier(StatType.HP, string.Empty, _amount, true);

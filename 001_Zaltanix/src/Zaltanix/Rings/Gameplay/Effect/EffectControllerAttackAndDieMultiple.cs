@@ -45,8 +45,7 @@ namespace Zaltanix.Rings.Gameplay.Effect
                 // on rawSubParams[1], and that exception is not caught here.
                 string[] rawSubParams = rawParamArray[j].Split('#');
                 int prob;
-                // If the chance is not a valid integer, it becomes 0. The hit then passes only
-                // when the roll lands exactly on 0.
+                // If the chance is not a valid integer, it becomes 0, and the hit never passes.
                 int.TryParse(rawSubParams[0], out prob);
                 probabillityList.Add(prob);
 
@@ -121,10 +120,10 @@ namespace Zaltanix.Rings.Gameplay.Effect
                     }
                 }
 
-                // Random.Range(int, int) excludes its upper bound, so the roll is 0..100. With a
-                // chance of 20, the chain continues when the roll is 0..20, which is 21 of 101
+                // Random.Range(int, int) excludes its upper bound, so the roll is 0..99. With a
+                // chance of 20, the chain continues when the roll is 0..19, which is 20 of 100
                 // outcomes.
-                if (resultSuccess && probabillityList[sI] < UnityEngine.Random.Range(0, 101))
+                if (resultSuccess && probabillityList[sI] <= UnityEngine.Random.Range(0, 100))
                 {
                     break;
                 }
@@ -151,8 +150,7 @@ namespace Zaltanix.Rings.Gameplay.Effect
             // count as kills.
             CleanDeadCharacters(ref targets);
 
-            // A kill is counted from the computed power alone, before the per-target success roll.
-            // A target whose roll fails still counts toward killCount.
+            // A kill is counted only when the per-target success roll passes and the power kills.
             int killCount = 0;
             foreach (RingsBattleCharacterController target in targets)
             {
@@ -165,7 +163,9 @@ namespace Zaltanix.Rings.Gameplay.Effect
                 // This damage modifier is built but never placed in the result.
                 StatModifier damageMod = statFactory.CreateSubModifier(StatType.HP, "hp", jP.power);
 
-                if (ConfigGameplay.AttackKillsEnemy(jP.power, 0, effectOwner.GetElementType(), target))
+                SkillResultSuccess success = GetRandomResultSuccess(parameters.probability);
+
+                if (success == SkillResultSuccess.SUCCESS && ConfigGameplay.AttackKillsEnemy(jP.power, 0, effectOwner.GetElementType(), target))
                 {
                     killCount++;
                 }
@@ -173,8 +173,6 @@ namespace Zaltanix.Rings.Gameplay.Effect
                 SkillResultIsCritical critical = (jP.critical == true) ?
                                                                         SkillResultIsCritical.CRITICAL :
                                                                         SkillResultIsCritical.REGULAR;
-
-                SkillResultSuccess success = GetRandomResultSuccess(parameters.probability);
 
                 // The duration index is clamped the same way as the parameters, so levels past the
                 // configured ones reuse the last duration.

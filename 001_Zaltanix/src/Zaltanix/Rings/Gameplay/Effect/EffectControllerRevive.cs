@@ -66,7 +66,6 @@ namespace Zaltanix.Rings.Gameplay.Effect
             foreach (RingsBattleCharacterController target in targets)
             {
                 SkillResultSuccess success = GetRandomResultSuccess(probability);
-                success = SkillResultSuccess.SUCCESS;
 
                 // The fourth argument is true only for revive. The other controllers pass false.
                 SkillResultTarget resultTarget = new SkillResultTarget(model.EffectType, target, amount, true, SkillResultPermanent.PERMANENT, model.Duration[Mathf.Clamp(level, 0, model.Duration.Length - 1)], 0, 0, 0, success, SkillResultIsCritical.REGULAR, SkillResultApplyMode.ONCE);

@@ -146,6 +146,7 @@ namespace Zaltanix.Rings.Gameplay.Skill
 			EffectController effect;
 			EffectControllerAttackAndDie effectDamage;
 			float damage;
+			var attackerChar = battleManager.GetActiveCharacterById(attackerId);
 			var targetChar = battleManager.GetActiveCharacterById(targetId);
 
 			if (targetChar == null)
@@ -162,9 +163,8 @@ namespace Zaltanix.Rings.Gameplay.Skill
 					effectDamage = (EffectControllerAttackAndDie)effect;
 					if (effectDamage != null)
 					{
-						// The target is passed for both arguments here.
-						damage = effectDamage.CalculateHitPowerToTarget(targetChar, targetChar);
-						damageToReceive += ConfigGameplay.CalculateFinalDamage(damage, 0f, targetChar.GetElementType(), targetChar);
+						damage = effectDamage.CalculateHitPowerToTarget(attackerChar, targetChar);
+						damageToReceive += ConfigGameplay.CalculateFinalDamage(damage, 0f, attackerChar.GetElementType(), targetChar);
 					}
 				}
 			}
