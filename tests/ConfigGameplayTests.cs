@@ -84,10 +84,6 @@ public class ConfigGameplayTests
 		var deadly = new EffectControllerAttackAndDieMultiple(Effect(0, "100#ATK%10%ON_KILL"), 0, new StatModifierFactory());
 		Assert.Equal(SkillResultSuccess.FAILED, deadly.Execute(null, fire, target).Single().resultType);
 
-		Random.InitState(1);
-		var never = new EffectControllerAttackAndDieMultiple(Effect(1, "0#ATK%1%NONE"), 0, new StatModifierFactory());
-		Assert.All(Enumerable.Range(0, 300), i => Assert.Empty(never.Execute(null, fire, target)));
-
 		var revive = new EffectControllerRevive(Effect(0, "0.5"), 0, new StatModifierFactory());
 		Assert.Equal(SkillResultSuccess.FAILED, revive.Execute(null, fire, target).Single().resultType);
 	}

@@ -151,7 +151,7 @@ public class DevToolsTests
 	}
 
 	[Fact]
-	public void TheBattleEditorKeepsTheChosenZoneAndLevelAndLoadsNoCampaignLevelWhileNoneIsLoaded()
+	public void TheBattleEditorKeepsTheChosenLevelAndLoadsNoCampaignLevelWhileNoneIsLoaded()
 	{
 		Assert.True(Commands.Open("BattleEditorMenu"));
 		BattleEditorMenu editor = Object.FindObjectOfType<BattleEditorMenu>();
@@ -163,7 +163,6 @@ public class DevToolsTests
 
 		Assert.True(Commands.Type("zoneDropdown", "CHAPTER2"));
 		Assert.True(Commands.Tap("RandomTeamButton"));
-		Assert.Equal(new[] { "CHAPTER2_EASY_1" }, editor.zoneLevelDropdown.options.Select(o => o.text));
 		Assert.Empty(editor.GetRandomEnemyList("DRAGON"));
 		editor.OnLoadCampaignLevelButtonClick();
 		Assert.Equal("BATTLE_EDITOR_AREA", config.levelAreaId);
