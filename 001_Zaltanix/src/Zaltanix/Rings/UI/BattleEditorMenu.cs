@@ -635,7 +635,9 @@ namespace Zaltanix.Rings.UI
                 filteredNames = fullCharacterList;
             }
             
-            int usableCount = filteredNames.Count(name => !name.Contains("MAIN") && !name.Contains("TEST"));
+            // Names containing MAIN or TEST are never picked.
+            Func<string, bool> pickable = name => !name.Contains("MAIN") && !name.Contains("TEST");
+            int usableCount = filteredNames.Count(pickable);
             bool teamReady = usableCount == 0;
             int teamSize = allowedRepeated ? 4 : Math.Min(4, usableCount);
             int teamIteration = 0;
@@ -649,8 +651,7 @@ namespace Zaltanix.Rings.UI
                     continue;
                 }
 
-                // Names containing MAIN or TEST are never picked.
-                if (possibleCharacter.Contains("MAIN") || possibleCharacter.Contains("TEST"))
+                if (!pickable(possibleCharacter))
                     continue;
 
                 usedCharacters.Add(possibleCharacter);

@@ -323,14 +323,11 @@ namespace Zaltanix.Rings.UI {
 				// Waits out what is left of the current interval; overdue production is clamped to
 				// zero so collection happens right away.
 				yield return new WaitForSeconds(Mathf.Clamp(productionTime - lastProductionSeconds, 0, float.MaxValue));
-				// That wait used up the elapsed time, and a collection restarts the interval.
-				lastProductionSeconds = 0;
 				while (true) {
 					_buildingSystem.CollectResources(buildingId);
 
-					// Each wait after a collection lasts a full interval.
-					yield return new WaitForSeconds(productionTime - (lastProductionSeconds % productionTime));
-					lastProductionSeconds = 0;
+					// A collection restarts the interval, so each wait after it lasts a full one.
+					yield return new WaitForSeconds(productionTime);
 				}
 			}
 		}

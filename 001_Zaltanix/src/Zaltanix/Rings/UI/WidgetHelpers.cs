@@ -435,8 +435,8 @@ namespace Zaltanix.Rings.UI {
 				Inventory ownInventory = null;
 				
 				zaltanix.corebase.Item itemToCraft = _inventory.GetitemByTemplate(_itemID);
-				// Name, description and stats come from the template, so an item missing from the
-				// inventory still shows them; it cannot be applied.
+				// Name, description and stats come from the item id and its template, so an item
+				// missing from the inventory still shows them; it cannot be applied.
 				ItemStaticModel itemTemplate = _gameStaticModel.GetItem(_itemID);
 
 				bool hasMaterials = true;
@@ -510,8 +510,8 @@ namespace Zaltanix.Rings.UI {
 					itemToCraft,
 					_charModel,
 					resourceName,
-					string.Format(LanguageWrapper.Get("BU_CRAFT_IMPROVE_TITLE", LanguageSheetType.BUILDER), LanguageWrapper.Get(itemTemplate.id + "_NAME", LanguageSheetType.ITEMS)),
-					LanguageWrapper.Get(itemTemplate.id + "_DESCRIPTION", LanguageSheetType.ITEMS),
+					string.Format(LanguageWrapper.Get("BU_CRAFT_IMPROVE_TITLE", LanguageSheetType.BUILDER), LanguageWrapper.Get(_itemID + "_NAME", LanguageSheetType.ITEMS)),
+					LanguageWrapper.Get(_itemID + "_DESCRIPTION", LanguageSheetType.ITEMS),
 					LanguageWrapper.Get(materialToCraftID + "_NAME", LanguageSheetType.ITEMS),
 					GetStatsModifiers(itemTemplate.StatsModified, itemTemplate.StatsModifiedValues),
 					resourceAmount,
