@@ -268,12 +268,10 @@ namespace zaltanix.corebase
         public BuildingDynamicModel[] GetBuildingsArray()
         {
             var array = new BuildingDynamicModel[this.buildings.Count];
-            var values = this.buildings.Values;
             var i = 0;
-            foreach (var entry in values)
+            foreach (var entry in this.buildings.Values)
             {
-                var building = entry as BuildingDynamicModel;
-                array[i] = building;
+                array[i] = entry as BuildingDynamicModel;
                 i++;
             }
             return array;

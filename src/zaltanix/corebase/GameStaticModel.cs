@@ -208,12 +208,10 @@ namespace zaltanix.corebase
         public ResourceStaticModel[] GetResourcesArray()
         {
             var array = new ResourceStaticModel[this.resources.Count];
-            var values = this.resources.Values;
             var i = 0;
-            foreach (var entry in values)
+            foreach (var entry in this.resources.Values)
             {
-                var resource = entry as ResourceStaticModel;
-                array[i] = resource;
+                array[i] = entry as ResourceStaticModel;
                 i++;
             }
             return array;

@@ -68,10 +68,10 @@ namespace zaltanix.corebase
             }
         }
 
-        public Item GetItemBySlotPosition(int sourceSlotId)
+        public Item GetItemBySlotPosition(int slotPosition)
         {
             Item item = null;
-            Slot slot = this.Data.GetSlotByPosition(sourceSlotId);
+            Slot slot = this.Data.GetSlotByPosition(slotPosition);
             if (slot != Slot.NullSlot)
             {
                 item = this.itemsWarehouse.Find(slot.itemId);
@@ -224,11 +224,11 @@ namespace zaltanix.corebase
         /// Unlike RemoveSlot, this only frees the slot. The item stays registered in the warehouse
         /// and in the dynamic model.
         /// </summary>
-        internal void Remove(Item craftItem)
+        internal void Remove(Item item)
         {
             foreach (Slot slot in Data._slots.Values)
             {
-                if (slot.itemId == craftItem.Id)
+                if (slot.itemId == item.Id)
                 {
                     Remove(slot);
                     break;
@@ -243,14 +243,12 @@ namespace zaltanix.corebase
 
         public bool Contains(string itemId)
         {
-            var slot = Data.GetSlotByItemId(itemId);
-            return slot != Slot.NullSlot;
+            return Data.GetSlotByItemId(itemId) != Slot.NullSlot;
         }
 
         public Item GetItemById(string itemId)
         {
-            var slot = Data.GetSlotByItemId(itemId);
-            if (slot != Slot.NullSlot) {
+            if (Data.GetSlotByItemId(itemId) != Slot.NullSlot) {
                 return itemsWarehouse.Find(itemId);
             }
             return null;

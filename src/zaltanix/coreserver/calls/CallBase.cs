@@ -48,7 +48,7 @@ namespace zaltanix.coreserver.calls
             _actionOnOk = actionOnOk;
             _actionOnFail = actionOnFail;
             result = 0;
-            errorCode = 0;
+            errorCode = ErrorCodes.None;
             _engine.AddNewCall(this);
         }
 
