@@ -158,10 +158,10 @@ public class BattleCamera : MonoBehaviour {
 		// Kills earlier tweens on this transform so that a rebuilt path does not run alongside the
 		// old one.
 		transform.DOKill();
-		var a = new TweenParams().SetEase(Ease.Linear);
+		var tweenParams = new TweenParams().SetEase(Ease.Linear);
 		// Duration is one pass. Loops of -1 with Yoyo run the path forward and back forever.
 		transform.DOPath(Waypoints, Duration, PathType.Linear, PathMode.Full3D, Resolution, Color.cyan)
-		.SetAs(a).SetLoops(-1,LoopType.Yoyo);
+		.SetAs(tweenParams).SetLoops(-1,LoopType.Yoyo);
 	}
 
 }

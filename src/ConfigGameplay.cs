@@ -141,9 +141,7 @@ public static class ConfigGameplay
 		float defenseRate = MAX_STAT_FOR_DAMAGE_FORMULA /(MAX_STAT_FOR_DAMAGE_FORMULA + (targetDefense * DEFENSE_MULTIPLICATOR_FACTOR));
 		// Example: a defence of 80 gives 1000 / (1000 + 240) ≈ 0.806, so a 450 hit deals about
 		// 363. For non-negative defence the rate stays in (0, 1].
-		float totalDamage = hitPower * defenseRate;
-
-		return totalDamage;
+		return hitPower * defenseRate;
 	}
 
 	public static bool AttackKillsEnemy(float hitPower, float skillIgnoreDefense, ELEMENT_TYPE element, RingsBattleCharacterController target) {

@@ -53,9 +53,7 @@ public class ModelFactory
 			dynamicModel = new SkillDynamicModel();
 		}
 
-		RingsSkillModel skillModel = new RingsSkillModel(skillTemplate, dynamicModel, effectFactory);
-
-		return skillModel;
+		return new RingsSkillModel(skillTemplate, dynamicModel, effectFactory);
 	}
 
 	public EffectModel GetEffectModel(string effectName)
@@ -70,8 +68,6 @@ public class ModelFactory
 		// Every effect model gets its own fresh dynamic state.
 		EffectDynamicModel dynamicModel = new EffectDynamicModel();
 
-		EffectModel effectModel = new EffectModel(effectTemplate, dynamicModel);
-
-		return effectModel;
+		return new EffectModel(effectTemplate, dynamicModel);
 	}
 }

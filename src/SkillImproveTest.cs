@@ -47,9 +47,9 @@ void Start ()
         // Registers a guest user first; every skill call below needs that session.
         callRegister.Call((CallBase callObject) => {
 
-            CallUserRegister crossProjectCall = (CallUserRegister)callObject;
+            CallUserRegister callRegisterResult = (CallUserRegister)callObject;
             // Fails when the nick does not start with "guest" while a session was returned.
-            if (!player.GetNick().StartsWith("guest") && !string.IsNullOrEmpty(crossProjectCall.session))
+            if (!player.GetNick().StartsWith("guest") && !string.IsNullOrEmpty(callRegisterResult.session))
             {
                 IntegrationTest.Fail();
             }

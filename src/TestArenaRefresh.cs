@@ -70,8 +70,7 @@ public class TestArenaRefresh : MonoBehaviour {
             yield return new WaitForSeconds(0.1f);
         }
         if (arenaSystem.Status == ArenaSystem.ArenaSystemStatus.SET_DEFENSE_OK) {
-            UserModel model = Container.Resolve<UserModel>("localplayer"); 
-            RingsUserModel player = (RingsUserModel)model;
+            RingsUserModel player = (RingsUserModel)Container.Resolve<UserModel>("localplayer");
             // Passes only if the first defense character is the one just sent and the rival list
             // still has exactly the one entry added before the call.
             if (player.arena_defense.characters[0].dynamicId == "GOLEM_W"

@@ -51,29 +51,29 @@ public class TestDeserializerJson : MonoBehaviour {
     }
 
     void Start() {
-        ResultTest the_result_1 = new ResultTest();
+        ResultTest result = new ResultTest();
         string json1 = @"{ 'data' : { 'uno' : { 'value' : 'valor 1', 'value2' : 'valor 2' } } }";
-        JsonConvert.PopulateObject(json1, the_result_1);
-        IntegrationTest.Assert(the_result_1.data.ContainsKey("uno"), "t1: uno no se ha creado");
-        IntegrationTest.Assert(the_result_1.data["uno"].value == "valor 1", "t1: valor 1 incorrecto de uno");
-        IntegrationTest.Assert(the_result_1.data["uno"].value2 == "valor 2", "t1: valor2 incorrecto de uno");
+        JsonConvert.PopulateObject(json1, result);
+        IntegrationTest.Assert(result.data.ContainsKey("uno"), "t1: uno no se ha creado");
+        IntegrationTest.Assert(result.data["uno"].value == "valor 1", "t1: valor 1 incorrecto de uno");
+        IntegrationTest.Assert(result.data["uno"].value2 == "valor 2", "t1: valor2 incorrecto de uno");
         // This reference is kept so the last assert can prove the existing instance was updated,
         // not swapped for a new one.
-        ComplexData uno_reference = the_result_1.data["uno"];
+        ComplexData uno_reference = result.data["uno"];
 
         string json2 = @"{ 'data' : { 'uno' : {  'value2' : 'valor nuevo' } } }";
-        JsonConvert.PopulateObject(json2, the_result_1);
-        IntegrationTest.Assert(the_result_1.data.ContainsKey("uno"), "t2: uno ya no existe");
-        IntegrationTest.Assert(the_result_1.data["uno"].value == "valor 1", "t2: value de uno ya no tiene el valor correcto");
-        IntegrationTest.Assert(the_result_1.data["uno"].value2 == "valor nuevo", "t2: value2 no tiene el valor nuevo");
+        JsonConvert.PopulateObject(json2, result);
+        IntegrationTest.Assert(result.data.ContainsKey("uno"), "t2: uno ya no existe");
+        IntegrationTest.Assert(result.data["uno"].value == "valor 1", "t2: value de uno ya no tiene el valor correcto");
+        IntegrationTest.Assert(result.data["uno"].value2 == "valor nuevo", "t2: value2 no tiene el valor nuevo");
 
         // A key not seen before must be added without touching "uno".
         string json3 = @"{ 'data' : { 'dos' : { 'value2' : 'valor nuevo' } } }";
-        JsonConvert.PopulateObject(json3, the_result_1);
-        IntegrationTest.Assert(the_result_1.data.ContainsKey("uno"), "t3: uno ya no existe");
-        IntegrationTest.Assert(the_result_1.data["uno"].value == "valor 1", "t3: value de uno ya no tiene el valor correcto");
-        IntegrationTest.Assert(the_result_1.data["uno"].value2 == "valor nuevo", "t3: value2 de uno no conserva el valor");
-        IntegrationTest.Assert(the_result_1.data["dos"].value2 == "valor nuevo", "t3: no se ha creado dos");
+        JsonConvert.PopulateObject(json3, result);
+        IntegrationTest.Assert(result.data.ContainsKey("uno"), "t3: uno ya no existe");
+        IntegrationTest.Assert(result.data["uno"].value == "valor 1", "t3: value de uno ya no tiene el valor correcto");
+        IntegrationTest.Assert(result.data["uno"].value2 == "valor nuevo", "t3: value2 de uno no conserva el valor");
+        IntegrationTest.Assert(result.data["dos"].value2 == "valor nuevo", "t3: no se ha creado dos");
 
         IntegrationTest.Assert(uno_reference.value2 == "valor nuevo", "La referencia uno_reference a ComplexData no tiene el valor nuevo");
         IntegrationTest.Pass();

@@ -89,7 +89,7 @@ public class TestRegisterAndSubscribeResources : MonoBehaviour
         userController.UnSubscribeLocal(firstSubscription);
 
         //Nos suscribimos de nuevo
-        var ccc = userController.SubscribeLocal(
+        var thirdSubscription = userController.SubscribeLocal(
             "gems",
             x => { IntegrationTest.Pass(); }
         );

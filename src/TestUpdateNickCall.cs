@@ -48,8 +48,7 @@ public class TestUpdateNickCall : MonoBehaviour
             {
                 // Passes only when the stored nick begins with the sent value. Extra trailing text
                 // is allowed.
-                var num = userController.GetNick().IndexOf(nick);
-                if (num == 0)
+                if (userController.GetNick().IndexOf(nick) == 0)
                 {
                     IntegrationTest.Pass();
                 }

@@ -75,7 +75,7 @@ public class VisualSkillProcessor
         _character.view.animationEvent.PlayAnim(_visualAttacker, _target, _isReceiver, _finishCallback);
         if (!_isReceiver)
         {
-            TemporaryLabel fcTl = BattleCanvas._instance.Load<TemporaryLabel>();
+            TemporaryLabel label = BattleCanvas._instance.Load<TemporaryLabel>();
             string playerPassive = string.Empty;
             RingsSkillModel skillmodel = _character.GetSkillByName(skillResult.skillName);
 
@@ -85,7 +85,7 @@ public class VisualSkillProcessor
             }
 
             string name = LanguageWrapper.Get(skillResult.skillName + "_NAME", "SKILLS");
-            fcTl.Show(battleManager.GetActiveCharactersAmount(), _character.view.gameObject, name + playerPassive, TemporaryLabel.LABEL_TYPES.SKILL, 1.5f, false);
+            label.Show(battleManager.GetActiveCharactersAmount(), _character.view.gameObject, name + playerPassive, TemporaryLabel.LABEL_TYPES.SKILL, 1.5f, false);
         }
     }
 
@@ -172,8 +172,8 @@ public class VisualSkillProcessor
             }
             else
             {
-                TemporaryLabel fcTl = BattleCanvas._instance.Load<TemporaryLabel>();
-                fcTl.Show(battleManager.GetActiveCharactersAmount(), str.target.view.gameObject, "MISS", TemporaryLabel.LABEL_TYPES.MISS, 1.5f, false);
+                TemporaryLabel label = BattleCanvas._instance.Load<TemporaryLabel>();
+                label.Show(battleManager.GetActiveCharactersAmount(), str.target.view.gameObject, "MISS", TemporaryLabel.LABEL_TYPES.MISS, 1.5f, false);
             }
         }
     }

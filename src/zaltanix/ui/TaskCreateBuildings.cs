@@ -14,14 +14,14 @@ namespace zaltanix.ui
         private BuildingConstructorManager buildingManager;
         [Inject]
         private BuildingsButtonsWarehouse buildingsButtonsWarehouse;
-        private bool started;
+        private bool initialized;
         protected override void DoStart()
         {
             // The guard stops a rerun of the task from initializing the buttons and manager a
             // second time; later runs only complete.
-            if(!started)
+            if(!initialized)
             {
-                started = true;
+                initialized = true;
                 buildingsButtonsWarehouse.Initialize();
                 buildingManager.Setup();
                 Complete();

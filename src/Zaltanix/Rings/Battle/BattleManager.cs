@@ -44,7 +44,7 @@ namespace Zaltanix.Rings.Battle
         private TeamTurn teamTurn;
 		public TeamTurn TeamTurn { get { return teamTurn; } }
 
-		private const int FIRST_SCENE_INDEX = 1;
+		private const int SCENE_GAME_ID = 1;
 
 		private Dictionary<string, RingsBattleCharacterController> activeCharacters = new Dictionary<string, RingsBattleCharacterController>();
 		private Dictionary<string, RingsBattleCharacterController> deadCharacters = new Dictionary<string, RingsBattleCharacterController>();
@@ -240,7 +240,7 @@ namespace Zaltanix.Rings.Battle
 			if (_battleLevelStaticModel == null)
 			{
 				_battleLevelStaticModel = new BattleLevelStaticModel();
-				_battleLevelStaticModel.sceneId = FIRST_SCENE_INDEX;
+				_battleLevelStaticModel.sceneId = SCENE_GAME_ID;
 				_battleLevelStaticModel.battleWaves.Add(new BattleWaveStaticModel());
 			}
 
@@ -1047,9 +1047,9 @@ public class FakeCharacter : MonoBehaviour
 		float startProgress = ProgressBar.value;
 		
 		// Moves the bar toward the target over 0.5 s of scaled time, then sets the target.
-		while (time < 0.5f)
+		while (time < BattleController.UPDATE_BAR_TIME)
 		{
-			ProgressBar.value = Mathf.Lerp(startProgress, progress, time/0.5f);
+			ProgressBar.value = Mathf.Lerp(startProgress, progress, time/BattleController.UPDATE_BAR_TIME);
 			time += Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}

@@ -435,9 +435,9 @@ namespace Zaltanix.Rings.Camera
         /// </summary>
         private void UpdateSwipe()
         {
-            float newMove = Mathf.Lerp(currentTime, _targetTime,
+            float newTime = Mathf.Lerp(currentTime, _targetTime,
                 Mathf.Clamp(MOVEMENT_SPEED * Time.deltaTime, 0, 1));
-            _lastMove = newMove - currentTime;
+            _lastMove = newTime - currentTime;
 
             _cameraInterpolator.AddTime(_lastMove);
 

@@ -15,7 +15,7 @@ namespace Zaltanix.Rings.Gameplay
     public class TaskInitBattle : Task
     {
         [Inject] IGameStaticModel _baseGameStaticModel;
-        [Inject] RingsBattleCharacterControllerFactory _modelFactory;
+        [Inject] RingsBattleCharacterControllerFactory _characterFactory;
         [Inject] BattleManager battleManager;
          [Inject] SkillManager _skillManager;
         [Inject] BattleCallsSystem battleCallSystem;
@@ -54,7 +54,7 @@ namespace Zaltanix.Rings.Gameplay
 			// in realCharacters.
 			for (int i = 0; i < data.playerCharacterIds.Count; i++)
 			{
-				var battleCharacter = _modelFactory.CreateCharacterControllerByID(data.playerCharacterIds[i], battle.localPlayer, player.GetCharacter(data.playerCharacterIds[i]).level);
+				var battleCharacter = _characterFactory.CreateCharacterControllerByID(data.playerCharacterIds[i], battle.localPlayer, player.GetCharacter(data.playerCharacterIds[i]).level);
 
                 battle.localPlayer.team.battleCharacters.Add(battleCharacter);
 
@@ -65,7 +65,7 @@ namespace Zaltanix.Rings.Gameplay
             // local team; they are not listed in realCharacters.
             for (int i = 0; i < level.playerWave.enemies.Count; i++)
             {
-                var battleCharacter = _modelFactory.CreateCharacterControllerByTemplateID(level.playerWave.enemies[i].templateId, battle.localPlayer, false, level.playerWave.enemies[i].level);
+                var battleCharacter = _characterFactory.CreateCharacterControllerByTemplateID(level.playerWave.enemies[i].templateId, battle.localPlayer, false, level.playerWave.enemies[i].level);
                 battle.localPlayer.team.battleCharacters.Add(battleCharacter);
             }
 
@@ -104,7 +104,7 @@ namespace Zaltanix.Rings.Gameplay
                         
                         RingsCharacter.RingsCharacterModel arenaRival = level.arenaRivals[j];
                         var isBoss = j == wave.bossIndex;
-                        var battleCharacter = _modelFactory.CreateCharacterControllerByCharacterModel(arenaRival, enemyPlayer);
+                        var battleCharacter = _characterFactory.CreateCharacterControllerByCharacterModel(arenaRival, enemyPlayer);
                         enemyPlayer.team.battleCharacters.Add(battleCharacter);
                     }
                 }
@@ -120,7 +120,7 @@ namespace Zaltanix.Rings.Gameplay
 
                         // Campaign enemies come from templates, and the one at bossIndex is made a
                         // boss.
-                        var battleCharacter = _modelFactory.CreateCharacterControllerByTemplateID(baseEnemy.templateId, enemyPlayer, isBoss, baseEnemy.level);
+                        var battleCharacter = _characterFactory.CreateCharacterControllerByTemplateID(baseEnemy.templateId, enemyPlayer, isBoss, baseEnemy.level);
 
                         enemyPlayer.team.battleCharacters.Add(battleCharacter);
                     }

@@ -14,7 +14,6 @@ namespace Zaltanix.Rings.Items
 		public override void Init(ItemStaticModel template, ItemDynamicModel data)
 		{
 			Template = template;
-			Template = template;
 			Data = data;
 			Type = EnumBaseType.Parse<ItemType, RingsItemType>(template.type);
 			Categories = EnumBaseType.Parse<ItemCategory, RingsItemCategory>(template.Categories);

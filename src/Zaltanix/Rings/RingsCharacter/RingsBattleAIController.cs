@@ -124,8 +124,7 @@ namespace Zaltanix.Rings.RingsCharacter
                 _targets = new List<RingsBattleCharacterController>();
             }
 
-            EffectTarget t = new EffectTarget(owner, _targets);
-            owner.ChooseSKill(_skillModel, t);
+            owner.ChooseSKill(_skillModel, new EffectTarget(owner, _targets));
         }
 
         public void PassTurn()
@@ -171,7 +170,7 @@ namespace Zaltanix.Rings.RingsCharacter
         {
             if (targets.Count > 0)
             {
-                RingsBattleCharacterController[] _target = new RingsBattleCharacterController[_stats.Count];
+                RingsBattleCharacterController[] targetsByStat = new RingsBattleCharacterController[_stats.Count];
                 for (int i = 0; i < _stats.Count; i++)
                 {
                     float miniStat = float.MaxValue;
@@ -189,15 +188,15 @@ namespace Zaltanix.Rings.RingsCharacter
                         }
                     }
 
-                    _target[i] = target;
+                    targetsByStat[i] = target;
                 }
 
-                for (int i = 0; i < _target.Length; i++)
+                for (int i = 0; i < targetsByStat.Length; i++)
                 {
-                    if (_target[i] != null)
+                    if (targetsByStat[i] != null)
                     {
                         Debug.Log("Target UP");
-                        return _target[i];
+                        return targetsByStat[i];
                     }
                 }
             }
@@ -232,7 +231,7 @@ namespace Zaltanix.Rings.RingsCharacter
 
                 if (_stats != null)
                 {
-                    RingsBattleCharacterController[] _target = new RingsBattleCharacterController[_stats.Count];
+                    RingsBattleCharacterController[] targetsByStat = new RingsBattleCharacterController[_stats.Count];
                     for (int i = 0; i < _stats.Count; i++)
                     {
                         float miniStat = float.MaxValue;
@@ -248,14 +247,14 @@ namespace Zaltanix.Rings.RingsCharacter
                             }
                         }
 
-                        _target[i] = target;
+                        targetsByStat[i] = target;
                     }
 
-                    for (int i = 0; i < _target.Length; i++)
+                    for (int i = 0; i < targetsByStat.Length; i++)
                     {
-                        if (_target[i] != null)
+                        if (targetsByStat[i] != null)
                         {
-                            return _target[i];
+                            return targetsByStat[i];
                         }
                     }
                 }
@@ -616,13 +615,11 @@ namespace Zaltanix.Rings.RingsCharacter
                 case EffectTargetType.ENEMY:
                 case EffectTargetType.ENEMY_ALL:
                 case EffectTargetType.ENEMY_RND:
-                    List<RingsBattleCharacterController> lstEnemiesAll = battleManager.GetAllCharactersByTargetType(owner.ID, EffectTargetType.ENEMY_ALL);
-                    return lstEnemiesAll.Count;
+                    return battleManager.GetAllCharactersByTargetType(owner.ID, EffectTargetType.ENEMY_ALL).Count;
                 case EffectTargetType.TEAM:
                 case EffectTargetType.TEAM_ALL:
                 case EffectTargetType.TEAM_RND:
-                    List<RingsBattleCharacterController> lstTeamAll = battleManager.GetAllCharactersByTargetType(owner.ID, EffectTargetType.TEAM_ALL);
-                    return lstTeamAll.Count;
+                    return battleManager.GetAllCharactersByTargetType(owner.ID, EffectTargetType.TEAM_ALL).Count;
             }
             return 0;
         }

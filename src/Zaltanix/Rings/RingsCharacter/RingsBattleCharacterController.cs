@@ -190,7 +190,7 @@ namespace Zaltanix.Rings.RingsCharacter
         {
             float lastProgress = this.progress;
             this.progress = progress;
-            this.progress = Mathf.Clamp(this.progress, 0f, 1000f);
+            this.progress = Mathf.Clamp(this.progress, 0f, TurnManager.MAX_PROGRESS);
 
             battleManager.tm.SetCharacterProgress(this.ID, this.progress, false);
 
@@ -210,14 +210,14 @@ namespace Zaltanix.Rings.RingsCharacter
             float lastProgress = this.progress;
             if (percentage == true)
             {
-                this.progress += progress * 1000f;
+                this.progress += progress * TurnManager.MAX_PROGRESS;
             }
             else
             {
                 this.progress = progress;
             }
 
-            this.progress = Mathf.Clamp(this.progress, 0f, 1000f);
+            this.progress = Mathf.Clamp(this.progress, 0f, TurnManager.MAX_PROGRESS);
 
             UnityEngine.Debug.Log("#PROGRESS# ---- PERCENTAGE BY SKILL   " + ID + "  FROM " + lastProgress + "  TO " + this.progress);
 
@@ -230,7 +230,7 @@ namespace Zaltanix.Rings.RingsCharacter
         {
             UnityEngine.Debug.Log("#PROGRESS# ---- MAX PROGRESS");
             // 1000 is the top of the clamp range, so this fills the bar.
-            SetProgress(1000f);
+            SetProgress(TurnManager.MAX_PROGRESS);
         }
 
         #endregion
@@ -364,8 +364,7 @@ namespace Zaltanix.Rings.RingsCharacter
         /// </summary>
         public void EnqueueSkill(RingsBattleCharacterController fromCharacter, string skillId, EffectTarget effectTarget)
         {
-            RingsSkillModel model = modelFactory.GetSkillModel(skillId, null);
-            skillManager.EnqueueSkill(fromCharacter, model, effectTarget);
+            skillManager.EnqueueSkill(fromCharacter, modelFactory.GetSkillModel(skillId, null), effectTarget);
         }
 
         void EnqueueSkillInSkillManager(
@@ -388,7 +387,7 @@ namespace Zaltanix.Rings.RingsCharacter
         {
             for (int i = 0; i < model.skillsCollection.Skills.Count; i++)
             {
-                if ((string)model.skillsCollection.Skills[i].Id == skillName)
+                if (model.skillsCollection.Skills[i].Id == skillName)
                 {
                     return model.skillsCollection.Skills[i];
                 }

@@ -35,11 +35,7 @@ namespace Zaltanix.Rings.RingsCharacter
             RingsBattleCharacterView prefab = RingsCharactersPool._instance.Load(character.View);
             prefab.Configure(battleCharacter);
 
-            RingsBattleCharacterController controller;
-            
-            controller = new RingsBattleCharacterController(battleManager, bPlayer, battleCharacter, modelFactory, skillManager, prefab, messageDispatcher);
-
-            return controller;
+            return new RingsBattleCharacterController(battleManager, bPlayer, battleCharacter, modelFactory, skillManager, prefab, messageDispatcher);
         }
 
         /// <summary>
@@ -52,10 +48,7 @@ namespace Zaltanix.Rings.RingsCharacter
             RingsBattleCharacterView prefab = RingsCharactersPool._instance.Load(character.View);
             prefab.Configure(battleCharacter);
 
-            RingsBattleCharacterController controller;
-            
-            controller = new RingsBattleCharacterController(battleManager, bPlayer, battleCharacter, modelFactory, skillManager, prefab, messageDispatcher);
-            return controller;
+            return new RingsBattleCharacterController(battleManager, bPlayer, battleCharacter, modelFactory, skillManager, prefab, messageDispatcher);
         }
 
         /// <summary>
@@ -64,10 +57,10 @@ namespace Zaltanix.Rings.RingsCharacter
         /// distinct ids.
         /// </summary>
         public RingsBattleCharacterController CreateCharacterControllerByTemplateID(string templateID, BattlePlayer bPlayer, bool isBoss, int level) {
-            string random = templateID + " -> " + System.DateTime.UtcNow.ToString() + Time.time + UnityEngine.Random.Range(0, 100000);
+            string uniqueId = templateID + " -> " + System.DateTime.UtcNow.ToString() + Time.time + UnityEngine.Random.Range(0, 100000);
 
             RingsCharacterStaticModel staticModel;
-            RingsCharacterDynamicModel dynamicModel = new RingsCharacterDynamicModelFake(random, templateID);
+            RingsCharacterDynamicModel dynamicModel = new RingsCharacterDynamicModelFake(uniqueId, templateID);
             string[] skillList;
             // A template missing from the static model falls back to a FIRE fighter with this
             // fixed skill set, so the battle can still run.
@@ -104,10 +97,7 @@ namespace Zaltanix.Rings.RingsCharacter
             RingsBattleCharacterView prefab = RingsCharactersPool._instance.Load(staticModel.view);
             prefab.Configure(battleCharacter);
 
-            RingsBattleCharacterController controller;
-
-            controller = new RingsBattleCharacterController(battleManager, bPlayer, battleCharacter, modelFactory, skillManager, prefab, messageDispatcher);
-            return controller;
+            return new RingsBattleCharacterController(battleManager, bPlayer, battleCharacter, modelFactory, skillManager, prefab, messageDispatcher);
         }
     }
 }

@@ -92,36 +92,35 @@ namespace Zaltanix.Rings.UI
 			{
 
 				string resource = resourcesNames[i].Description();
-				ResourceWidgetData data;
+				ResourceWidgetData resourceData;
 				if (resourcesNames[i] == RESOURCE_TYPE.GEMS || resourcesNames[i] == RESOURCE_TYPE.TECH || resourcesNames[i] == RESOURCE_TYPE.GOLD)
 				{
 					// data.resources must contain every resource listed in resourcesNames, or this
 					// indexer throws.
-					data = new ResourceWidgetData(GetResourceSprite(resource), this.data.resources[resource]);
+					resourceData = new ResourceWidgetData(GetResourceSprite(resource), this.data.resources[resource]);
 				}
 				else
 				{
 					var buildingDynamicModel = _gameDynamicModel.GetBuilding(resourcesNames[i].ToString());
 					if (buildingDynamicModel == null)
 					{
-						data = new ResourceWidgetData(GetResourceSprite(resource), this.data.resources[resource], buildingSystem.GetMaxCapacity(resource));	
+						resourceData = new ResourceWidgetData(GetResourceSprite(resource), this.data.resources[resource], buildingSystem.GetMaxCapacity(resource));	
 					}else{
 						var buildingStaticModel = _gameStaticModel.GetBuilding(buildingDynamicModel.templateId);
 						// Storage is indexed by the building's level, so resource_storage needs an
 						// entry for every reachable level.
-						data = new ResourceWidgetData(GetResourceSprite(resource), this.data.resources[resource], buildingStaticModel.resource_storage[buildingDynamicModel.level]);
+						resourceData = new ResourceWidgetData(GetResourceSprite(resource), this.data.resources[resource], buildingStaticModel.resource_storage[buildingDynamicModel.level]);
 					}
 				}
 
-				resourceWidgets[i].Initialize(data);
+				resourceWidgets[i].Initialize(resourceData);
 				resourceWidgetsDictionary.Add(resource, resourceWidgets[i]);
 			}
 		}
 
 		private Sprite GetResourceSprite(string _resourceId)
 		{
-			var res = data.assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(_resourceId));
-			return res;
+			return data.assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(_resourceId));
 		}
 
 		protected override void BlockingWidget()

@@ -100,10 +100,10 @@ namespace Zaltanix.Rings.UI
             //set current card if showing menus and cards at the same time
             if (popup && !_forcePopup)
             {
-                BasePopupUI popTmp = _nextMenu as BasePopupUI;
-                if (popTmp != null)
+                BasePopupUI nextPopup = _nextMenu as BasePopupUI;
+                if (nextPopup != null)
                 {
-                    MenuProvider.SetCurrentPopup(popTmp);
+                    MenuProvider.SetCurrentPopup(nextPopup);
                 }
             } else {
                 MenuProvider.SetCurrentMenu(_nextMenu);
@@ -145,10 +145,10 @@ namespace Zaltanix.Rings.UI
                 //SET CORRECT CARD.
                 if (popup && !isTutorial)
                 {
-                    BasePopupUI popTmp = lastMenu as BasePopupUI;
-                    if (popTmp != null)
+                    BasePopupUI lastPopup = lastMenu as BasePopupUI;
+                    if (lastPopup != null)
                     {
-                        MenuProvider.SetCurrentPopup(popTmp);
+                        MenuProvider.SetCurrentPopup(lastPopup);
                     }
                 }
                 else

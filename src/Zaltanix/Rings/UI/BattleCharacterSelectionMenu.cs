@@ -171,12 +171,12 @@ namespace Zaltanix.Rings.UI
                 var playerCharacterDynamicModel = (RingsCharacterDynamicModel) player.GetCharacter(characterId);
                 // ArenaRivalCharacter here only carries display data for the widget. staticId
                 // holds the player's character id, not a template id.
-                var character_Static = new ArenaRivalCharacter(); 
-                character_Static.staticId = characterId;
-                character_Static.rarity = _gameStaticModel.GetCharacter(playerCharacterDynamicModel.templateId).rarity;
-                character_Static.level = playerCharacterDynamicModel.level;
+                var displayData = new ArenaRivalCharacter(); 
+                displayData.staticId = characterId;
+                displayData.rarity = _gameStaticModel.GetCharacter(playerCharacterDynamicModel.templateId).rarity;
+                displayData.level = playerCharacterDynamicModel.level;
 
-                widget.Init(assetProvider, gameStaticModel, character_Static, AddRemoveCharacterId);
+                widget.Init(assetProvider, gameStaticModel, displayData, AddRemoveCharacterId);
                 index++;
             }
         }
@@ -412,7 +412,7 @@ namespace Zaltanix.Rings.UI
         {
             SetPlayerCharacters();
 
-            SceneModel sceneModel = _kernel.settings.GetSceneById((int) _battleLevelStaticModel.sceneId);
+            SceneModel sceneModel = _kernel.settings.GetSceneById(_battleLevelStaticModel.sceneId);
 
             _kernel.EnterScene(sceneModel);
 
@@ -559,18 +559,18 @@ namespace Zaltanix.Rings.UI
         /// </summary>
         private int GetFirstFreePlaceholder()
         {
-            var firstFreePlaceholder = new List<int>();
+            var freePlaceholders = new List<int>();
             for (var i = 0; i < teamPlaceholders.Count; i++)
             {
-                firstFreePlaceholder.Add(i);
+                freePlaceholders.Add(i);
             }
 
             for (var i = 0; i < usedCharacters.Count; i++)
             {
-                firstFreePlaceholder.Remove(usedCharacters[i].placeholderIndex);
+                freePlaceholders.Remove(usedCharacters[i].placeholderIndex);
             }
 
-            return firstFreePlaceholder[0];
+            return freePlaceholders[0];
         }
 
         public override void FreeResources()
@@ -592,8 +592,7 @@ namespace Zaltanix.Rings.UI
             // Only enemy widgets that were filled are disposed.
             for (var i = 0; i < enemies.Count && i < enemyCharacters.Count; i++)
             {
-                var widget = enemyCharacters[i];
-                widget.Dispose();
+                enemyCharacters[i].Dispose();
             }
 
             for (var i = 0; i < teamPlaceholders.Count; i++)

@@ -486,22 +486,22 @@ namespace Zaltanix.Rings.UI
             {
                 return null;
             }
-            BattleWaveStaticModel awave = new BattleWaveStaticModel();
+            BattleWaveStaticModel wave = new BattleWaveStaticModel();
             for (int j = 0; j < _chars.Length; j++)
             {
                 if (_chars[j].Equals("none"))
                 {
                     return null;
                 }
-                BattleEnemyStaticModel ww1 = new BattleEnemyStaticModel();
-                ww1.templateId = ww1.id = _chars[j];
+                BattleEnemyStaticModel enemy = new BattleEnemyStaticModel();
+                enemy.templateId = enemy.id = _chars[j];
                 // _levels runs parallel to _chars, so it must be at least as long, and each entry
                 // must parse as an integer.
-                ww1.level = int.Parse(_levels[j]);
-                awave.enemies.Add(ww1);
+                enemy.level = int.Parse(_levels[j]);
+                wave.enemies.Add(enemy);
             }
 
-            return awave;
+            return wave;
         }
 
         /// <summary>
@@ -572,7 +572,7 @@ namespace Zaltanix.Rings.UI
             _battleLevelStaticModel = new BattleLevelStaticModel();
             _battleLevelStaticModel.playerWave = teamCluster;
             _battleLevelStaticModel.battleWaves = waves;
-            _battleLevelStaticModel.sceneId = 3;
+            _battleLevelStaticModel.sceneId = FIRST_SCENE_INDEX;
 
             Initialize();
             _battleLevelConfig.levelAreaId = "BATTLE_EDITOR_AREA";
@@ -584,7 +584,7 @@ namespace Zaltanix.Rings.UI
         /// </summary>
         public void SelectRandomEnemies(string characterNameFilter)
         {
-            var playerWaves = _battleLevelStaticModel.playerWave;
+            var playerWave = _battleLevelStaticModel.playerWave;
             BattleWaveStaticModel enemyCluster = new BattleWaveStaticModel();
             enemyCluster.enemies = GetRandomEnemyList(characterNameFilter, true);
 
@@ -593,9 +593,9 @@ namespace Zaltanix.Rings.UI
             waves.Add(enemyCluster);
 
             _battleLevelStaticModel = new BattleLevelStaticModel();
-            _battleLevelStaticModel.playerWave = playerWaves;
+            _battleLevelStaticModel.playerWave = playerWave;
             _battleLevelStaticModel.battleWaves = waves;
-            _battleLevelStaticModel.sceneId = 3;
+            _battleLevelStaticModel.sceneId = FIRST_SCENE_INDEX;
 
             _battleLevelStaticModel.battleWaves.Clear();
             _battleLevelStaticModel.battleWaves.Add(enemyCluster);

@@ -83,22 +83,22 @@ namespace Zaltanix.Rings.UI
                 // Medium progress counts only when easy is complete, and hard only when medium is
                 // complete.
                 float currentCompleted = 0f;
-                ProgressDynamicModel dynamicModel = this.dynamicModel.GetProgressByTemplateId("CHAPTER" + index + "_EASY");
-                if (dynamicModel != null)
+                ProgressDynamicModel difficultyProgress = this.dynamicModel.GetProgressByTemplateId("CHAPTER" + index + "_EASY");
+                if (difficultyProgress != null)
                 {
-                    currentCompleted += dynamicModel.currentLevel;
-                    if (easyCount == dynamicModel.currentLevel)
+                    currentCompleted += difficultyProgress.currentLevel;
+                    if (easyCount == difficultyProgress.currentLevel)
                     {
-                        dynamicModel = this.dynamicModel.GetProgressByTemplateId("CHAPTER" + index + "_MEDIUM");
-                        if (dynamicModel != null)
+                        difficultyProgress = this.dynamicModel.GetProgressByTemplateId("CHAPTER" + index + "_MEDIUM");
+                        if (difficultyProgress != null)
                         {
-                            currentCompleted += dynamicModel.currentLevel;
-                            if (mediumCount == dynamicModel.currentLevel)
+                            currentCompleted += difficultyProgress.currentLevel;
+                            if (mediumCount == difficultyProgress.currentLevel)
                             {
-                                dynamicModel = this.dynamicModel.GetProgressByTemplateId("CHAPTER" + index + "_HARD");
-                                if (dynamicModel != null)
+                                difficultyProgress = this.dynamicModel.GetProgressByTemplateId("CHAPTER" + index + "_HARD");
+                                if (difficultyProgress != null)
                                 {
-                                    currentCompleted += dynamicModel.currentLevel;
+                                    currentCompleted += difficultyProgress.currentLevel;
                                 }
                             }
                         }

@@ -313,10 +313,10 @@ namespace Zaltanix.Rings.UI
             // (index - 1) / 4 is integer division before CeilToInt, so the rounding has no effect.
             // Example: index 5 maps to widget 1, slot 1; index 4 maps to widget 0, slot 4. That
             // means widget 0 uses slots 0 to 4 and later widgets use slots 1 to 4.
-            int level = Mathf.Clamp(Mathf.CeilToInt((index - 1) / 4), 0, this.levelMapList.Count);
-            int id = index - (level * 4);
+            int mapIndex = Mathf.Clamp(Mathf.CeilToInt((index - 1) / 4), 0, this.levelMapList.Count);
+            int slot = index - (mapIndex * 4);
 
-            EnterLevelWidget elw = this.levelMapList[level].GetEnterLevelWidget(id);
+            EnterLevelWidget elw = this.levelMapList[mapIndex].GetEnterLevelWidget(slot);
             // Levels below the progress count are completed, the level equal to it is current, and
             // higher levels are locked with no click callback.
             if (index < this.progressByDifficulty[(int)difficulty])
@@ -335,14 +335,14 @@ namespace Zaltanix.Rings.UI
             if (index == this.selectedLevel)
             {
                 // The marker is anchored to the widget holding this level, which is shown below.
-                this.selectedLevelIconWidget.Configure(elw.gameObject, elw.IsLeft(), this.levelMapList[level].transform);
+                this.selectedLevelIconWidget.Configure(elw.gameObject, elw.IsLeft(), this.levelMapList[mapIndex].transform);
                 this.SetEnergyCost();
                 this.SetEnemies();
                 this.SetRewards();
                 this.SetLevelName(index);
             }
 
-            this.levelMapList[level].gameObject.SetActive(true);
+            this.levelMapList[mapIndex].gameObject.SetActive(true);
 
         }
 
@@ -356,10 +356,10 @@ namespace Zaltanix.Rings.UI
                 this.selectedLevel = index;
                 // Uses the same index-to-widget mapping as SetupLevel, so the two must change
                 // together.
-                int level = Mathf.Clamp(Mathf.CeilToInt((index - 1) / 4), 0, this.levelMapList.Count);
-                int id = index - (level * 4);
+                int mapIndex = Mathf.Clamp(Mathf.CeilToInt((index - 1) / 4), 0, this.levelMapList.Count);
+                int slot = index - (mapIndex * 4);
 
-                EnterLevelWidget elw = this.levelMapList[level].GetEnterLevelWidget(id);
+                EnterLevelWidget elw = this.levelMapList[mapIndex].GetEnterLevelWidget(slot);
 
                  // Finds the highest-numbered active map widget, starting from 1, and uses it as
                  // the marker's anchor. If none is active, 0 is used.
@@ -440,8 +440,7 @@ namespace Zaltanix.Rings.UI
             {
                 if (this.enemiesSlot.Count < i + 1)
                 {
-                    GameObject ew = Instantiate(this.enemySlotWidget, this.enemiesGrid.transform);
-                    this.enemiesSlot.Add(ew);
+                    this.enemiesSlot.Add(Instantiate(this.enemySlotWidget, this.enemiesGrid.transform));
                 }
                 this.enemiesSlot[i].SetActive(true);
                 RingsCharacterStaticModel rcsm = (RingsCharacterStaticModel)gameModel.GetCharacter(characters[i]);
@@ -470,8 +469,7 @@ namespace Zaltanix.Rings.UI
                 {
                     if (this.rewardscharactersSlot.Count < i + 1)
                     {
-                        GameObject ew = Instantiate(this.characterRewardWidget, this.rewardsGrid.transform);
-                        this.rewardscharactersSlot.Add(ew);
+                        this.rewardscharactersSlot.Add(Instantiate(this.characterRewardWidget, this.rewardsGrid.transform));
                     }
                     this.rewardscharactersSlot[i].SetActive(true);
                     RingsCharacterStaticModel rcsm = (RingsCharacterStaticModel)gameModel.GetCharacter(characters[i]);
@@ -501,8 +499,7 @@ namespace Zaltanix.Rings.UI
                 {
                     if (this.rewardsItemsSlot.Count < i + 1)
                     {
-                        GameObject ew = Instantiate(this.itemRewardWidget, this.rewardsGrid.transform);
-                        this.rewardsItemsSlot.Add(ew);
+                        this.rewardsItemsSlot.Add(Instantiate(this.itemRewardWidget, this.rewardsGrid.transform));
                     }
                     this.rewardsItemsSlot[i].SetActive(true);
 

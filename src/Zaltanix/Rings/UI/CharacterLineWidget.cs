@@ -104,12 +104,12 @@ namespace Zaltanix.Rings.UI
 	{
 		int emptyIndex = 0; //Index to the first emtpy cell      
 
-		for (int i = 0; i < data.idCharacters.Count; i++)
+		for (int i = 0; i < data.characters.Count; i++)
 		{
 			if (i < characterWidgets.Count)
 			{
-				string id = data.idCharacters[i].staticModel.id;
-				CharacterWidgetData characterData = WidgetHelpers.CharacterWidgetHelper.GetData(data.assetProvider, data.inventoryWarehouse, data.idCharacters[i].charModel, data.idCharacters[i].staticModel, OnClickWidget);
+				string id = data.characters[i].staticModel.id;
+				CharacterWidgetData characterData = WidgetHelpers.CharacterWidgetHelper.GetData(data.assetProvider, data.inventoryWarehouse, data.characters[i].charModel, data.characters[i].staticModel, OnClickWidget);
 				characterWidgets[i].Initialize(characterData);
 				characterWidgets[i].Enable();
 				// i only ever grows, so emptyIndex ends at the last filled slot.

@@ -16,16 +16,16 @@ namespace Zaltanix.Rings.UI
     public IAssetProvider assetProvider;
     public IWarehouse<Inventory> inventoryWarehouse;
     public InventoryDynamicModel itemWarehouse;
-    public List<CharRarityElement> idCharacters;
+    public List<CharRarityElement> characters;
     public Action<string> onCharacterClickCallback;
 
     
 
-    public CharacterLineWidgetData (IAssetProvider _assetProvider, IWarehouse<Inventory> _inventoryWarehouse,InventoryDynamicModel _itemWarehouse, List<CharRarityElement> _idCharacters, Action<string> _onCharacterClickCallback)
+    public CharacterLineWidgetData (IAssetProvider _assetProvider, IWarehouse<Inventory> _inventoryWarehouse,InventoryDynamicModel _itemWarehouse, List<CharRarityElement> _characters, Action<string> _onCharacterClickCallback)
 		{
       inventoryWarehouse = _inventoryWarehouse;
       assetProvider = _assetProvider;
-			idCharacters = _idCharacters;
+			characters = _characters;
       onCharacterClickCallback = _onCharacterClickCallback;
       itemWarehouse = _itemWarehouse;
     }

@@ -72,9 +72,9 @@ namespace Zaltanix.Rings.UI
 
     void DoButtons()
     {
-      string aux1 = LanguageWrapper.Get("BU_CRAFT_BUTTON_FIND", LanguageSheetType.BUILDER);
-      string aux2 = LanguageWrapper.Get("BU_CRAFT_BUTTON_CRAFT", LanguageSheetType.BUILDER);
-      string aux3 = LanguageWrapper.Get("BU_CRAFT_BUTTON_APPLY", LanguageSheetType.BUILDER);
+      string findText = LanguageWrapper.Get("BU_CRAFT_BUTTON_FIND", LanguageSheetType.BUILDER);
+      string craftText = LanguageWrapper.Get("BU_CRAFT_BUTTON_CRAFT", LanguageSheetType.BUILDER);
+      string applyText = LanguageWrapper.Get("BU_CRAFT_BUTTON_APPLY", LanguageSheetType.BUILDER);
 
       // When crafting is possible, oneButton picks between the find and craft pair and the single
       // apply button. Otherwise only one button shows: find if applying is not possible, apply if
@@ -83,15 +83,15 @@ namespace Zaltanix.Rings.UI
       {
         twoButtonsGO.gameObject.SetActive(!data.oneButton);
 
-        ButtonWidgetData dat = new ButtonWidgetData(null, null, aux1, data.findCallback);
+        ButtonWidgetData dat = new ButtonWidgetData(null, null, findText, data.findCallback);
         twoButtonsGO.buttons[0].Initialize(dat);
         twoButtonsGO.buttons[0].gameObject.SetActive(data.canFind);
 
-        dat = new ButtonWidgetData(null, null, aux2, data.resourceID, data.craftCallback);
+        dat = new ButtonWidgetData(null, null, craftText, data.resourceID, data.craftCallback);
         twoButtonsGO.buttons[1].Initialize(dat);
 
         oneButtonGO.gameObject.SetActive(data.oneButton);
-        dat = new ButtonWidgetData(null, null, aux3, data.DoApplyCallback);
+        dat = new ButtonWidgetData(null, null, applyText, data.DoApplyCallback);
         oneButtonGO.buttons[0].Initialize(dat);
       }
       else
@@ -103,11 +103,11 @@ namespace Zaltanix.Rings.UI
 
         if (!data.canApply)
         {
-          d = new ButtonWidgetData(null, null, aux1, data.findCallback);
+          d = new ButtonWidgetData(null, null, findText, data.findCallback);
         }
         else
         {
-          d = new ButtonWidgetData(null, null, aux3, data.DoApplyCallback);
+          d = new ButtonWidgetData(null, null, applyText, data.DoApplyCallback);
         }
 
         oneButtonGO.buttons[0].Initialize(d);

@@ -126,9 +126,8 @@ namespace Zaltanix.Rings.UI
 
                     // Row i shows level i+1 while the skill is blocked and level i+2 otherwise, so
                     // with the skill unlocked the first row reads level 2.
-                    var levelPlusOne = data.isBlocked ? i+1 : i + 2;
-                    var id = "BU_LEVEL";
-                    levelList[i].level.text = string.Format(LanguageWrapper.Get(id), levelPlusOne);
+                    var rowLevel = data.isBlocked ? i+1 : i + 2;
+                    levelList[i].level.text = string.Format(LanguageWrapper.Get("BU_LEVEL"), rowLevel);
                 }
                 else
                 {

@@ -129,7 +129,7 @@ namespace Zaltanix.Rings.UI
             while(currentTime< duration+0.1f)
             {
                 currentExperience = Mathf.Lerp(startExperience, finalExperience, currentTime/duration);
-                ResizeImageBar((float)currentExperience / (float)maxExperience);
+                ResizeImageBar(currentExperience / (float)maxExperience);
                 currentTime += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }

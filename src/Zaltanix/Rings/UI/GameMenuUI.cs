@@ -106,7 +106,7 @@ namespace Zaltanix.Rings.UI {
 			}
 		}
 
-		private void doozy() {
+		private void LogUIElementNames() {
 			string[] names = DoozyUI.UIManager.GetElementNames();
 			foreach (string item in names) {
 				Debug.LogError(item);

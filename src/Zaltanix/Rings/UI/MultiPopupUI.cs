@@ -95,8 +95,8 @@ namespace Zaltanix.Rings.UI {
                 case MultiPopupData.TYPE_POPUP.RESOURCES:
                     // Resource popups show the icon for resourceID together with the stored
                     // amount.
-                    ResourceWidgetData data1 = new ResourceWidgetData(WidgetHelpers.GetCraftingIcon(data.resourceID, _assetProvider), data.amount, 0, null);
-                    resourceWidget.Initialize(data1);
+                    ResourceWidgetData resourceData = new ResourceWidgetData(WidgetHelpers.GetCraftingIcon(data.resourceID, _assetProvider), data.amount, 0, null);
+                    resourceWidget.Initialize(resourceData);
 
                     buttonsResources.SetActive(true);
                     buttonsConfirmation.SetActive(false);

@@ -327,10 +327,10 @@ namespace Zaltanix.Rings.UI
                     }
                 case OneCharTransitionController.ONECHAR_MENU_STATUS.SKILLS:
                     {
-                        CraftAreaSkillInfoWidget _craftingWidget = transitionController.craftAreaSkillInfo;
-                        if (_craftingWidget != null)
+                        CraftAreaSkillInfoWidget _skillWidget = transitionController.craftAreaSkillInfo;
+                        if (_skillWidget != null)
                         {
-                            _craftingWidget.Initialize(_data);
+                            _skillWidget.Initialize(_data);
                         }
 
                         break;

@@ -64,8 +64,7 @@ namespace Zaltanix.Rings.UI
             {
                 // Looked up on every access, so it always returns the warehouse's current crafting
                 // inventory.
-                Inventory _playerInventory = inventoryWarehouse.Find("CRAFTING");
-                return _playerInventory;
+                return inventoryWarehouse.Find("CRAFTING");
             }
         }
 

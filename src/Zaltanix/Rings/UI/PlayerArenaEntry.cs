@@ -43,7 +43,7 @@ namespace Zaltanix.Rings.UI
 
 		private ArenaRival rival;
 
-		private int MAX_RIVALS = 4;
+		private int MAX_CHARACTERS = 4;
 
 
 		public void Init(IAssetProvider assetProvider,IGameStaticModel _gameStaticModel,ArenaRival rival)
@@ -52,19 +52,19 @@ namespace Zaltanix.Rings.UI
 
 			avatar.Init(assetProvider, rival.avatar);
 			// Text after the first '#' in the nick is dropped. Split always returns at least one
-			// element, so aux[0] is always used.
-			string[] aux = rival.nick.Split('#');
-			if(aux.Length>0)
-				Name.text = aux[0];
+			// element, so nickParts[0] is always used.
+			string[] nickParts = rival.nick.Split('#');
+			if(nickParts.Length>0)
+				Name.text = nickParts[0];
 			else
 				Name.text = rival.nick;
 			Elo.text = rival.elo.ToString();
 			// Rival level is zero-based, so 9 displays as 10.
 			Level.text = (rival.level +1).ToString();
 			
-			// The serialized infoWidgets array must hold at least MAX_RIVALS entries; slots past
+			// The serialized infoWidgets array must hold at least MAX_CHARACTERS entries; slots past
 			// the rival's team size are hidden.
-			for (int i = 0; i < MAX_RIVALS; i++)
+			for (int i = 0; i < MAX_CHARACTERS; i++)
 			{
 				CharacterInfoWidget widget = infoWidgets[i];
 				if (i < rival.characters.Count)

@@ -1,4 +1,5 @@
 using Zaltanix.Rings.Battle;
+using Zaltanix.Rings.RPG.TurnManager;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -91,12 +92,12 @@ namespace Zaltanix.Rings.UI
 		{
 			float charcterProgress = battleManager.GetActiveCharacterById(characterId).GetProgress();
 			// Progress runs 0..1000; for example 250 places the icon a quarter of the way along.
-			float progressPercent = charcterProgress / 1000;
+			float progressPercent = charcterProgress / TurnManager.MAX_PROGRESS;
 
 			Vector2 newPos = Vector2.Lerp(startPosition, finishPosition, progressPercent);
 
 			// A wrap from full to zero snaps back instead of tweening backwards across the bar.
-			if(charcterProgress == 0 && currentProgress == 1000)
+			if(charcterProgress == 0 && currentProgress == TurnManager.MAX_PROGRESS)
 			{
 				UI_Element.anchoredPosition = startPosition;
 			}

@@ -40,10 +40,10 @@ namespace Zaltanix.Rings.UI
         [SerializeField] int MAX_CHARACTER_SELECTED = 4;
 
         /// <summary>
-        /// Despite its name, this holds the player's own characters by static id; selected widgets
-        /// read their display data from here.
+        /// The player's own characters by static id; selected widgets read their display data from
+        /// here.
         /// </summary>
-        Dictionary<string, ArenaRivalCharacter> rivals = new Dictionary<string, ArenaRivalCharacter>();
+        Dictionary<string, ArenaRivalCharacter> ownedCharactersInfo = new Dictionary<string, ArenaRivalCharacter>();
 
         Dictionary<string, CharacterInfoWidget> ownedCharacters = new Dictionary<string, CharacterInfoWidget>();
         Dictionary<string, CharacterViewInfo> charactersSelected = new Dictionary<string, CharacterViewInfo>();
@@ -63,7 +63,7 @@ namespace Zaltanix.Rings.UI
             selectionZone.SetActive(true);
             
             AdOwnedCharactersToGrid();
-            // The grid is filled first because AddViews reads rivals[staticId] and
+            // The grid is filled first because AddViews reads ownedCharactersInfo[staticId] and
             // ownedCharacters[staticId]. A saved defense character that is not owned throws
             // KeyNotFoundException.
             SetPreviousDefenseSelected();
@@ -91,17 +91,17 @@ namespace Zaltanix.Rings.UI
 
             foreach (RingsCharacterModel character in allCharacters)
             {
-                CharacterInfoWidget pet=  Instantiate(characterInfoWidgetPrefab, transform, false).GetComponent<CharacterInfoWidget>();
+                CharacterInfoWidget widget=  Instantiate(characterInfoWidgetPrefab, transform, false).GetComponent<CharacterInfoWidget>();
                 ArenaRivalCharacter characterInfo = new ArenaRivalCharacter();
                 characterInfo.staticId = character.TemplateId;
                 characterInfo.rarity = character.rarity;
                 characterInfo.level = character.Level;
-                pet.Init(assetProvider, gameStaticModel, characterInfo, OnCharacterClicked);
-                doubleGrid.AddGameObject(pet.gameObject);
+                widget.Init(assetProvider, gameStaticModel, characterInfo, OnCharacterClicked);
+                doubleGrid.AddGameObject(widget.gameObject);
                 // Two owned characters may share a TemplateId; the last one is kept, as in
                 // OnCharacterClicked.
-                rivals[characterInfo.staticId] = characterInfo;
-                ownedCharacters[characterInfo.staticId] = pet;
+                ownedCharactersInfo[characterInfo.staticId] = characterInfo;
+                ownedCharacters[characterInfo.staticId] = widget;
             }
         }
 
@@ -162,7 +162,7 @@ namespace Zaltanix.Rings.UI
         private void AddViews(string staticId, string dynamicId)
         {
             CharacterViewInfo viewInfo = CreateInfoView(staticId, dynamicId);
-            selectedCharactersInfoWidget[viewInfo.placeholderIndex].Init(assetProvider, gameStaticModel, rivals[staticId], OnCharacterClicked);
+            selectedCharactersInfoWidget[viewInfo.placeholderIndex].Init(assetProvider, gameStaticModel, ownedCharactersInfo[staticId], OnCharacterClicked);
             selectedCharactersInfoWidget[viewInfo.placeholderIndex].gameObject.SetActive(true);
             ownedCharacters[staticId].SetSelected(true);
 
@@ -171,14 +171,13 @@ namespace Zaltanix.Rings.UI
                 private CharacterViewInfo CreateInfoView(string characterId, string dynamicId)
                 {
                         RingsCharacterStaticModel characterStaticModel = (RingsCharacterStaticModel)gameStaticModel.GetCharacter(characterId);
-			RingsBattleCharacterView v = assetProvider.ProvideResourceByName<RingsBattleCharacterView>(characterStaticModel.view);
-            RingsBattleCharacterView characterView = Instantiate(v, transform, false);
+            RingsBattleCharacterView characterView = Instantiate(assetProvider.ProvideResourceByName<RingsBattleCharacterView>(characterStaticModel.view), transform, false);
             // The slot index returned here also picks the info widget used in AddViews.
-            int key = characterSelectionManager.Add(characterView.gameObject, characterId, OnCharacterClicked);
+            int placeholderIndex = characterSelectionManager.Add(characterView.gameObject, characterId, OnCharacterClicked);
             CharacterViewInfo cInfo = new CharacterViewInfo();
             cInfo.id = characterId;
             cInfo.dynamicId = dynamicId;
-            cInfo.placeholderIndex = key;
+            cInfo.placeholderIndex = placeholderIndex;
             cInfo.view = characterView;
 			// Throws if this character is already selected. OnCharacterClicked avoids this by
 			// checking ContainsKey first.
@@ -194,7 +193,7 @@ namespace Zaltanix.Rings.UI
             // Destroy on those same objects again.
             characterSelectionManager.Clear();
             doubleGrid.Clear();
-            rivals.Clear();
+            ownedCharactersInfo.Clear();
 
             // DeleteView does not modify the dictionary, so iterating Keys here is allowed. The
             // dictionary is cleared afterwards.
@@ -211,9 +210,9 @@ namespace Zaltanix.Rings.UI
         void SetDefense()
         {
             List<string> defense = new List<string>();
-            foreach (KeyValuePair<string, CharacterViewInfo> key in charactersSelected)
+            foreach (KeyValuePair<string, CharacterViewInfo> entry in charactersSelected)
             {
-                defense.Add(key.Value.dynamicId);
+                defense.Add(entry.Value.dynamicId);
             }
 
             arenaSystem.SetDefense(defense);

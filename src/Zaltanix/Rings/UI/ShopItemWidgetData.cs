@@ -200,8 +200,7 @@ namespace Zaltanix.Rings.UI
                             
                             // The fragment text is a format string; the character's localized
                             // name, looked up as id plus "_NAME", is inserted into it.
-                            string fragmentName = String.Format(LanguageWrapper.Get(fragment, LanguageSheetType.BUILDER), LanguageWrapper.Get(character + "_NAME",LanguageSheetType.CHARACTERS));
-                            return fragmentName;
+                            return String.Format(LanguageWrapper.Get(fragment, LanguageSheetType.BUILDER), LanguageWrapper.Get(character + "_NAME",LanguageSheetType.CHARACTERS));
                         }
                         else
                         {

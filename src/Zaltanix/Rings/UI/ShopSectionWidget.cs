@@ -252,10 +252,10 @@ namespace Zaltanix.Rings.UI
 
 				// The dynamic model is cast each pass; it must be a RingsGameDynamicModel or the
 				// cast throws.
-				RingsGameDynamicModel dynBuilding = (RingsGameDynamicModel)_gameDynamicModel;
+				RingsGameDynamicModel ringsDynamicModel = (RingsGameDynamicModel)_gameDynamicModel;
 
 				if (staticBuilding.show_in_menu) {
-					if (!dynBuilding.HasBuilding(id)) {
+					if (!ringsDynamicModel.HasBuilding(id)) {
 						missingBuildings.Add (staticBuilding);
 					}else{
 						completeBuildings.Add (staticBuilding);
@@ -481,8 +481,8 @@ namespace Zaltanix.Rings.UI
 				// For fragment items the 9-character "fragment_" prefix is removed to get the
 				// character key, e.g. "fragment_x" gives "x_NAME".
 				if (currentMerchantHolder.itemData.Contains ("fragment_")) {
-					string itemData = currentMerchantHolder.itemData.Remove (0, 9);
-					name += string.Format (LanguageWrapper.Get ("BU_SHOP_FRAGMENTS OF", LanguageSheetType.BUILDER),LanguageWrapper.Get (itemData + "_NAME", LanguageSheetType.CHARACTERS));
+					string characterId = currentMerchantHolder.itemData.Remove (0, 9);
+					name += string.Format (LanguageWrapper.Get ("BU_SHOP_FRAGMENTS OF", LanguageSheetType.BUILDER),LanguageWrapper.Get (characterId + "_NAME", LanguageSheetType.CHARACTERS));
 				} else {
 					name += LanguageWrapper.Get ("BU_" + currentMerchantHolder.itemData.ToUpper (), LanguageSheetType.BUILDER);
 				}

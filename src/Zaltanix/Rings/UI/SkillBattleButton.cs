@@ -42,8 +42,7 @@ namespace Zaltanix.Rings.UI
 				cooldown.text = skill.Cooldown.ToString();
 			}
 
-			Sprite sp = assetManager.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(skill.Id));
-			image.sprite = sp;
+			image.sprite = assetManager.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(skill.Id));
 
 			if(skill.IsPassiveSkill)
 			{

@@ -116,9 +116,9 @@ namespace Zaltanix.Rings.UI
 				GachaSpinStaticModel variant = _gameStaticModel.GetGachaSpin(spinId);
 				if(widgetIndex < summonWidgets.Count)
 				{
-					Sprite iconResource = WidgetHelpers.GetCraftingIcon(variant.resource, _assetProvider);
-					Sprite resourceIcon = GetResourceIcon(variant.resource);
-					summonWidgets[widgetIndex].Initialize(new SummonWidgetData(variant, iconResource, resourceIcon, GetAmount(variant), OnWidgetClick));
+					Sprite resourceIcon = WidgetHelpers.GetCraftingIcon(variant.resource, _assetProvider);
+					Sprite backgroundIcon = GetResourceIcon(variant.resource);
+					summonWidgets[widgetIndex].Initialize(new SummonWidgetData(variant, resourceIcon, backgroundIcon, GetAmount(variant), OnWidgetClick));
 					summonWidgets[widgetIndex].Enable();
 					widgetIndex++;
 				}
@@ -140,17 +140,13 @@ namespace Zaltanix.Rings.UI
 
 		private int GetAmount(GachaSpinStaticModel _model)
 		{
-			int userAmount = _userController.GetResourceAmount(_model.resource);
-
-			return userAmount;
+			return _userController.GetResourceAmount(_model.resource);
 		}
 
 		private Sprite GetResourceIcon(string _resourceID)
 		{
 			string iconBackground = GetIconBackground(_resourceID);
-			Sprite resourceIcon = _assetProvider.ProvideResourceByName<Sprite>(iconBackground);
-
-			return resourceIcon;
+			return _assetProvider.ProvideResourceByName<Sprite>(iconBackground);
 		}
 
 		/// <summary>

@@ -188,8 +188,8 @@ namespace Zaltanix.Rings.UI
             EffectTargetType eTargetType = EffectTargetType.CUSTOM;
             if(skillModelSelected.EffectControllers.Count > 0)
             {                
-                EffectTargetType eTargetTypeAux = skillModelSelected.EffectControllers[0].GetModel().EffectTargetType;                
-                if (EffectTargetTypeSetCharacterInOriginalPositions(eTargetTypeAux))
+                EffectTargetType firstEffectTargetType = skillModelSelected.EffectControllers[0].GetModel().EffectTargetType;                
+                if (EffectTargetTypeSetCharacterInOriginalPositions(firstEffectTargetType))
                 {
                     battleManager.SetCharactersOriginalPositions();
                 }

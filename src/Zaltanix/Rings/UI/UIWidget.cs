@@ -52,12 +52,12 @@ namespace Zaltanix.Rings.UI
                 RectTransform rt = GetComponent<RectTransform>();
                 RectTransform CanvasRect = canvas.GetComponent<RectTransform>();
 
-                Vector2 WorldObject_ScreenPosition = UnityEngine.Camera.main.WorldToViewportPoint(targetGo.transform.position);
+                Vector2 viewportPosition = UnityEngine.Camera.main.WorldToViewportPoint(targetGo.transform.position);
                 // Maps viewport 0..1 onto canvas coordinates centred at 0. For example, viewport x
                 // 0.75 on an 800-wide canvas gives 600 - 400 = 200.
-                Vector2 WorldObject_ScreenPosition2 = new Vector2(((WorldObject_ScreenPosition.x * CanvasRect.sizeDelta.x) - (CanvasRect.sizeDelta.x * 0.5f)), ((WorldObject_ScreenPosition.y * CanvasRect.sizeDelta.y) - (CanvasRect.sizeDelta.y * 0.5f)));
-                WorldObject_ScreenPosition2 += deviationPosition;
-                rt.anchoredPosition = WorldObject_ScreenPosition2;
+                Vector2 canvasPosition = new Vector2(((viewportPosition.x * CanvasRect.sizeDelta.x) - (CanvasRect.sizeDelta.x * 0.5f)), ((viewportPosition.y * CanvasRect.sizeDelta.y) - (CanvasRect.sizeDelta.y * 0.5f)));
+                canvasPosition += deviationPosition;
+                rt.anchoredPosition = canvasPosition;
             }
         }
 

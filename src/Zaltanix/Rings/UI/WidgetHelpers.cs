@@ -85,8 +85,7 @@ namespace Zaltanix.Rings.UI {
 				var portrait = _assetProvider.ProvideResourceByName<Sprite>("ICON_VALKYRIA_W_HEXAGON");
 				// The level is shown one above the stored value. For example, a stored level of 4
 				// is shown as 5.
-				PortraitWidgetData widgetData = new PortraitWidgetData(portrait, _userController.GetUINick(), string.Empty, _mainPlayer.level + 1, _mainPlayer.xp, _userController.GetElo());
-				return widgetData;
+				return new PortraitWidgetData(portrait, _userController.GetUINick(), string.Empty, _mainPlayer.level + 1, _mainPlayer.xp, _userController.GetElo());
 			}
 		}
 
@@ -111,8 +110,7 @@ namespace Zaltanix.Rings.UI {
 				// The field is cleared before the widget is built. The widget receives the
 				// provider as an argument instead.
 				assetProvider = null;
-				AllStatsWidgetData widgetData = new AllStatsWidgetData(statsValues, _assetProvider);
-				return widgetData;
+				return new AllStatsWidgetData(statsValues, _assetProvider);
 			}
 
 			/// <summary>
@@ -132,8 +130,7 @@ namespace Zaltanix.Rings.UI {
 					statsValues.Add(item.type.ToString(), _value);
 				}
 				assetProvider = null;
-				AllStatsWidgetData widgetData = new AllStatsWidgetData(statsValues, _assetProvider);
-				return widgetData;
+				return new AllStatsWidgetData(statsValues, _assetProvider);
 			}
 		}
 
@@ -182,8 +179,7 @@ namespace Zaltanix.Rings.UI {
 				}
 
 				assetProvider = null;
-				AllResourcesWidgetData widgetData = new AllResourcesWidgetData(resources, _userController, _assetProvider);
-				return widgetData;
+				return new AllResourcesWidgetData(resources, _userController, _assetProvider);
 			}
 
 		}
@@ -219,7 +215,7 @@ namespace Zaltanix.Rings.UI {
 				// must hold at least one entry.
 				int amount = _staticModel.EvolutionAmount[0];
 				
-				System.Action<string> onClickCallback = hasModel ? (System.Action<string>)_onEvolveCallback : (System.Action<string>)_onInvokeCallback;
+				System.Action<string> onClickCallback = hasModel ? _onEvolveCallback : _onInvokeCallback;
 
 				ResourceWidgetData resourceData = new ResourceWidgetData(GetDefaultIcon(resource), amount, idCharacter, onClickCallback);
 
@@ -662,8 +658,7 @@ namespace Zaltanix.Rings.UI {
 							}
 						}
 
-						MaterialAmount mat = new MaterialAmount(materials[i], amountMaterials[i], amountOfMaterial, isCraftableMat, GetCraftingIcon(materials[i]), GetResourceRarityIcon(materials[i]));
-						listMaterials.Add(mat);
+						listMaterials.Add(new MaterialAmount(materials[i], amountMaterials[i], amountOfMaterial, isCraftableMat, GetCraftingIcon(materials[i]), GetResourceRarityIcon(materials[i])));
 					}
 				}
 				CraftAreaCraftingWidgetData widgetData = new CraftAreaCraftingWidgetData(string.Format(LanguageWrapper.Get("BU_CRAFT_CRAFT_TITLE", LanguageSheetType.BUILDER), LanguageWrapper.Get(_resourceID + "_NAME", LanguageSheetType.ITEMS)), _resourceID, GetCraftingIcon(_resourceID), GetResourceRarityIcon(_resourceID), listMaterials, isResourceCraftable, amountOfResource, _doCraftCallback, _craftMaterialCallback, ownInventory, _backCallback, assetProvider);
@@ -767,17 +762,13 @@ namespace Zaltanix.Rings.UI {
 			/// Builds a cost entry from an owned item, so the owned quantity is shown.
 			/// </summary>
 			private static MaterialAmount GetItemData(zaltanix.corebase.Item _resource, int _totalAmount) {
-				MaterialAmount mat = new MaterialAmount(_resource.TemplateId, _totalAmount, _resource.Quantity, false, GetCraftingIcon(_resource.TemplateId), GetResourceRarityIcon(_resource.TemplateId));
-
-				return mat;
+				return new MaterialAmount(_resource.TemplateId, _totalAmount, _resource.Quantity, false, GetCraftingIcon(_resource.TemplateId), GetResourceRarityIcon(_resource.TemplateId));
 			}
 			/// <summary>
 			/// Builds a cost entry for a resource the player lacks, with an owned quantity of 0.
 			/// </summary>
 			private static MaterialAmount GetItemData(string _resource, int _totalAmount) {
-				MaterialAmount mat = new MaterialAmount(_resource, _totalAmount, 0, false, GetCraftingIcon(_resource), GetResourceRarityIcon(_resource));
-
-				return mat;
+				return new MaterialAmount(_resource, _totalAmount, 0, false, GetCraftingIcon(_resource), GetResourceRarityIcon(_resource));
 			}
 		}
 
@@ -825,60 +816,49 @@ namespace Zaltanix.Rings.UI {
 		}
 
 		private static Sprite GetRoleSprite(string _role) {
-			Sprite spr = assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(_role));
-			return spr;
+			return assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(_role));
 		}
 
 		private static Sprite GetElementSprite(ELEMENT_TYPE _element) {
-			Sprite spr = assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(_element.ToString()));
-			return spr;
+			return assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(_element.ToString()));
 		}
 
 		private static Sprite GetStarSprite(int _nStars) {
-			Sprite spr = assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconStar(_nStars));
-			return spr;
+			return assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconStar(_nStars));
 		}
 
 		private static Sprite GetCharSprite(string _view) {
 			string strIcon = ConfigResources.GetIconCharacter(_view, ConfigResources.TYPE_ICON.QUAD);
-			Sprite spr = assetProvider.ProvideResourceByName<Sprite>(strIcon);			
-			return spr;
+			return assetProvider.ProvideResourceByName<Sprite>(strIcon);
 		}
 
 		private static Sprite GetStatIcon(string _statID) {
-			Sprite spr = assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(_statID));
-			return spr;
+			return assetProvider.ProvideResourceByName<Sprite>(ConfigResources.GetIconDefault(_statID));
 		}
 
 		private static Sprite GetFilterSprite() {
-			Sprite result = null;
-
-			return result;
+			return null;
 		}
 
 		private static Sprite GetCraftingIcon(string _itemID) {
 			string strIcon = ConfigResources.GetIconCrafting(_itemID);
-			Sprite spr = assetProvider.ProvideResourceByName<Sprite>(strIcon);			
-			return spr;
+			return assetProvider.ProvideResourceByName<Sprite>(strIcon);
 		}
 
 		private static Sprite GetResourceBigIcon(string _itemID) {
 			string idSprite = ConfigResources.GetIconBigDefault(_itemID);
 			Debug.LogError("idSprite " + idSprite);
-			Sprite spr = assetProvider.ProvideResourceByName<Sprite>(idSprite);
-			return spr;
+			return assetProvider.ProvideResourceByName<Sprite>(idSprite);
 		}
 
 		private static Sprite GetBuildingIcon(string _itemID) {
 			string strIcon = ConfigResources.GetIconDefault(_itemID);
-			Sprite spr = assetProvider.ProvideResourceByName<Sprite>(strIcon);
-			return spr;
+			return assetProvider.ProvideResourceByName<Sprite>(strIcon);
 		}
 
 		private static Sprite GetResourceRarityIcon(string _itemID) {
 			string strIcon = ConfigResources.GetIconCraftingRarity(_itemID);
-			Sprite spr = assetProvider.ProvideResourceByName<Sprite>(strIcon);
-			return spr;
+			return assetProvider.ProvideResourceByName<Sprite>(strIcon);
 		}
 
 		/// <summary>
@@ -970,12 +950,10 @@ namespace Zaltanix.Rings.UI {
 			if (item != null) {
 				current = item.Quantity;
 			}			
-			FragmentsInfo info = new FragmentsInfo() {
+			return new FragmentsInfo() {
 				current = current,
 				max = fragmentsNeededItem
 			};
-
-			return info;
 		}
 
 		/// <summary>

@@ -37,8 +37,8 @@ namespace Zaltanix.Test.MVC
                 genericController.Initialize();
             }
 
-            foreach(PooledByTypeController et in this.ByTypeControllers){
-                et.Initialize();
+            foreach(PooledByTypeController byTypeController in this.ByTypeControllers){
+                byTypeController.Initialize();
             }
         }
 

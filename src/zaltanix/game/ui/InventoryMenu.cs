@@ -33,11 +33,11 @@ namespace zaltanix.game.ui
             }
 
 			// The "PLAYERBASE" inventory goes to inventoryWidget and "EQUIPMENT" to
-			// equipmentWidget, despite the local variable names; a missing template id makes the
+			// equipmentWidget; a missing template id makes the
 			// .id read throw.
-			InventoryDynamicModel inventoryDynamicModelEquipment = _gameDynamicModel.GetInventoryByTemplateId("PLAYERBASE");
-			Inventory inventoryEquipment = _inventoryWarehouse.Find(inventoryDynamicModelEquipment.id);
-			inventoryWidget.SetInventory(inventoryEquipment);
+			InventoryDynamicModel inventoryDynamicModelPlayerBase = _gameDynamicModel.GetInventoryByTemplateId("PLAYERBASE");
+			Inventory inventoryPlayerBase = _inventoryWarehouse.Find(inventoryDynamicModelPlayerBase.id);
+			inventoryWidget.SetInventory(inventoryPlayerBase);
 			inventoryWidget.Enable();
 
 			InventoryDynamicModel inventoryDynamicModelRunes = _gameDynamicModel.GetInventoryByTemplateId("EQUIPMENT");

@@ -156,9 +156,9 @@ namespace zaltanix.game.ui
                     // Amounts are read from the user controller on every repaint, so they update
                     // once a server call changes them.
                     ResourceStaticModel[] resourcesArray = gameStaticModel.GetResourcesArray();
-                    foreach (ResourceStaticModel s in resourcesArray)
+                    foreach (ResourceStaticModel resource in resourcesArray)
                     {
-                        GUILayout.Label(s.id + " " + _userController.GetResourceAmount(s.id));
+                        GUILayout.Label(resource.id + " " + _userController.GetResourceAmount(resource.id));
                     }
                 }
                 GameEditorUI.EndCollapse();

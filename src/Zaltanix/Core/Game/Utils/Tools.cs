@@ -12,8 +12,7 @@ namespace Zaltanix.Core.Game.Utils
         /// </summary>
         public static T Instantiate<T>(GameObject prefab) where T : Component
         {
-            GameObject instance = Object.Instantiate(prefab);
-            return instance.GetComponent<T>();
+            return Object.Instantiate(prefab).GetComponent<T>();
         }
     }
 }

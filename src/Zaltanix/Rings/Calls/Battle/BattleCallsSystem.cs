@@ -29,14 +29,14 @@ namespace Zaltanix.Rings.Calls.Battle
             battleStart.level = battleConfig.levelName;
             // Characters are sent as one comma-joined string. For example, ["a","b","c"] gives
             // "a,b,c". A null or empty list sends an empty string.
-            var charsArray = string.Empty;
+            var characters = string.Empty;
             if(battleConfig.realCharacters!=null&& battleConfig.realCharacters.Count>0){
-                charsArray = battleConfig.realCharacters[0];
+                characters = battleConfig.realCharacters[0];
                 for (int i = 1; i < battleConfig.realCharacters.Count; i++){
-                    charsArray += ","+battleConfig.realCharacters[i];
+                    characters += ","+battleConfig.realCharacters[i];
                 }
             }
-            battleStart.characters = charsArray;
+            battleStart.characters = characters;
 
             battleStart.Call(
 

@@ -300,9 +300,9 @@ namespace Zaltanix.Rings.Gameplay.Buff
         /// Only these types may have several instances active together; all others are merged
         /// through CanIAddThisBuff.
         /// </summary>
-        public bool CanIHaveMoreThanOneBuff(EffectType buffType)
+        public bool CanIHaveMoreThanOneBuff(EffectType effectType)
         {
-            if (buffType == EffectType.POISON_DEBUFF || buffType == EffectType.HEALTH_BUFF || buffType == EffectType.DEFERRED_DAMAGE_BUFF)
+            if (effectType == EffectType.POISON_DEBUFF || effectType == EffectType.HEALTH_BUFF || effectType == EffectType.DEFERRED_DAMAGE_BUFF)
             {
                 return true;
             }

@@ -144,9 +144,7 @@ namespace Zaltanix.Rings.Gameplay.Buff
                 executeEveryTurn = false;
             }
 
-            Buff newBuff = new Buff(_characterController, _effectType, statModifier, _duration, _initialDelay, _cooldown, executeEveryTurn);
-
-            return newBuff;
+            return new Buff(_characterController, _effectType, statModifier, _duration, _initialDelay, _cooldown, executeEveryTurn);
         }
 
 
@@ -170,8 +168,7 @@ namespace Zaltanix.Rings.Gameplay.Buff
                 executeEveryTurn = false;
             }
 
-            Buff newBuff = new Buff(_characterController, _effectType, _statModifier, _duration, _initialDelay, _cooldown, executeEveryTurn);
-            return newBuff;
+            return new Buff(_characterController, _effectType, _statModifier, _duration, _initialDelay, _cooldown, executeEveryTurn);
         }
     }
 }

@@ -90,9 +90,7 @@ namespace Zaltanix.Rings.Gameplay.Effect
                 Debug.LogError("--ERROR PARSING PARAMETERS FOR EFFECT " + model.Id);
             }
 
-            EffectControllerAttackAndDie.AttackAndDieParams parameters =
-                    new EffectControllerAttackAndDie.AttackAndDieParams(probability, stat, multiplier, onDeathSkill, baseStatValue);
-            return parameters;
+            return new EffectControllerAttackAndDie.AttackAndDieParams(probability, stat, multiplier, onDeathSkill, baseStatValue);
         }
 
         /// <summary>
@@ -106,29 +104,29 @@ namespace Zaltanix.Rings.Gameplay.Effect
             List<SkillResultTarget> resultTargets = new List<SkillResultTarget>();
 
             //Esto debería ser innecesario y estar dentro de ExecuteEffect. Sin embargo, el debug performance disparaba el consumo de CPU, así que se deja así.
-            bool resultSuccess = true;
-            for (int sI = 0; sI < paramList.Count; sI++)
+            bool rollChance = true;
+            for (int i = 0; i < paramList.Count; i++)
             {
-                // In debug builds with BuffAlwaysSucceed set, resultSuccess is turned off. The
+                // In debug builds with BuffAlwaysSucceed set, rollChance is turned off. The
                 // chance check is then skipped and every hit in the chain runs.
                 if (Debug.isDebugBuild)
                 {
                     RingsGameConfig gameConfig = ProjectContext.Instance.Container.Resolve<RingsGameConfig>();
                     if (gameConfig.BuffAlwaysSucceed)
                     {
-                        resultSuccess = false;
+                        rollChance = false;
                     }
                 }
 
                 // Random.Range(int, int) excludes its upper bound, so the roll is 0..99. With a
                 // chance of 20, the chain continues when the roll is 0..19, which is 20 of 100
                 // outcomes.
-                if (resultSuccess && probabillityList[sI] <= UnityEngine.Random.Range(0, 100))
+                if (rollChance && probabillityList[i] <= UnityEngine.Random.Range(0, 100))
                 {
                     break;
                 }
 
-                resultTargets.AddRange(ExecuteEffect(effectOwner, skillEffectTarget, paramList[sI]));
+                resultTargets.AddRange(ExecuteEffect(effectOwner, skillEffectTarget, paramList[i]));
             }
 
             return resultTargets;
@@ -154,29 +152,29 @@ namespace Zaltanix.Rings.Gameplay.Effect
             int killCount = 0;
             foreach (RingsBattleCharacterController target in targets)
             {
-                ConfigGameplay.HitPower jP = ConfigGameplay.CalculateHitPower(effectOwner, target, parameters.stat, parameters.multiplier, parameters.baseStatValue);
+                ConfigGameplay.HitPower hitPower = ConfigGameplay.CalculateHitPower(effectOwner, target, parameters.stat, parameters.multiplier, parameters.baseStatValue);
 
                 // Power is doubled for every target of this effect. For example, a computed 150
                 // becomes 300, and the kill check below uses the doubled value.
-                jP.power = jP.power + jP.power;// NO BORRAR - El game designer me ha confirmado que quieren este doble ataque polivalente y multiobjetivo. Por tanto el que atacate varios en area haría  X2
+                hitPower.power = hitPower.power + hitPower.power;// NO BORRAR - El game designer me ha confirmado que quieren este doble ataque polivalente y multiobjetivo. Por tanto el que atacate varios en area haría  X2
 
                 // This damage modifier is built but never placed in the result.
-                StatModifier damageMod = statFactory.CreateSubModifier(StatType.HP, "hp", jP.power);
+                StatModifier damageMod = statFactory.CreateSubModifier(StatType.HP, "hp", hitPower.power);
 
                 SkillResultSuccess success = GetRandomResultSuccess(parameters.probability);
 
-                if (success == SkillResultSuccess.SUCCESS && ConfigGameplay.AttackKillsEnemy(jP.power, 0, effectOwner.GetElementType(), target))
+                if (success == SkillResultSuccess.SUCCESS && ConfigGameplay.AttackKillsEnemy(hitPower.power, 0, effectOwner.GetElementType(), target))
                 {
                     killCount++;
                 }
 
-                SkillResultIsCritical critical = (jP.critical == true) ?
+                SkillResultIsCritical critical = (hitPower.critical == true) ?
                                                                         SkillResultIsCritical.CRITICAL :
                                                                         SkillResultIsCritical.REGULAR;
 
                 // The duration index is clamped the same way as the parameters, so levels past the
                 // configured ones reuse the last duration.
-                SkillResultTarget resultTarget = new SkillResultTarget(model.EffectType, target, jP.power, false, SkillResultPermanent.NOT_PERMANENT, model.Duration[Mathf.Clamp(level, 0, model.Duration.Length - 1)], 0, 0, 0, success, critical, SkillResultApplyMode.ONCE);
+                SkillResultTarget resultTarget = new SkillResultTarget(model.EffectType, target, hitPower.power, false, SkillResultPermanent.NOT_PERMANENT, model.Duration[Mathf.Clamp(level, 0, model.Duration.Length - 1)], 0, 0, 0, success, critical, SkillResultApplyMode.ONCE);
                 resultTargets.Add(resultTarget);
             }
             //ONDEATHSKILL
@@ -196,8 +194,7 @@ namespace Zaltanix.Rings.Gameplay.Effect
             // kills queue the skill three times.
             for (int j = 0; j < killCount; j++)
             {
-                EffectTarget et = new EffectTarget(effectOwner, new List<RingsBattleCharacterController>() { effectOwner });
-                effectOwner.EnqueueSkill(effectOwner, parameters.onDeathSkill, et);
+                effectOwner.EnqueueSkill(effectOwner, parameters.onDeathSkill, new EffectTarget(effectOwner, new List<RingsBattleCharacterController>() { effectOwner }));
             }
 
             //check skillwhenfinish
@@ -217,8 +214,8 @@ namespace Zaltanix.Rings.Gameplay.Effect
             for (int j=0;j<paramList.Count;j++)
             {
                 EffectControllerAttackAndDie.AttackAndDieParams jParams = paramList[j];
-                ConfigGameplay.HitPower jP = ConfigGameplay.CalculateHitPower(attacker, target, jParams.stat, jParams.multiplier, jParams.baseStatValue);
-                power += jP.power;
+                ConfigGameplay.HitPower hitPower = ConfigGameplay.CalculateHitPower(attacker, target, jParams.stat, jParams.multiplier, jParams.baseStatValue);
+                power += hitPower.power;
             }
 
             return power;

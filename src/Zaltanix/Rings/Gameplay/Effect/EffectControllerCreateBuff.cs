@@ -33,13 +33,12 @@ namespace Zaltanix.Rings.Gameplay.Effect
             int durationLevel = Mathf.Clamp(level, 0, model.Duration.Length - 1);
             // Duration is counted in rounds, and the level is clamped into the Duration array like
             // the other per-level values.
-            int numberRounds = model.Duration[durationLevel];
+            int numRounds = model.Duration[durationLevel];
 
             List<RingsBattleCharacterController> targets = new List<RingsBattleCharacterController>();
             targets = GetListOfTargets(skillEffectTarget, effectOwner.ID, battleManager, effectOwner.Owner.team.teamId);
 
             CleanDeadCharacters(ref targets);
-            int numRounds = numberRounds;
             float amount = 0;
 
             // Only poison reads an amount from the parameters. Every other buff type carries 0.
@@ -55,23 +54,23 @@ namespace Zaltanix.Rings.Gameplay.Effect
 
             foreach (RingsBattleCharacterController target in targets)
             {
-                var rand = GetRandomResultSuccess(probability);
+                var success = GetRandomResultSuccess(probability);
                 // In debug builds, BuffAlwaysSucceed forces success on every target.
                 if (Debug.isDebugBuild)
                 {
                     RingsGameConfig gameConfig = ProjectContext.Instance.Container.Resolve<RingsGameConfig>();
                     if (gameConfig.BuffAlwaysSucceed)
                     {
-                        rand = SkillResultSuccess.SUCCESS;
+                        success = SkillResultSuccess.SUCCESS;
                     }
                 }
 
-                if (rand == SkillResultSuccess.SUCCESS)
+                if (success == SkillResultSuccess.SUCCESS)
                 {
                     resultSuccess = true;
                 }             
 
-                SkillResultTarget resultTarget = new SkillResultTarget(model.EffectType, target, amount, false, SkillResultPermanent.PERMANENT, numRounds, 0, 0, 0, rand, SkillResultIsCritical.REGULAR, SkillResultApplyMode.ONCE);
+                SkillResultTarget resultTarget = new SkillResultTarget(model.EffectType, target, amount, false, SkillResultPermanent.PERMANENT, numRounds, 0, 0, 0, success, SkillResultIsCritical.REGULAR, SkillResultApplyMode.ONCE);
                 resultTargets.Add(resultTarget);
             }
 

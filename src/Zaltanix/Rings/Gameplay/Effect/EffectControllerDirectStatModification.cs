@@ -84,7 +84,7 @@ namespace Zaltanix.Rings.Gameplay.Effect
                 finaltargetValue *= amount;
                 StatModifier mod;
 
-                mod = mod = statFactory.CreateAddModifier(stat, stat.ToString(), finaltargetValue);
+                mod = statFactory.CreateAddModifier(stat, stat.ToString(), finaltargetValue);
 
 
 

@@ -180,8 +180,7 @@ namespace Zaltanix.Rings.Gameplay.Skill
             float HPAfterDamage = currentHP - damageToReceive;
             // The ratio is remaining HP over current HP; 100 HP taking 30 damage gives 70 and 0.7.
             // It can go below zero.
-            var result = new FinalDamageCalculation(HPAfterDamage, HPAfterDamage / currentHP);
-			return result;
+			return new FinalDamageCalculation(HPAfterDamage, HPAfterDamage / currentHP);
         }
 
 		public string LocalizedName { get => LanguageWrapper.Get(Id + "_NAME", LanguageSheetType.SKILLS); }
