@@ -117,7 +117,7 @@ namespace Zaltanix.Rings.UI
 				if(widgetIndex < summonWidgets.Count)
 				{
 					Sprite resourceIcon = WidgetHelpers.GetCraftingIcon(variant.resource, _assetProvider);
-					Sprite backgroundIcon = GetResourceIcon(variant.resource);
+					Sprite backgroundIcon = GetBackgroundSprite(variant.resource);
 					summonWidgets[widgetIndex].Initialize(new SummonWidgetData(variant, resourceIcon, backgroundIcon, GetAmount(variant), OnWidgetClick));
 					summonWidgets[widgetIndex].Enable();
 					widgetIndex++;
@@ -143,7 +143,7 @@ namespace Zaltanix.Rings.UI
 			return _userController.GetResourceAmount(_model.resource);
 		}
 
-		private Sprite GetResourceIcon(string _resourceID)
+		private Sprite GetBackgroundSprite(string _resourceID)
 		{
 			string iconBackground = GetIconBackground(_resourceID);
 			return _assetProvider.ProvideResourceByName<Sprite>(iconBackground);

@@ -28,7 +28,7 @@ namespace Zaltanix.Rings.Calls.Battle
 		{
             command = "User/EndLevel";
 			AddParameter( "session", settings.session );
-            // Starting with an empty string lets AddKilledEnemy cast and append without a null
+            // Starting with an empty string lets AddKilledEnemy append without a null
             // check.
             AddParameter( "killed", String.Empty );
 		}
@@ -47,7 +47,7 @@ namespace Zaltanix.Rings.Calls.Battle
         /// "orc,3,elf,5".
         /// </summary>
         public void AddKilledEnemy(string enemyId, int enemyLevel){
-            var current = (string)callParameters["killed"];
+            var current = callParameters["killed"];
             if(current!=string.Empty){
                 current += ",";
             }
