@@ -89,7 +89,7 @@ public class TestRegisterAndSubscribeResources : MonoBehaviour
         userController.UnSubscribeLocal(firstSubscription);
 
         //Nos suscribimos de nuevo
-        var thirdSubscription = userController.SubscribeLocal(
+        var secondSubscription = userController.SubscribeLocal(
             "gems",
             x => { IntegrationTest.Pass(); }
         );
