@@ -60,7 +60,7 @@ namespace Zaltanix.Rings.UI
 
         private BattleLevelStaticModel _battleLevelStaticModel;
         private BattleWaveStaticModel _playerCharactersStaticModel;
-        private const int FIRST_SCENE_INDEX = 3;
+        private const int BATTLE_SCENE_ID = 3;
 
         private bool battleLevelConfigBound;
         private bool campaing = true;
@@ -248,7 +248,7 @@ namespace Zaltanix.Rings.UI
             if (_battleLevelStaticModel == null)
             {
                 _battleLevelStaticModel = new BattleLevelStaticModel();
-                _battleLevelStaticModel.sceneId = FIRST_SCENE_INDEX;
+                _battleLevelStaticModel.sceneId = BATTLE_SCENE_ID;
                 _battleLevelStaticModel.battleWaves.Add(new BattleWaveStaticModel());
             }
 
